@@ -1,0 +1,7 @@
+namespace Autodesk.DataExchange.Extensions.Loader
+{
+    public interface IAssemblyLoader
+    {
+        void LoadAssemblies();
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using Autodesk.Newtonsoft.Json;
+using Autodesk.Newtonsoft.Json.Linq;
+using Autodesk.DataExchange.Core.Interface;
+using Autodesk.DataExchange.Core.Models;
+
+namespace Autodesk.DataExchange.UI.Converters
+{
+    internal class DataExchangeConverter : JsonConverter<IDataExchange>
+    {
+        public override IDataExchange ReadJson(JsonReader reader, Type objectType, IDataExchange existingValue, bool hasExistingValue, JsonSerializer serializer)
+        {
+            var jsonObject = JObject.Load(reader);
+
+            // Remove the converter to avoid recursion
+            serializer.Converters.Remove(this);
+
+            // Create a new instance of DataExchange
+            var dataExchange = jsonObject.ToObject<Autodesk.DataExchange.Core.Models.DataExchange>(serializer);
+
+            return dataExchange;
+        }
+
+        public override void WriteJson(JsonWriter writer, IDataExchange value, JsonSerializer serializer)
+        {
+            // Use the default serializer for serialization
+            serializer.Serialize(writer, value);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Autodesk.DataExchange.UI.Core.Enums
+{
+    public enum MessageState
+    {
+        None,
+        Received,
+        Processed,
+    }
+}

@@ -1,0 +1,14 @@
+using Autodesk.DataExchange.UI.Messages.Interfaces;
+
+namespace Autodesk.DataExchange.UI.Messages.Requests;
+
+/// <summary>
+/// Request to retrieve the progress step events for a given operation.
+/// </summary>
+internal class GetProgressStepsRequest : BaseRequest
+{
+    /// <summary>
+    /// Name of the DataExchangeLibrary operation to query for progress step events.
+    /// </summary>
+    public string? Operation { get; set; }
+}

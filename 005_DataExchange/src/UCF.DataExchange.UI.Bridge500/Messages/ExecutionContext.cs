@@ -1,0 +1,18 @@
+namespace Autodesk.DataExchange.UI.Messages
+{
+    /// <summary>
+    /// How a consumer handles a message without blocking the WebSocket/main thread.
+    /// </summary>
+    internal enum ExecutionContext
+    {
+        /// <summary>
+        /// Handled automatically
+        /// </summary>
+        Main, 
+
+        /// <summary>
+        /// Delegated to a consumer.
+        /// </summary>
+        Background
+    }
+}

@@ -1,0 +1,6 @@
+namespace Autodesk.DataExchange.UI.ViewModels
+{
+    class BaseViewModel : Core.Notifiable
+    {
+    }
+}

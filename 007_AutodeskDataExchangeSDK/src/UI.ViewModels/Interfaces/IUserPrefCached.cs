@@ -1,0 +1,17 @@
+using System;
+
+namespace Autodesk.DataExchange.UI.ViewModels.Interfaces
+{
+    [Obsolete("This interface is deprecated and will be removed in v7.0. Use Autodesk.DataExchange.UI.Bridge instead. See migration guide: https://sdk-docs.example/en/docs/dx-sdk-beta/v6.2.0/developers_guide/overview/")]
+    public interface IUserPrefCached
+    {
+        #region public member methods
+
+        string GetUserPrefValue(string key, string userid);
+
+        void WriteSettinginUserPref(string key, string value, string userid);
+
+        #endregion
+
+    }
+}

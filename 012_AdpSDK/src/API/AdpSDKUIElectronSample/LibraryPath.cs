@@ -1,0 +1,5 @@
+namespace Autodesk {
+    static class LibraryPath {
+        public static string sLibraryPath = "";
+    }
+}

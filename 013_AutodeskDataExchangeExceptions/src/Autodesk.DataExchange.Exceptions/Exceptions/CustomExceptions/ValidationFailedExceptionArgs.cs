@@ -1,0 +1,12 @@
+namespace Autodesk.DataExchange.Exceptions.CustomExceptions
+{
+    /// <summary>
+    /// Context for exception message
+    /// </summary>
+    public enum ValidationContext 
+    { 
+        Create, 
+        Update, 
+        LoadLatest 
+    }
+}

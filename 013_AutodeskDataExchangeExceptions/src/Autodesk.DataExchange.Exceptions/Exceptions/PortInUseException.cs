@@ -1,0 +1,11 @@
+using System;
+
+namespace Autodesk.DataExchange.Exceptions
+{
+    public class PortInUseException : Exception
+    {
+        public PortInUseException(string message) : base(message)
+        {
+        }
+    }
+}

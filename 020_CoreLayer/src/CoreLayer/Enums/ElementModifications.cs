@@ -1,0 +1,25 @@
+using System;
+
+namespace Autodesk.DataExchange.Core.Enums
+{
+    /// <summary>
+    /// Enum to describe the type of modifications required on an element.
+    /// </summary>
+    [Flags]
+    public enum ElementModifications
+    {
+        /// <summary>
+        /// No Change to the element i.e. use the element as is.
+        /// </summary>
+        NoChange = 1 << 0,
+        /// <summary>
+        /// Set the modeling objects transformation data to the transforms 
+        /// defined on the element instance.
+        /// </summary>
+        Instance = 1 << 1,
+        /// <summary>
+        /// Obtain the geometry in the original model i.e. not normalized for buildings
+        /// </summary>
+        Design = 1 << 2
+    }
+}

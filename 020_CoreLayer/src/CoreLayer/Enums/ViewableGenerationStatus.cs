@@ -1,0 +1,25 @@
+namespace Autodesk.DataExchange.Core.Enums
+{
+    /// <summary>
+    /// ViewableGenerationStatus provide information about the status of generation for viewable using <see cref="Interface.IExchange"/>.
+    /// </summary>
+    public enum ViewableGenerationStatus
+    {
+        /// <summary>
+        /// Should be used when there is no viewable.
+        /// </summary>
+        None,
+        /// <summary>
+        /// Should be used when the generation is in progress.
+        /// </summary>
+        Started,
+        /// <summary>
+        /// Should be used when the generation is completed.
+        /// </summary>
+        Completed,
+        /// <summary>
+        /// Should be used when the generation is either NOT started or not completed.
+        /// </summary>
+        Failed
+    }
+}

@@ -1,0 +1,23 @@
+namespace Autodesk.DataExchange.Core.Models
+{
+    /// <summary>
+    /// Application mode to define the use of library.
+    /// </summary>
+    public enum ApplicationMode
+    {
+        /// <summary>
+        /// Application mode for only reading exchanges.
+        /// </summary>
+        ReadOnly = 1,
+        
+        /// <summary>
+        /// Application mode for creating exchange only.
+        /// </summary>
+        WriteOnly = 2,
+
+        /// <summary>
+        /// Application mode for both create and read.
+        /// </summary>
+        ReadWrite = 3
+    }
+}

@@ -1,0 +1,9 @@
+using System.Net.Http;
+
+namespace Autodesk.DataExchange.Core.Interface
+{
+    public interface IFeatureFlagController
+    {
+        bool GetFlagStatus(string flagName, string region);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Autodesk.DataExchange.SchemaObjects.Base
+{
+    internal class BaseGroup
+    {
+        public string Name { get; set; } = "Other";
+    }
+}

@@ -1,0 +1,9 @@
+namespace Autodesk.DataExchange.Interface
+{
+    public interface IDesign
+    {
+        string Name { get; }
+
+        string ID { get; }
+    }
+}

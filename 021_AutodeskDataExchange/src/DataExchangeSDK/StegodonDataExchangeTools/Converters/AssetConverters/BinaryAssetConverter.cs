@@ -1,0 +1,35 @@
+using System;
+using Autodesk.DataExchange.OpenAPI;
+using Autodesk.DataExchange.Schemas;
+using Autodesk.DataExchange.SchemaObjects.Assets;
+using Autodesk.DataExchange.SchemaObjects.Components;
+using Autodesk.DataExchange.SchemaObjects.Identifiers;
+using Autodesk.DataExchange.Serializer.Adapters;
+using Autodesk.DataExchange.Serializer.Engine;
+using Autodesk.Newtonsoft.Json.Linq;
+
+namespace Autodesk.DataExchange.Converters.AssetConverters
+{
+    internal class BinaryAssetConverter : Converter
+    {
+        public BinaryAssetConverter(IServiceProvider serviceProvider) : base(serviceProvider)
+        {
+
+        }
+
+        public BinaryAsset Create(AssetResponse assetResponse)
+        {
+            if (assetResponse == null)
+            {
+                throw new ArgumentNullException(nameof(assetResponse));
+            }
+
+            var binaryAsset = new BinaryAsset();
+            return binaryAsset;
+        }
+
+        public void Update(BinaryAsset originalAsset, BinaryAsset updateAsset)
+        {
+        }
+    }
+}

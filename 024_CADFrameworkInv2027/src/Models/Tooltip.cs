@@ -1,0 +1,15 @@
+using System;
+
+namespace Inventor24CADUtility.Models
+{
+    public class TooltipAttribute
+        : Attribute
+    {
+        public string Text { get; }
+
+        public TooltipAttribute(string text)
+        {
+            this.Text = text;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Autodesk.Newtonsoft.Json;
+
+namespace Autodesk.DataExchange.Extensions.HostingProvider.Models
+{
+    class ExchangeSearchParent
+    {
+        [JsonProperty("data")]
+        public ExchangeSearchData Data { get; set; }
+
+        [JsonProperty("links")]
+        public Links Links { get; set; }
+    }
+}

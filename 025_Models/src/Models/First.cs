@@ -1,0 +1,10 @@
+using Autodesk.Newtonsoft.Json;
+
+namespace Autodesk.DataExchange.Extensions.HostingProvider.Models
+{
+    class First
+    {
+        [JsonProperty("href")]
+        public string Href { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using Autodesk.Newtonsoft.Json;
+
+namespace Autodesk.DataExchange.Extensions.HostingProvider.Models
+{
+    class Jsonapi
+    {
+        [JsonProperty("version")]
+        public string Version { get; set; }
+    }
+}

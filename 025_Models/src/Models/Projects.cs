@@ -1,0 +1,10 @@
+using Autodesk.Newtonsoft.Json;
+
+namespace Autodesk.DataExchange.Extensions.HostingProvider.Models
+{
+    class Projects
+    {
+        [JsonProperty("links")]
+        public Links Links { get; set; }
+    }
+}
