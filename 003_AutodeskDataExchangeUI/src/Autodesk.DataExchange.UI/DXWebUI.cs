@@ -4,7 +4,7 @@ using Autodesk.DataExchange.UI.ViewModels;
 using Autodesk.DataExchange.UI.ViewModels.Interface;
 using Autodesk.DataExchange.UI.ViewModels.Models;
 using Microsoft.Extensions.DependencyInjection;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -1,6 +1,6 @@
 using Autodesk.DataExchange.DataModels;
-using Autodesk.Newtonsoft.Json;
-using Autodesk.Newtonsoft.Json.Converters;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 using System;
 using System.Collections.Generic;
 using System.Linq;

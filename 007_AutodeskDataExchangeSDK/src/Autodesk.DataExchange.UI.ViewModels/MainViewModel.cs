@@ -14,7 +14,7 @@ using Autodesk.DataExchange.UI.Core;
 using Autodesk.DataExchange.UI.ViewModels.Commands;
 using Autodesk.DataExchange.UI.ViewModels.Extension;
 using Autodesk.DataExchange.UI.ViewModels.Interface;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Collections.Generic;

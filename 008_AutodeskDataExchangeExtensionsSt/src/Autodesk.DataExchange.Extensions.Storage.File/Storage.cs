@@ -4,8 +4,8 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using Autodesk.DataExchange.Core.Interface;
-using Autodesk.Newtonsoft.Json;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Environment = System.Environment;
 
 namespace Autodesk.DataExchange.Extensions.Storage.File

@@ -5,7 +5,7 @@ using Autodesk.Flex.Contracts.Extension.IvExtensibilityRequestClasses.RequestCla
 using Inventor;
 using Microsoft.Win32;
 using InventorConnector.CADFramework.Interfaces;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 using Attribute = Inventor.Attribute;
 using InventorConnector.Enum;
 

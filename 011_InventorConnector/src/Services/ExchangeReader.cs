@@ -1,5 +1,5 @@
 using Autodesk.DataExchange.Core.Helpers;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 using Inventor;
 using IvComponent = Autodesk.DataExchange.Core.Models.Component;
 using ComponentOccurrence = Inventor.ComponentOccurrence;

@@ -1,6 +1,6 @@
 namespace Autodesk.DataExchange.OpenAPI
 {
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "11.5.1.0 (Autodesk.Newtonsoft.Json v13.0.3.0)")]
+    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public enum SchemaPropertyContext
     {
 

@@ -1,7 +1,7 @@
 using Autodesk.DataExchange.Core;
 using Autodesk.DataExchange.Interface.DesignTranslator;
 using Autodesk.DesignTranslator;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Autodesk.DataExchange.DesignTranslator
 {

@@ -1,7 +1,7 @@
 using Autodesk.DataExchange.Core.Events;
 using Autodesk.DataExchange.Core.Interface;
 using Autodesk.DataExchange.Core.Models;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 using System.Net.Http.Headers;
 using System.Text;
 

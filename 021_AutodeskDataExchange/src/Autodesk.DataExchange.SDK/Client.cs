@@ -16,7 +16,7 @@ using Autodesk.DataExchange.SchemaObjects.Assets;
 using Autodesk.DataExchange.SchemaObjects.Relationships;
 using Autodesk.GeometryUtilities.MeshAPI;
 using Autodesk.GeometryUtilities.SDK;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -28,8 +28,8 @@ namespace Autodesk.DataExchange
     using Autodesk.GeometryUtilities.ConversionAPI;
     using Autodesk.GeometryUtilities.MeshAPI.Extensions;
     using Autodesk.GeometryUtilities.SDK;
-    using Autodesk.Newtonsoft.Json;
-    using Autodesk.Newtonsoft.Json.Linq;
+    using Newtonsoft.Json;
+    using Newtonsoft.Json.Linq;
     using DataExchangeIdentifier = Autodesk.DataExchange.Core.Models.DataExchangeIdentifier;
     using Logging = Autodesk.DataExchange.Extensions.Logging.File.FileLoggerFactory;
     using static Autodesk.DataExchange.Resiliency.Utility;

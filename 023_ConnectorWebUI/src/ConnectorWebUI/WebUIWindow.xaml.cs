@@ -14,7 +14,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Controls;
 using System.IO.Pipes;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Autodesk.DataExchange.UI.WebUI
 {

@@ -1,5 +1,5 @@
 using Autodesk.DataExchange.Extensions.HostingProvider.Models;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Autodesk.DataExchange.Extensions.HostingProvider.Models
 {

@@ -1,5 +1,5 @@
 using Autodesk.DataExchange.Extensions.HostingProvider.Models;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 using System.Collections.Generic;
 
 namespace Autodesk.DataExchange.Extensions.HostingProvider.Models

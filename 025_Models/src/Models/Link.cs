@@ -1,4 +1,4 @@
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Autodesk.DataExchange.Extensions.HostingProvider.Models
 {

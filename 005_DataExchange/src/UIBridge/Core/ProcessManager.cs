@@ -1,8 +1,8 @@
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 using System.Diagnostics;
 using Autodesk.DataExchange.UI.Core.Interfaces;
 using Autodesk.DataExchange.UI.Utilities;
-using Autodesk.Newtonsoft.Json.Serialization;
+using Newtonsoft.Json.Serialization;
 
 namespace Autodesk.DataExchange.UI.Core
 {

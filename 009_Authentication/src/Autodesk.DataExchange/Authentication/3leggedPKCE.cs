@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 using Autodesk.DataExchange.Core.Interface;
 using Autodesk.DataExchange.Exceptions;
 using Autodesk.DataExchange.Resiliency;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Autodesk.DataExchange.Authentication
 {

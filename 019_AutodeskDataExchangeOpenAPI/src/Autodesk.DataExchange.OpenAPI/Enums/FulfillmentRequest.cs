@@ -5,16 +5,16 @@ namespace Autodesk.DataExchange.OpenAPI
     /// <summary>
     /// Request model for fulfillment API
     /// </summary>
-    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "11.5.1.0 (Autodesk.Newtonsoft.Json v13.0.3.0)")]
+    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public class FulfillmentRequest
     {
         /// <summary>
         /// url of the file version to fetch from URN
         /// </summary>
-        [Autodesk.Newtonsoft.Json.JsonProperty(
+        [Newtonsoft.Json.JsonProperty(
                 "sourceFileVersionUrn",
-                Required = Autodesk.Newtonsoft.Json.Required.DisallowNull,
-                NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore
+                Required = Newtonsoft.Json.Required.DisallowNull,
+                NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore
             )
         ]
         public string SourceFileVersionUrn { get; set; } = default!;
@@ -22,18 +22,18 @@ namespace Autodesk.DataExchange.OpenAPI
         /// <summary>
         /// Order in which to extract the resources
         /// </summary>
-        [Autodesk.Newtonsoft.Json.JsonProperty(
+        [Newtonsoft.Json.JsonProperty(
                 "executionOrder",
-                Required = Autodesk.Newtonsoft.Json.Required.DisallowNull,
-                NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore
+                Required = Newtonsoft.Json.Required.DisallowNull,
+                NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore
             )
         ]
-        [Autodesk.Newtonsoft.Json.JsonConverter(typeof(Autodesk.Newtonsoft.Json.Converters.StringEnumConverter))]
+        [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
         public FulfillmentRequestExecutionOrder ExecutionOrder { get; set; }
 
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties = new System.Collections.Generic.Dictionary<string, object>();
 
-        [Autodesk.Newtonsoft.Json.JsonExtensionData]
+        [Newtonsoft.Json.JsonExtensionData]
         public System.Collections.Generic.IDictionary<string, object> AdditionalProperties
         {
             get { return _additionalProperties; }

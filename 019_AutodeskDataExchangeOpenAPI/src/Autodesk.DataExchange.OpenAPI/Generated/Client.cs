@@ -10,27 +10,27 @@
 
 namespace Autodesk.DataExchange.OpenAPI
 {
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Autodesk.Newtonsoft.Json v13.0.3.0)")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public class BinaryDownloadResponseItem 
     {
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("id", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("id", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string Id { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("revisionId", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("revisionId", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string RevisionId { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("downloadUrl", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("downloadUrl", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string DownloadUrl { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("status", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("status", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string Status { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("reason", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("reason", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string Reason { get; set; }
         
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties = new System.Collections.Generic.Dictionary<string, object>();
         
-        [Autodesk.Newtonsoft.Json.JsonExtensionDataAttribute]
+        [Newtonsoft.Json.JsonExtensionDataAttribute]
         public System.Collections.Generic.IDictionary<string, object> AdditionalProperties
         {
             get { return _additionalProperties; }
@@ -39,18 +39,18 @@ namespace Autodesk.DataExchange.OpenAPI
     
     }
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Autodesk.Newtonsoft.Json v13.0.3.0)")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public class PaginatedParameterResponse 
     {
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("nextLink", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("nextLink", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string NextLink { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("value", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("value", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public System.Collections.Generic.ICollection<ParameterResponse> Value { get; set; }
         
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties = new System.Collections.Generic.Dictionary<string, object>();
         
-        [Autodesk.Newtonsoft.Json.JsonExtensionDataAttribute]
+        [Newtonsoft.Json.JsonExtensionDataAttribute]
         public System.Collections.Generic.IDictionary<string, object> AdditionalProperties
         {
             get { return _additionalProperties; }
@@ -59,30 +59,30 @@ namespace Autodesk.DataExchange.OpenAPI
     
     }
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Autodesk.Newtonsoft.Json v13.0.3.0)")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public class ParameterResponse 
     {
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("id", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("id", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string Id { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("type", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("type", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string Type { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("name", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("name", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string Name { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("description", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("description", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string Description { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("spec", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("spec", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string Spec { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("storageUnit", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("storageUnit", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string StorageUnit { get; set; }
         
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties = new System.Collections.Generic.Dictionary<string, object>();
         
-        [Autodesk.Newtonsoft.Json.JsonExtensionDataAttribute]
+        [Newtonsoft.Json.JsonExtensionDataAttribute]
         public System.Collections.Generic.IDictionary<string, object> AdditionalProperties
         {
             get { return _additionalProperties; }
@@ -91,21 +91,21 @@ namespace Autodesk.DataExchange.OpenAPI
     
     }
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Autodesk.Newtonsoft.Json v13.0.3.0)")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public class PaginatedSpaceResponse 
     {
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("pagination", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("pagination", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public Pagination Pagination { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("results", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("results", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public System.Collections.Generic.ICollection<SpaceResponse> Results { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("root", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("root", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string Root { get; set; }
         
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties = new System.Collections.Generic.Dictionary<string, object>();
         
-        [Autodesk.Newtonsoft.Json.JsonExtensionDataAttribute]
+        [Newtonsoft.Json.JsonExtensionDataAttribute]
         public System.Collections.Generic.IDictionary<string, object> AdditionalProperties
         {
             get { return _additionalProperties; }
@@ -114,36 +114,36 @@ namespace Autodesk.DataExchange.OpenAPI
     
     }
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Autodesk.Newtonsoft.Json v13.0.3.0)")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public class SnapshotResponse 
     {
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("createdBy", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("createdBy", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public AuditEntity CreatedBy { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("lastModifiedBy", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("lastModifiedBy", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public AuditEntity LastModifiedBy { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("id", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("id", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string Id { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("type", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("type", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string Type { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("attributes", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("attributes", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public AttributeResponse Attributes { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("components", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("components", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public ComponentEntityResponse Components { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("revisionId", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("revisionId", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string RevisionId { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("deleted", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("deleted", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public bool Deleted { get; set; }
         
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties = new System.Collections.Generic.Dictionary<string, object>();
         
-        [Autodesk.Newtonsoft.Json.JsonExtensionDataAttribute]
+        [Newtonsoft.Json.JsonExtensionDataAttribute]
         public System.Collections.Generic.IDictionary<string, object> AdditionalProperties
         {
             get { return _additionalProperties; }
@@ -152,15 +152,15 @@ namespace Autodesk.DataExchange.OpenAPI
     
     }
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Autodesk.Newtonsoft.Json v13.0.3.0)")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public class ChangeSet 
     {
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("splitTypeId", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("splitTypeId", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public SplitTypeId SplitTypeId { get; set; }
         
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties = new System.Collections.Generic.Dictionary<string, object>();
         
-        [Autodesk.Newtonsoft.Json.JsonExtensionDataAttribute]
+        [Newtonsoft.Json.JsonExtensionDataAttribute]
         public System.Collections.Generic.IDictionary<string, object> AdditionalProperties
         {
             get { return _additionalProperties; }
@@ -169,21 +169,21 @@ namespace Autodesk.DataExchange.OpenAPI
     
     }
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Autodesk.Newtonsoft.Json v13.0.3.0)")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public class PaginatedRevisionResponse 
     {
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("pagination", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("pagination", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public Pagination Pagination { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("results", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("results", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public System.Collections.Generic.ICollection<RevisionResponse> Results { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("root", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("root", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string Root { get; set; }
         
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties = new System.Collections.Generic.Dictionary<string, object>();
         
-        [Autodesk.Newtonsoft.Json.JsonExtensionDataAttribute]
+        [Newtonsoft.Json.JsonExtensionDataAttribute]
         public System.Collections.Generic.IDictionary<string, object> AdditionalProperties
         {
             get { return _additionalProperties; }
@@ -192,45 +192,45 @@ namespace Autodesk.DataExchange.OpenAPI
     
     }
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Autodesk.Newtonsoft.Json v13.0.3.0)")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public class RevisionResponse 
     {
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("createdBy", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("createdBy", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public AuditEntity CreatedBy { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("lastModifiedBy", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("lastModifiedBy", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public AuditEntity LastModifiedBy { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("revisionId", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("revisionId", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string RevisionId { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("attributeChanged", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("attributeChanged", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public bool AttributeChanged { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("attributeChangeSet", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("attributeChangeSet", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public System.Collections.Generic.ICollection<AttributeResponse> AttributeChangeSet { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("resourceId", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("resourceId", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string ResourceId { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("changeTime", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("changeTime", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public System.DateTimeOffset ChangeTime { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("componentChanged", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("componentChanged", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public bool ComponentChanged { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("componentChangeSet", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("componentChangeSet", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public ChangeSet ComponentChangeSet { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("permissionChanged", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("permissionChanged", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public bool PermissionChanged { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("permissionChangeSet", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("permissionChangeSet", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public ChangeSet PermissionChangeSet { get; set; }
         
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties = new System.Collections.Generic.Dictionary<string, object>();
         
-        [Autodesk.Newtonsoft.Json.JsonExtensionDataAttribute]
+        [Newtonsoft.Json.JsonExtensionDataAttribute]
         public System.Collections.Generic.IDictionary<string, object> AdditionalProperties
         {
             get { return _additionalProperties; }
@@ -239,15 +239,15 @@ namespace Autodesk.DataExchange.OpenAPI
     
     }
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Autodesk.Newtonsoft.Json v13.0.3.0)")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public class SplitTypeId 
     {
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("enum", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("enum", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public bool Enum { get; set; }
         
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties = new System.Collections.Generic.Dictionary<string, object>();
         
-        [Autodesk.Newtonsoft.Json.JsonExtensionDataAttribute]
+        [Newtonsoft.Json.JsonExtensionDataAttribute]
         public System.Collections.Generic.IDictionary<string, object> AdditionalProperties
         {
             get { return _additionalProperties; }
@@ -256,21 +256,21 @@ namespace Autodesk.DataExchange.OpenAPI
     
     }
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Autodesk.Newtonsoft.Json v13.0.3.0)")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public class PaginatedRelationshipResponse 
     {
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("pagination", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("pagination", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public Pagination Pagination { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("results", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("results", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public System.Collections.Generic.ICollection<RelationshipResponse> Results { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("root", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("root", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string Root { get; set; }
         
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties = new System.Collections.Generic.Dictionary<string, object>();
         
-        [Autodesk.Newtonsoft.Json.JsonExtensionDataAttribute]
+        [Newtonsoft.Json.JsonExtensionDataAttribute]
         public System.Collections.Generic.IDictionary<string, object> AdditionalProperties
         {
             get { return _additionalProperties; }
@@ -279,21 +279,21 @@ namespace Autodesk.DataExchange.OpenAPI
     
     }
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Autodesk.Newtonsoft.Json v13.0.3.0)")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public class PaginatedSyncUrlResponse 
     {
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("pagination", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("pagination", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public Pagination Pagination { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("results", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("results", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public System.Collections.Generic.ICollection<SyncUrlResponse> Results { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("root", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("root", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string Root { get; set; }
         
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties = new System.Collections.Generic.Dictionary<string, object>();
         
-        [Autodesk.Newtonsoft.Json.JsonExtensionDataAttribute]
+        [Newtonsoft.Json.JsonExtensionDataAttribute]
         public System.Collections.Generic.IDictionary<string, object> AdditionalProperties
         {
             get { return _additionalProperties; }
@@ -302,15 +302,15 @@ namespace Autodesk.DataExchange.OpenAPI
     
     }
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Autodesk.Newtonsoft.Json v13.0.3.0)")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public class SyncUrlResponse 
     {
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("url", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("url", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string Url { get; set; }
         
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties = new System.Collections.Generic.Dictionary<string, object>();
         
-        [Autodesk.Newtonsoft.Json.JsonExtensionDataAttribute]
+        [Newtonsoft.Json.JsonExtensionDataAttribute]
         public System.Collections.Generic.IDictionary<string, object> AdditionalProperties
         {
             get { return _additionalProperties; }
@@ -319,21 +319,21 @@ namespace Autodesk.DataExchange.OpenAPI
     
     }
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Autodesk.Newtonsoft.Json v13.0.3.0)")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public class PaginatedAssetResponse 
     {
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("pagination", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("pagination", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public Pagination Pagination { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("results", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("results", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public System.Collections.Generic.ICollection<AssetResponse> Results { get; set; }
         
-        [Autodesk.Newtonsoft.Json.JsonPropertyAttribute("root", Required = Autodesk.Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Autodesk.Newtonsoft.Json.NullValueHandling.Ignore)]
+        [Newtonsoft.Json.JsonPropertyAttribute("root", Required = Newtonsoft.Json.Required.DisallowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public string Root { get; set; }
         
         private System.Collections.Generic.IDictionary<string, object> _additionalProperties = new System.Collections.Generic.Dictionary<string, object>();
         
-        [Autodesk.Newtonsoft.Json.JsonExtensionDataAttribute]
+        [Newtonsoft.Json.JsonExtensionDataAttribute]
         public System.Collections.Generic.IDictionary<string, object> AdditionalProperties
         {
             get { return _additionalProperties; }
@@ -342,7 +342,7 @@ namespace Autodesk.DataExchange.OpenAPI
     
     }
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Autodesk.Newtonsoft.Json v13.0.3.0)")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public enum AssetResponseOperation
     {
         [System.Runtime.Serialization.EnumMember(Value = @"INSERT")]
@@ -353,7 +353,7 @@ namespace Autodesk.DataExchange.OpenAPI
         REMOVE = 2,
     }
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Autodesk.Newtonsoft.Json v13.0.3.0)")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public enum AttributeRequestOperation
     {
         [System.Runtime.Serialization.EnumMember(Value = @"INSERT")]
@@ -364,7 +364,7 @@ namespace Autodesk.DataExchange.OpenAPI
         REMOVE = 2,
     }
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Autodesk.Newtonsoft.Json v13.0.3.0)")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public enum BinaryUploadRequestItemType
     {
         [System.Runtime.Serialization.EnumMember(Value = @"single")]
@@ -373,14 +373,14 @@ namespace Autodesk.DataExchange.OpenAPI
         Pack = 1,
     }
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Autodesk.Newtonsoft.Json v13.0.3.0)")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public enum CreateExchangeRequestType
     {
         [System.Runtime.Serialization.EnumMember(Value = @"autodesk.data:exchange.space-1.0.0")]
         Autodesk_fdxSpace_exchangecontainer1_0_0 = 0,
     }
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Autodesk.Newtonsoft.Json v13.0.3.0)")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public enum FulfillmentRequestExecutionOrder
     {
         [System.Runtime.Serialization.EnumMember(Value = @"REMOVE_FIRST")]

@@ -4,7 +4,7 @@ namespace Autodesk.DataExchange.Converters.RelationshipConverters
     using System;
     using Autodesk.DataExchange.OpenAPI;
     using Autodesk.DataExchange.SchemaObjects.Relationships;
-    using Autodesk.Newtonsoft.Json;
+    using Newtonsoft.Json;
     using Microsoft.Extensions.DependencyInjection;
 
     /// <summary>

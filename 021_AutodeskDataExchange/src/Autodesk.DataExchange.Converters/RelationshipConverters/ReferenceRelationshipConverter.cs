@@ -4,8 +4,8 @@ namespace Autodesk.DataExchange.Converters.RelationshipConverters
     using Autodesk.DataExchange.OpenAPI;
     using Autodesk.DataExchange.SchemaObjects.Components;
     using Autodesk.DataExchange.SchemaObjects.Relationships;
-    using Autodesk.Newtonsoft.Json;
-    using Autodesk.Newtonsoft.Json.Linq;
+    using Newtonsoft.Json;
+    using Newtonsoft.Json.Linq;
     using Microsoft.Extensions.DependencyInjection;
 
     /// <summary>

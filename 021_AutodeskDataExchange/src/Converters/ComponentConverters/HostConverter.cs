@@ -2,8 +2,8 @@ using System;
 using Autodesk.DataExchange.Core;
 using Autodesk.DataExchange.OpenAPI;
 using Autodesk.DataExchange.SchemaObjects.Components;
-using Autodesk.Newtonsoft.Json;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace Autodesk.DataExchange.Converters.ComponentConverters
 {

@@ -1,5 +1,5 @@
 using Autodesk.GeometryPrimitives.Data;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Autodesk.DataExchange.Converters.ComponentConverters
 {

@@ -6,8 +6,8 @@ using Autodesk.DataExchange.Converters.Utils;
 using Autodesk.DataExchange.Core.Logger;
 using Autodesk.DataExchange.SchemaObjects.Base;
 using Autodesk.DataExchange.SchemaObjects.Components;
-using Autodesk.Newtonsoft.Json;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace Autodesk.DataExchange.Converters.ComponentConverters;
 

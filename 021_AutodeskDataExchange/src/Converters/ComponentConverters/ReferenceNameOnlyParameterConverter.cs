@@ -5,8 +5,8 @@ using System.Threading.Tasks;
 using Autodesk.DataExchange.Converters.Utils;
 using Autodesk.DataExchange.Core.Logger;
 using Autodesk.DataExchange.SchemaObjects.Components;
-using Autodesk.Newtonsoft.Json;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace Autodesk.DataExchange.Converters.ComponentConverters;
 

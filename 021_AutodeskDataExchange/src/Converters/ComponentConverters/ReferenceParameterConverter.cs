@@ -4,8 +4,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using Autodesk.DataExchange.Converters.Utils;
 using Autodesk.DataExchange.SchemaObjects.Components;
-using Autodesk.Newtonsoft.Json;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Autodesk.DataExchange.Core.Logger;
 
 namespace Autodesk.DataExchange.Converters.ComponentConverters;

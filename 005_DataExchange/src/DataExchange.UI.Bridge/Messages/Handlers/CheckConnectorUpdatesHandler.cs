@@ -9,7 +9,7 @@ using Autodesk.DataExchange.UI.Core.Interfaces;
 using Autodesk.DataExchange.UI.Messages.Interfaces;
 using Autodesk.DataExchange.UI.Messages.Requests;
 using Autodesk.DataExchange.UI.Messages.Responses;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Autodesk.DataExchange.UI.Messages.Handlers
 {

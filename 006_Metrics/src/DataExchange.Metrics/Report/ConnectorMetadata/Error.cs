@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Autodesk.DataExchange.Insights.SessionManager
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Autodesk.DataExchange.Metrics.SkippedElements;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Autodesk.DataExchange.Insights.SessionManager
 {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Autodesk.DataExchange.Insights.SessionManager
 {

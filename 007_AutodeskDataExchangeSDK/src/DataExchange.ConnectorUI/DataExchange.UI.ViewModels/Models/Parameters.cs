@@ -1,4 +1,4 @@
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Windows;

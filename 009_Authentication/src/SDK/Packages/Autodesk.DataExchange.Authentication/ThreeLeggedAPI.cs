@@ -12,7 +12,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Autodesk.DataExchange.Exceptions;
 using Autodesk.DataExchange.Resiliency;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Autodesk.DataExchange.Authentication
 {

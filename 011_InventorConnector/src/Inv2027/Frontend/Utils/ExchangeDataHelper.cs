@@ -13,7 +13,7 @@ namespace InvAddIn.UserData
     using Autodesk.DataExchange.OpenAPI;
     using Autodesk.DataExchange.SchemaObjects.Assets;
     using Autodesk.DataExchange.SchemaObjects.Components;
-    using Autodesk.Newtonsoft.Json.Linq;
+    using Newtonsoft.Json.Linq;
     using InventorConnector2027;
 
     /// <summary>

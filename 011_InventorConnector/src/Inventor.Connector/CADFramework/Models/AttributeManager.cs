@@ -115,7 +115,7 @@ namespace InventorConnector.CADFramework.Models
                     exchange.IsExchangeVisible.ToString());
                 if (exchange.ExchangeImportDetails != null)
                 {
-                    string jsonValue = Autodesk.Newtonsoft.Json.JsonConvert.SerializeObject(exchange.ExchangeImportDetails);
+                    string jsonValue = Newtonsoft.Json.JsonConvert.SerializeObject(exchange.ExchangeImportDetails);
                     attributeSets[iSetNo].Add(Constants.exchangeImportDetails, ValueTypeEnum.kStringType, jsonValue);
                 }
             }
@@ -175,7 +175,7 @@ namespace InventorConnector.CADFramework.Models
             // Add ExchangeImportDetails if present
             if (exchange.ExchangeImportDetails != null)
             {
-                string jsonValue = Autodesk.Newtonsoft.Json.JsonConvert.SerializeObject(exchange.ExchangeImportDetails);
+                string jsonValue = Newtonsoft.Json.JsonConvert.SerializeObject(exchange.ExchangeImportDetails);
                 attributeSets[iSetNum].Add(Constants.exchangeImportDetails, ValueTypeEnum.kStringType, jsonValue);
             }
 

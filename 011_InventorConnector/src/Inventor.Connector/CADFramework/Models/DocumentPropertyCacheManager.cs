@@ -79,7 +79,7 @@ namespace InventorConnector.CADFramework.Models
                 result[docEntry.Key] = fileUrnDict;
             }
 
-            return Autodesk.Newtonsoft.Json.JsonConvert.SerializeObject(result);
+            return Newtonsoft.Json.JsonConvert.SerializeObject(result);
         }
 
         public IEnumerable<string> GetPersistentCacheFileUrns(string documentName)
@@ -105,7 +105,7 @@ namespace InventorConnector.CADFramework.Models
         /// </summary>
         public void RestoreFromSerialized(string json)
         {
-            var dict = Autodesk.Newtonsoft.Json.JsonConvert.DeserializeObject<
+            var dict = Newtonsoft.Json.JsonConvert.DeserializeObject<
                 Dictionary<string, Dictionary<string, Dictionary<string, Dictionary<string, string>>>>>(json)
                 .SelectMany(d => d.Value)
                 .SelectMany(fileUrnEntry => fileUrnEntry.Value)

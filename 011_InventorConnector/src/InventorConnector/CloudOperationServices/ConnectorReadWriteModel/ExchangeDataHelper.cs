@@ -4,7 +4,7 @@ using Autodesk.DataExchange.Models;
 using Autodesk.DataExchange.OpenAPI;
 using Autodesk.DataExchange.SchemaObjects.Assets;
 using Autodesk.DataExchange.SchemaObjects.Relationships;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -5,7 +5,7 @@ using Autodesk.DataExchange.Interface;
 using Autodesk.DataExchange.SchemaObjects.Components;
 using Autodesk.DataExchange.SchemaObjects.Geometry;
 using Autodesk.DataExchange.Services;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Linq;
 using System.Text;

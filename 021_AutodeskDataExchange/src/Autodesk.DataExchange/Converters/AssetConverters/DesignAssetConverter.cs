@@ -4,7 +4,7 @@ using Autodesk.DataExchange.SchemaObjects;
 using Autodesk.DataExchange.SchemaObjects.Assets;
 using Autodesk.DataExchange.SchemaObjects.Components;
 using Autodesk.DataExchange.SchemaObjects.Units;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

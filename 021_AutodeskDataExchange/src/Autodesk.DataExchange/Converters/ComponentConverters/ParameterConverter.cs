@@ -3,8 +3,8 @@ namespace Autodesk.DataExchange.Converters.ComponentConverters
     using Autodesk.DataExchange.Converters.Utils;
     using Autodesk.DataExchange.Schemas;
     using Autodesk.DataExchange.SchemaObjects.Components;
-    using Autodesk.Newtonsoft.Json;
-    using Autodesk.Newtonsoft.Json.Linq;
+    using Newtonsoft.Json;
+    using Newtonsoft.Json.Linq;
     using System;
     using System.Collections.Generic;
     using System.Linq;

@@ -1,7 +1,7 @@
 using System;
 using System.Reflection;
 using Autodesk.DataExchange.Converters.Utils;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Autodesk.DataExchange.Converters.DynamicConverter
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Autodesk.DataExchange.Converters.Utils;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Autodesk.DataExchange.Converters.DynamicConverter
 {

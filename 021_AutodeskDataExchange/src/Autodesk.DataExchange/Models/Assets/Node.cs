@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.DataExchange.Exceptions.CustomExceptions;
 using Autodesk.DataExchange.SchemaObjects.Relationships;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Autodesk.DataExchange.SchemaObjects.Assets
 {

@@ -1,7 +1,7 @@
 using Autodesk.DataExchange.SchemaObjects.Components;
 using Autodesk.DataExchange.SchemaObjects.Parameters;
 using Autodesk.DataExchange.SchemaObjects.Units;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Autodesk.DataExchange.SchemaObjects.Assets
 {

@@ -1,6 +1,6 @@
 using Autodesk.DataExchange.SchemaObjects.Base;
 using Autodesk.DataExchange.SchemaObjects.Geometry;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Autodesk.DataExchange.SchemaObjects.Components
 {

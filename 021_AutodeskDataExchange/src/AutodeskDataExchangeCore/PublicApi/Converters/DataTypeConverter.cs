@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Autodesk.DataExchange.Converters;
 

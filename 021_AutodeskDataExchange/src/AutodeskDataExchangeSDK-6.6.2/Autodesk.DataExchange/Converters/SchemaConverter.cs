@@ -1,7 +1,7 @@
 using Autodesk.DataExchange.Core.Constants;
 using Autodesk.DataExchange.OpenAPI;
 using Autodesk.DataExchange.Schemas.Models;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 

@@ -1,6 +1,6 @@
 using System.Threading.Tasks;
 using Autodesk.DataExchange.SchemaObjects.Assets;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Autodesk.DataExchange.Interface
 {

@@ -1,7 +1,7 @@
 using Autodesk.DataExchange.SchemaObjects.Base;
 using Autodesk.DataExchange.SchemaObjects.Components;
-using Autodesk.Newtonsoft.Json;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace Autodesk.DataExchange.SchemaObjects.Geometry
 {

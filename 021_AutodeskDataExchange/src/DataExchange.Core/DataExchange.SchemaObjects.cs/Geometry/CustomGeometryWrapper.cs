@@ -2,7 +2,7 @@ using System;
 using Autodesk.DataExchange.Core.Enums;
 using Autodesk.DataExchange.Exceptions;
 using Autodesk.DataExchange.SchemaObjects.Components;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Autodesk.DataExchange.SchemaObjects.Geometry
 {

@@ -1,6 +1,6 @@
 using System;
 using Autodesk.DataExchange.Core.Enums;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Autodesk.DataExchange.SchemaObjects.Geometry
 {

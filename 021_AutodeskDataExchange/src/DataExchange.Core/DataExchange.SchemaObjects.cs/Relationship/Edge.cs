@@ -1,5 +1,5 @@
 using System;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Autodesk.DataExchange.SchemaObjects.Relationships
 {

@@ -1,5 +1,5 @@
 using Autodesk.DataExchange.UI.HostEvents;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Autodesk.DataExchange.UI.HostEvents
 {

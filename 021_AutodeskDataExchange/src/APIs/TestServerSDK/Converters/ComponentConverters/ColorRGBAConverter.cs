@@ -1,5 +1,5 @@
 using Autodesk.DataExchange.SchemaObjects.Components;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Linq;
 using System;
 
 namespace Autodesk.DataExchange.Converters.ComponentConverters

@@ -2,7 +2,7 @@ using System;
 using Autodesk.DataExchange.Core.Extensions.UtilityExtension;
 using Autodesk.DataExchange.Diagnostics;
 using Autodesk.GeometryPrimitives.IO;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Autodesk.DataExchange.Converters.ComponentConverters
 {

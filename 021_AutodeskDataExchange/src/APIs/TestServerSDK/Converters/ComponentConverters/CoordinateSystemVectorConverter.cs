@@ -1,7 +1,7 @@
 using Autodesk.DataExchange.Diagnostics;
 using Autodesk.DataExchange.SchemaObjects.Components;
 using Autodesk.GeometryPrimitives.Data;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Linq;
 using System;
 
 namespace Autodesk.DataExchange.Converters.ComponentConverters

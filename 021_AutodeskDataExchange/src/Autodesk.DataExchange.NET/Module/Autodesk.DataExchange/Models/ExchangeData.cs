@@ -11,7 +11,7 @@ using Autodesk.DataExchange.Utilities;
 using Autodesk.DataExchange.Interface;
 using Autodesk.DataExchange.Core.Models;
 using Autodesk.GeometryUtilities.MeshAPI;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 using Microsoft.Extensions.DependencyInjection;
 using Autodesk.DataExchange.Schemas.Models;
 

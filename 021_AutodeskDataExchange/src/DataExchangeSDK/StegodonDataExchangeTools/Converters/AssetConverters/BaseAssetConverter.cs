@@ -14,7 +14,7 @@ using Autodesk.DataExchange.SchemaObjects.Identifiers;
 using Autodesk.DataExchange.SchemaObjects.Path;
 using Autodesk.DataExchange.Serializer.Adapters;
 using Autodesk.DataExchange.Serializer.Engine;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Constant = Autodesk.DataExchange.Schemas.Models.Constant;
 
 namespace Autodesk.DataExchange.Converters.AssetConverters

@@ -6,7 +6,7 @@ using Autodesk.DataExchange.SchemaObjects.Components;
 using Autodesk.DataExchange.SchemaObjects.Identifiers;
 using Autodesk.DataExchange.Serializer.Adapters;
 using Autodesk.DataExchange.Serializer.Engine;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Autodesk.DataExchange.Converters.AssetConverters
 {

@@ -1,7 +1,7 @@
 using System;
 using Autodesk.DataExchange.OpenAPI;
 using Autodesk.DataExchange.SchemaObjects.Components;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Autodesk.DataExchange.Converters.ComponentConverters
 {

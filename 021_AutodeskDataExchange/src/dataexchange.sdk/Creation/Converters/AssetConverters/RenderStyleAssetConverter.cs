@@ -1,7 +1,7 @@
 using Autodesk.DataExchange.Converters.ComponentConverters;
 using Autodesk.DataExchange.OpenAPI;
 using Autodesk.DataExchange.SchemaObjects.Assets;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 

@@ -1,7 +1,7 @@
 using Autodesk.DataExchange.UI.CustomForm.Enums;
 using Autodesk.DataExchange.UI.CustomForm.Interfaces;
-using Autodesk.Newtonsoft.Json;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace Autodesk.DataExchange.UI.CustomForm.Descriptors
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Autodesk.Newtonsoft.Json;
+using Newtonsoft.Json;
 
 namespace Autodesk.DataExchange.Core.Models
 {

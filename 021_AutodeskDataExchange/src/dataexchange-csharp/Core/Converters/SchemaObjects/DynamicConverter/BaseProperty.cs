@@ -1,5 +1,5 @@
 using System;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Linq;
 using System.Reflection;
 
 namespace Autodesk.DataExchange.Converters.DynamicConverter

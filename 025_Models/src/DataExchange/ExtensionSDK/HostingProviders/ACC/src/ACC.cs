@@ -7,7 +7,7 @@ namespace Autodesk.DataExchange.Extensions.HostingProvider
     using Autodesk.DataExchange.Extensions.HostingProvider.Enums;
     using Autodesk.DataExchange.Extensions.HostingProvider.Interface;
     using Autodesk.DataExchange.Extensions.HostingProvider.Models;
-    using Autodesk.Newtonsoft.Json;
+    using Newtonsoft.Json;
     using System;
     using System.Collections.Generic;
     using System.Drawing;

@@ -1,7 +1,7 @@
 using Autodesk.DataExchange.UI.Messages.Interfaces;
 using Autodesk.DataExchange.UI.Messages.Requests;
-using Autodesk.Newtonsoft.Json;
-using Autodesk.Newtonsoft.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 

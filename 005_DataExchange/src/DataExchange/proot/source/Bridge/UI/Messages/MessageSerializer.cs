@@ -1,8 +1,8 @@
 using Autodesk.DataExchange.Resources;
 using Autodesk.DataExchange.UI.CustomForm.Descriptors;
 using Autodesk.DataExchange.UI.Converters;
-using Autodesk.Newtonsoft.Json;
-using Autodesk.Newtonsoft.Json.Serialization;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 using System;
 using System.Text;
 using Autodesk.DataExchange.UI.Messages.Interfaces;
