@@ -338,7 +338,7 @@ namespace Autodesk.CalvoRia
             set { Add(key, value); }
         }
 
-        public static T GetObjectForType<T>(dynamic obj)
+        public static T GetObjectForType<T>(object obj)
         {
             try
             {

@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
-using Autodesk.CalvoRia.Logger.Library;
-using Autodesk.CalvoRia.Common.Library;
-using Autodesk.AdpSchemaSDK.Facets;
-using PI;
-using Autodesk.AdpSchemaSDK.Filters;
 
 namespace Autodesk.CalvoRia.Facets
 {

@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
-using Autodesk.CalvoRia.Logger.Library;
-using Autodesk.CalvoRia.Common.Library;
-using Autodesk.AdpSchemaSDK.Facets;
-using Autodesk.AdpSchemaSDK.Filters;
-using PI;
 
 namespace Autodesk.CalvoRia.Facets
 {

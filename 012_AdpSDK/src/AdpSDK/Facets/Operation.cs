@@ -2,12 +2,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using System.Text.Json;
-using Autodesk.CalvoRia.Logger.Library;
-using Autodesk.CalvoRia.Common.Library;
-using Autodesk.AdpSchemaSDK.Facets;
-using Autodesk.AdpSchemaSDK.Filters;
 using System.ComponentModel;
-using PI;
 
 namespace Autodesk.CalvoRia.Facets
 {

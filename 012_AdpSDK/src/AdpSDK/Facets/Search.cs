@@ -1,9 +1,4 @@
 using System.Text.Json;
-using Autodesk.CalvoRia.Logger.Library;
-using Autodesk.CalvoRia.Common.Library;
-using Autodesk.AdpSchemaSDK.Facets;
-using PI;
-using Autodesk.AdpSchemaSDK.Filters;
 
 namespace Autodesk.CalvoRia.Facets
 {

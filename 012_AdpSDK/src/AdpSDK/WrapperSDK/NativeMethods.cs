@@ -1,8 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using Autodesk.CalvoRia.Logger.Library;
-using static Autodesk.CalvoRia.Logger.Library.Log.LoggingChannels;
-using Autodesk.CalvoRia.Common.Library;
 
 namespace Autodesk
 {

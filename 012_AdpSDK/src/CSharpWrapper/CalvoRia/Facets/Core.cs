@@ -408,7 +408,7 @@ namespace Autodesk.CalvoRia.Facets
         {
             if (mFacets != null)
             {
-                foreach (var kv in mFacets)
+                foreach (KeyValuePair<string, dynamic> kv in mFacets)
                 {
                     ((Base)kv.Value).Build();
                 }

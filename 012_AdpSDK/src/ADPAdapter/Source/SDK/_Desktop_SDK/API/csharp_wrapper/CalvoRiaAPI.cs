@@ -1,5 +1,4 @@
 using Autodesk.CalvoRia.Facets;
-using Autodesk.CalvoRia.UIDialog;
 using System;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
@@ -11,7 +10,7 @@ using System.Text.Json.Serialization;
 
 namespace Autodesk.CalvoRia
 {
-    public class CalvoRiaAPI {
+    public partial class CalvoRiaAPI {
         public const UInt64 ADPSDK_MAJOR_VERSION = 5;
         public const UInt64 ADPSDK_MINOR_VERSION = 5;
         public const UInt64 ADPSDK_PATCH_VERSION = 40;
