@@ -25,7 +25,7 @@ internal class FeatureFlagManager
 
         try
         {
-			LdClient client = LdClient.Init(LaunchDarkly.Sdk.Client.Configuration.Default(keyAsPerRegionAndEnvironment, ConfigurationBuilder.AutoEnvAttributes.Enabled), context, maxWaitTime);
+			LdClient client = LdClient.Init(LaunchDarkly.Sdk.Client.Configuration.Default(keyAsPerRegionAndEnvironment, LaunchDarkly.Sdk.Client.ConfigurationBuilder.AutoEnvAttributes.Enabled), context, maxWaitTime);
 
             // Check if the client has been initialized
             if (client.Initialized)

@@ -48,10 +48,7 @@ namespace Autodesk.DataExchange.FeatureFlags
                     UseShellExecute = false,  // Don't use OS shell to start the process
                     CreateNoWindow = true     // Don't create a window for the process
                 };
-                startInfo.ArgumentList.Add(flagName);
-                startInfo.ArgumentList.Add(region);
-                startInfo.ArgumentList.Add(WorkingEnvironment ?? string.Empty);
-                startInfo.ArgumentList.Add(ClientID ?? string.Empty);
+                startInfo.Arguments = $"\"{flagName}\" \"{region}\" \"{WorkingEnvironment ?? string.Empty}\" \"{ClientID ?? string.Empty}\"";
 
                 using (var process = System.Diagnostics.Process.Start(startInfo))
                 {
