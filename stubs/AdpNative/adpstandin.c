@@ -1,10 +1,13 @@
 /* Stand-in for Autodesk's native ADP analytics libraries (AdpSDKCore.dll, AdpSDKUI.dll, InsightCore.dll) that the
  * AdpSDK wrapper (012) loads with LoadLibrary/GetProcAddress. build.sh compiles it once per library, with SUFFIX set to
- * that library's entry-point suffix (and CORE_LIBRARY for AdpSDKCore, which keeps the sessions). Each message gets a JSON reply with "_returnCode" and the fields the wrapper reads;
+ * that library's entry-point suffix (and CORE_LIBRARY for AdpSDKCore, which keeps the sessions). Each message gets a
+ * JSON reply with "_returnCode" and the fields the wrapper reads;
+ * a message marked "_testingCallback" is also handed back in "_callbackData" (the wrapper's testing callbacks);
  * every message received is appended to $ADP_STANDIN_LOG (default: AdpStandIn.log in the current folder).
  * Built with -DOMIT_RETURN_CODE it replies without "_returnCode" (a library the wrapper cannot understand). */
 #include <stdio.h>
 #include <stdlib.h>
+#include <stdint.h>
 #include <string.h>
 #include <unistd.h>
 
@@ -12,7 +15,7 @@
 #define CAT(a, b) CAT2(a, b)
 #define EXPORT(name) CAT(name, SUFFIX)
 
-enum { OK = 0, INVALID_ARGUMENTS = 3, NOT_SUPPORTED = 8, MAX_SESSIONS = 32 };
+enum { OK = 0, INVALID_ARGUMENTS = 3, MAX_SESSIONS = 32 };
 
 static char sessions[MAX_SESSIONS][160];
 static int sessions_started;
@@ -68,6 +71,45 @@ static const char *host_hash(const char *salt) {
     return out;
 }
 
+#define ROR(x, n) ((x) >> (n) | (x) << (32 - (n)))
+
+/* SHA-256 of len bytes at data, as 64 hex digits. */
+static void sha256(const unsigned char *data, size_t len, char out[65]) {
+    static const unsigned int k[64] = {
+        0x428a2f98, 0x71374491, 0xb5c0fbcf, 0xe9b5dba5, 0x3956c25b, 0x59f111f1, 0x923f82a4, 0xab1c5ed5,
+        0xd807aa98, 0x12835b01, 0x243185be, 0x550c7dc3, 0x72be5d74, 0x80deb1fe, 0x9bdc06a7, 0xc19bf174,
+        0xe49b69c1, 0xefbe4786, 0x0fc19dc6, 0x240ca1cc, 0x2de92c6f, 0x4a7484aa, 0x5cb0a9dc, 0x76f988da,
+        0x983e5152, 0xa831c66d, 0xb00327c8, 0xbf597fc7, 0xc6e00bf3, 0xd5a79147, 0x06ca6351, 0x14292967,
+        0x27b70a85, 0x2e1b2138, 0x4d2c6dfc, 0x53380d13, 0x650a7354, 0x766a0abb, 0x81c2c92e, 0x92722c85,
+        0xa2bfe8a1, 0xa81a664b, 0xc24b8b70, 0xc76c51a3, 0xd192e819, 0xd6990624, 0xf40e3585, 0x106aa070,
+        0x19a4c116, 0x1e376c08, 0x2748774c, 0x34b0bcb5, 0x391c0cb3, 0x4ed8aa4a, 0x5b9cca4f, 0x682e6ff3,
+        0x748f82ee, 0x78a5636f, 0x84c87814, 0x8cc70208, 0x90befffa, 0xa4506ceb, 0xbef9a3f7, 0xc67178f2 };
+    unsigned int h[8] = { 0x6a09e667, 0xbb67ae85, 0x3c6ef372, 0xa54ff53a, 0x510e527f, 0x9b05688c, 0x1f83d9ab, 0x5be0cd19 };
+    size_t total = (len + 9 + 63) / 64 * 64;
+    unsigned char *m = calloc(total, 1);
+    if (len) memcpy(m, data, len);
+    m[len] = 0x80;
+    for (int i = 0; i < 8; i++) m[total - 1 - i] = (unsigned char)((unsigned long long)len * 8 >> (8 * i));
+    for (size_t off = 0; off < total; off += 64) {
+        unsigned int w[64], a[8];
+        for (int i = 0; i < 16; i++)
+            w[i] = (unsigned)m[off + 4 * i] << 24 | (unsigned)m[off + 4 * i + 1] << 16 | (unsigned)m[off + 4 * i + 2] << 8 | m[off + 4 * i + 3];
+        for (int i = 16; i < 64; i++)
+            w[i] = w[i - 16] + (ROR(w[i - 15], 7) ^ ROR(w[i - 15], 18) ^ w[i - 15] >> 3) + w[i - 7] + (ROR(w[i - 2], 17) ^ ROR(w[i - 2], 19) ^ w[i - 2] >> 10);
+        memcpy(a, h, sizeof a);
+        for (int i = 0; i < 64; i++) {
+            unsigned int t1 = a[7] + (ROR(a[4], 6) ^ ROR(a[4], 11) ^ ROR(a[4], 25)) + ((a[4] & a[5]) ^ (~a[4] & a[6])) + k[i] + w[i];
+            unsigned int t2 = (ROR(a[0], 2) ^ ROR(a[0], 13) ^ ROR(a[0], 22)) + ((a[0] & a[1]) ^ (a[0] & a[2]) ^ (a[1] & a[2]));
+            memmove(a + 1, a, 7 * sizeof *a);
+            a[4] += t1;
+            a[0] = t1 + t2;
+        }
+        for (int i = 0; i < 8; i++) h[i] += a[i];
+    }
+    free(m);
+    for (int i = 0; i < 8; i++) sprintf(out + 8 * i, "%08x", h[i]);
+}
+
 /* Works out the return code and the extra reply fields (each starting with a comma) of one message. */
 static int handle(const char *msg, const char *json, char *fields, size_t size) {
     char value[2048], sid[160];
@@ -101,7 +143,11 @@ static int handle(const char *msg, const char *json, char *fields, size_t size) 
         int type = get_value(json, "type", value, sizeof value) ? atoi(value) : 1;
         snprintf(fields, size, ",\"version\":%llu", parts[type >= 0 && type < 5 ? type : 1]);
     } else if (strcmp(msg, "GetSHA256Hash") == 0) {
-        return NOT_SUPPORTED;
+        /* "data" is the address ("0X...") of "size" bytes the wrapper copied into this process */
+        char hash[65], size_text[32];
+        if (!get_value(json, "data", value, sizeof value) || !get_value(json, "size", size_text, sizeof size_text)) return INVALID_ARGUMENTS;
+        sha256((const unsigned char *)(uintptr_t)strtoull(value, NULL, 16), (size_t)atol(size_text), hash);
+        snprintf(fields, size, ",\"sha256\":\"%s\"", hash);
     }
     return OK;
 }
@@ -112,15 +158,24 @@ int EXPORT(Initialize)(void) {
 }
 
 char *EXPORT(ProcessMessage)(const char *msg, const char *json) {
-    char fields[2300];
+    static const char *product_keys[] = { "product_line_name", "product_release_id", "product_master_id", "product_build_id" };
+    char fields[2300], value[256];
     log_line(msg, json);
     int rc = handle(msg, json, fields, sizeof fields);
-    char *reply = malloc(strlen(fields) + 64);
+    char *reply = malloc(strlen(fields) + strlen(json) + strlen(msg) + 1400), *end = reply;
 #ifdef OMIT_RETURN_CODE
-    sprintf(reply, "{\"_status\":%d%s}", rc, fields);
+    end += sprintf(end, "{\"_status\":%d%s", rc, fields);
 #else
-    sprintf(reply, "{\"_returnCode\":%d%s}", rc, fields);
+    end += sprintf(end, "{\"_returnCode\":%d%s", rc, fields);
 #endif
+    if (strstr(json, "\"_testingCallback\":true")) {
+        /* the wrapper has a testing callback for this product: hand it the message */
+        end += sprintf(end, ",\"_callbackData\":[{");
+        for (int i = 0; i < 4; i++)
+            end += sprintf(end, "\"%s\":\"%s\",", product_keys[i], get_value(json, product_keys[i], value, sizeof value) ? value : "");
+        end += sprintf(end, "\"data\":%s,\"extra\":{\"message\":\"%s\"}}]", json, msg);
+    }
+    strcpy(end, "}");
     return reply;
 }
 

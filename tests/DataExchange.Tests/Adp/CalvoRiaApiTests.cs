@@ -78,6 +78,23 @@ namespace DataExchange.Tests.Adp
         }
 
         [Fact]
+        public void TestingCallback_GetsBackTheMessagesOfItsProduct()
+        {
+            JsonValue received = null;
+            CalvoRiaAPI.SetTestingCallback("Tests&2027&1&1.0", (data, userData, extra) => { received = data; return 0; });
+            try
+            {
+                StartSession();
+            }
+            finally
+            {
+                CalvoRiaAPI.SetTestingCallback("Tests&2027&1&1.0");
+            }
+
+            Assert.Equal("Tests", (string)received["product_line_name"]);
+        }
+
+        [Fact]
         public void MissingLibrary_ReturnsCannotLoadAndDisablesAdp()
         {
             CalvoRiaAPI.SetLibraryPath("NoAdpHere");
