@@ -1,0 +1,254 @@
+// Stands in for Autodesk.GeometryUtilities.SDK (GUSDK), Autodesk's native geometry translation library.
+// The real library turns STEP/OBJ/mesh geometry into Autodesk's internal body format and back. This stand-in
+// passes the files through: GeometriesToInternal wraps each source file (or an OBJ written from a Mesh) into
+// OutputDirectory with a one-line header naming the source extension; InternalToGeometries unwraps such a file
+// back into OutputDirectory with the original extension. Only the members the SDK calls are here.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using FDX.Proto;
+using Google.Protobuf.Collections;
+using Autodesk.GeometryUtilities.MeshAPI;
+
+namespace Autodesk.GeometryUtilities.SDK
+{
+    public enum LogTarget
+    {
+        FILE,
+        File = FILE,
+        LoggerTarget_Both,
+    }
+
+    public enum LogLevel
+    {
+        None,
+        TRACE,
+    }
+
+    /// <summary>What a style colours: the whole object, a material, or the library's default choice.</summary>
+    public enum ColorSourceType
+    {
+        Default,
+        COLOR_SOURCE_OBJECT,
+        Material,
+    }
+
+    /// <summary>Kind of a body found in a translated file.</summary>
+    public enum BodyType
+    {
+        Solid,
+        Mesh,
+    }
+
+    public class Color
+    {
+        public int Red { get; set; }
+        public int Green { get; set; }
+        public int Blue { get; set; }
+        public int Alpha { get; set; }
+    }
+
+    public class StyleInfo
+    {
+        public ColorSourceType UsedFor { get; set; }
+        public Color DiffuseColor { get; set; }
+        public float Transparency { get; set; }
+        public string RenderStyleId { get; set; }
+    }
+
+    /// <summary>A body of a translated file.</summary>
+    public class BodyInfo
+    {
+        public BodyType Type { get; set; }
+    }
+
+    /// <summary>One geometry to translate: a file (Path) or an in-memory Mesh (Geometry); the result is OutputPath.</summary>
+    public class AssetInfo
+    {
+        public string Id { get; set; }
+        public string Path { get; set; }
+        public string OutputPath { get; set; }
+        public object Geometry { get; set; }
+        public List<StyleInfo> Styles { get; set; }
+        public SubEntitySyles SubEntStyles { get; set; }
+        public MapField<ulong, ulong> PolygonStyleIndex { get; set; }
+        public IdSetSet PolygonStySetSet { get; set; }
+        public string DisplayAngleUnits { get; set; }
+        public string DisplayLengthUnits { get; set; }
+        public string LengthUnits { get; set; }
+        public List<BodyInfo> BodyInfoList { get; set; }
+        public List<BodyInfo> BodyInfoListFromTarget { get; set; }
+    }
+
+    public interface IContext
+    {
+        string OutputDirectory { get; set; }
+        string LogFile { get; set; }
+        LogTarget LogTarget { get; set; }
+        LogLevel LogLevel { get; set; }
+        bool RunInParallel { get; set; }
+        bool STEPFlattenAssembly { get; set; }
+        double STEPTolerance { get; set; }
+        bool DisableATFMultithread { get; set; }
+        string AuthToken { get; set; }
+    }
+
+    internal class Context : IContext
+    {
+        public string OutputDirectory { get; set; }
+        public string LogFile { get; set; }
+        public LogTarget LogTarget { get; set; }
+        public LogLevel LogLevel { get; set; }
+        public bool RunInParallel { get; set; }
+        public bool STEPFlattenAssembly { get; set; }
+        public double STEPTolerance { get; set; }
+        public bool DisableATFMultithread { get; set; }
+        public string AuthToken { get; set; }
+    }
+
+    public class Client
+    {
+        /// <summary>First line of an internal file written by GeometriesToInternal; the source extension follows it.</summary>
+        private const string Header = "FDX-INTERNAL-GEOMETRY ";
+
+        private static readonly string[] MeshExtensions = { ".obj", ".stl", ".fbx", ".gltf", ".glb", ".ttmesh" };
+
+        private volatile bool cancelled;
+
+        public IContext Context { get; } = new Context();
+
+        /// <summary>Stops a running translation after the asset being translated.</summary>
+        public void CancelTranslation()
+        {
+            cancelled = true;
+        }
+
+        /// <summary>Writes each asset's geometry into the output directory in the internal form and sets OutputPath.</summary>
+        public IEnumerable<AssetInfo> GeometriesToInternal(IEnumerable<AssetInfo> assetInfos)
+        {
+            cancelled = false;
+            var translated = new List<AssetInfo>();
+            foreach (var assetInfo in assetInfos)
+            {
+                if (cancelled)
+                {
+                    Log("translation cancelled");
+                    break;
+                }
+
+                byte[] source;
+                string extension;
+                if (assetInfo.Geometry is Mesh mesh)
+                {
+                    source = Encoding.UTF8.GetBytes(mesh.ToObj(assetInfo.Id));
+                    extension = ".obj";
+                }
+                else if (!string.IsNullOrEmpty(assetInfo.Path) && File.Exists(assetInfo.Path))
+                {
+                    source = File.ReadAllBytes(assetInfo.Path);
+                    extension = System.IO.Path.GetExtension(assetInfo.Path);
+                }
+                else
+                {
+                    Log($"asset {assetInfo.Id}: source '{assetInfo.Path}' not found");
+                    continue;
+                }
+
+                var header = Encoding.UTF8.GetBytes(Header + extension + "\n");
+                assetInfo.OutputPath = UniqueOutputPath(assetInfo.Id, ".fdxgeom");
+                using (var output = File.Create(assetInfo.OutputPath))
+                {
+                    output.Write(header, 0, header.Length);
+                    output.Write(source, 0, source.Length);
+                }
+
+                bool isMesh = MeshExtensions.Contains(extension.ToLowerInvariant());
+                assetInfo.BodyInfoList = new List<BodyInfo> { new BodyInfo { Type = isMesh ? BodyType.Mesh : BodyType.Solid } };
+                Log($"asset {assetInfo.Id}: {extension} -> {assetInfo.OutputPath}");
+                translated.Add(assetInfo);
+            }
+            return translated;
+        }
+
+        /// <summary>Writes each asset's internal file back into the output directory in its original format and sets OutputPath.</summary>
+        public IEnumerable<AssetInfo> InternalToGeometries(IEnumerable<AssetInfo> assetInfos)
+        {
+            cancelled = false;
+            var translated = new List<AssetInfo>();
+            foreach (var assetInfo in assetInfos)
+            {
+                if (cancelled)
+                {
+                    Log("translation cancelled");
+                    break;
+                }
+                if (string.IsNullOrEmpty(assetInfo.Path) || !File.Exists(assetInfo.Path))
+                {
+                    Log($"asset {assetInfo.Id}: internal file '{assetInfo.Path}' not found");
+                    continue;
+                }
+
+                var content = File.ReadAllBytes(assetInfo.Path);
+                var extension = System.IO.Path.GetExtension(assetInfo.Path);
+                int start = 0;
+                var headerBytes = Encoding.UTF8.GetBytes(Header);
+                if (content.Length > headerBytes.Length && content.Take(headerBytes.Length).SequenceEqual(headerBytes))
+                {
+                    int end = Array.IndexOf(content, (byte)'\n', headerBytes.Length);
+                    if (end > 0)
+                    {
+                        extension = Encoding.UTF8.GetString(content, headerBytes.Length, end - headerBytes.Length);
+                        start = end + 1;
+                    }
+                }
+
+                if (assetInfo.Geometry is Mesh mesh)
+                {
+                    mesh.ReadObj(Encoding.UTF8.GetString(content, start, content.Length - start));
+                }
+                else
+                {
+                    assetInfo.OutputPath = UniqueOutputPath(assetInfo.Id, extension);
+                    using (var output = File.Create(assetInfo.OutputPath))
+                    {
+                        output.Write(content, start, content.Length - start);
+                    }
+                }
+                Log($"asset {assetInfo.Id}: internal -> {(assetInfo.Geometry is Mesh ? "mesh" : assetInfo.OutputPath)}");
+                translated.Add(assetInfo);
+            }
+            return translated;
+        }
+
+        private string UniqueOutputPath(string id, string extension)
+        {
+            var directory = Context.OutputDirectory ?? System.IO.Path.GetTempPath();
+            Directory.CreateDirectory(directory);
+            var path = System.IO.Path.Combine(directory, id + extension);
+            for (int i = 1; File.Exists(path); i++)
+            {
+                path = System.IO.Path.Combine(directory, $"{id}_{i}{extension}");
+            }
+            return path;
+        }
+
+        private void Log(string message)
+        {
+            if (Context.LogLevel == LogLevel.None)
+            {
+                return;
+            }
+            var line = $"{DateTime.Now:O} GUSDK {message}";
+            if (!string.IsNullOrEmpty(Context.LogFile))
+            {
+                File.AppendAllText(Context.LogFile, line + Environment.NewLine);
+            }
+            if (Context.LogTarget == LogTarget.LoggerTarget_Both)
+            {
+                Console.WriteLine(line);
+            }
+        }
+    }
+}
