@@ -53,7 +53,7 @@ namespace Autodesk.GeometryPrimitives.IO
 
         private sealed class CurveConverter : JsonConverter
         {
-            public override bool CanConvert(Type objectType) => objectType == typeof(Curve);
+            public override bool CanConvert(Type objectType) => typeof(Curve).IsAssignableFrom(objectType);
 
             public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
             {

@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Security.Cryptography;
 using System.Text;
 using FDX.Proto;
 using Google.Protobuf.Collections;
@@ -71,7 +70,7 @@ namespace Autodesk.GeometryUtilities.MeshAPI
                 return;
             }
             var color = mesh.MeshColor;
-            var styleId = StyleIdOf(color);
+            var styleId = Client.StyleId(color.Red, color.Green, color.Blue, color.Alpha);
             styles.Add(new StyleInfo
             {
                 UsedFor = ColorSourceType.Default,
@@ -81,16 +80,6 @@ namespace Autodesk.GeometryUtilities.MeshAPI
             var idSet = new IdSet();
             idSet.Id.Add(styleId);
             polygonStyleSets.Idsets.Add(idSet);
-        }
-
-        /// <summary>The same colour always gives the same style id.</summary>
-        private static string StyleIdOf(Color color)
-        {
-            using (var md5 = MD5.Create())
-            {
-                var hash = md5.ComputeHash(Encoding.UTF8.GetBytes($"{color.Red}-{color.Green}-{color.Blue}-{color.Alpha}"));
-                return new Guid(hash).ToString();
-            }
         }
     }
 }

@@ -2,12 +2,16 @@
 // The real library turns STEP/OBJ/mesh geometry into Autodesk's internal body format and back. This stand-in
 // passes the files through: GeometriesToInternal wraps each source file (or an OBJ written from a Mesh) into
 // OutputDirectory with a one-line header naming the source extension; InternalToGeometries unwraps such a file
-// back into OutputDirectory with the original extension. Only the members the SDK calls are here.
+// back into OutputDirectory with the original extension; GetStylesInfo reads the colours of a STEP file
+// (COLOUR_RGB) or of an OBJ file's materials (Kd, d). Only the members the SDK calls are here.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Globalization;
+using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
 using FDX.Proto;
 using Google.Protobuf.Collections;
 using Autodesk.GeometryUtilities.MeshAPI;
@@ -123,6 +127,82 @@ namespace Autodesk.GeometryUtilities.SDK
         public void CancelTranslation()
         {
             cancelled = true;
+        }
+
+        /// <summary>The distinct colours used in a geometry file, one style each.</summary>
+        public List<StyleInfo> GetStylesInfo(string filePath)
+        {
+            var styles = new List<StyleInfo>();
+            if (!File.Exists(filePath))
+            {
+                Log($"style source '{filePath}' not found");
+                return styles;
+            }
+
+            var text = File.ReadAllText(filePath);
+            if (text.StartsWith("ISO-10303-21", StringComparison.Ordinal))
+            {
+                var number = @"([-+0-9.Ee]+)";
+                foreach (Match colour in Regex.Matches(text, @"COLOUR_RGB\s*\(\s*'[^']*'\s*,\s*" + number + @"\s*,\s*" + number + @"\s*,\s*" + number + @"\s*\)"))
+                {
+                    AddStyle(styles, Channel(colour.Groups[1].Value), Channel(colour.Groups[2].Value), Channel(colour.Groups[3].Value), 0f);
+                }
+            }
+            else
+            {
+                // OBJ: the colours are in the material libraries it names (mtllib), or in the file itself when it is one.
+                var sources = new List<string> { text };
+                foreach (Match library in Regex.Matches(text, @"^\s*mtllib\s+(.+?)\s*$", RegexOptions.Multiline))
+                {
+                    var libraryPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(filePath) ?? "", library.Groups[1].Value);
+                    if (File.Exists(libraryPath))
+                    {
+                        sources.Add(File.ReadAllText(libraryPath));
+                    }
+                }
+                foreach (var source in sources)
+                {
+                    foreach (var material in Regex.Split(source, @"^\s*newmtl\b.*$", RegexOptions.Multiline).Skip(1))
+                    {
+                        var kd = Regex.Match(material, @"^\s*Kd\s+(\S+)\s+(\S+)\s+(\S+)", RegexOptions.Multiline);
+                        if (!kd.Success)
+                        {
+                            continue;
+                        }
+                        var d = Regex.Match(material, @"^\s*d\s+(\S+)", RegexOptions.Multiline);
+                        float transparency = d.Success ? 1f - float.Parse(d.Groups[1].Value, CultureInfo.InvariantCulture) : 0f;
+                        AddStyle(styles, Channel(kd.Groups[1].Value), Channel(kd.Groups[2].Value), Channel(kd.Groups[3].Value), transparency);
+                    }
+                }
+            }
+            return styles;
+        }
+
+        private static int Channel(string value) =>
+            (int)Math.Round(Math.Max(0, Math.Min(1, double.Parse(value, CultureInfo.InvariantCulture))) * 255);
+
+        private static void AddStyle(List<StyleInfo> styles, int red, int green, int blue, float transparency)
+        {
+            var style = new StyleInfo
+            {
+                UsedFor = ColorSourceType.COLOR_SOURCE_OBJECT,
+                DiffuseColor = new Color { Red = red, Green = green, Blue = blue, Alpha = 255 },
+                Transparency = transparency,
+                RenderStyleId = StyleId(red, green, blue, 255),
+            };
+            if (!styles.Any(s => s.RenderStyleId == style.RenderStyleId && s.Transparency == transparency))
+            {
+                styles.Add(style);
+            }
+        }
+
+        /// <summary>The same colour always gives the same style id.</summary>
+        internal static string StyleId(int red, int green, int blue, int alpha)
+        {
+            using (var md5 = MD5.Create())
+            {
+                return new Guid(md5.ComputeHash(Encoding.UTF8.GetBytes($"{red}-{green}-{blue}-{alpha}"))).ToString();
+            }
         }
 
         /// <summary>Writes each asset's geometry into the output directory in the internal form and sets OutputPath.</summary>
