@@ -1,5 +1,3 @@
-using System = global::System;
-
 namespace Autodesk.DataExchange.OpenAPI
 {
     [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]

@@ -1,5 +1,3 @@
-using System = global::System;
-
 namespace Autodesk.DataExchange.OpenAPI
 {
     /// <summary>Entity Relationships with assets fulfilled by job</summary>

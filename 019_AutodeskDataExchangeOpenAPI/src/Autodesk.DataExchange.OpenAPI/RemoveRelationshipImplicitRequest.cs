@@ -1,5 +1,3 @@
-using System = global::System;
-
 namespace Autodesk.DataExchange.OpenAPI
 {
     /// <summary>Options for IR/RevitCloudWorker</summary>

@@ -1,5 +1,3 @@
-using System = global::System;
-
 namespace Autodesk.DataExchange.OpenAPI
 {
     /// <summary>
