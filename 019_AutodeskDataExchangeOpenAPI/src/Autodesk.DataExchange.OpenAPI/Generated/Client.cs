@@ -346,11 +346,11 @@ namespace Autodesk.DataExchange.OpenAPI
     public enum AssetResponseOperation
     {
         [System.Runtime.Serialization.EnumMember(Value = @"INSERT")]
-        INSERT = 0,
+        Created = 0,
         [System.Runtime.Serialization.EnumMember(Value = @"MODIFY")]
-        MODIFY = 1,
+        Modified = 1,
         [System.Runtime.Serialization.EnumMember(Value = @"REMOVE")]
-        REMOVE = 2,
+        Deleted = 2,
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
@@ -371,13 +371,15 @@ namespace Autodesk.DataExchange.OpenAPI
         Single = 0,
         [System.Runtime.Serialization.EnumMember(Value = @"pack")]
         Pack = 1,
+        [System.Runtime.Serialization.EnumMember(Value = @"BINARY")]
+        BINARY = 2,
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public enum CreateExchangeRequestType
     {
         [System.Runtime.Serialization.EnumMember(Value = @"autodesk.data:exchange.space-1.0.0")]
-        Autodesk_fdxSpace_exchangecontainer1_0_0 = 0,
+        Exchange = 0,
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
@@ -387,6 +389,10 @@ namespace Autodesk.DataExchange.OpenAPI
         REMOVE_FIRST = 0,
         [System.Runtime.Serialization.EnumMember(Value = @"INSERT_FIRST")]
         INSERT_FIRST = 1,
+        [System.Runtime.Serialization.EnumMember(Value = @"AT_ONCE")]
+        AtOnce = 2,
+        [System.Runtime.Serialization.EnumMember(Value = @"DEFERRED")]
+        Deferred = 3,
     }
 
 }

@@ -1,0 +1,7 @@
+namespace Autodesk.DataExchange.OpenAPI
+{
+    /// <summary>Request body of the asset closure query</summary>
+    public class GetAssetsClosureRequest
+    {
+    }
+}
