@@ -1,0 +1,140 @@
+// Stand-in for the CefSharp event arguments the browser control reads (title, address, console, status, frame load,
+// loading state, load error) and the enums they carry: TransitionType and CefErrorCode (CefSharp).
+using System;
+
+namespace CefSharp
+{
+    public class TitleChangedEventArgs : EventArgs
+    {
+        public TitleChangedEventArgs(IBrowser browser, string title)
+        {
+            Browser = browser;
+            Title = title;
+        }
+
+        public IBrowser Browser { get; }
+        public string Title { get; }
+    }
+
+    public class AddressChangedEventArgs : EventArgs
+    {
+        public AddressChangedEventArgs(IBrowser browser, string address)
+        {
+            Browser = browser;
+            Address = address;
+        }
+
+        public IBrowser Browser { get; }
+        public string Address { get; }
+    }
+
+    public class ConsoleMessageEventArgs : EventArgs
+    {
+        public ConsoleMessageEventArgs(LogSeverity level, string message, string source, int line)
+        {
+            Level = level;
+            Message = message;
+            Source = source;
+            Line = line;
+        }
+
+        public LogSeverity Level { get; }
+        public string Message { get; }
+        public string Source { get; }
+        public int Line { get; }
+    }
+
+    public class StatusMessageEventArgs : EventArgs
+    {
+        public StatusMessageEventArgs(string value)
+        {
+            Value = value;
+        }
+
+        public string Value { get; }
+    }
+
+    public class FrameLoadStartEventArgs : EventArgs
+    {
+        public FrameLoadStartEventArgs(IFrame frame, TransitionType transitionType)
+        {
+            Frame = frame;
+            Url = frame.Url;
+            TransitionType = transitionType;
+        }
+
+        public IFrame Frame { get; }
+        public string Url { get; }
+        public TransitionType TransitionType { get; }
+    }
+
+    public class FrameLoadEndEventArgs : EventArgs
+    {
+        public FrameLoadEndEventArgs(IFrame frame, int httpStatusCode)
+        {
+            Frame = frame;
+            Url = frame.Url;
+            HttpStatusCode = httpStatusCode;
+        }
+
+        public IFrame Frame { get; }
+        public string Url { get; }
+        public int HttpStatusCode { get; }
+    }
+
+    public class LoadingStateChangedEventArgs : EventArgs
+    {
+        public LoadingStateChangedEventArgs(bool canGoForward, bool canGoBack, bool canReload, bool isLoading)
+        {
+            CanGoForward = canGoForward;
+            CanGoBack = canGoBack;
+            CanReload = canReload;
+            IsLoading = isLoading;
+        }
+
+        public bool CanGoForward { get; }
+        public bool CanGoBack { get; }
+        public bool CanReload { get; }
+        public bool IsLoading { get; }
+    }
+
+    public class LoadErrorEventArgs : EventArgs
+    {
+        public LoadErrorEventArgs(IFrame frame, CefErrorCode errorCode, string errorText, string failedUrl)
+        {
+            Frame = frame;
+            ErrorCode = errorCode;
+            ErrorText = errorText;
+            FailedUrl = failedUrl;
+        }
+
+        public IFrame Frame { get; }
+        public CefErrorCode ErrorCode { get; }
+        public string ErrorText { get; }
+        public string FailedUrl { get; }
+    }
+
+    /// <summary>How a frame navigation came about: one source value plus qualifier flags.</summary>
+    [Flags]
+    public enum TransitionType
+    {
+        LinkClicked = 0,
+        Explicit = 1 << 0,
+        AutoSubFrame = 1 << 1,
+        ManualSubFrame = 1 << 2,
+        FormSubmit = 1 << 3,
+        Reload = 1 << 4,
+        Blocked = 1 << 5,
+        ForwardBack = 1 << 6,
+        ChainStart = 1 << 7,
+        ChainEnd = 1 << 8,
+        ClientRedirect = 1 << 9,
+        ServerRedirect = 1 << 10
+    }
+
+    /// <summary>Chromium network error number of a failed load (0 when there is none).</summary>
+    public enum CefErrorCode
+    {
+        None = 0
+    }
+}
