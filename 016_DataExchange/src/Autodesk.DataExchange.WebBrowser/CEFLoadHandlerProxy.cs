@@ -26,7 +26,7 @@ namespace Autodesk.DataExchange.WebBrowser
         /// </summary>
         /// <param name="chromiumWebBrowser"></param>
         /// <param name="frameLoadEndArgs"></param>
-        public void OnFrameLoadEnd(IWebBrowser chromiumWebBrowser, FrameLoadEndEventArgs frameLoadEndArgs)
+        public void OnFrameLoadEnd(CefSharp.IWebBrowser chromiumWebBrowser, FrameLoadEndEventArgs frameLoadEndArgs)
         {
             InvFrameLoadEndEventArgs args = new InvFrameLoadEndEventArgs()
             {
@@ -43,7 +43,7 @@ namespace Autodesk.DataExchange.WebBrowser
         /// </summary>
         /// <param name="chromiumWebBrowser"></param>
         /// <param name="frameLoadStartArgs"></param>
-        public void OnFrameLoadStart(IWebBrowser chromiumWebBrowser, FrameLoadStartEventArgs frameLoadStartArgs)
+        public void OnFrameLoadStart(CefSharp.IWebBrowser chromiumWebBrowser, FrameLoadStartEventArgs frameLoadStartArgs)
         {
             InvFrameLoadStartEventArgs args = new InvFrameLoadStartEventArgs()
                                                   {
@@ -59,13 +59,13 @@ namespace Autodesk.DataExchange.WebBrowser
         /// </summary>
         /// <param name="chromiumWebBrowser"></param>
         /// <param name="loadErrorArgs"></param>
-        public void OnLoadError(IWebBrowser chromiumWebBrowser, LoadErrorEventArgs loadErrorArgs)
+        public void OnLoadError(CefSharp.IWebBrowser chromiumWebBrowser, LoadErrorEventArgs loadErrorArgs)
         {
             InvLoadErrorEventArgs args = new InvLoadErrorEventArgs()
             {
                 ErrorText = loadErrorArgs.ErrorText,
                 FailedUrl = loadErrorArgs.FailedUrl,
-                ErrorCode = loadErrorArgs.ErrorCode.ToString(),
+                ErrorCode = (ErrorCodes)loadErrorArgs.ErrorCode,
                 Browser = Control,
             };
 
@@ -80,7 +80,7 @@ namespace Autodesk.DataExchange.WebBrowser
         /// </summary>
         /// <param name="chromiumWebBrowser"></param>
         /// <param name="loadingStateChangedArgs"></param>
-        public void OnLoadingStateChange(IWebBrowser chromiumWebBrowser, LoadingStateChangedEventArgs loadingStateChangedArgs)
+        public void OnLoadingStateChange(CefSharp.IWebBrowser chromiumWebBrowser, LoadingStateChangedEventArgs loadingStateChangedArgs)
         {
             InvLoadingStateChangedEventArgs args = new InvLoadingStateChangedEventArgs()
                                                        {

@@ -204,7 +204,8 @@ namespace Autodesk.DataExchange.WebBrowser
         public enum eWebBrowserImplementation
         {
             eCefSharpWinForms = 1,
-            eCefSharpWpf = 2
+            eCefSharpWpf = 2,
+            WB_CEF = eCefSharpWinForms
         };
 
         public eWebBrowserImplementation WebBrowserImplementation

@@ -1,5 +1,6 @@
 using CefSharp;
 using System;
+using Autodesk.DataExchange.Exceptions;
 
 namespace Autodesk.DataExchange.WebBrowser.DlgsSupport
 {
