@@ -10,7 +10,9 @@ namespace Autodesk.DataExchange.UI.WebUI
         LoadFilterSnapshot, ///< Load filter criteria and reteriving the filtered exchange Ids for reloading snapshot.
         LoadAdvanceHandler, ///< Load the advance selected exchange ids for reloading snapshot.
         AdvanceLoadExchangeEvent, ///< Update the browser when select exchange from advance load window.
-        FolderSelection ///< Folder Selection to allow the user to pick the folders.
+        FolderSelection, ///< Folder Selection to allow the user to pick the folders.
+        PerformLoad = LoadFilterSnapshot, ///< Load the exchange picked in the browser (the host's Load).
+        AdvanceLoadSelect = LoadAdvanceHandler ///< Advance load of the exchange picked in the browser.
     }
 
     /// <summary>
