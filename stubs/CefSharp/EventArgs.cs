@@ -114,11 +114,10 @@ namespace CefSharp
         public string FailedUrl { get; }
     }
 
-    /// <summary>How a frame navigation came about: one source value plus qualifier flags.</summary>
+    /// <summary>How a frame navigation came about, as flags.</summary>
     [Flags]
     public enum TransitionType
     {
-        LinkClicked = 0,
         Explicit = 1 << 0,
         AutoSubFrame = 1 << 1,
         ManualSubFrame = 1 << 2,
@@ -135,6 +134,5 @@ namespace CefSharp
     /// <summary>Chromium network error number of a failed load (0 when there is none).</summary>
     public enum CefErrorCode
     {
-        None = 0
     }
 }

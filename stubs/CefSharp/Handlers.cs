@@ -98,7 +98,6 @@ namespace CefSharp.Enums
     [Flags]
     public enum DragOperationsMask : uint
     {
-        None = 0
     }
 }
 

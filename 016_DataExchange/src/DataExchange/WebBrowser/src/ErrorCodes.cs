@@ -5,6 +5,5 @@ namespace Autodesk.DataExchange.WebBrowser
     /// </summary>
     public enum ErrorCodes
     {
-        None = 0
     }
 }
