@@ -10,7 +10,7 @@ using Autodesk.DataExchange.Core.Enums;
 
 namespace Autodesk.DataExchange.Extensions.Logging.File
 {
-    public class Log : ILogger
+    public class Log : Autodesk.DataExchange.Core.Interface.ILogger
     {
         private Serilog.Core.Logger logger;
         public string LogPath { get; private set; }

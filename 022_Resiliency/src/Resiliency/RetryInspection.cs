@@ -5,7 +5,7 @@ namespace Autodesk.DataExchange.Resiliency
 {
   internal static class RetryInspection
   {
-    private const HttpStatusCode TooManyRequests = HttpStatusCode.TooManyRequests;
+    private const HttpStatusCode TooManyRequests = (HttpStatusCode)429;
 
     internal static bool IsRetryAfterResponse(IRetryPolicyConfig config, HttpResponseMessage response)
     {

@@ -1,5 +1,4 @@
 using System.Reflection;
-using System.Runtime.Loader;
 
 namespace Autodesk.DataExchange.Extensions.Loader
 {
