@@ -18,6 +18,9 @@ using System.Threading.Tasks;
 
 namespace Autodesk.DataExchange.Schemas;
 
+// Insights.Metrics, not the namespace Autodesk.DataExchange.Metrics.
+using Metrics = Autodesk.DataExchange.Insights.Metrics;
+
 /// <summary>
 /// This class includes methods that are used to communicate with the schema apis.
 /// </summary>

@@ -1,4 +1,3 @@
-using Autodesk.DataExchange.DataModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using System;

@@ -4,6 +4,9 @@ using System.Text;
 
 namespace Autodesk.DataExchange.Resiliency
 {
+  // Insights.Metrics, not the namespace Autodesk.DataExchange.Metrics.
+  using Metrics = Autodesk.DataExchange.Insights.Metrics;
+
   internal class RetryingHandlerWithLogger_ : PolicyHttpMessageHandler
   {
     private LoggingDetails loggingDetails;

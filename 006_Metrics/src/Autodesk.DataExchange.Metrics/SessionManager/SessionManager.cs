@@ -453,7 +453,7 @@ namespace Autodesk.DataExchange.Insights.SessionManager
             {
                 // Log warnings about failed and skipped elements
                 int failedCount = currentSession.SkippedElements.Count(e => e.Type == SkippedElementType.Failed);
-                int unsupportedCount = currentSession.SkippedElements.Count(e => e.Type == SkippedElementType.Skipped);
+                int unsupportedCount = currentSession.SkippedElements.Count(e => e.Type == SkippedElementType.Unsupported);
 
                 //Report as a warning when elements were skipped due to user configuration
                 //Report as a error when for a failed elements
@@ -489,7 +489,7 @@ namespace Autodesk.DataExchange.Insights.SessionManager
                     .ToDictionary(g => g.Key, g => g.Count()),
                 Hierarchy = root.ToLegacyDictionary(),
                 FailedCount = currentSession.SkippedElements.Count(e => e.Type == SkippedElementType.Failed),
-                UnsupportedCount = currentSession.SkippedElements.Count(e => e.Type == SkippedElementType.Skipped)
+                UnsupportedCount = currentSession.SkippedElements.Count(e => e.Type == SkippedElementType.Unsupported)
             };
 
             // Save report as HTML
