@@ -456,7 +456,7 @@ namespace Autodesk.DataExchange.Extensions.HostingProvider
 
                 var checkFolderRequest = new CheckFolderRequest()
                 {
-                    Jsonapi = new Jsonapi()
+                    Jsonapi = new Core.Models.Jsonapi()
                     {
                         Version = "1.0"
                     },
@@ -471,7 +471,7 @@ namespace Autodesk.DataExchange.Extensions.HostingProvider
                                 Version = "1.0.0"
                             }
                         },
-                        Relationships = new Relationships()
+                        Relationships = new Core.Models.Relationships()
                         {
                             Resources = new Resources()
                         }

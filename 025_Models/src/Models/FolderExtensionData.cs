@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+
+namespace Autodesk.DataExchange.Extensions.HostingProvider.Models
+{
+    class FolderExtensionData
+    {
+        [JsonProperty("folderType")]
+        public string FolderType { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using Newtonsoft.Json;
+
+namespace Autodesk.DataExchange.Extensions.HostingProvider.Models
+{
+    class Hub
+    {
+        [JsonProperty("data")]
+        public RelationshipData Data { get; set; }
+
+        [JsonProperty("links")]
+        public Links Links { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using Newtonsoft.Json;
+
+namespace Autodesk.DataExchange.Extensions.HostingProvider.Models
+{
+    class Issues
+    {
+        [JsonProperty("data")]
+        public RelationshipData Data { get; set; }
+
+        [JsonProperty("meta")]
+        public Meta Meta { get; set; }
+    }
+}

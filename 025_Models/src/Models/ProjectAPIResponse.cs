@@ -1,0 +1,17 @@
+using Newtonsoft.Json;
+using System.Collections.Generic;
+
+namespace Autodesk.DataExchange.Extensions.HostingProvider.Models
+{
+    class ProjectAPIResponse
+    {
+        [JsonProperty("jsonapi")]
+        public Jsonapi Jsonapi { get; set; }
+
+        [JsonProperty("links")]
+        public Links Links { get; set; }
+
+        [JsonProperty("data")]
+        public List<ProjectData> Data { get; set; }
+    }
+}

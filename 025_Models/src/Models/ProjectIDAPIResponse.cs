@@ -1,0 +1,16 @@
+using Newtonsoft.Json;
+
+namespace Autodesk.DataExchange.Extensions.HostingProvider.Models
+{
+    class ProjectIDAPIResponse
+    {
+        [JsonProperty("jsonapi")]
+        public Jsonapi Jsonapi { get; set; }
+
+        [JsonProperty("links")]
+        public Links Links { get; set; }
+
+        [JsonProperty("data")]
+        public ProjectData Data { get; set; }
+    }
+}

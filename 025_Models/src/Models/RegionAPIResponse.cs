@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+
+namespace Autodesk.DataExchange.Extensions.HostingProvider.Models
+{
+    class RegionAPIResponse
+    {
+        [JsonProperty("region")]
+        public string Region { get; set; }
+    }
+}
