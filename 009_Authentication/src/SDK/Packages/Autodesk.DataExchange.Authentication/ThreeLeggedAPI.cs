@@ -270,7 +270,12 @@ namespace Autodesk.DataExchange.Authentication
                         throw new PlatformNotSupportedException("HttpListener is not supported on this platform");
                     }
 
-                    authState = Convert.ToHexString(RandomNumberGenerator.GetBytes(32));
+                    var stateBytes = new byte[32];
+                    using (var rng = RandomNumberGenerator.Create())
+                    {
+                        rng.GetBytes(stateBytes);
+                    }
+                    authState = BitConverter.ToString(stateBytes).Replace("-", string.Empty);
 
                     StartHttpListener();
                     httpListener.BeginGetContext(LeggedAsyncWaitForCode, del);
