@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Autodesk.DataExchange.Insights.SessionManager;
 
 namespace Autodesk.DataExchange.Metrics.Utilities
 {
@@ -28,7 +27,7 @@ namespace Autodesk.DataExchange.Metrics.Utilities
         /// <summary>
         /// Groups errors by signature, keeping the order in which each signature first appears.
         /// </summary>
-        public static List<ErrorGroup> AggregateErrors(List<Error> errors)
+        public static List<ErrorGroup> AggregateErrors(List<Insights.SessionManager.Error> errors)
         {
             return errors
                 .GroupBy(error => error.ErrorSignature)
