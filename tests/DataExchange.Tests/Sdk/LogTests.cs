@@ -72,10 +72,16 @@ namespace DataExchange.Tests.Sdk
             sessionManager.SetOutputDirectory(parent);
             var log = new Log(LogPath);
             var sessionId = sessionManager.StartSession(OperationType.LoadExchange);
-
-            log.LogSkippedElement(SkippedElementType.Unsupported, "Sketch1", "Sketches", "2D");
-            log.LogSkippedElement(SkippedElementType.Failed, "Body<1>", "Bodies", "Solid");
-            sessionManager.StopSession(sessionId);
+            try
+            {
+                log.LogSkippedElement(SkippedElementType.Unsupported, "Sketch1", "Sketches", "2D");
+                log.LogSkippedElement(SkippedElementType.Failed, "Body<1>", "Bodies", "Solid");
+                sessionManager.StopSession(sessionId);
+            }
+            finally
+            {
+                sessionManager.DisableSessionManager();
+            }
 
             var report = JObject.Parse(File.ReadAllText(Path.Combine(parent, "Session-Reports", sessionId + ".json")));
             Assert.Equal("1 skipped elements during the session.", (string)report["Warnings"][0]["Message"]);
