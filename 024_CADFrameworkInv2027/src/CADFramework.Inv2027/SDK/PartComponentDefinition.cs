@@ -3,8 +3,7 @@ namespace Inventor
   [System.Runtime.InteropServices.ComImport()]
   [System.Runtime.InteropServices.Guid("da33f1a3-7c3f-11d3-b794-0060b0f159ef")]
   [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
-  [System.Runtime.InteropServices.TypeIdentifier()]
-  public interface PartComponentDefinition
+  public partial interface PartComponentDefinition
   {
     [System.Runtime.InteropServices.DispId(67113265)]
     SurfaceBodies SurfaceBodies

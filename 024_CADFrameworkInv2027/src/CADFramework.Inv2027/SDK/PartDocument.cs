@@ -3,9 +3,8 @@ namespace Inventor
   [System.Runtime.InteropServices.ComImport()]
   [System.Runtime.InteropServices.Guid("29f0d463-c114-11d2-b77f-0060b0f159ef")]
   [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
-  [System.Runtime.InteropServices.TypeIdentifier()]
   [System.Reflection.DefaultMember("Type")]
-  public interface PartDocument
+  public partial interface PartDocument
   {
     [System.Runtime.InteropServices.DispId(0)]
     ObjectTypeEnum Type

@@ -3,7 +3,6 @@ namespace Inventor
   [System.Runtime.InteropServices.ComImport()]
   [System.Runtime.InteropServices.Guid("DA33F1A5-7C3F-11D3-B794-0060B0F159EF")]
   [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
-  [System.Runtime.InteropServices.TypeIdentifier()]
   [System.Reflection.DefaultMember("Item")]
   public interface PartFeatures : System.Collections.IEnumerable
   {

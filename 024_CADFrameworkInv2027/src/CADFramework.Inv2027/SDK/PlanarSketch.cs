@@ -3,9 +3,8 @@ namespace Inventor
   [System.Runtime.InteropServices.ComImport()]
   [System.Runtime.InteropServices.Guid("2c16787f-83ff-11d4-8ddb-0010b541caa8")]
   [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
-  [System.Runtime.InteropServices.TypeIdentifier()]
   [System.Reflection.DefaultMember("Type")]
-  public interface PlanarSketch
+  public partial interface PlanarSketch
   {
     [System.Runtime.InteropServices.DispId(0)]
     ObjectTypeEnum Type

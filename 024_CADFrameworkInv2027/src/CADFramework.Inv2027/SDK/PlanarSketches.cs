@@ -3,8 +3,7 @@ namespace Inventor
   [System.Runtime.InteropServices.ComImport()]
   [System.Runtime.InteropServices.Guid("A03B2CAF-A5F8-4522-BF79-CF4D497DCF4E")]
   [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
-  [System.Runtime.InteropServices.TypeIdentifier()]
-  public interface PlanarSketches : System.Collections.IEnumerable
+  public partial interface PlanarSketches : System.Collections.IEnumerable
   {
     [System.Runtime.InteropServices.DispId(0)]
     PlanarSketch this[[System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)] 

@@ -3,7 +3,6 @@ namespace Inventor
   [System.Runtime.InteropServices.ComImport()]
   [System.Runtime.InteropServices.Guid("cb69f173-558e-11d3-b793-0060b0f159ef")]
   [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
-  [System.Runtime.InteropServices.TypeIdentifier()]
   [System.Reflection.DefaultMember("GetPointData")]
   public interface Point2d
   {

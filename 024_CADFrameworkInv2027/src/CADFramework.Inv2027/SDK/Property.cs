@@ -3,8 +3,7 @@ namespace Inventor
   [System.Runtime.InteropServices.ComImport()]
   [System.Runtime.InteropServices.Guid("73f35cc9-ed6e-11d2-b785-0060b0f159ef")]
   [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
-  [System.Runtime.InteropServices.TypeIdentifier()]
-  public interface Property
+  public partial interface Property
   {
     [System.Runtime.InteropServices.DispId(50339074)]
     string Name

@@ -3,8 +3,7 @@ namespace Inventor
   [System.Runtime.InteropServices.ComImport()]
   [System.Runtime.InteropServices.Guid("73f35cc7-ed6e-11d2-b785-0060b0f159ef")]
   [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
-  [System.Runtime.InteropServices.TypeIdentifier()]
-  public interface PropertySet : System.Collections.IEnumerable
+  public partial interface PropertySet : System.Collections.IEnumerable
   {
     [System.Runtime.InteropServices.DispId(0)]
     Property this[[System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)] 

@@ -3,7 +3,6 @@ namespace Inventor
   [System.Runtime.InteropServices.ComImport()]
   [System.Runtime.InteropServices.Guid("45D64D2D-8D31-4abd-BB94-E55F0879A90C")]
   [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
-  [System.Runtime.InteropServices.TypeIdentifier()]
   public interface ReferenceComponents
   {
     [System.Runtime.InteropServices.DispId(83932678)]

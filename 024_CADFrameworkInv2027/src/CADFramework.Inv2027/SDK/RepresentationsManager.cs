@@ -3,8 +3,7 @@ namespace Inventor
   [System.Runtime.InteropServices.ComImport()]
   [System.Runtime.InteropServices.Guid("b25d15a6-b823-42ff-9abb-781a3043ecb0")]
   [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
-  [System.Runtime.InteropServices.TypeIdentifier()]
-  public interface RepresentationsManager
+  public partial interface RepresentationsManager
   {
     [System.Runtime.InteropServices.DispId(100678406)]
     DesignViewRepresentation ActiveDesignViewRepresentation

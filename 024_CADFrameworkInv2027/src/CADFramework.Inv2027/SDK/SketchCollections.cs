@@ -3,7 +3,6 @@ namespace Inventor
   [System.Runtime.InteropServices.ComImport()]
   [System.Runtime.InteropServices.Guid("B546124B-09AA-11D5-8DEC-0010B541CAA8")]
   [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
-  [System.Runtime.InteropServices.TypeIdentifier()]
   [System.Reflection.DefaultMember("Item")]
   public interface SketchEntitiesEnumerator : System.Collections.IEnumerable
   {

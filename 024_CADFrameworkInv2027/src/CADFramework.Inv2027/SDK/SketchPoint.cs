@@ -3,8 +3,7 @@ namespace Inventor
   [System.Runtime.InteropServices.ComImport()]
   [System.Runtime.InteropServices.Guid("8006A022-ECC4-11d4-8DE9-0010B541CAA8")]
   [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
-  [System.Runtime.InteropServices.TypeIdentifier()]
-  public interface SketchPoint
+  public partial interface SketchPoint
   {
     [System.Runtime.InteropServices.DispId(83907342)]
     SketchEntitiesEnumerator OwnedBy

@@ -3,7 +3,6 @@ namespace Inventor
   [System.Runtime.InteropServices.ComImport()]
   [System.Runtime.InteropServices.Guid("8006A024-ECC4-11d4-8DE9-0010B541CAA8")]
   [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
-  [System.Runtime.InteropServices.TypeIdentifier()]
   [System.Reflection.DefaultMember("Item")]
   public interface SketchPoints : System.Collections.IEnumerable
   {
