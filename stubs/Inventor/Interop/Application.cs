@@ -7,7 +7,7 @@ namespace Inventor
 {
     public interface Application
     {
-        Document ActiveDocument { get; }
+        _Document ActiveDocument { get; }
         object ActiveEditObject { get; }
         View ActiveView { get; }
         ApplicationAddIns ApplicationAddIns { get; }

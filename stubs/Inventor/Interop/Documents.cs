@@ -4,11 +4,15 @@ using System.Collections;
 
 namespace Inventor
 {
-    public interface _Document
+    /// <summary>
+    /// What Inventor hands out for "a document" (ActiveDocument, event arguments); the add-in uses it as a
+    /// Document without a cast, so here it is the Document it stands for.
+    /// </summary>
+    public interface _Document : Document
     {
     }
 
-    public interface Document : _Document
+    public interface Document
     {
         AttributeSets AttributeSets { get; }
         BrowserPanes BrowserPanes { get; }

@@ -13,9 +13,6 @@ namespace Inventor
     {
         kShapeEditCmdType,
         kQueryOnlyCmdType,
-        kFileOperationsCmdType,
-        kFilePropertyEditCmdType,
-        kUpdateWithReferencesCmdType,
         kNonShapeEditCmdType
     }
 
@@ -39,7 +36,6 @@ namespace Inventor
 
     public enum DocumentTypeEnum
     {
-        kUnknownDocumentObject,
         kPartDocumentObject,
         kAssemblyDocumentObject
     }
@@ -47,15 +43,13 @@ namespace Inventor
     public enum EventTimingEnum
     {
         kBefore,
-        kAfter,
-        kAbort
+        kAfter
     }
 
     public enum HandlingCodeEnum
     {
         kEventNotHandled,
-        kEventHandled,
-        kEventCanceled
+        kEventHandled
     }
 
     public enum IOMechanismEnum
@@ -65,9 +59,7 @@ namespace Inventor
 
     public enum MouseButtonEnum
     {
-        kLeftMouseButton,
-        kRightMouseButton,
-        kMiddleMouseButton
+        kLeftMouseButton
     }
 
     public enum ObjectTypeEnum
@@ -80,8 +72,7 @@ namespace Inventor
 
     public enum SelectionDeviceEnum
     {
-        kGraphicsWindowSelection,
-        kBrowserSelection
+        kGraphicsWindowSelection
     }
 
     public enum SelectionFilterEnum
@@ -98,9 +89,7 @@ namespace Inventor
 
     public enum ShiftStateEnum
     {
-        kShiftStateNone,
-        kShiftStateShift,
-        kShiftStateCtrl
+        kShiftStateNone
     }
 
     public enum UnitsTypeEnum

@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace Inventor.StandIn
 {
-    public abstract class InventorDocument : Document
+    public abstract class InventorDocument : _Document
     {
         private bool dirty;
 

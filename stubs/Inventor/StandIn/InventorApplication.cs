@@ -19,6 +19,7 @@ namespace Inventor.StandIn
     public class InventorApplication : Application
     {
         private readonly List<LoadedAddIn> loaded = new List<LoadedAddIn>();
+        private readonly List<InventorDocument> windows = new List<InventorDocument>();
         private readonly ViewObject view;
         private InventorDocument active;
 
@@ -35,7 +36,7 @@ namespace Inventor.StandIn
             PlaceButton("Assembly", "id_TabManage", "id_PanelA_ManageInsert", "Autodesk:MFGInterop:FdxImportCmd");
         }
 
-        public Document ActiveDocument => active;
+        public _Document ActiveDocument => active;
 
         /// <summary>What the user edits: the active document (in-place editing is not modelled).</summary>
         public object ActiveEditObject => active;
@@ -107,24 +108,27 @@ namespace Inventor.StandIn
         /// <summary>Host: brings a document to the front, raising OnActivateDocument before and after.</summary>
         public void ActivateDocument(Document document)
         {
-            Events.RaiseActivateDocument(document, EventTimingEnum.kBefore);
+            Events.RaiseActivateDocument((InventorDocument)document, EventTimingEnum.kBefore);
             active = (InventorDocument)document;
-            Events.RaiseActivateDocument(document, EventTimingEnum.kAfter);
+            windows.Remove(active);
+            windows.Add(active);
+            Events.RaiseActivateDocument((InventorDocument)document, EventTimingEnum.kAfter);
         }
 
-        /// <summary>Host: closes a document, raising OnCloseDocument before and after; the last other visible one becomes active.</summary>
+        /// <summary>Host: closes a document, raising OnCloseDocument before and after; the document shown before it becomes active.</summary>
         public void CloseDocument(Document document)
         {
             var closing = (InventorDocument)document;
             Events.RaiseCloseDocument(closing, closing.FullFileName, EventTimingEnum.kBefore);
             Documents.Items.Remove(closing);
+            windows.Remove(closing);
             bool wasActive = closing == active;
             if (wasActive)
             {
                 active = null;
             }
             Events.RaiseCloseDocument(closing, closing.FullFileName, EventTimingEnum.kAfter);
-            InventorDocument next = wasActive ? Documents.Items.LastOrDefault(candidate => !string.IsNullOrEmpty(candidate.FullFileName) && !candidate.IsImportedFile) : null;
+            InventorDocument next = wasActive ? windows.LastOrDefault() : null;
             if (next != null)
             {
                 ActivateDocument(next);

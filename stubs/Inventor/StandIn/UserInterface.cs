@@ -377,23 +377,23 @@ namespace Inventor.StandIn
         public event ApplicationEventsSink_OnCloseDocumentEventHandler OnCloseDocument;
         public event ApplicationEventsSink_OnDocumentChangeEventHandler OnDocumentChange;
 
-        internal void RaiseActivateDocument(Document document, EventTimingEnum timing)
+        internal void RaiseActivateDocument(_Document document, EventTimingEnum timing)
         {
             OnActivateDocument?.Invoke(document, timing, new NameValueMapObject(), out _);
         }
 
-        internal void RaiseSaveDocument(Document document, EventTimingEnum timing)
+        internal void RaiseSaveDocument(_Document document, EventTimingEnum timing)
         {
             OnSaveDocument?.Invoke(document, timing, new NameValueMapObject(), out _);
         }
 
-        internal void RaiseCloseDocument(Document document, string fullFileName, EventTimingEnum timing)
+        internal void RaiseCloseDocument(_Document document, string fullFileName, EventTimingEnum timing)
         {
             OnCloseDocument?.Invoke(document, fullFileName, timing, new NameValueMapObject(), out _);
         }
 
         /// <summary>Host: a change was made to <paramref name="document"/> (before, then after).</summary>
-        public void RaiseDocumentChange(Document document, CommandTypesEnum reasons)
+        public void RaiseDocumentChange(_Document document, CommandTypesEnum reasons)
         {
             OnDocumentChange?.Invoke(document, EventTimingEnum.kBefore, reasons, new NameValueMapObject(), out _);
             OnDocumentChange?.Invoke(document, EventTimingEnum.kAfter, reasons, new NameValueMapObject(), out _);
