@@ -86,6 +86,7 @@ namespace Autodesk.DataExchange.Core.Models
             string developerAPIBaseURL = isNonProdEnvironment
                 ? "https://developer-stg.api.autodesk.com"
                 : "https://developer.api.autodesk.com";
+            developerAPIBaseURL = Environment.GetEnvironmentVariable("DXSDKAPIBaseURL") ?? developerAPIBaseURL;
 
             // Initialize web host URLs
             WebHostUrls = InitializeWebHostUrls(isNonProdEnvironment);
