@@ -319,7 +319,7 @@ namespace DataExchange.CloudStandIn
         /// <summary>Adds (or finds) a hub and a project in it, with folders given as paths; the first segment of a path is a top folder.</summary>
         public SeededProject AddProject(string hub, string project, params string[] folderPaths) => AddProject(hub, "US", project, "ACC", folderPaths);
 
-        public SeededProject AddProject(string hub, string region, string project, string projectType, params string[] folderPaths)
+        public SeededProject AddProject(string hub, string region, string project, string projectType, string[] folderPaths)
         {
             lock (gate)
             {
