@@ -273,7 +273,7 @@ namespace DataExchange.CloudStandIn
         /// The assets (or relationships) of the snapshot at revision "to" (latest unless toRevision/cursor says otherwise); with
         /// fromRevision, only what changed after it: INSERT, MODIFY, or REMOVE (then the last state is returned).
         /// </summary>
-        private List<JObject> Select(Exchange ex, bool assets, string filters, ref int to)
+        private List<(JObject body, int rev, string op)> Select(Exchange ex, bool assets, string filters, ref int to)
         {
             int from = -1;
             var rest = new List<KeyValuePair<string, string>>();
@@ -292,7 +292,7 @@ namespace DataExchange.CloudStandIn
             {
                 throw new HttpError(400, "BAD_INPUT", "fromRevision is later than toRevision");
             }
-            var result = new List<JObject>();
+            var result = new List<(JObject body, int rev, string op)>();
             foreach (var history in (assets ? ex.Assets : ex.Relationships).Values)
             {
                 Entry now = At(history, to), then = from < 0 ? null : At(history, from);
@@ -300,7 +300,7 @@ namespace DataExchange.CloudStandIn
                 var body = now?.Body ?? then?.Body;
                 if (op != null && rest.All(f => Compare(f, f.Key.StartsWith("asset.type.") ? (string)body["type"] : ParameterValue(body, f.Key.TrimEnd('!').Substring(16)))))
                 {
-                    result.Add(Render(ex, body, now.Rev, op, assets));
+                    result.Add((body, now.Rev, op));
                 }
             }
             return result;
@@ -370,7 +370,7 @@ namespace DataExchange.CloudStandIn
             return new JObject
             {
                 ["pagination"] = new JObject { ["limit"] = limit, ["cursor"] = start + limit < end ? $"{to}.{start + limit}.{end}" : null },
-                ["results"] = new JArray(all.Skip(start).Take(Math.Max(0, Math.Min(limit, end - start)))),
+                ["results"] = new JArray(all.Skip(start).Take(Math.Max(0, Math.Min(limit, end - start))).Select(x => Render(ex, x.body, x.rev, x.op, assets))),
                 ["root"] = assets ? ex.Root : null,
             };
         }
@@ -435,13 +435,48 @@ namespace DataExchange.CloudStandIn
             var errors = new List<string>();
             var assets = Latest(ex.Assets);
             var rels = Latest(ex.Relationships);
+            var byEnd = new Dictionary<string, HashSet<string>>(); // asset id, or "from>to", -> ids of the relationships there
 
+            void Index(string relId, bool add)
+            {
+                string from = RelEnd(rels[relId], "from"), to = RelEnd(rels[relId], "to");
+                foreach (var end in new[] { from, to, from + ">" + to })
+                {
+                    if (!byEnd.TryGetValue(end, out var set)) byEnd[end] = set = new HashSet<string>();
+                    if (add) set.Add(relId); else set.Remove(relId);
+                }
+            }
+
+            void PutRel(string id, JObject rel)
+            {
+                if (rels.ContainsKey(id)) Index(id, false);
+                rels[id] = rel;
+                Index(id, true);
+            }
+
+            void DropRel(string id)
+            {
+                Index(id, false);
+                rels.Remove(id);
+            }
+
+            List<JObject> Between(JObject r)
+            {
+                string id = S(r, "id"), from = RelEnd(r, "from"), to = RelEnd(r, "to"), type = S(r, "type");
+                if (id != null) return rels.TryGetValue(id, out var one) ? new List<JObject> { one } : new List<JObject>();
+                return (byEnd.TryGetValue(from + ">" + to, out var set) ? set : new HashSet<string>()).Select(x => rels[x])
+                    .Where(x => type == null || (string)x["type"] == type).ToList();
+            }
+
+            foreach (var id in rels.Keys.ToList()) Index(id, true);
+
+            // Removing an asset removes its relationships; removeRelationships rules with removeAssets also remove what it contains.
             void RemoveAsset(string id, JArray rules)
             {
-                if (!assets.Remove(id)) return;
-                foreach (var rel in rels.Values.Where(r => RelEnd(r, "from") == id || RelEnd(r, "to") == id).ToList())
+                if (!assets.Remove(id) || !byEnd.TryGetValue(id, out var set)) return;
+                foreach (var rel in set.ToList().Where(rels.ContainsKey).Select(x => rels[x]))
                 {
-                    rels.Remove((string)rel["id"]);
+                    DropRel((string)rel["id"]);
                     var rule = rules?.FirstOrDefault(r => S(r, "type") == (string)rel["type"]);
                     if (rule != null && (bool?)P(rule, "removeAssets") == true && RelEnd(rel, "from") == id)
                     {
@@ -459,7 +494,7 @@ namespace DataExchange.CloudStandIn
             {
                 foreach (var r in Changes(f, "relationships", "remove"))
                 {
-                    foreach (var rel in FindRels(rels, r)) rels.Remove((string)rel["id"]);
+                    foreach (var rel in Between(r)) DropRel((string)rel["id"]);
                 }
             }
 
@@ -488,15 +523,15 @@ namespace DataExchange.CloudStandIn
                         errors.Add($"Relationship {S(r, "type")} from {from} to {to} names an asset that does not exist");
                         continue;
                     }
-                    var old = rels.Values.FirstOrDefault(x => RelEnd(x, "from") == from && RelEnd(x, "to") == to && (string)x["type"] == S(r, "type"));
+                    var old = Between(new JObject { ["from"] = P(r, "from"), ["to"] = P(r, "to"), ["type"] = S(r, "type") }).FirstOrDefault();
                     string id = (string)old?["id"] ?? S(r, "id") ?? NewId();
-                    rels[id] = Apply(old, r, id);
+                    PutRel(id, Apply(old, r, id));
                 }
                 foreach (var r in Changes(f, "relationships", "modify"))
                 {
-                    var found = FindRels(rels, r);
+                    var found = Between(r);
                     if (found.Count == 0) errors.Add($"Cannot modify relationship {S(r, "id") ?? RelEnd(r, "from") + "->" + RelEnd(r, "to")}: it does not exist");
-                    foreach (var old in found) rels[(string)old["id"]] = Apply(old, r, (string)old["id"]);
+                    foreach (var old in found) PutRel((string)old["id"], Apply(old, r, (string)old["id"]));
                 }
             }
 
@@ -564,13 +599,6 @@ namespace DataExchange.CloudStandIn
         }
 
         private static string RelEnd(JToken rel, string end) => S(P(P(rel, end), "asset"), "id");
-
-        private static List<JObject> FindRels(Dictionary<string, JObject> rels, JObject r)
-        {
-            string id = S(r, "id"), from = RelEnd(r, "from"), to = RelEnd(r, "to"), type = S(r, "type");
-            return rels.Values.Where(x => id != null ? (string)x["id"] == id
-                : RelEnd(x, "from") == from && RelEnd(x, "to") == to && (type == null || (string)x["type"] == type)).ToList();
-        }
 
         /// <summary>A new stored body: the old one (if any) with the request's components change set and other fields applied.</summary>
         private static JObject Apply(JObject old, JObject request, string id)
