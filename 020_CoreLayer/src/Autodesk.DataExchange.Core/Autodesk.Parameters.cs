@@ -330,5 +330,23 @@ namespace Autodesk.Parameters
 
         [Description("autodesk.spec:spec.int64-2.0.0")]
         Integer64,
+
+        // Other names the SDK's variants use for the specs above.
+        [Description("autodesk.spec:spec.string-2.0.0")]
+        Text = String,
+        [Description("autodesk.spec:spec.string-2.0.0")]
+        PARAMETER_TYPE_TEXT = String,
+        [Description("autodesk.spec:spec.bool-1.0.0")]
+        YesNo = Boolean,
+        [Description("autodesk.spec:spec.bool-1.0.0")]
+        PARAMETER_TYPE_YES_NO = Boolean,
+        [Description("autodesk.spec:spec.int64-2.0.0")]
+        Int64 = Integer64,
+        [Description("autodesk.spec:spec.int64-2.0.0")]
+        Integerr = Integer64,
+        [Description("autodesk.spec:spec.int64-2.0.0")]
+        PARAMETER_TYPE_INTEGER = Integer64,
+        [Description("autodesk.spec.aec:number-2.0.0")]
+        PARAMETER_TYPE_NUMBER = Number,
     }
 }

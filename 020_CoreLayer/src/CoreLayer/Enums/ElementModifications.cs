@@ -20,6 +20,18 @@ namespace Autodesk.DataExchange.Core.Enums
         /// <summary>
         /// Obtain the geometry in the original model i.e. not normalized for buildings
         /// </summary>
-        Design = 1 << 2
+        Design = 1 << 2,
+        /// <summary>
+        /// The element is as created, i.e. <see cref="NoChange"/>.
+        /// </summary>
+        Created = NoChange,
+        /// <summary>
+        /// The instance data of the element changed, i.e. <see cref="Instance"/>.
+        /// </summary>
+        InstanceModified = Instance,
+        /// <summary>
+        /// The design (geometry) of the element changed, i.e. <see cref="Design"/>.
+        /// </summary>
+        DesignModified = Design
     }
 }

@@ -15,7 +15,37 @@ namespace Autodesk.DataExchange.Core.Enums
         /// <summary>
         /// Enum to represent to insert at first the exchange from list.
         /// </summary>
-        INSERT_FIRST
+        INSERT_FIRST,
+
+        /// <summary>
+        /// Start a fulfillment with the deferred execution order.
+        /// </summary>
+        Deferred,
+
+        /// <summary>
+        /// Start a fulfillment with the at-once execution order.
+        /// </summary>
+        AtOnce,
+
+        /// <summary>
+        /// Parse downloaded data one item after the other.
+        /// </summary>
+        Sequential,
+
+        /// <summary>
+        /// Clear the existing items before parsing downloaded data.
+        /// </summary>
+        ClearFirst,
+
+        /// <summary>
+        /// Parse downloaded data from the children up to their parents.
+        /// </summary>
+        ChildrenToParent,
+
+        /// <summary>
+        /// Start a fulfillment only to serialize the exchange data.
+        /// </summary>
+        SerializeOnly
     }
 
     public enum GeometryFormat
@@ -25,7 +55,20 @@ namespace Autodesk.DataExchange.Core.Enums
         Obj,
         Ifc,
         Bimdex,
-        LargePrimitive
+        LargePrimitive,
+        OBJWithMTL,
+        Invalid,
+        BinaryFormat,
+        CustomFormat,
+        Brep,
+        Triton,
+        DesignBrep,
+        Json,
+        // Other names the SDK's variants use for the formats above.
+        STP = Step,
+        OBJ = Obj,
+        IFC = Ifc,
+        ForgeBimDex = Bimdex
     }
 
     internal enum GeometryType
@@ -35,6 +78,27 @@ namespace Autodesk.DataExchange.Core.Enums
         CurveSet,
         DesignPoint,
         GeometryContainer,
-        CustomGeometry
+        CustomGeometry,
+        SubDMesh,
+        Primitive,
+        Box,
+        Cone,
+        Cylinder,
+        Sphere,
+        Torus,
+        Point3dList,
+        SurfaceRep,
+        HLRCurveRep,
+        Unknown,
+        // Other names the SDK's variants use for the types above.
+        Brep = BRep,
+        BREP = BRep,
+        MESHOBJECT = Mesh,
+        PolygonMesh = Mesh,
+        TritonMesh = Mesh,
+        Curveset = CurveSet,
+        Point = DesignPoint,
+        Custom = CustomGeometry,
+        Other = CustomGeometry
     }
 }

@@ -97,5 +97,12 @@ public enum Group
     [Description("autodesk.parameter.group:title-1.0.0")]
     Title,
     [Description("autodesk.parameter.group:visibility-1.0.0")]
-    Visibility
+    Visibility,
+    // Other names the SDK and the Inventor connector use for the groups above.
+    [Description("autodesk.parameter.group:data-1.0.0")]
+    EngineeringData = Data,
+    [Description("autodesk.parameter.group:adskModelProperties-1.0.0")]
+    Model = AdskModelProperties,
+    [Description("autodesk.parameter.group:general-1.0.0")]
+    COMMON = General
 }

@@ -25,15 +25,15 @@ namespace Autodesk.DataExchange.Converters.ComponentConverters
             {
                 if (components.ContainsKey("autodesk.data:exchange.contract.3dView-1.0.0"))
                 {
-                    contract.ContractType = ContractType.View3D;
+                    contract.ContractType = ContractType.ThreeDView;
                 }
                 else if (components.ContainsKey("autodesk.data:exchange.contract.aecReference-1.0.0"))
                 {
-                    contract.ContractType = ContractType.AecReference;
+                    contract.ContractType = ContractType.AECReference;
                 }
                 else if (components.ContainsKey("autodesk.data:exchange.contract.ifc-1.0.0"))
                 {
-                    contract.ContractType = ContractType.Ifc;
+                    contract.ContractType = ContractType.IFC;
                 }
                 else if (components.ContainsKey("autodesk.fdx:contract.revitViewGeometry-1.0.0"))
                 {
@@ -41,7 +41,7 @@ namespace Autodesk.DataExchange.Converters.ComponentConverters
                 }
                 else
                 {
-                    contract.ContractType = ContractType.Default;
+                    contract.ContractType = ContractType.Unknown;
                 }
             }
 

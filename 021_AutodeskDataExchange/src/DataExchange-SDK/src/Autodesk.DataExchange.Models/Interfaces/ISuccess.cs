@@ -1,0 +1,9 @@
+namespace Autodesk.DataExchange.Models
+{
+    /// <summary>
+    /// Represents a success reason of a response.
+    /// </summary>
+    public interface ISuccess : IReason
+    {
+    }
+}
