@@ -1,5 +1,4 @@
 using Autodesk.DataExchange.Interface.DesignTranslator;
-using Autodesk.DataExchange.Util;
 using Autodesk.DesignTranslator;
 using Newtonsoft.Json;
 

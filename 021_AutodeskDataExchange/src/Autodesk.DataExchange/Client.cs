@@ -17,10 +17,8 @@ namespace Autodesk.DataExchange
     using Autodesk.DataExchange.Extensions.HostingProvider;
     using Autodesk.DataExchange.Extensions.Logging.File;
     using Autodesk.DataExchange.Extensions.Storage.File;
-    using Autodesk.DataExchange.Extensions.Storage.File.Models;
     using Autodesk.DataExchange.Interface;
     using Autodesk.DataExchange.Interface.DesignTranslator;
-    using Autodesk.DataExchange.Model;
     using Autodesk.DataExchange.OpenAPI;
     using Autodesk.DataExchange.Resiliency;
     using Autodesk.DataExchange.SchemaObjects.Assets;
@@ -31,8 +29,6 @@ namespace Autodesk.DataExchange
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
     using DataExchangeIdentifier = Autodesk.DataExchange.Core.Models.DataExchangeIdentifier;
-    using Logging = Autodesk.DataExchange.Extensions.Logging.File.FileLoggerFactory;
-    using static Autodesk.DataExchange.Resiliency.Utility;
     using SchemaObjects.Components;
     using Geometry.BinaryPackUtils;
     using Insights;

@@ -1,5 +1,4 @@
 using Autodesk.DataExchange.Core.Interface;
-using Autodesk.DataExchange.Core.Exceptions;
 using Autodesk.DataExchange.SchemaObjects.Parameters;
 using Autodesk.DataExchange.SchemaObjects.Units;
 using Autodesk.DataExchange.SchemaObjects.Components;

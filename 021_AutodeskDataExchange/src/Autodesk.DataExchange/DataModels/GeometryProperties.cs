@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Autodesk.DataExchange.Core.Extensions;
 using Autodesk.DataExchange.SchemaObjects.Units;
 using OneOf;
 using Autodesk.DataExchange.Core.Enums;

@@ -1,4 +1,3 @@
-using Autodesk.DataExchange.GrpcDesignDataManager;
 using Autodesk.DataExchange.Interface;
 using Autodesk.DataExchange.SchemaObjects.Assets;
 using Autodesk.GeometryUtilities.MeshAPI;

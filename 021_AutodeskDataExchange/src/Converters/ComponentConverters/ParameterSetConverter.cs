@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Autodesk.DataExchange.Converters.Utils;
-using Autodesk.DataExchange.Core.Logger;
 using Autodesk.DataExchange.SchemaObjects.Base;
 using Autodesk.DataExchange.SchemaObjects.Components;
 using Newtonsoft.Json;

@@ -6,7 +6,6 @@ using Autodesk.DataExchange.Converters.Utils;
 using Autodesk.DataExchange.SchemaObjects.Components;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Autodesk.DataExchange.Core.Logger;
 
 namespace Autodesk.DataExchange.Converters.ComponentConverters;
 

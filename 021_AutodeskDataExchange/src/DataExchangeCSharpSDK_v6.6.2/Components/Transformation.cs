@@ -1,4 +1,3 @@
-using Autodesk.DataExchange.Models.Math;
 using TransformationSchema = Autodesk.DataExchange.SchemaObjects.Components.Transformation;
 
 namespace Autodesk.DataExchange.Models.Components

@@ -1,7 +1,6 @@
 using System.Net.Http.Headers;
 using System.Collections.Concurrent;
 using System.Text;
-using Autodesk.DataExchange.Core.Description;
 using Autodesk.DataExchange.Exceptions.CustomExceptions;
 using Autodesk.DataExchange.Extensions;
 #if INTERNAL_BUILD
@@ -18,62 +17,25 @@ using Autodesk.DataExchange.Internal.Utilities.Helpers;
 using Autodesk.DataExchange.Core.Metadata;
 using Autodesk.DataExchange.Core.Utilities;
 #else
-using Autodesk.DataExchange.Insights.Author;
-using Autodesk.DataExchange.Insights.Helpers;
-using Autodesk.DataExchange.Insights.Models;
 using Autodesk.DataExchange.Insights.SessionManager;
-using Autodesk.DataExchange.Insights.Utilities;
 #endif
-using Autodesk.DataExchange.Authentication.Scopes.Base;
 using Autodesk.DataExchange.Converters;
-using Autodesk.DataExchange.Core.Entities.Common;
 using Autodesk.DataExchange.Core.Enums;
 using Autodesk.DataExchange.Core.Models;
-using Autodesk.DataExchange.Core.Utilities;
 using Autodesk.DataExchange.Exceptions;
 using Autodesk.DataExchange.Models;
 using Autodesk.DataExchange.OpenAPI;
-using Autodesk.DataExchange.OpenAPI.Client;
-using Autodesk.DataExchange.OpenAPI.Model;
-using Autodesk.DataExchange.OpenAPI.NodeSchema.Interfaces;
-using Autodesk.DataExchange.OpenAPI.NodeSchema.Models;
 using Autodesk.DataExchange.Resiliency;
-using Autodesk.DataExchange.Resiliency.Retry;
-using Autodesk.DataExchange.Resiliency.Retry.Enums;
-using Autodesk.DataExchange.Resiliency.Timeout.Enums;
-using Autodesk.DataExchange.Schemas.Parameters.Parameters.Revit;
 using Autodesk.DataExchange.SchemaObjects.Assets;
-using Autodesk.DataExchange.SchemaObjects.BIMAssets;
-using Autodesk.DataExchange.SchemaObjects.Connectors;
-using Autodesk.DataExchange.SchemaObjects.Connectors.Vasari;
-using Autodesk.DataExchange.SchemaObjects.Geometry.Brep;
-using Autodesk.DataExchange.SchemaObjects.Geometry.Brep.Builders;
-using Autodesk.DataExchange.SchemaObjects.Geometry.Brep.GeometryEntities;
-using Autodesk.DataExchange.SchemaObjects.Geometry.General;
-using Autodesk.DataExchange.SchemaObjects.Geometry.General.Elements;
-using Autodesk.DataExchange.SchemaObjects.Geometry.Topology;
-using Autodesk.DataExchange.SchemaObjects.Geometry.Utility;
-using Autodesk.DataExchange.SchemaObjects.Interface;
-using Autodesk.DataExchange.Serializer.JsonSerializer.Helpers;
-using Autodesk.DataExchange.Serializer.JsonSerializer.Interfaces;
-using Autodesk.DataExchange.SourceProvider.Protobuf;
-using Autodesk.DataExchange.UnitsMapper;
 using Autodesk.GeometryUtilities;
 using Autodesk.GeometryUtilities.DTO.Elements;
 using Autodesk.GeometryUtilities.MeshAPI;
 using Autodesk.GeometryUtilities.SDK;
-using ForgeParameters;
-using ForgeUnits;
 using Google.Protobuf;
 using Newtonsoft.Json;
-using Revit.ParametersCLR;
-using Vasari.ParametersCLR;
-using Vasari.UnitsCLR;
 using Autodesk.DataExchange.Resources;
-using Autodesk.DataExchange.Schemas.GeometryConversion;
 using Autodesk.DataExchange.Schemas;
 using Autodesk.GeometryUtilities.ConversionAPI.GLTF;
-using Autodesk.DataExchange.Metrics;
 #if INTERNAL_BUILD
 using Autodesk.DataExchange.PostProcessor;
 #else
@@ -86,7 +48,6 @@ using StyleInfo = Autodesk.GeometryUtilities.SDK.StyleInfo;
 using Autodesk.DataExchange.Internal.Commands;
 #endif
 using System.Diagnostics;
-using protobufV3 = Autodesk.DataExchange.Protobuf.ArchDataProto.V3;
 
 namespace Autodesk.DataExchange
 {

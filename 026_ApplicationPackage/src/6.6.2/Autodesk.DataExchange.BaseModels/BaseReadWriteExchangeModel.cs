@@ -1,7 +1,6 @@
 using System.Collections.Concurrent;
 using Autodesk.DataExchange.Core;
 using Autodesk.DataExchange.Core.Events;
-using Autodesk.DataExchange.Core.Exceptions;
 using Autodesk.DataExchange.Core.Interface;
 using Autodesk.DataExchange.Core.Models;
 using Autodesk.DataExchange.Extensions;

@@ -1,6 +1,5 @@
 using Autodesk.DataExchange.Core.Enums;
 using Autodesk.DataExchange.Core.Models;
-using Autodesk.DataExchange.Geometry.GeometryHelpers;
 using Autodesk.DataExchange.Interface;
 using Autodesk.DataExchange.SchemaObjects.Components;
 using Autodesk.DataExchange.SchemaObjects.Geometry;

@@ -1,4 +1,3 @@
-using Autodesk.DataExchange.Core.Constants;
 using Autodesk.DataExchange.OpenAPI;
 using Autodesk.DataExchange.Schemas.Models;
 using Newtonsoft.Json.Linq;

@@ -1,5 +1,4 @@
 using System;
-using Autodesk.DataExchange.Core.Logger;
 using Microsoft.Extensions.Logging;
 using Autodesk.DataExchange.Core;
 using Autodesk.DataExchange.Insights;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.DataExchange.Converters.Utils;
 using Autodesk.DataExchange.DataModels;
 using Autodesk.DataExchange.Interface;

@@ -1,4 +1,3 @@
-using Autodesk.DataExchange.Utils.Mockups;
 
 namespace Autodesk.DataExchange
 {

@@ -2,7 +2,6 @@ using Autodesk.DataExchange.Converters.Utils;
 using Autodesk.DataExchange.DataModels;
 using Autodesk.DataExchange.Interface;
 using Autodesk.DataExchange.SchemaObjects.Assets;
-using Autodesk.DataExchange.SchemaObjects.Common;
 using Autodesk.DataExchange.SchemaObjects.Components;
 using Autodesk.DataExchange.SchemaObjects.Parameters;
 using Autodesk.Parameters;
@@ -46,7 +45,7 @@ namespace Autodesk.DataExchange
 				{
 					Name = parameterDefinition.Name,
 					SchemaId = parameterDefinition.SchemaId,
-					Type = getTypeId(parameterDefinition.Value),
+					Type = getTypeId(((DataModels.Parameter)parameterDefinition)._value),
 					ParameterValue = parameterDefinition.Value,
 					Spec = new Autodesk.DataExchange.SchemaObjects.Components.Spec { TypeId = parameterDefinition.SpecID },
 					ReadOnly = parameterDefinition.ReadOnly,

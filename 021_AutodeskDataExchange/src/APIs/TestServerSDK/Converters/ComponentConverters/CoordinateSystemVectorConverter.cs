@@ -1,4 +1,3 @@
-using Autodesk.DataExchange.Diagnostics;
 using Autodesk.DataExchange.SchemaObjects.Components;
 using Autodesk.GeometryPrimitives.Data;
 using Newtonsoft.Json.Linq;

@@ -5,8 +5,6 @@ using System.Linq;
 using Autodesk.DataExchange.Converters;
 using Autodesk.DataExchange.SchemaObjects.Assets;
 using Autodesk.DataExchange.SchemaObjects.Relationships;
-using Autodesk.DataExchange.SchemaObjects.Styles;
-using Autodesk.DataExchange.Util;
 using Autodesk.DataExchange.Utilities;
 using Autodesk.DataExchange.Interface;
 using Autodesk.DataExchange.Core.Models;

@@ -9,11 +9,6 @@ using Autodesk.DataExchange.Schemas;
 using Autodesk.DataExchange.SchemaObjects;
 using Autodesk.DataExchange.SchemaObjects.Assets;
 using Autodesk.DataExchange.SchemaObjects.Components;
-using Autodesk.DataExchange.SchemaObjects.Exceptions;
-using Autodesk.DataExchange.SchemaObjects.Identifiers;
-using Autodesk.DataExchange.SchemaObjects.Path;
-using Autodesk.DataExchange.Serializer.Adapters;
-using Autodesk.DataExchange.Serializer.Engine;
 using Newtonsoft.Json.Linq;
 using Constant = Autodesk.DataExchange.Schemas.Models.Constant;
 

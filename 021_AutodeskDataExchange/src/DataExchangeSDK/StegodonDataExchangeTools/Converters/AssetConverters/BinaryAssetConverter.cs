@@ -3,9 +3,6 @@ using Autodesk.DataExchange.OpenAPI;
 using Autodesk.DataExchange.Schemas;
 using Autodesk.DataExchange.SchemaObjects.Assets;
 using Autodesk.DataExchange.SchemaObjects.Components;
-using Autodesk.DataExchange.SchemaObjects.Identifiers;
-using Autodesk.DataExchange.Serializer.Adapters;
-using Autodesk.DataExchange.Serializer.Engine;
 using Newtonsoft.Json.Linq;
 
 namespace Autodesk.DataExchange.Converters.AssetConverters

@@ -1,6 +1,5 @@
 using System;
 using Autodesk.DataExchange.SchemaObjects.Components;
-using Autodesk.DataExchange.SchemaObjects.Material;
 using Autodesk.DataExchange.SchemaObjects.Math;
 using Newtonsoft.Json.Linq;
 

@@ -1,14 +1,12 @@
 using System.Linq;
 using System.Threading.Tasks;
 using Autodesk.DataExchange.Schemas.Models;
-using Autodesk.DataExchange.SchemaObjects.Model;
 using Autodesk.DataExchange.SchemaObjects.Units;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using Autodesk.DataExchange.Interface;
 using Autodesk.DataExchange.SchemaObjects.Components;
-using Autodesk.DataExchange.SchemaObjects.Identifiers;
 using Constant = Autodesk.DataExchange.Schemas.Models.Constant;
 
 namespace Autodesk.DataExchange.Converters.ComponentConverters

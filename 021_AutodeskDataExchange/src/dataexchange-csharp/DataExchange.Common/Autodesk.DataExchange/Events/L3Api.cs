@@ -2,15 +2,11 @@ using System.Threading.Tasks;
 using System.Net.Http;
 using System.Net.Sockets;
 using Autodesk.DataExchange.Core.Interface;
-using Autodesk.DataExchange.Core.Logger;
 using Microsoft.Extensions.Logging;
-using Autodesk.DataExchange.Core.Compression;
 using Autodesk.DataExchange.Core.Models;
 using Autodesk.DataExchange.Authentication;
-using Autodesk.DataExchange.Core.Entitlements;
 using Autodesk.DataExchange.Exceptions;
 using Autodesk.DataExchange.Extensions.Logging;
-using Autodesk.DataExchange.Extensions.Resiliency;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Autodesk.DataExchange.Events
