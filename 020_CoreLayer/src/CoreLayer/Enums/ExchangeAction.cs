@@ -80,7 +80,6 @@ namespace Autodesk.DataExchange.Core.Enums
         GeometryContainer,
         CustomGeometry,
         SubDMesh,
-        Primitive,
         Box,
         Cone,
         Cylinder,
@@ -98,6 +97,7 @@ namespace Autodesk.DataExchange.Core.Enums
         TritonMesh = Mesh,
         Curveset = CurveSet,
         Point = DesignPoint,
+        Primitive = GeometryContainer,
         Custom = CustomGeometry,
         Other = CustomGeometry
     }

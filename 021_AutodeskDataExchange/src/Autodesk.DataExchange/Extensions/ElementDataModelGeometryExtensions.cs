@@ -129,6 +129,7 @@ namespace Autodesk.DataExchange.Extensions
                     case GeometryType.Box:
                     case GeometryType.Cone:
                     case GeometryType.Cylinder:
+                    case GeometryType.Primitive:
                         geometryCounts[GeometryFilters.Primitive]++;
                         break;
                     case GeometryType.Other:
@@ -156,6 +157,7 @@ namespace Autodesk.DataExchange.Extensions
                 case GeometryType.Box:
                 case GeometryType.Cone:
                 case GeometryType.Cylinder:
+                case GeometryType.Primitive:
                     return geometryFilters == GeometryFilters.All || geometryFilters.HasFlag(GeometryFilters.Primitive);
                 case GeometryType.Other:
                     return geometryFilters == GeometryFilters.All || geometryFilters.HasFlag(GeometryFilters.Custom);

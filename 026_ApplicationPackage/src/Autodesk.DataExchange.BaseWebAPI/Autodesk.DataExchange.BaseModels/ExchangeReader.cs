@@ -164,7 +164,7 @@ namespace Autodesk.DataExchange.BaseModels
                             dataExchange.UpdatedBy = exchangeMetaData.Data!.Attributes.LastModifiedUserName;
                             dataExchange.IsUpdateAvailable = latestVersion > currentVersion;
                             var thumbnailStream = exchangeMetaData.ThumbnailsImage as Image;
-                            dataExchange.ExchangeThumbnail = Utilities.SaveExchangeThumbnail(
+                            dataExchange.ExchangeThumbnail = Helper.Utilities.SaveExchangeThumbnail(
                                 _sDKOptions?.ConnectorRootPath,
                                 exchangeDetails.ExchangeID, thumbnailStream, _sDKOptions?.Logger);
                             if (!dataExchange.IsUpdateAvailable)
@@ -227,7 +227,7 @@ namespace Autodesk.DataExchange.BaseModels
 
         private static int ExtractVersionFromUrn(string? urn, int defaultValue)
         {
-            int sdkVersion = int.TryParse(urn?.Split('=', StringSplitOptions.None)?.LastOrDefault(), out int version)
+            int sdkVersion = int.TryParse(urn?.Split(new[] { '=' }, StringSplitOptions.None)?.LastOrDefault(), out int version)
                 ? version
                 : defaultValue;
 

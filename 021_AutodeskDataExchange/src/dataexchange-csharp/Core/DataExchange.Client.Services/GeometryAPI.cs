@@ -17,6 +17,10 @@ namespace Autodesk.DataExchange
         Mesh = 1 << 1,
         Primitive = 1 << 2,
         Custom = 1 << 3,
+        // Other names the SDK's variants and their callers use for the filters above.
+        BRep = Brep,
+        Curve = Primitive,
+        Screenplay = Primitive,
     };
 
     /// <summary>

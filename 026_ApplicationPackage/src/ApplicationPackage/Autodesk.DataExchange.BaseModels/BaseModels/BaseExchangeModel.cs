@@ -292,6 +292,14 @@ namespace Autodesk.DataExchange.BaseModels
         public abstract Task<bool> SelectElementsAsync(List<string> exchangeIds);
 
         /// <summary>
+        /// Sets the visibility of the elements of the specified exchanges asynchronously.
+        /// </summary>
+        /// <param name="exchangeIds">The exchange ids.</param>
+        /// <param name="visible">Visibility of the elements.</param>
+        /// <returns>A task representing the asynchronous operation.</returns>
+        public abstract Task<bool> SetExchangeVisibilityAsync(List<string> exchangeIds, bool visible);
+
+        /// <summary>
         /// Gets the exchange filter view.
         /// </summary>
         /// <returns>Returns a UserControl representing the exchange filter view.</returns>

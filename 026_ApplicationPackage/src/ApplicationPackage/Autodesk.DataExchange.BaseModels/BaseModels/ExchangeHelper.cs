@@ -25,11 +25,11 @@ namespace Autodesk.DataExchange.UI.Helper
             var folderUrn = exchangeItem.FolderURN;
             var fileUrn = exchangeItem.FileURN;
 
-            if (exchangeItem.ProjectType == ProjectType.BIM360NWD)
+            if (exchangeItem.ProjectType == ProjectType.ACC)
             {
                 uri = $"/docs/files/projects/{projectUrn}?folderUrn={folderUrn}&entityId={fileUrn}";
             }
-            else if (exchangeItem.ProjectType == ProjectType.BIM360Document)
+            else if (exchangeItem.ProjectType == ProjectType.BIM360)
             {
                 uri = $"/projects/{projectUrn}/folders/{folderUrn}/detail/viewer/items/{fileUrn}";
             }

@@ -2609,6 +2609,7 @@ namespace Autodesk.DataExchange.DataModels
                         case GeometryType.Cylinder:
                         case GeometryType.Sphere:
                         case GeometryType.Torus:
+                        case GeometryType.Primitive:
                             {
                                 var primitiveGeometry = CreatePrimitiveGeometryForGeomAssetWithRenderStyle(geometryAsset, geometryAssetRenderStyle);
                                 if (primitiveGeometry != null)
