@@ -78,7 +78,7 @@ namespace Autodesk.DataExchange
             CreateExchangeRequest exchangeRequest = new()
             {
                 Components = components,
-                Type = CreateExchangeRequestType.Exchange
+                Type = CreateExchangeRequestType.Autodesk_fdxSpace_exchangecontainer1_0_0
             };
 
             IDictionary<string, string> attributes = new Dictionary<string, string>

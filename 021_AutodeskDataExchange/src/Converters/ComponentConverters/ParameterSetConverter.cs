@@ -138,7 +138,7 @@ internal class ParameterSetConverter : Converter
             // Getting the properties of parameterset from jObject
             var jParamset = ((JObject)(((JObject)jObjectFirstProperty.Value).Properties()
                 .Select(item => item.Value)
-                .FirstOrDefault())!.Properties().ElementAt(0).Value);
+                .FirstOrDefault() as JObject)!.Properties().ElementAt(0).Value);
 
             // Checking if there are no parameters in the parameterset
             if (jParamset.Count == 1)

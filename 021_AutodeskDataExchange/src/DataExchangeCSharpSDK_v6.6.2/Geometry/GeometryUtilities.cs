@@ -98,7 +98,7 @@ namespace Autodesk.DataExchange.Geometry
             var exchangeToStepConversionSpec = new GeometryAPIExchange.ExchangeConversionSpec()
             {
                 Exchange = new GeometryAPIExchange.Exchange() { CollectionId = collectionId, ExchangeId = exchangeId, AccessToken = accessToken },
-                TargetFormat = Constants.StepDataFormat()
+                TargetFormat = GeometryAPIConversion.DataFormat.STEP
             };
 
             var conversionResult = conversionClient.ConvertSources(new List<GeometryAPIConversion.ConversionSpec> { exchangeToStepConversionSpec }) as List<GeometryAPIExchange.TargetSpec>;

@@ -29,13 +29,13 @@ namespace Autodesk.DataExchange.Converters
 
             switch (assetInput.Operation)
             {
-                case AssetResponseOperation.Created:
+                case AssetResponseOperation.INSERT:
                     asset.SetStatus(Status.Created, true);
                     break;
-                case AssetResponseOperation.Modified:
+                case AssetResponseOperation.MODIFY:
                     asset.SetStatus(Status.Modified, true);
                     break;
-                case AssetResponseOperation.Deleted:
+                case AssetResponseOperation.REMOVE:
                     asset.SetStatus(Status.Deleted, true);
                     break;
             }

@@ -63,7 +63,7 @@ namespace Autodesk.DataExchange.Converters.DynamicConverter
             if (jObject == null)
             {
                 string logMessage = $"Error in converting component to Object{property?.Name}, jObject is null {component}";
-                Logging.Logging.logger?.Error(logMessage, "ToObject");
+                Logging.logger?.Error(logMessage, "ToObject");
                 return;
 
             }

@@ -58,7 +58,7 @@ namespace Autodesk.DataExchange.SchemaObjects.Assets
         [JsonProperty]
         internal Dictionary<string, object> Components { get; set; }
 
-        internal delegate void AddSchemaObject(Schema schema);
+        internal delegate void AddSchemaObject(Schemas.Models.Schema schema);
         internal AddSchemaObject AddSchema;
 
         /// <summary>

@@ -82,7 +82,7 @@ namespace Autodesk.DataExchange.Converters
                     Insights.Metrics.StopTracking("RelationshipConverter.Parse.FindFromToNodes", null);
                     if (fromNode == null || toNode == null)
                     {
-                        if (result.Operation != RelationshipResponseOperation.Remove)
+                        if (result.Operation != RelationshipResponseOperation.REMOVE)
                         {
                             // If an asset has just been removed on the server, we probably will not have the asset in our local list if we don't care about it.
                             string reason = string.Empty;
@@ -97,7 +97,7 @@ namespace Autodesk.DataExchange.Converters
                         continue;
                     }
 
-                    if (result.Operation == RelationshipResponseOperation.Remove)
+                    if (result.Operation == RelationshipResponseOperation.REMOVE)
                     {
                         // We are going to delete any relationship that exists between the two assets.
                         int iParent = toNode.Parent.IndexOf(fromNode as BaseAsset);

@@ -10,7 +10,7 @@ namespace Autodesk.DataExchange.SchemaObjects.Relationships
         ///<include file="../../DataExchangeDocs.xml" path="DataExchange/SchemaObjects/Relationship[@name='PropertySubAsset']/*" />
         public SubAsset SubAsset { get; set; }
         ///<include file="../../DataExchangeDocs.xml" path="DataExchange/SchemaObjects/Relationship[@name='PropertyType']/*" />
-        public Type Type { get; set; }
+        public Components.Type Type { get; set; }
         ///<include file="../../DataExchangeDocs.xml" path="DataExchange/SchemaObjects/Relationship[@name='ReferenceRelationshipDefaultConstructor']/*" />
         public ReferenceRelationship() : base()
         {

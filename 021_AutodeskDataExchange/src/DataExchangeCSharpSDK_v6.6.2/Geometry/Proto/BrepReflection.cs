@@ -132,7 +132,7 @@ namespace Autodesk.DataExchange.Geometry.Proto
 
         /// <summary>Field number for the "sourceGeometryType" field.</summary>
         public const int SourceGeometryTypeFieldNumber = 4;
-        private global::Autodesk.DataExchange.Geometry.Proto.SourceGeometryTypeEnum sourceGeometryType_ = global::Autodesk.DataExchange.Geometry.Proto.SourceGeometryTypeEnum.KUnknown;
+        private global::Autodesk.DataExchange.Geometry.Proto.SourceGeometryTypeEnum sourceGeometryType_ = global::Autodesk.DataExchange.Geometry.Proto.SourceGeometryTypeEnum.KSourceGeometryTypeUnknown;
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
@@ -215,7 +215,7 @@ namespace Autodesk.DataExchange.Geometry.Proto
             if (Body.Length != 0) hash ^= Body.GetHashCode();
             if (subEntityStyles_ != null) hash ^= SubEntityStyles.GetHashCode();
             if (dataIdToPersistentIdMap_ != null) hash ^= DataIdToPersistentIdMap.GetHashCode();
-            if (SourceGeometryType != global::Autodesk.DataExchange.Geometry.Proto.SourceGeometryTypeEnum.KUnknown) hash ^= SourceGeometryType.GetHashCode();
+            if (SourceGeometryType != global::Autodesk.DataExchange.Geometry.Proto.SourceGeometryTypeEnum.KSourceGeometryTypeUnknown) hash ^= SourceGeometryType.GetHashCode();
             if (AngularTolerance != 0D) hash ^= pbc::ProtobufEqualityComparers.BitwiseDoubleEqualityComparer.GetHashCode(AngularTolerance);
             if (LinearTolerance != 0D) hash ^= pbc::ProtobufEqualityComparers.BitwiseDoubleEqualityComparer.GetHashCode(LinearTolerance);
             if (ParaTolerance != 0D) hash ^= pbc::ProtobufEqualityComparers.BitwiseDoubleEqualityComparer.GetHashCode(ParaTolerance);
@@ -255,7 +255,7 @@ namespace Autodesk.DataExchange.Geometry.Proto
                 output.WriteRawTag(26);
                 output.WriteMessage(DataIdToPersistentIdMap);
             }
-            if (SourceGeometryType != global::Autodesk.DataExchange.Geometry.Proto.SourceGeometryTypeEnum.KUnknown) {
+            if (SourceGeometryType != global::Autodesk.DataExchange.Geometry.Proto.SourceGeometryTypeEnum.KSourceGeometryTypeUnknown) {
                 output.WriteRawTag(32);
                 output.WriteEnum((int) SourceGeometryType);
             }
@@ -290,7 +290,7 @@ namespace Autodesk.DataExchange.Geometry.Proto
             if (dataIdToPersistentIdMap_ != null) {
                 size += 1 + pb::CodedOutputStream.ComputeMessageSize(DataIdToPersistentIdMap);
             }
-            if (SourceGeometryType != global::Autodesk.DataExchange.Geometry.Proto.SourceGeometryTypeEnum.KUnknown) {
+            if (SourceGeometryType != global::Autodesk.DataExchange.Geometry.Proto.SourceGeometryTypeEnum.KSourceGeometryTypeUnknown) {
                 size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) SourceGeometryType);
             }
             if (AngularTolerance != 0D) {
@@ -330,7 +330,7 @@ namespace Autodesk.DataExchange.Geometry.Proto
                 }
                 DataIdToPersistentIdMap.MergeFrom(other.DataIdToPersistentIdMap);
             }
-            if (other.SourceGeometryType != global::Autodesk.DataExchange.Geometry.Proto.SourceGeometryTypeEnum.KUnknown) {
+            if (other.SourceGeometryType != global::Autodesk.DataExchange.Geometry.Proto.SourceGeometryTypeEnum.KSourceGeometryTypeUnknown) {
                 SourceGeometryType = other.SourceGeometryType;
             }
             if (other.AngularTolerance != 0D) {

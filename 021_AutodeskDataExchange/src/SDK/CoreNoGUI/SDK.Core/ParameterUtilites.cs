@@ -237,15 +237,15 @@ namespace Autodesk.DataExchange
             switch (dataType)
             {
                 case "Int64":
-                    return Spec.Int64.DisplayName();
+                    return Autodesk.Parameters.Spec.Int64.DisplayName();
                 case "String":
-                    return Spec.String.DisplayName();
+                    return Autodesk.Parameters.Spec.String.DisplayName();
                 case "Bool":
-                    return Spec.YesNo.DisplayName();
+                    return Autodesk.Parameters.Spec.YesNo.DisplayName();
                 case "Float64":
-                    return Spec.Number.DisplayName();
+                    return Autodesk.Parameters.Spec.Number.DisplayName();
                 default:
-                    return Spec.String.DisplayName();
+                    return Autodesk.Parameters.Spec.String.DisplayName();
 
             }
         }

@@ -116,7 +116,7 @@ namespace Autodesk.DataExchange.Converters.AssetConverters
                         continue;
                     }
 
-                    var type = Type.GetType(fullyQualifiedName);
+                    var type = System.Type.GetType(fullyQualifiedName);
                     if ( type == null )
                     {
                         Logging.logger?.Error($"Unable to identify Type for: {keyValuePair.Key}, objectName : {fullyQualifiedName}", nameof(Create));
