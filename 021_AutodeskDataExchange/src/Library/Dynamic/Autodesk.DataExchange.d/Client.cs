@@ -36,6 +36,8 @@ using System.Security.Cryptography;
 using Autodesk.DataExchange.Extensions.Storage.File;
 using Autodesk.DataExchange.Utilities;
 using Autodesk.DataExchange.Core;
+using Autodesk.DataExchange.Core.Models;
+using System.Web;
 using Autodesk.DataExchange.SchemaObjects;
 using Autodesk.DataExchange.Resiliency;
 using Polly;

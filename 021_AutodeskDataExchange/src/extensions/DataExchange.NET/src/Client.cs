@@ -2,12 +2,6 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Autodesk.DataExchange.Authentication;
-using Autodesk.DataExchange.Client.V2.GraphQl;
-using Autodesk.DataExchange.Client.V2.GraphQl.Objects;
-using Autodesk.DataExchange.Client.V2.GraphQl.Objects.Interfaces;
-using Autodesk.DataExchange.Client.V2.GraphQl.Queries;
-using Autodesk.DataExchange.Client.V2.Interfaces;
-using Autodesk.DataExchange.Client.V2.Models;
 using Autodesk.DataExchange.Core.Events;
 using Autodesk.DataExchange.Core.Interface;
 using Autodesk.DataExchange.Core.Models;
@@ -42,7 +36,7 @@ namespace Autodesk.DataExchange
         /// <param name="fulfillmentId"> The Fulfillment Id handled by an external Fulfillment Service.</param>
         /// <param name="cancellationToken">The <see cref="CancellationToken"/> to observe.</param>
         /// <exception cref="DataSyncException">Thrown when parameter registration fails.</exception>
-        public async Task SyncExchangeDataAsync(DataExchangeIdentifier exchangeIdentifier, Models.ExchangeData exchangeData, string fulfillmentId, CancellationToken cancellationToken = default(CancellationToken))
+        internal async Task SyncExchangeDataAsync(DataExchangeIdentifier exchangeIdentifier, Models.ExchangeData exchangeData, string fulfillmentId, CancellationToken cancellationToken = default(CancellationToken))
         {
             Insights.Metrics.StartTracking("SyncExchangeDataAsync.WithExternalFulfillment");
             

@@ -203,7 +203,7 @@ namespace Autodesk.DataExchange
         {
             var primitiveUnitComponent = new PrimitiveUnitComponent(lengthDimension);
             var unitSystem = ForgeUnitsCLR.UnitSystem.US;
-            if (specElement.StorageUnit.UnitSystem == Autodesk.DataExchange.UnitsAndMeasurementCommon.UnitSystem.Metric)
+            if (specElement.StorageUnit.UnitSystem == SchemaObjects.Units.UnitSystem.Metric)
             {
                 unitSystem = ForgeUnitsCLR.UnitSystem.Metric;
             }
@@ -228,7 +228,7 @@ namespace Autodesk.DataExchange
             foreach (var unit in specElement.ApplicableUnits)
             {
                 var unitSystem = ForgeUnitsCLR.UnitSystem.US;
-                if (unit.UnitSystem == Autodesk.DataExchange.UnitsAndMeasurementCommon.UnitSystem.Metric)
+                if (unit.UnitSystem == SchemaObjects.Units.UnitSystem.Metric)
                 {
                     unitSystem = ForgeUnitsCLR.UnitSystem.Metric;
                 }

@@ -131,7 +131,7 @@ namespace Autodesk.DataExchange.Models
             serviceProvider = Client.ServiceProviderTemp;
         }
 
-        internal ExchangeData(IServiceProvider serviceProvider, List<BaseAsset> assetList)
+        internal ExchangeData(IServiceProvider serviceProvider, List<BaseAsset> assetList = null)
         {
             this.serviceProvider = serviceProvider;
             if (assetList == null)
