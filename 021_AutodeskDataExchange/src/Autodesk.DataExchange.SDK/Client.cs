@@ -290,11 +290,11 @@ namespace Autodesk.DataExchange
         {
             return await Response.Try(async () =>
             {
-                await SyncExchangeDataAsync(
+                await SyncExchangeDataWithManagedFulfillmentAsync(
                         dataExchangeIdentifier,
                         elementDataModel.ExchangeData,
-                        cancellationToken,
-                        ExecutionOrder.Deferred).ConfigureAwait(false);
+                        ExecutionOrder.Deferred,
+                        cancellationToken).ConfigureAwait(false);
 
                 return true;
             }).ConfigureAwait(false);

@@ -20,6 +20,18 @@ namespace Autodesk.DataExchange.Core.Enums
         /// <summary>
         /// Should be used when the generation is either NOT started or not completed.
         /// </summary>
-        Failed
+        Failed,
+        /// <summary>
+        /// Same as <see cref="Started"/>.
+        /// </summary>
+        Generating = Started,
+        /// <summary>
+        /// Same as <see cref="Completed"/>.
+        /// </summary>
+        Success = Completed,
+        /// <summary>
+        /// Same as <see cref="Failed"/>.
+        /// </summary>
+        Failure = Failed
     }
 }

@@ -212,11 +212,11 @@ namespace Autodesk.DataExchange
                 Logging.logger?.Error(ex);
                 if (ex is OpenAPI.ApiException apiException)
                 {
-                    return new Error(CustomAPIException(apiException));
+                    return new Models.Error(CustomAPIException(apiException));
                 }
                 else
                 {
-                    return new Error(ex);
+                    return new Models.Error(ex);
                 }
             };
         }
@@ -305,8 +305,8 @@ namespace Autodesk.DataExchange
                 var exchangesResponse = await GetAPI().GetExchangesOldAsync(
                     limit: null,
                     sort: null,
-                    extension: null,
-                    filter: $"attribute.exchangeFileUrn=={exchangeUrn}"
+                    cursor: null,
+                    filters: $"attribute.exchangeFileUrn=={exchangeUrn}"
                     ).ConfigureAwait(false);
 
                 if (exchangesResponse.Results.Count == 0)
@@ -364,8 +364,8 @@ namespace Autodesk.DataExchange
                 collectionId: collectionId,
                 limit: null,
                 sort: null,
-                extension: null,
-                filter: $"attribute.exchangeFileUrn=={exchangeUrn}"
+                cursor: null,
+                filters: $"attribute.exchangeFileUrn=={exchangeUrn}"
                 ).ConfigureAwait(false);
 
                 if (exchangesResponse.Results.Count == 0)

@@ -156,7 +156,7 @@ namespace Autodesk.DataExchange.Converters
         }
 
         public async Task<List<BaseAsset>> ParseList(IEnumerable<AssetResponse> results,
-            CancellationToken cancellationToken)
+            CancellationToken cancellationToken = default)
         {
             if (results == null)
             {

@@ -63,9 +63,9 @@ namespace Autodesk.DataExchange
             Metrics.CreateCounter("NumberofConcurrentAssetSyncBranches");
             Metrics.CreateCounter("NumberofConcurrentRelSyncBranches");
             var getRelsParallelTask = GetRelationshipsParallel(parallelRelSyncRequests, relationshipResponses,
-                            exchangeIdentifier.CollectionId, exchangeIdentifier.ExchangeId, filters?.ToString(), cursor, ct:ct);
+                            exchangeIdentifier.CollectionId, exchangeIdentifier.ExchangeId, filters?.ToString(), cursor, cancellationToken: ct);
             var getAssetsParallelTask = GetAssetsParallel(parallelAssetSyncRequests, assetResponses,
-                            exchangeIdentifier.CollectionId, exchangeIdentifier.ExchangeId, filters?.ToString(), cursor, ct: ct);
+                            exchangeIdentifier.CollectionId, exchangeIdentifier.ExchangeId, filters?.ToString(), cursor, cancellationToken: ct);
             parallelSyncRequests.Add(getRelsParallelTask);
             parallelSyncRequests.Add(getAssetsParallelTask);
             Metrics.StartTracking("GetExchangeAssetsRelationships.ParentTasks");
@@ -187,10 +187,10 @@ namespace Autodesk.DataExchange
 
 
                 await GetRelationshipsParallel(parallelSyncRequests, relationshipResponses,
-                                    exchangeData.ExchangeIdentifier.CollectionId, exchangeData.ExchangeIdentifier.ExchangeId, filters?.ToString(), ct: cancellationToken);
+                                    exchangeData.ExchangeIdentifier.CollectionId, exchangeData.ExchangeIdentifier.ExchangeId, filters?.ToString(), cancellationToken: cancellationToken);
 
                 await GetAssetsParallel(parallelSyncRequests, assetResponses,
-                                    exchangeData.ExchangeIdentifier.CollectionId, exchangeData.ExchangeIdentifier.ExchangeId, filters?.ToString(), ct: cancellationToken);
+                                    exchangeData.ExchangeIdentifier.CollectionId, exchangeData.ExchangeIdentifier.ExchangeId, filters?.ToString(), cancellationToken: cancellationToken);
 
 
                 await Task.WhenAll(parallelSyncRequests);
@@ -290,7 +290,7 @@ namespace Autodesk.DataExchange
 
         private async Task PopulateExchangeRevisionsAsync(string collectionId, string exchangeId, string? cursor, List<RevisionResponse> output)
         {
-            PaginatedRevisionResponse exchangeRevisions = await GetAPI().GetExchangeSnapshotRevisionsAsync(collectionId, exchangeId, cursor);
+            PaginatedRevisionResponse exchangeRevisions = await GetAPI().GetExchangeSnapshotRevisionsAsync(collectionId, exchangeId, cursor, null, null);
             output.AddRange(exchangeRevisions.Results);
             if (!string.IsNullOrEmpty(exchangeRevisions.Pagination.Cursor))
             {
@@ -466,16 +466,16 @@ namespace Autodesk.DataExchange
                 File.WriteAllText(Path.Combine(svfSourceFolderPath, "output", "bubble.json"), content);
 
                 // Path to exe.
-                string exePath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\FDXToCollab\\FDXToCollab.exe";
-                string databasePath = collaborationFilePath + "\\" + exchangeID + ".collaboration";
+                string exePath = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "FDXToCollab", "FDXToCollab.exe");
+                string databasePath = Path.Combine(collaborationFilePath, exchangeID + ".collaboration");
                 ProcessStartInfo ProcessInfo;
                 Process Process;
 
                 ProcessInfo = new ProcessStartInfo();
                 ProcessInfo.FileName = exePath;
            
-                ProcessInfo.ArgumentList.Add(svfSourceFolderPath);
-                ProcessInfo.ArgumentList.Add(databasePath);
+                ProcessInfo.Arguments = "\"" + svfSourceFolderPath + "\" " +
+                    "\"" + databasePath + "\"";
                 ProcessInfo.UseShellExecute = false;
                 ProcessInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 ProcessInfo.CreateNoWindow = true;

@@ -127,6 +127,9 @@ namespace Autodesk.DataExchange
             await GetAPI().ExecuteAsync(request, cancellationToken).ConfigureAwait(false);
         }
         
+#if EXCHANGE_DATA_ASSET_MAP
+        // From a newer ExchangeData (AssetMap, DataMap, GetGeometryPathInformation) that is not in this repository;
+        // GetAssetInfoBatches(ExchangeData) does the same job for the ExchangeData here.
         private IEnumerable<List<AssetInfo>> GetBatchedAssetInfos(ExchangeData exchangeData)
         {
             foreach (var exchangeDataRootAsset in exchangeData.AssetMap)
@@ -146,6 +149,7 @@ namespace Autodesk.DataExchange
                 }
             }
         }
+#endif
 
         private IEnumerable<List<AssetInfo>> GetBatchedAssetInfos(GeometryAsset geomAsset, List<string> paths)
         {
@@ -203,7 +207,7 @@ namespace Autodesk.DataExchange
 
             // We accumulate all the geoms and mappings and return them back at the end of the method. To do this we need all of them in one collection
             List<IEnumerable<AssetInfo>> translatedGeometries = new List<IEnumerable<AssetInfo>>();
-            var batchedAssetInfos = GetBatchedAssetInfos(exchangeData);
+            var batchedAssetInfos = GetAssetInfoBatches(exchangeData);
 
             if (translateModelStep != null)
             {
@@ -441,9 +445,9 @@ namespace Autodesk.DataExchange
                                                      string collectionId, 
                                                      string exchangeId, 
                                                      string filters, 
-                                                     string cursor, 
-                                                     int? limit,
-                                                     CancellationToken cancellationToken)
+                                                     string cursor = null, 
+                                                     int? limit = null,
+                                                     CancellationToken cancellationToken = default)
         {
             string rootAssetId = string.Empty;
             var exchSyncURLResponse = await GetAPI().GetAssetSyncUrlsAsync(collectionId, exchangeId, filters, cursor, limit).ConfigureAwait(false);
@@ -491,9 +495,9 @@ namespace Autodesk.DataExchange
             string collectionId, 
             string exchangeId, 
             string filters, 
-            string cursor,
-            int? limit,
-            CancellationToken cancellationToken)
+            string cursor = null,
+            int? limit = null,
+            CancellationToken cancellationToken = default)
         {
             var exchSyncURLResponse = await GetAPI().GetRelationshipSyncUrlsAsync(collectionId, exchangeId, filters, cursor, limit).ConfigureAwait(false);
             Insights.Metrics.IncrementCounter("NumberofConcurrentRelSyncBranches", exchSyncURLResponse.Results.Count);

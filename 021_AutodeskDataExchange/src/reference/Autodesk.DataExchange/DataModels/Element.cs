@@ -414,7 +414,7 @@ namespace Autodesk.DataExchange.DataModels
                 asset.AddComponent(typeId, component);
                 if(asset.Status != Status.CreatedLocal)
                 {
-                    asset.SetStatus(Status.ModifiedLocal, conditional: false);
+                    asset.SetStatus(Status.ModifiedLocal, isCloudUpdate: false);
                 }
             }
             else
@@ -468,7 +468,7 @@ namespace Autodesk.DataExchange.DataModels
 
             if (asset.Status is Status.Created or Status.Modified)
             {
-                asset.SetStatus(Status.ModifiedLocal, conditional: false);
+                asset.SetStatus(Status.ModifiedLocal, isCloudUpdate: false);
             }
 
             return parameterUtilites.GetParameter(parameter);
@@ -522,7 +522,7 @@ namespace Autodesk.DataExchange.DataModels
                 //update asset status to modified
                 if (asset.Status is Status.Created or Status.Modified)
                 {
-                    asset.SetStatus(Status.ModifiedLocal, conditional: false);
+                    asset.SetStatus(Status.ModifiedLocal, isCloudUpdate: false);
                 }
                 return results; 
             }
@@ -636,7 +636,7 @@ namespace Autodesk.DataExchange.DataModels
                                 // Only update status once if needed
                                 if (!statusUpdateNeeded && asset.Status != Status.CreatedLocal)
                                 {
-                                    asset.SetStatus(Status.ModifiedLocal, conditional: false);
+                                    asset.SetStatus(Status.ModifiedLocal, isCloudUpdate: false);
                                     statusUpdateNeeded = true;
                                 }
                             }
@@ -707,7 +707,7 @@ namespace Autodesk.DataExchange.DataModels
                         // Only update status once if needed
                         if (!statusUpdateNeeded && asset.Status != Status.CreatedLocal)
                         {
-                            asset.SetStatus(Status.ModifiedLocal, conditional: false);
+                            asset.SetStatus(Status.ModifiedLocal, isCloudUpdate: false);
                             statusUpdateNeeded = true;
                         }
                     }
@@ -815,11 +815,11 @@ namespace Autodesk.DataExchange.DataModels
         /// This property surfaces the transformation values that relate to an element to any connected design,
         /// ensuring proper spatial relationships are maintained throughout the data exchange process.
         /// </remarks>
-        public Transformation Transformation
+        public Models.Components.Transformation Transformation
         {
             get
             {
-                return new Transformation(Asset.Transformation);
+                return new Models.Components.Transformation(Asset.Transformation);
             }
             set
             {
@@ -864,7 +864,7 @@ namespace Autodesk.DataExchange.DataModels
         {
             if (asset.Status != Status.CreatedLocal)
             {
-                asset.SetStatus(status, conditional: false);
+                asset.SetStatus(status, isCloudUpdate: false);
             }
         }
 
@@ -887,7 +887,7 @@ namespace Autodesk.DataExchange.DataModels
 
             if (asset.Status is Status.Created or Status.Modified)
             {
-                asset.SetStatus(Status.ModifiedLocal, conditional: false);
+                asset.SetStatus(Status.ModifiedLocal, isCloudUpdate: false);
             }
         }
 
@@ -910,7 +910,7 @@ namespace Autodesk.DataExchange.DataModels
 
             if (asset.Status is Status.Created or Status.Modified)
             {
-                asset.SetStatus(Status.ModifiedLocal, conditional: false);
+                asset.SetStatus(Status.ModifiedLocal, isCloudUpdate: false);
             }
         }
          
@@ -933,7 +933,7 @@ namespace Autodesk.DataExchange.DataModels
 
                     if (asset.Status != Status.CreatedLocal)
                     {
-                        asset.SetStatus(Status.ModifiedLocal, conditional: false);
+                        asset.SetStatus(Status.ModifiedLocal, isCloudUpdate: false);
                     }
                     return parameterUtilites.GetParameter(existingParameter);
                 }
@@ -960,7 +960,7 @@ namespace Autodesk.DataExchange.DataModels
 
                 if (asset.Status != Status.CreatedLocal)
                 {
-                    asset.SetStatus(Status.ModifiedLocal, conditional: false);
+                    asset.SetStatus(Status.ModifiedLocal, isCloudUpdate: false);
                 }
 
                 return true;

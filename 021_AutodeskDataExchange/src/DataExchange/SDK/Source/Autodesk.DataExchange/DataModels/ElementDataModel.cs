@@ -51,6 +51,7 @@ namespace Autodesk.DataExchange.DataModels
     using Geometry = Autodesk.GeometryPrimitives.Data.Geometry;
     using Metrics = Autodesk.DataExchange.Insights.Metrics;
     using Point3d = Autodesk.GeometryPrimitives.Data.Point3d;
+    using ObjectFactory = Autodesk.GeometryPrimitives.IO.JSON.ObjectFactory;
 
     /// <summary>
     /// Data model for Element
@@ -349,7 +350,7 @@ namespace Autodesk.DataExchange.DataModels
                 var parameter = await parameterSchemaClass.CreateParameterAsync(parameterDefinition).ConfigureAwait(false);
 
                 // Create parameter object if needed and add it to the parameter list
-                typeDesignAsset.Parameters ??= new List<Parameter>();
+                typeDesignAsset.Parameters ??= new List<SchemaObjects.Components.Parameter>();
                 AddParameter(typeDesignAsset?.Parameters, parameter);
                 if ((typeDesignAsset.Status == Status.Created) || (typeDesignAsset.Status == Status.Modified))
                 {
@@ -367,7 +368,7 @@ namespace Autodesk.DataExchange.DataModels
                 throw;
             }
         }
-        private void AddParameter(List<Parameter> parametersInAsset, Parameter parameter)
+        private void AddParameter(List<SchemaObjects.Components.Parameter> parametersInAsset, SchemaObjects.Components.Parameter parameter)
         {
             if (parametersInAsset == null || parameter == null)
             {
@@ -438,7 +439,7 @@ namespace Autodesk.DataExchange.DataModels
                 var parameter = await parameterSchemaClass.CreateParameterAsync(parameterDefinition).ConfigureAwait(false);                
 
                 // Create parameter object in root asset if needed and add it to the parameter list
-                rootAsset.Parameters ??= new List<Parameter>();
+                rootAsset.Parameters ??= new List<SchemaObjects.Components.Parameter>();
                 AddParameter(rootAsset?.Parameters, parameter);
                 if ((rootAsset.Status == Status.Created) || (rootAsset.Status == Status.Modified))
                 {
@@ -483,7 +484,7 @@ namespace Autodesk.DataExchange.DataModels
 
             var updatedValue = value;
 
-            Parameter param = rootAsset.Parameters?
+            SchemaObjects.Components.Parameter param = rootAsset.Parameters?
                 .Find(parameter => parameter.SchemaId == schemaId);
 
             if (param != null && parameterUtilites.IsValidParameterValue(param.Type, updatedValue))
@@ -517,7 +518,7 @@ namespace Autodesk.DataExchange.DataModels
                 throw new NotFoundException("RootAsset not present");
             }
 
-            Parameter param = rootAsset.Parameters?
+            SchemaObjects.Components.Parameter param = rootAsset.Parameters?
                     .Find(parameter => parameter.SchemaId == schemaId);
 
             if (param != null)
@@ -880,7 +881,7 @@ namespace Autodesk.DataExchange.DataModels
             
             var updatedValue = value;
 
-            Parameter param = typeDesignAsset.Parameters?
+            SchemaObjects.Components.Parameter param = typeDesignAsset.Parameters?
                 .Find(parameter => parameter.SchemaId == schemaId);
 
             if (param != null && parameterUtilites.IsValidParameterValue(param.Type, updatedValue))
@@ -917,7 +918,7 @@ namespace Autodesk.DataExchange.DataModels
                 throw new NotFoundException("Unable to find type:" + type);
             }
             
-            Parameter param = typeDesignAsset.Parameters?
+            SchemaObjects.Components.Parameter param = typeDesignAsset.Parameters?
                     .Find(parameter => parameter.SchemaId == schemaId);
 
             if (param != null)
@@ -1713,7 +1714,7 @@ namespace Autodesk.DataExchange.DataModels
                     if (geometry?.GeometryAsset?.Parameters != null 
                         && geometry.GeometryAsset.Parameters.Any())
                     {
-                        (geomAsset as GeometryAsset).Parameters = new List<Parameter>(geometry.GeometryAsset.Parameters);                       
+                        (geomAsset as GeometryAsset).Parameters = new List<SchemaObjects.Components.Parameter>(geometry.GeometryAsset.Parameters);                       
                     }
 
                     exchangeData.Add(geomAsset);
@@ -2317,7 +2318,7 @@ namespace Autodesk.DataExchange.DataModels
                     if (geometry?.GeometryAsset?.Parameters != null
                         && geometry.GeometryAsset.Parameters.Any())
                     {
-                        (geomAsset as GeometryAsset).Parameters = new List<Parameter>(geometry.GeometryAsset.Parameters);
+                        (geomAsset as GeometryAsset).Parameters = new List<SchemaObjects.Components.Parameter>(geometry.GeometryAsset.Parameters);
                     }
 
                     if (!exchangeData.Contains(geomAsset))
