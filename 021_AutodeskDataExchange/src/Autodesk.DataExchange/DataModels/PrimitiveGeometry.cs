@@ -4,6 +4,8 @@ using Autodesk.GeometryPrimitives.Data;
 
 namespace Autodesk.DataExchange.DataModels
 {
+	using Geometry = Autodesk.GeometryPrimitives.Data.Geometry;
+
 	/// <summary>
 	/// This class represents a geometry that is represented by a primitive geometry data type.
 	/// </summary>

@@ -1,3 +1,4 @@
+using Autodesk.DataExchange.Models.Math;
 using TransformationSchema = Autodesk.DataExchange.SchemaObjects.Components.Transformation;
 
 namespace Autodesk.DataExchange.Models.Components

@@ -2,6 +2,8 @@ using Autodesk.GeometryPrimitives.Data;
 
 namespace Autodesk.DataExchange.Interface
 {
+    using Geometry = Autodesk.GeometryPrimitives.Data.Geometry;
+
     public interface IPrimitiveGeometry
     {
         /// <summary>
