@@ -43,14 +43,14 @@ namespace Autodesk.DataExchange
 
             try
             {
-                Metrics.StartTracking("GUSDK:InternalToGeometries");
+                Insights.Metrics.StartTracking("GUSDK:InternalToGeometries");
                 CancellationTokenRegistration registration = cancellationToken.Register(() =>
                 {
                     geomSDK?.CancelTranslation();
                 });
                 IEnumerable<AssetInfo> assetInfosReturn = geomSDK.InternalToGeometries(assetInfos);
                 registration.Dispose();
-                Metrics.StopTracking("GUSDK:InternalToGeometries");
+                Insights.Metrics.StopTracking("GUSDK:InternalToGeometries");
                 if (assetInfosReturn == null || !assetInfosReturn.Any())
                 {
                     Logging.logger?.Error("GUSDK's InternalToGeometries failed to translate any files.", "InternalToGeometries");
@@ -120,7 +120,7 @@ namespace Autodesk.DataExchange
                     GeometrySDK.CancelTranslation();
                 });
                 cancellationToken.ThrowIfCancellationRequested();
-                Metrics.StartTracking("GUSDK:GeometriesToInternal");
+                Insights.Metrics.StartTracking("GUSDK:GeometriesToInternal");
                var retAssetInfos = geomSDK.GeometriesToInternal(assetInfos);
                 cancellationToken.ThrowIfCancellationRequested();
 
@@ -142,7 +142,7 @@ namespace Autodesk.DataExchange
                         throw new GeometryTranslationException("Translated file does not exist in output folder for asset " + assetInfo.Id + ".");
                     }
                 }
-                Metrics.StopTracking("GUSDK:GeometriesToInternal");
+                Insights.Metrics.StopTracking("GUSDK:GeometriesToInternal");
                 return retAssetInfos;
             }
             catch (GeometryTranslationException)
@@ -365,46 +365,46 @@ namespace Autodesk.DataExchange
 
             cancellationToken.ThrowIfCancellationRequested();
 
-            Metrics.StartTracking("SyncExchangeDataAsync.FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest");
+            Insights.Metrics.StartTracking("SyncExchangeDataAsync.FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest");
 
             var exchangeDetails = await GetExchangeDetailsAsync(exchangeIdentifier).ConfigureAwait(false);
             var fulfillmentSyncRequest = await this.GetService<FulfillmentSyncRequestHandler>()
                 .GetFulfillmentSyncRequest(exchangeDetails?.Value?.SchemaNamespace, exchangeData).ConfigureAwait(false);
             totalRelationships = fulfillmentSyncRequest.Relationships.Insert.Count + fulfillmentSyncRequest.Relationships.Modify.Count + fulfillmentSyncRequest.Relationships.Remove.Count;
 
-            Metrics.StopTracking("SyncExchangeDataAsync.FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest");
-            Metrics.StartTracking("SyncExchangeDataAsync.PrepareBatchedSyncRequests");
+            Insights.Metrics.StopTracking("SyncExchangeDataAsync.FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest");
+            Insights.Metrics.StartTracking("SyncExchangeDataAsync.PrepareBatchedSyncRequests");
             List<FulfillmentSyncRequest> batchedFulfillmentSyncRequests = GetBatchedFulfillmentSyncRequests(fulfillmentSyncRequest);
-            Metrics.StopTracking("SyncExchangeDataAsync.PrepareBatchedSyncRequests");
+            Insights.Metrics.StopTracking("SyncExchangeDataAsync.PrepareBatchedSyncRequests");
 
-            Metrics.StartTracking("SyncExchangeDataAsync.TriggerBatchedSyncRequests");
+            Insights.Metrics.StartTracking("SyncExchangeDataAsync.TriggerBatchedSyncRequests");
             var fulfillmentTasks = new List<Task>();
             foreach (var singleBatchedFulfillmentSyncRequest in batchedFulfillmentSyncRequests)
             {
                 fulfillmentTasks.Add(
                     MakeSyncRequestWithRetries(exchangeIdentifier, fulfillmentId, singleBatchedFulfillmentSyncRequest, cancellationToken));
             }
-            Metrics.StopTracking("SyncExchangeDataAsync.TriggerBatchedSyncRequests");
+            Insights.Metrics.StopTracking("SyncExchangeDataAsync.TriggerBatchedSyncRequests");
 
-            Metrics.StartTracking("SyncExchangeDataAsync.WaitForAllSyncCalls");
+            Insights.Metrics.StartTracking("SyncExchangeDataAsync.WaitForAllSyncCalls");
             SetUpProgressStepForFinalizeExchange(fulfillmentTasks);
             await Task.WhenAll(fulfillmentTasks).ConfigureAwait(false);
 			cancellationToken.ThrowIfCancellationRequested();
-			Metrics.StopTracking("SyncExchangeDataAsync.WaitForAllSyncCalls");
+			Insights.Metrics.StopTracking("SyncExchangeDataAsync.WaitForAllSyncCalls");
         }
 
         private async Task CompleteFulfillmentAsync(DataExchangeIdentifier exchangeIdentifier, ExchangeData exchangeData, string fulfillmentId)
         {
-            Metrics.StartTracking("SyncExchangeDataAsync.FinishFulfillment");
+            Insights.Metrics.StartTracking("SyncExchangeDataAsync.FinishFulfillment");
             await GetAPI()
                 .FinishFulfillmentAsync(exchangeIdentifier.CollectionId, exchangeIdentifier.ExchangeId, fulfillmentId)
                 .ConfigureAwait(false);
-            Metrics.StopTracking("SyncExchangeDataAsync.FinishFulfillment");
+            Insights.Metrics.StopTracking("SyncExchangeDataAsync.FinishFulfillment");
 
-            Metrics.StartTracking("SyncExchangeDataAsync.PollForFulfillment");
+            Insights.Metrics.StartTracking("SyncExchangeDataAsync.PollForFulfillment");
             await PollForFulfillment(exchangeIdentifier, fulfillmentId)
                 .ConfigureAwait(false);
-            Metrics.StopTracking("SyncExchangeDataAsync.PollForFulfillment");
+            Insights.Metrics.StopTracking("SyncExchangeDataAsync.PollForFulfillment");
 
             exchangeData.ClearLocalStates(fulfillmentStatus.RevisionId);
             exchangeData.RootAsset.SetRevision(fulfillmentStatus.RevisionId);
@@ -415,10 +415,10 @@ namespace Autodesk.DataExchange
             }
             taskSaveToCache = Task.Run(() =>
             {
-                Metrics.StartTracking("SyncExchangeDataAsync.SaveToCache");
+                Insights.Metrics.StartTracking("SyncExchangeDataAsync.SaveToCache");
                 Persistence.Add(exchangeIdentifier.ExchangeId, exchangeData, null, true);
                 Persistence.Save();
-                Metrics.StopTracking("SyncExchangeDataAsync.SaveToCache");
+                Insights.Metrics.StopTracking("SyncExchangeDataAsync.SaveToCache");
             });
         }
 

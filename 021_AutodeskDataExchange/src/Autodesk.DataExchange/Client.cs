@@ -506,7 +506,7 @@ namespace Autodesk.DataExchange
         }
         internal Autodesk.GeometryUtilities.SDK.AssetInfo CreateAssetInfoForGeometryAsset(GeometryAsset geometryAsset)
         {
-            Metrics.StartTracking("CreateAssetInfoForGeometryAsset", null);
+            Insights.Metrics.StartTracking("CreateAssetInfoForGeometryAsset", null);
             Autodesk.GeometryUtilities.SDK.AssetInfo assetInfo = new Autodesk.GeometryUtilities.SDK.AssetInfo
             {
                 Id = geometryAsset.Id,
@@ -519,7 +519,7 @@ namespace Autodesk.DataExchange
                 assetInfo.Styles = new List<StyleInfo>();
             }
             this.SetStyleInfosForGeometryAsset(assetInfo.Styles, geometryAsset);
-            Metrics.StopTracking("CreateAssetInfoForGeometryAsset", null);
+            Insights.Metrics.StopTracking("CreateAssetInfoForGeometryAsset", null);
             return assetInfo;
         }
 
@@ -564,7 +564,7 @@ namespace Autodesk.DataExchange
 
         internal byte[] ParseGeometryAssetBinaryToIntermediateGeometry(Autodesk.GeometryUtilities.SDK.AssetInfo assetInfo, GeometryAsset geometryAsset, byte[] binaryForGeometryAsset)
         {
-            Metrics.StartTracking("ParseGeometryAssetBinaryToIntermediateGeometry", null);
+            Insights.Metrics.StartTracking("ParseGeometryAssetBinaryToIntermediateGeometry", null);
             var geometryType = geometryAsset.Geometry.Geometry.Type;
 
             byte[] geometryBody = null;
@@ -596,7 +596,7 @@ namespace Autodesk.DataExchange
             }
             finally
             {
-                Metrics.StopTracking("ParseGeometryAssetBinaryToIntermediateGeometry", null);
+                Insights.Metrics.StopTracking("ParseGeometryAssetBinaryToIntermediateGeometry", null);
             }
         }
 

@@ -265,9 +265,9 @@ namespace Autodesk.DataExchange
                 var client = new Autodesk.GeometryUtilities.SDK.Client();
                 client.Context.RunInParallel = true;
 
-                Metrics.StartTracking("GUSDK:GetStylesInfo");
+                Insights.Metrics.StartTracking("GUSDK:GetStylesInfo");
                 var styleInfo = client.GetStylesInfo(filePath);
-                Metrics.StopTracking("GUSDK:GetStylesInfo");
+                Insights.Metrics.StopTracking("GUSDK:GetStylesInfo");
                 
                 if (styleInfo != null)
                 {
@@ -321,7 +321,7 @@ namespace Autodesk.DataExchange
                 return;
             }
 
-            Metrics.StartTracking("UploadCustomGeometries");
+            Insights.Metrics.StartTracking("UploadCustomGeometries");
 
             BinaryPacks binaryPacks = new BinaryPacks();
             
@@ -337,7 +337,7 @@ namespace Autodesk.DataExchange
                 await UploadBinaryPacksAsGeometries(exchangeIdentifier, fulfillmentId, binaryPacks, exchangeData, cancellationToken, true).ConfigureAwait(false);
             }
 
-            Metrics.StopTracking("UploadCustomGeometries");
+            Insights.Metrics.StopTracking("UploadCustomGeometries");
         }
         
         private async Task UploadLargePrimitiveGeometries(DataExchangeIdentifier exchangeIdentifier, string fulfillmentId, ExchangeData exchangeData, CancellationToken cancellationToken)
@@ -349,7 +349,7 @@ namespace Autodesk.DataExchange
                 return;
             }
 
-            Metrics.StartTracking("UploadLargePrimitiveGeometries");
+            Insights.Metrics.StartTracking("UploadLargePrimitiveGeometries");
 
             BinaryPacks binaryPacks = new BinaryPacks();
             
@@ -408,7 +408,7 @@ namespace Autodesk.DataExchange
                 await UploadBinaryPacksAsGeometries(exchangeIdentifier, fulfillmentId, binaryPacks, exchangeData, cancellationToken).ConfigureAwait(false);
             }
 
-            Metrics.StopTracking("UploadLargePrimitiveGeometries");
+            Insights.Metrics.StopTracking("UploadLargePrimitiveGeometries");
         }
 
         /// <summary>
@@ -432,7 +432,7 @@ namespace Autodesk.DataExchange
             
             BinaryPacks binaryPacks = new BinaryPacks();
 
-            Metrics.StartTracking("UploadGeometries");
+            Insights.Metrics.StartTracking("UploadGeometries");
             
             foreach ( var assetInfo in assetInfos )
             {
@@ -447,7 +447,7 @@ namespace Autodesk.DataExchange
             {
                 await UploadBinaryPacksAsGeometries(dataExchangeIdentifier, fulfillmentId, binaryPacks, exchangeData, cancellationToken).ConfigureAwait(false);
             }
-            Metrics.StopTracking("UploadGeometries");
+            Insights.Metrics.StopTracking("UploadGeometries");
         }
 
         private void DeleteInternalOutputFiles(IEnumerable<AssetInfo> assetInfos)
@@ -481,7 +481,7 @@ namespace Autodesk.DataExchange
 
         private async Task UploadBinaryPacksAsGeometries(DataExchangeIdentifier dataExchangeIdentifier, string fullfilmentId, BinaryPacks binaryPacks, ExchangeData exchangeData, CancellationToken cancellationToken, bool isCustomGeometry = false)
         {
-            Metrics.StartTracking("UploadBinaryPacksAsGeometries");
+            Insights.Metrics.StartTracking("UploadBinaryPacksAsGeometries");
             
             // for cancelation token support
             cancellationToken.ThrowIfCancellationRequested();
@@ -529,7 +529,7 @@ namespace Autodesk.DataExchange
 
             uploadModelDataStep?.MarkAsComplete();
             
-            Metrics.StopTracking("UploadBinaryPacksAsGeometries");
+            Insights.Metrics.StopTracking("UploadBinaryPacksAsGeometries");
         }
 
         /// <summary>

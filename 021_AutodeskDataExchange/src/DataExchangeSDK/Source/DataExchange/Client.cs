@@ -53,33 +53,33 @@ namespace Autodesk.DataExchange
         private async Task<string> GetAssetsAndRelationshipsAsync(IDataExchangeIdentifier exchangeIdentifier,
             QueryFilter filters, string cursor, List<AssetResponse> assetResponses, List<RelationshipResponse> relationshipResponses, CancellationToken ct)
         {
-            Metrics.StartTracking("GetExchangeAssetsRelationships");
+            Insights.Metrics.StartTracking("GetExchangeAssetsRelationships");
             List<Task> parallelSyncRequests = new List<Task>();
 
 
             List<Task> parallelRelSyncRequests = new List<Task>();
 
             List<Task> parallelAssetSyncRequests = new List<Task>();
-            Metrics.CreateCounter("NumberofConcurrentAssetSyncBranches");
-            Metrics.CreateCounter("NumberofConcurrentRelSyncBranches");
+            Insights.Metrics.CreateCounter("NumberofConcurrentAssetSyncBranches");
+            Insights.Metrics.CreateCounter("NumberofConcurrentRelSyncBranches");
             var getRelsParallelTask = GetRelationshipsParallel(parallelRelSyncRequests, relationshipResponses,
                             exchangeIdentifier.CollectionId, exchangeIdentifier.ExchangeId, filters?.ToString(), cursor, cancellationToken: ct);
             var getAssetsParallelTask = GetAssetsParallel(parallelAssetSyncRequests, assetResponses,
                             exchangeIdentifier.CollectionId, exchangeIdentifier.ExchangeId, filters?.ToString(), cursor, cancellationToken: ct);
             parallelSyncRequests.Add(getRelsParallelTask);
             parallelSyncRequests.Add(getAssetsParallelTask);
-            Metrics.StartTracking("GetExchangeAssetsRelationships.ParentTasks");
+            Insights.Metrics.StartTracking("GetExchangeAssetsRelationships.ParentTasks");
             await Task.WhenAll(parallelSyncRequests).ConfigureAwait(false);
-            Metrics.StopTracking("GetExchangeAssetsRelationships.ParentTasks");
-            Metrics.StartTracking("GetExchangeAssetsRelationships.AssetsParallelAlreadyRetrieved");
+            Insights.Metrics.StopTracking("GetExchangeAssetsRelationships.ParentTasks");
+            Insights.Metrics.StartTracking("GetExchangeAssetsRelationships.AssetsParallelAlreadyRetrieved");
             var rootAssetId = await getAssetsParallelTask.ConfigureAwait(false);
-            Metrics.StopTracking("GetExchangeAssetsRelationships.AssetsParallelAlreadyRetrieved");
+            Insights.Metrics.StopTracking("GetExchangeAssetsRelationships.AssetsParallelAlreadyRetrieved");
 
-            Metrics.StartTracking("GetExchangeAssetsRelationships.AssetsandRelsSync");
+            Insights.Metrics.StartTracking("GetExchangeAssetsRelationships.AssetsandRelsSync");
             List<Task> parallelSyncTasks = new List<Task>() { Task.WhenAll(parallelRelSyncRequests), Task.WhenAll(parallelAssetSyncRequests) };
             await Task.WhenAll(parallelSyncTasks).ConfigureAwait(false);
-            Metrics.StopTracking("GetExchangeAssetsRelationships.AssetsandRelsSync");
-            Metrics.StopTracking("GetExchangeAssetsRelationships");
+            Insights.Metrics.StopTracking("GetExchangeAssetsRelationships.AssetsandRelsSync");
+            Insights.Metrics.StopTracking("GetExchangeAssetsRelationships");
 
             var assetsCount = assetResponses.Count();
             var relsCount = relationshipResponses.Count();
@@ -98,13 +98,13 @@ namespace Autodesk.DataExchange
         /// <returns></returns>
         private async Task ParseAssetsAndRelationships(ExchangeData exchangeData, List<AssetResponse> assetResponses, List<RelationshipResponse> relationshipResponses, CancellationToken cancellationToken)
         {
-            Metrics.StartTracking("AssetConverter.Parse");
+            Insights.Metrics.StartTracking("AssetConverter.Parse");
             IEnumerable<BaseAsset> results = await GetService<AssetConverter>().ParseList(assetResponses, cancellationToken);
-            Metrics.StopTracking("AssetConverter.Parse");
+            Insights.Metrics.StopTracking("AssetConverter.Parse");
             exchangeData.AddRange(results);
-            Metrics.StartTracking("RelationshipConverter.Parse");
+            Insights.Metrics.StartTracking("RelationshipConverter.Parse");
             GetService<RelationshipConverter>().ParseList(exchangeData, relationshipResponses, cancellationToken);
-            Metrics.StopTracking("RelationshipConverter.Parse");
+            Insights.Metrics.StopTracking("RelationshipConverter.Parse");
         }
 
 
@@ -114,7 +114,7 @@ namespace Autodesk.DataExchange
         {
             Task.Run(() =>
             {
-                Metrics.StartTracking("GetExchangeDataAsync.SaveToCache");
+                Insights.Metrics.StartTracking("GetExchangeDataAsync.SaveToCache");
                 Persistence.Add(exchangeData.ExchangeID, exchangeData, null, true);
                 Persistence.Save();
                 cancellationToken.Register(() =>
@@ -122,7 +122,7 @@ namespace Autodesk.DataExchange
                     Persistence.Remove(exchangeData.ExchangeID);
                     Persistence.Save();
                 });
-                Metrics.StopTracking("GetExchangeDataAsync.SaveToCache");
+                Insights.Metrics.StopTracking("GetExchangeDataAsync.SaveToCache");
             });
         }
 
@@ -258,7 +258,7 @@ namespace Autodesk.DataExchange
 
                     _ = Task.Run(() =>
                     {
-                        Metrics.StartTracking("RetrieveLatestExchangeDataAsync.SaveToCache");
+                        Insights.Metrics.StartTracking("RetrieveLatestExchangeDataAsync.SaveToCache");
                         ExchangeData? previousExchange = Persistence.Get<ExchangeData>(exchangeData.ExchangeID, false);
                         Persistence.Add(exchangeData.ExchangeID, exchangeData, null, true);
                         Persistence.Save();
@@ -267,7 +267,7 @@ namespace Autodesk.DataExchange
                             Persistence.Add(exchangeData.ExchangeID, previousExchange);
                             Persistence.Save();
                         });
-                        Metrics.StopTracking("RetrieveLatestExchangeDataAsync.SaveToCache");
+                        Insights.Metrics.StopTracking("RetrieveLatestExchangeDataAsync.SaveToCache");
                     });
 
                     cancellationToken.ThrowIfCancellationRequested();
@@ -429,7 +429,7 @@ namespace Autodesk.DataExchange
             {
                 worldCoordinates = new ViewableWorldCoordinates();
             }
-            Metrics.StartTracking("GenerateACCViewable");
+            Insights.Metrics.StartTracking("GenerateACCViewable");
             //call internal Viewable library for generation
             ViewableDetails generateACCViewableResult = new ViewableDetails() { ExchangeId = exchangeID };
             var svfSourceFolderPath = Path.Combine(this.WorkSpaceUserViewablesPath, "SVFSourceFolder");
@@ -531,7 +531,7 @@ namespace Autodesk.DataExchange
             finally
             {
                 ViewableGenerated(generateACCViewableResult);
-                Metrics.StopTracking("GenerateACCViewable");
+                Insights.Metrics.StopTracking("GenerateACCViewable");
             }
         }
 

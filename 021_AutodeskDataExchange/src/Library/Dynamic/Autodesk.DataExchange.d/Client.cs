@@ -190,7 +190,7 @@ namespace Autodesk.DataExchange
         private async Task<IEnumerable<AssetInfo>> GetAllAssetInfosWithTranslatedGeometryPath(DataExchangeIdentifier exchangeIdentifier, string fulfillmentId, ExchangeData exchangeData, CancellationToken cancellationToken)
         {
             IProgressStep translateModelStep = ProgressStepsManager.GetProgressStep(ProgressStepId.TranslateModel);
-            Metrics.StartTracking("GetAllAssetInfosWithTranslatedGeometryPath");
+            Insights.Metrics.StartTracking("GetAllAssetInfosWithTranslatedGeometryPath");
 
             // Context and UserFilePath was already set in client constructor. We need to generate random directory and update logPath here.
             var geomSDK = GeometrySDK;
@@ -242,7 +242,7 @@ namespace Autodesk.DataExchange
                 }
             }
 
-            Metrics.StopTracking("GetAllAssetInfosWithTranslatedGeometryPath");
+            Insights.Metrics.StopTracking("GetAllAssetInfosWithTranslatedGeometryPath");
 
             // Since we are now translating in batches, we need to concatenate all the results - this includes the monolith.
             // Then flatten it.
@@ -546,9 +546,9 @@ namespace Autodesk.DataExchange
                 //try to get exchange from cache first
                 try
                 {
-                    Metrics.StartTracking("GetExchangeFromCache");
+                    Insights.Metrics.StartTracking("GetExchangeFromCache");
                     exchangeData = this.Persistence.Get<ExchangeData>(exchangeIdentifier.ExchangeId, true);
-                    Metrics.StopTracking("GetExchangeFromCache");
+                    Insights.Metrics.StopTracking("GetExchangeFromCache");
                     
                     if (exchangeData != null)
                     {
@@ -614,10 +614,10 @@ namespace Autodesk.DataExchange
         private async Task<ExchangeData> UpdateCachedExchangeToLatest(DataExchangeIdentifier exchangeIdentifier, QueryFilter filters, ExchangeData exchangeData, CancellationToken cancellationToken)
         {
             // make api call to get latest exchange version
-            Metrics.StartTracking("GetExchangeRevisions");
+            Insights.Metrics.StartTracking("GetExchangeRevisions");
             var response = await GetExchangeRevisionsAsync(exchangeIdentifier);
             var revisions = response.Value;
-            Metrics.StopTracking("GetExchangeRevisions");
+            Insights.Metrics.StopTracking("GetExchangeRevisions");
             string currentServerVersion = revisions.FirstOrDefault().Id;
             
             // if the revisions are the same = use current data, since there won't be any changes
@@ -637,11 +637,11 @@ namespace Autodesk.DataExchange
             }
             
             // If the revisions are different = retrieve objects that have changed since the last version we have
-            Metrics.StartTracking("GetExchangeUpdate");
+            Insights.Metrics.StartTracking("GetExchangeUpdate");
 
             await RetrieveLatestExchangeDataAsync(exchangeData, cancellationToken, toRevision, exchangeData.RootAsset.Revision, ExecutionOrder.Sequential);
 
-            Metrics.StopTracking("GetExchangeUpdate");
+            Insights.Metrics.StopTracking("GetExchangeUpdate");
             return exchangeData;
         }
     }

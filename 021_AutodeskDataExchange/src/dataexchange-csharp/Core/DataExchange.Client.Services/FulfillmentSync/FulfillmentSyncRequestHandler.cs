@@ -37,32 +37,32 @@ namespace Autodesk.DataExchange.ClientServices
                 Root = exchangeData.RootAsset.Id
             };
 
-            Metrics.StartTracking("FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest.GetListOfAssetsForSyncStage");
+            Insights.Metrics.StartTracking("FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest.GetListOfAssetsForSyncStage");
             var listOfAssets = GetListOfAssetsForSyncStage(exchangeData);
-            Metrics.StopTracking("FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest.GetListOfAssetsForSyncStage");
+            Insights.Metrics.StopTracking("FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest.GetListOfAssetsForSyncStage");
 
-            Metrics.StartTracking("FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest.FetchAndPopulateParameterSchemas");
+            Insights.Metrics.StartTracking("FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest.FetchAndPopulateParameterSchemas");
             await FetchAndPopulateParameterSchemasAsync(listOfAssets, exchangeSchemaNameSpace, exchangeData).ConfigureAwait(false);
-            Metrics.StopTracking("FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest.FetchAndPopulateParameterSchemas");
+            Insights.Metrics.StopTracking("FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest.FetchAndPopulateParameterSchemas");
 
             // Convert all assets to SyncAssetRequest
-            Metrics.StartTracking("FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest.AssetToSyncResult");
+            Insights.Metrics.StartTracking("FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest.AssetToSyncResult");
             var assetToSyncResult = await serviceProvider.GetService<AssetConverter>().AssetListToSyncRequest(listOfAssets).ConfigureAwait(false);
-            Metrics.StopTracking("FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest.AssetToSyncResult");
+            Insights.Metrics.StopTracking("FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest.AssetToSyncResult");
 
             // Convert all relationships to SyncRelationshipRequest
-            Metrics.StartTracking("FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest.RelationshipToSyncRequest");
+            Insights.Metrics.StartTracking("FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest.RelationshipToSyncRequest");
             var relationshipToSyncResult = serviceProvider.GetService<RelationshipConverter>().GetCreateRequest(exchangeData);
-            Metrics.StopTracking("FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest.RelationshipToSyncRequest");
+            Insights.Metrics.StopTracking("FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest.RelationshipToSyncRequest");
 
-            Metrics.StartTracking("FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest.SchemaToSyncRequest");
+            Insights.Metrics.StartTracking("FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest.SchemaToSyncRequest");
             var schemaList = exchangeData.GetSchemas();
             if (schemaList != null && schemaList.Count != 0)
             {
                 request.Schemas = serviceProvider.GetService<SchemaConverter>().SchemaListToSyncRequest(schemaList);
             }
 
-            Metrics.StopTracking("FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest.SchemaToSyncRequest");
+            Insights.Metrics.StopTracking("FulfillmentSyncRequestHandler.GetFulfillmentSyncRequest.SchemaToSyncRequest");
 
             request.Assets = assetToSyncResult;
             request.Relationships = relationshipToSyncResult;
