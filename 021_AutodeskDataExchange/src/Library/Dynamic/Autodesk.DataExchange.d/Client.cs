@@ -203,7 +203,7 @@ namespace Autodesk.DataExchange
             geomSDK.Context.RunInParallel = true;
             geomSDK.Context.STEPFlattenAssembly = GeometryConfiguration.IsFlatSTEPAssembly;
             geomSDK.Context.DisableATFMultithread = true;
-            geomSDK.Context.LogLevel = LogLevel.TRACE;
+            geomSDK.Context.LogLevel = Autodesk.GeometryUtilities.SDK.LogLevel.TRACE;
 
             // We accumulate all the geoms and mappings and return them back at the end of the method. To do this we need all of them in one collection
             List<IEnumerable<AssetInfo>> translatedGeometries = new List<IEnumerable<AssetInfo>>();
