@@ -28,17 +28,17 @@ namespace Autodesk.DataExchange.Core.Enums
         AtOnce,
 
         /// <summary>
-        /// Parse downloaded data one item after the other.
+        /// Process downloaded data in the order it was received.
         /// </summary>
         Sequential,
 
         /// <summary>
-        /// Clear the existing items before parsing downloaded data.
+        /// Process the removals in downloaded data first.
         /// </summary>
         ClearFirst,
 
         /// <summary>
-        /// Parse downloaded data from the children up to their parents.
+        /// Process downloaded data from the children up to their parents.
         /// </summary>
         ChildrenToParent,
 
