@@ -17,6 +17,7 @@ namespace Autodesk.DataExchange
         Mesh = 1 << 1,
         Primitive = 1 << 2,
         Custom = 1 << 3,
+        File = 1 << 4,
         // Other names the SDK's variants and their callers use for the filters above.
         BRep = Brep,
         Curve = Primitive,
