@@ -17,10 +17,8 @@ namespace Autodesk.DataExchange
     using Autodesk.DataExchange.Extensions.HostingProvider;
     using Autodesk.DataExchange.Extensions.Logging.File;
     using Autodesk.DataExchange.Extensions.Storage.File;
-    using Autodesk.DataExchange.Extensions.Storage.File.Models;
     using Autodesk.DataExchange.Interface;
     using Autodesk.DataExchange.Interface.DesignTranslator;
-    using Autodesk.DataExchange.Model;
     using Autodesk.DataExchange.OpenAPI;
     using Autodesk.DataExchange.Resiliency;
     using Autodesk.DataExchange.SchemaObjects.Assets;
@@ -31,8 +29,6 @@ namespace Autodesk.DataExchange
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
     using DataExchangeIdentifier = Autodesk.DataExchange.Core.Models.DataExchangeIdentifier;
-    using Logging = Autodesk.DataExchange.Extensions.Logging.File.FileLoggerFactory;
-    using static Autodesk.DataExchange.Resiliency.Utility;
     using SchemaObjects.Components;
     using Geometry.BinaryPackUtils;
     using Insights;
@@ -510,7 +506,7 @@ namespace Autodesk.DataExchange
         }
         internal Autodesk.GeometryUtilities.SDK.AssetInfo CreateAssetInfoForGeometryAsset(GeometryAsset geometryAsset)
         {
-            Metrics.StartTracking("CreateAssetInfoForGeometryAsset", null);
+            Insights.Metrics.StartTracking("CreateAssetInfoForGeometryAsset", null);
             Autodesk.GeometryUtilities.SDK.AssetInfo assetInfo = new Autodesk.GeometryUtilities.SDK.AssetInfo
             {
                 Id = geometryAsset.Id,
@@ -523,7 +519,7 @@ namespace Autodesk.DataExchange
                 assetInfo.Styles = new List<StyleInfo>();
             }
             this.SetStyleInfosForGeometryAsset(assetInfo.Styles, geometryAsset);
-            Metrics.StopTracking("CreateAssetInfoForGeometryAsset", null);
+            Insights.Metrics.StopTracking("CreateAssetInfoForGeometryAsset", null);
             return assetInfo;
         }
 
@@ -568,7 +564,7 @@ namespace Autodesk.DataExchange
 
         internal byte[] ParseGeometryAssetBinaryToIntermediateGeometry(Autodesk.GeometryUtilities.SDK.AssetInfo assetInfo, GeometryAsset geometryAsset, byte[] binaryForGeometryAsset)
         {
-            Metrics.StartTracking("ParseGeometryAssetBinaryToIntermediateGeometry", null);
+            Insights.Metrics.StartTracking("ParseGeometryAssetBinaryToIntermediateGeometry", null);
             var geometryType = geometryAsset.Geometry.Geometry.Type;
 
             byte[] geometryBody = null;
@@ -600,7 +596,7 @@ namespace Autodesk.DataExchange
             }
             finally
             {
-                Metrics.StopTracking("ParseGeometryAssetBinaryToIntermediateGeometry", null);
+                Insights.Metrics.StopTracking("ParseGeometryAssetBinaryToIntermediateGeometry", null);
             }
         }
 

@@ -3,19 +3,13 @@ using Autodesk.DataExchange.Core.Interface;
 using Autodesk.DataExchange.Core.Models;
 using Autodesk.DataExchange.Exceptions;
 using Autodesk.DataExchange.Interface;
-using Autodesk.DataExchange.Metrics;
 using Autodesk.DataExchange.Models;
 using Autodesk.DataExchange.OpenAPI;
-using Autodesk.DataExchange.OpenAPI.Entities;
-using Autodesk.DataExchange.Options;
 using Autodesk.DataExchange.ProgressManager.Enums;
 using Autodesk.DataExchange.ProgressManager.Interfaces;
 using Autodesk.DataExchange.SchemaObjects.Assets;
 using Autodesk.DataExchange.SchemaObjects.Components;
-using Autodesk.DataExchange.SchemaObjects.Fulfillment;
 using Autodesk.DataExchange.SchemaObjects.Relationships;
-using Autodesk.DataExchange.SchemaObjects.Schemas;
-using Autodesk.DataExchange.Utils;
 using Autodesk.GeometryUtilities.SDK;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json;
@@ -84,7 +78,7 @@ namespace Autodesk.DataExchange
             CreateExchangeRequest exchangeRequest = new()
             {
                 Components = components,
-                Type = CreateExchangeRequestType.Exchange
+                Type = CreateExchangeRequestType.Autodesk_fdxSpace_exchangecontainer1_0_0
             };
 
             IDictionary<string, string> attributes = new Dictionary<string, string>
@@ -218,11 +212,11 @@ namespace Autodesk.DataExchange
                 Logging.logger?.Error(ex);
                 if (ex is OpenAPI.ApiException apiException)
                 {
-                    return new Error(CustomAPIException(apiException));
+                    return new Models.Error(CustomAPIException(apiException));
                 }
                 else
                 {
-                    return new Error(ex);
+                    return new Models.Error(ex);
                 }
             };
         }
@@ -311,8 +305,8 @@ namespace Autodesk.DataExchange
                 var exchangesResponse = await GetAPI().GetExchangesOldAsync(
                     limit: null,
                     sort: null,
-                    extension: null,
-                    filter: $"attribute.exchangeFileUrn=={exchangeUrn}"
+                    cursor: null,
+                    filters: $"attribute.exchangeFileUrn=={exchangeUrn}"
                     ).ConfigureAwait(false);
 
                 if (exchangesResponse.Results.Count == 0)
@@ -370,8 +364,8 @@ namespace Autodesk.DataExchange
                 collectionId: collectionId,
                 limit: null,
                 sort: null,
-                extension: null,
-                filter: $"attribute.exchangeFileUrn=={exchangeUrn}"
+                cursor: null,
+                filters: $"attribute.exchangeFileUrn=={exchangeUrn}"
                 ).ConfigureAwait(false);
 
                 if (exchangesResponse.Results.Count == 0)

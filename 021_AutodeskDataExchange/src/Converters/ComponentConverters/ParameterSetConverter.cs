@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Autodesk.DataExchange.Converters.Utils;
-using Autodesk.DataExchange.Core.Logger;
 using Autodesk.DataExchange.SchemaObjects.Base;
 using Autodesk.DataExchange.SchemaObjects.Components;
 using Newtonsoft.Json;
@@ -139,7 +138,7 @@ internal class ParameterSetConverter : Converter
             // Getting the properties of parameterset from jObject
             var jParamset = ((JObject)(((JObject)jObjectFirstProperty.Value).Properties()
                 .Select(item => item.Value)
-                .FirstOrDefault())!.Properties().ElementAt(0).Value);
+                .FirstOrDefault() as JObject)!.Properties().ElementAt(0).Value);
 
             // Checking if there are no parameters in the parameterset
             if (jParamset.Count == 1)

@@ -9,29 +9,17 @@ using Autodesk.DataExchange.Core.Enums;
 using Autodesk.DataExchange.Core.Interface;
 using Autodesk.DataExchange.Insights;
 using Autodesk.DataExchange.Insights.SessionManager;
-using Autodesk.DataExchange.Core.Views;
 using Autodesk.DataExchange.DataModels;
 using Autodesk.DataExchange.Interface;
 using Autodesk.DataExchange.Models;
 using Autodesk.DataExchange.Schemas.Models;
 using Autodesk.DataExchange.Utilities;
 using Autodesk.DataExchange.OpenAPI;
-using ParameterDefinition = Autodesk.DataExchange.Models.ParameterDefinition;
 using Autodesk.GeometryUtilities.ConversionAPI;
-using Autodesk.DataExchange.Sources.Navisworks;
 using Autodesk.DataExchange.Converters;
-using Autodesk.DataExchange.Services.Synchronizer;
 using Autodesk.GeometryPrimitives;
-using Autodesk.DataExchange.DataModels.StreamLoader;
-using Autodesk.DataExchange.Services.SupportFiles;
 using Autodesk.DataExchange.SchemaObjects.Assets;
 using Autodesk.DataExchange.SchemaObjects.Components;
-using Autodesk.DataExchange.SchemaObjects.Groups;
-using Autodesk.DataExchange.SchemaObjects.Instances;
-using Autodesk.DataExchange.SchemaObjects.Occurrences;
-using GetFilesResult = Autodesk.DataExchange.Models.GetFilesResult;
-using TargetObject = Autodesk.DataExchange.Models.TargetObject;
-using TargetTransform = Autodesk.DataExchange.Models.TargetTransform;
 using Autodesk.DataExchange.ProgressManager.Interfaces;
 using Autodesk.DataExchange.ProgressManager.Enums;
 using Autodesk.DataExchange.Interface.DesignTranslator;
@@ -42,7 +30,6 @@ using Autodesk.DataExchange.Exceptions.CustomExceptions;
 using Autodesk.DesignTranslator;
 
 using GeneralException = Autodesk.DataExchange.Exceptions.CustomExceptions.GeneralException;
-using Autodesk.DataExchange.DataModels.StreamReader;
 using System.IO;
 using System.Threading.Tasks.Dataflow;
 
@@ -66,33 +53,33 @@ namespace Autodesk.DataExchange
         private async Task<string> GetAssetsAndRelationshipsAsync(IDataExchangeIdentifier exchangeIdentifier,
             QueryFilter filters, string cursor, List<AssetResponse> assetResponses, List<RelationshipResponse> relationshipResponses, CancellationToken ct)
         {
-            Metrics.StartTracking("GetExchangeAssetsRelationships");
+            Insights.Metrics.StartTracking("GetExchangeAssetsRelationships");
             List<Task> parallelSyncRequests = new List<Task>();
 
 
             List<Task> parallelRelSyncRequests = new List<Task>();
 
             List<Task> parallelAssetSyncRequests = new List<Task>();
-            Metrics.CreateCounter("NumberofConcurrentAssetSyncBranches");
-            Metrics.CreateCounter("NumberofConcurrentRelSyncBranches");
+            Insights.Metrics.CreateCounter("NumberofConcurrentAssetSyncBranches");
+            Insights.Metrics.CreateCounter("NumberofConcurrentRelSyncBranches");
             var getRelsParallelTask = GetRelationshipsParallel(parallelRelSyncRequests, relationshipResponses,
-                            exchangeIdentifier.CollectionId, exchangeIdentifier.ExchangeId, filters?.ToString(), cursor, ct:ct);
+                            exchangeIdentifier.CollectionId, exchangeIdentifier.ExchangeId, filters?.ToString(), cursor, cancellationToken: ct);
             var getAssetsParallelTask = GetAssetsParallel(parallelAssetSyncRequests, assetResponses,
-                            exchangeIdentifier.CollectionId, exchangeIdentifier.ExchangeId, filters?.ToString(), cursor, ct: ct);
+                            exchangeIdentifier.CollectionId, exchangeIdentifier.ExchangeId, filters?.ToString(), cursor, cancellationToken: ct);
             parallelSyncRequests.Add(getRelsParallelTask);
             parallelSyncRequests.Add(getAssetsParallelTask);
-            Metrics.StartTracking("GetExchangeAssetsRelationships.ParentTasks");
+            Insights.Metrics.StartTracking("GetExchangeAssetsRelationships.ParentTasks");
             await Task.WhenAll(parallelSyncRequests).ConfigureAwait(false);
-            Metrics.StopTracking("GetExchangeAssetsRelationships.ParentTasks");
-            Metrics.StartTracking("GetExchangeAssetsRelationships.AssetsParallelAlreadyRetrieved");
+            Insights.Metrics.StopTracking("GetExchangeAssetsRelationships.ParentTasks");
+            Insights.Metrics.StartTracking("GetExchangeAssetsRelationships.AssetsParallelAlreadyRetrieved");
             var rootAssetId = await getAssetsParallelTask.ConfigureAwait(false);
-            Metrics.StopTracking("GetExchangeAssetsRelationships.AssetsParallelAlreadyRetrieved");
+            Insights.Metrics.StopTracking("GetExchangeAssetsRelationships.AssetsParallelAlreadyRetrieved");
 
-            Metrics.StartTracking("GetExchangeAssetsRelationships.AssetsandRelsSync");
+            Insights.Metrics.StartTracking("GetExchangeAssetsRelationships.AssetsandRelsSync");
             List<Task> parallelSyncTasks = new List<Task>() { Task.WhenAll(parallelRelSyncRequests), Task.WhenAll(parallelAssetSyncRequests) };
             await Task.WhenAll(parallelSyncTasks).ConfigureAwait(false);
-            Metrics.StopTracking("GetExchangeAssetsRelationships.AssetsandRelsSync");
-            Metrics.StopTracking("GetExchangeAssetsRelationships");
+            Insights.Metrics.StopTracking("GetExchangeAssetsRelationships.AssetsandRelsSync");
+            Insights.Metrics.StopTracking("GetExchangeAssetsRelationships");
 
             var assetsCount = assetResponses.Count();
             var relsCount = relationshipResponses.Count();
@@ -111,13 +98,13 @@ namespace Autodesk.DataExchange
         /// <returns></returns>
         private async Task ParseAssetsAndRelationships(ExchangeData exchangeData, List<AssetResponse> assetResponses, List<RelationshipResponse> relationshipResponses, CancellationToken cancellationToken)
         {
-            Metrics.StartTracking("AssetConverter.Parse");
+            Insights.Metrics.StartTracking("AssetConverter.Parse");
             IEnumerable<BaseAsset> results = await GetService<AssetConverter>().ParseList(assetResponses, cancellationToken);
-            Metrics.StopTracking("AssetConverter.Parse");
+            Insights.Metrics.StopTracking("AssetConverter.Parse");
             exchangeData.AddRange(results);
-            Metrics.StartTracking("RelationshipConverter.Parse");
+            Insights.Metrics.StartTracking("RelationshipConverter.Parse");
             GetService<RelationshipConverter>().ParseList(exchangeData, relationshipResponses, cancellationToken);
-            Metrics.StopTracking("RelationshipConverter.Parse");
+            Insights.Metrics.StopTracking("RelationshipConverter.Parse");
         }
 
 
@@ -127,7 +114,7 @@ namespace Autodesk.DataExchange
         {
             Task.Run(() =>
             {
-                Metrics.StartTracking("GetExchangeDataAsync.SaveToCache");
+                Insights.Metrics.StartTracking("GetExchangeDataAsync.SaveToCache");
                 Persistence.Add(exchangeData.ExchangeID, exchangeData, null, true);
                 Persistence.Save();
                 cancellationToken.Register(() =>
@@ -135,7 +122,7 @@ namespace Autodesk.DataExchange
                     Persistence.Remove(exchangeData.ExchangeID);
                     Persistence.Save();
                 });
-                Metrics.StopTracking("GetExchangeDataAsync.SaveToCache");
+                Insights.Metrics.StopTracking("GetExchangeDataAsync.SaveToCache");
             });
         }
 
@@ -200,10 +187,10 @@ namespace Autodesk.DataExchange
 
 
                 await GetRelationshipsParallel(parallelSyncRequests, relationshipResponses,
-                                    exchangeData.ExchangeIdentifier.CollectionId, exchangeData.ExchangeIdentifier.ExchangeId, filters?.ToString(), ct: cancellationToken);
+                                    exchangeData.ExchangeIdentifier.CollectionId, exchangeData.ExchangeIdentifier.ExchangeId, filters?.ToString(), cancellationToken: cancellationToken);
 
                 await GetAssetsParallel(parallelSyncRequests, assetResponses,
-                                    exchangeData.ExchangeIdentifier.CollectionId, exchangeData.ExchangeIdentifier.ExchangeId, filters?.ToString(), ct: cancellationToken);
+                                    exchangeData.ExchangeIdentifier.CollectionId, exchangeData.ExchangeIdentifier.ExchangeId, filters?.ToString(), cancellationToken: cancellationToken);
 
 
                 await Task.WhenAll(parallelSyncRequests);
@@ -271,7 +258,7 @@ namespace Autodesk.DataExchange
 
                     _ = Task.Run(() =>
                     {
-                        Metrics.StartTracking("RetrieveLatestExchangeDataAsync.SaveToCache");
+                        Insights.Metrics.StartTracking("RetrieveLatestExchangeDataAsync.SaveToCache");
                         ExchangeData? previousExchange = Persistence.Get<ExchangeData>(exchangeData.ExchangeID, false);
                         Persistence.Add(exchangeData.ExchangeID, exchangeData, null, true);
                         Persistence.Save();
@@ -280,7 +267,7 @@ namespace Autodesk.DataExchange
                             Persistence.Add(exchangeData.ExchangeID, previousExchange);
                             Persistence.Save();
                         });
-                        Metrics.StopTracking("RetrieveLatestExchangeDataAsync.SaveToCache");
+                        Insights.Metrics.StopTracking("RetrieveLatestExchangeDataAsync.SaveToCache");
                     });
 
                     cancellationToken.ThrowIfCancellationRequested();
@@ -303,7 +290,7 @@ namespace Autodesk.DataExchange
 
         private async Task PopulateExchangeRevisionsAsync(string collectionId, string exchangeId, string? cursor, List<RevisionResponse> output)
         {
-            PaginatedRevisionResponse exchangeRevisions = await GetAPI().GetExchangeSnapshotRevisionsAsync(collectionId, exchangeId, cursor);
+            PaginatedRevisionResponse exchangeRevisions = await GetAPI().GetExchangeSnapshotRevisionsAsync(collectionId, exchangeId, cursor, null, null);
             output.AddRange(exchangeRevisions.Results);
             if (!string.IsNullOrEmpty(exchangeRevisions.Pagination.Cursor))
             {
@@ -442,7 +429,7 @@ namespace Autodesk.DataExchange
             {
                 worldCoordinates = new ViewableWorldCoordinates();
             }
-            Metrics.StartTracking("GenerateACCViewable");
+            Insights.Metrics.StartTracking("GenerateACCViewable");
             //call internal Viewable library for generation
             ViewableDetails generateACCViewableResult = new ViewableDetails() { ExchangeId = exchangeID };
             var svfSourceFolderPath = Path.Combine(this.WorkSpaceUserViewablesPath, "SVFSourceFolder");
@@ -479,16 +466,16 @@ namespace Autodesk.DataExchange
                 File.WriteAllText(Path.Combine(svfSourceFolderPath, "output", "bubble.json"), content);
 
                 // Path to exe.
-                string exePath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\FDXToCollab\\FDXToCollab.exe";
-                string databasePath = collaborationFilePath + "\\" + exchangeID + ".collaboration";
+                string exePath = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "FDXToCollab", "FDXToCollab.exe");
+                string databasePath = Path.Combine(collaborationFilePath, exchangeID + ".collaboration");
                 ProcessStartInfo ProcessInfo;
                 Process Process;
 
                 ProcessInfo = new ProcessStartInfo();
                 ProcessInfo.FileName = exePath;
            
-                ProcessInfo.ArgumentList.Add(svfSourceFolderPath);
-                ProcessInfo.ArgumentList.Add(databasePath);
+                ProcessInfo.Arguments = "\"" + svfSourceFolderPath + "\" " +
+                    "\"" + databasePath + "\"";
                 ProcessInfo.UseShellExecute = false;
                 ProcessInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 ProcessInfo.CreateNoWindow = true;
@@ -544,7 +531,7 @@ namespace Autodesk.DataExchange
             finally
             {
                 ViewableGenerated(generateACCViewableResult);
-                Metrics.StopTracking("GenerateACCViewable");
+                Insights.Metrics.StopTracking("GenerateACCViewable");
             }
         }
 

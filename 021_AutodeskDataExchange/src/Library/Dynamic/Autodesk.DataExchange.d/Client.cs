@@ -1,11 +1,9 @@
-using Autodesk.DataExchange.Configuration;
 using Autodesk.DataExchange.Models;
 using Autodesk.DataExchange.DataModels;
 using Autodesk.DataExchange.Services;
 using Autodesk.DataExchange.Interface;
 using Autodesk.DataExchange.OpenAPI;
 using System.Net.NetworkInformation;
-using Autodesk.DataExchange.FdxWriter;
 using FDX.Proto;
 using System;
 using System.Collections.Generic;
@@ -17,63 +15,41 @@ using System.Net.Http.Json;
 using System.Threading;
 using Autodesk.DataExchange.SchemaObjects.Assets;
 using Autodesk.DataExchange.Exceptions.CustomExceptions;
-using Autodesk.DataExchange.Schemas.Metrics;
 using FDX.Proto.Parameters;
-using Autodesk.DataExchange.SchemaObjects.Asset;
 using Newtonsoft.Json;
 using FDX.Proto.SchemaObjects.Types;
 using Autodesk.DataExchange.SchemaObjects.Parameters;
-using Autodesk.DataExchange.SchemaObjects.Interface;
 using Newtonsoft.Json.Linq;
 using Google.Protobuf;
 using Google.Protobuf.WellKnownTypes;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using Autodesk.GeometryPrimitives;
-using static Autodesk.DataExchange.Configuration.DataModelConstants;
-using Autodesk.DataExchange.BinaryWriter;
 using Autodesk.DataExchange.Geometry;
 using Autodesk.DataExchange.Geometry.BinaryPackUtils;
-using Autodesk.DataExchange.Geometry.BinaryPackUtils.Strategies;
 using System.Windows.Markup;
 using Microsoft.Extensions.DependencyInjection;
-using Autodesk.DataExchange.SchemaObjects.Extensions;
 using Autodesk.GeometryUtilities;
 using Autodesk.GeometryUtilities.SDK;
 using Autodesk.DataExchange.Core.Enums;
 using System.Security.Cryptography;
 using Autodesk.DataExchange.Extensions.Storage.File;
 using Autodesk.DataExchange.Utilities;
-using Autodesk.DataExchange.Utilities.Helpers;
-using Autodesk.DataExchange.SchemaObjects.ExtensionData;
 using Autodesk.DataExchange.Core;
-using Autodesk.DataExchange.ContractProvider.v3;
+using Autodesk.DataExchange.Core.Models;
+using System.Web;
 using Autodesk.DataExchange.SchemaObjects;
 using Autodesk.DataExchange.Resiliency;
 using Polly;
 using HttpMethod = System.Net.Http.HttpMethod;
-using Autodesk.DataExchange.Schemas.DataModels;
 using Autodesk.DataExchange.Authentication;
-using Autodesk.DataExchange.Configuration.Cache;
 using Autodesk.DataExchange.Insights;
-using Autodesk.DataExchange.DataModels.BaseModels;
-using Autodesk.DataExchange.Resiliency.Configs;
-using Autodesk.DataExchange.Resiliency.Strategies;
 using Autodesk.DataExchange.Resources;
-using Autodesk.DataExchange.Versioning;
 using Google.Protobuf.Collections;
-using ShareProcess.Configurations;
-using ShareProcess.ConversionUtilities;
 using FDX.Proto.SchemaObjects.Definition;
 using Autodesk.DataExchange.ProgressManager.Interfaces;
-using Autodesk.DataExchange.ProgressManager.Extensions;
 using Autodesk.DataExchange.ProgressManager;
-using Autodesk.DataExchange.SchemaObjects.Profile;
-using Autodesk.DataExchange.SchemaObjects.Sections;
 using System.Text;
-using Autodesk.DataExchange.SchemaObjects.Parameters.FdxMetadata;
-using Autodesk.DataExchange.SchemaObjects.Style;
-using Autodesk.DataExchange.SchemaObjects.Geometries;
 using System.Threading;
 using Autodesk.DataExchange.ProgressManager.Enums;
 using Autodesk.GeometryUtilities.MeshAPI;
@@ -151,6 +127,9 @@ namespace Autodesk.DataExchange
             await GetAPI().ExecuteAsync(request, cancellationToken).ConfigureAwait(false);
         }
         
+#if EXCHANGE_DATA_ASSET_MAP
+        // From a newer ExchangeData (AssetMap, DataMap, GetGeometryPathInformation) that is not in this repository;
+        // GetAssetInfoBatches(ExchangeData) does the same job for the ExchangeData here.
         private IEnumerable<List<AssetInfo>> GetBatchedAssetInfos(ExchangeData exchangeData)
         {
             foreach (var exchangeDataRootAsset in exchangeData.AssetMap)
@@ -170,6 +149,7 @@ namespace Autodesk.DataExchange
                 }
             }
         }
+#endif
 
         private IEnumerable<List<AssetInfo>> GetBatchedAssetInfos(GeometryAsset geomAsset, List<string> paths)
         {
@@ -210,7 +190,7 @@ namespace Autodesk.DataExchange
         private async Task<IEnumerable<AssetInfo>> GetAllAssetInfosWithTranslatedGeometryPath(DataExchangeIdentifier exchangeIdentifier, string fulfillmentId, ExchangeData exchangeData, CancellationToken cancellationToken)
         {
             IProgressStep translateModelStep = ProgressStepsManager.GetProgressStep(ProgressStepId.TranslateModel);
-            Metrics.StartTracking("GetAllAssetInfosWithTranslatedGeometryPath");
+            Insights.Metrics.StartTracking("GetAllAssetInfosWithTranslatedGeometryPath");
 
             // Context and UserFilePath was already set in client constructor. We need to generate random directory and update logPath here.
             var geomSDK = GeometrySDK;
@@ -223,11 +203,11 @@ namespace Autodesk.DataExchange
             geomSDK.Context.RunInParallel = true;
             geomSDK.Context.STEPFlattenAssembly = GeometryConfiguration.IsFlatSTEPAssembly;
             geomSDK.Context.DisableATFMultithread = true;
-            geomSDK.Context.LogLevel = LogLevel.TRACE;
+            geomSDK.Context.LogLevel = Autodesk.GeometryUtilities.SDK.LogLevel.TRACE;
 
             // We accumulate all the geoms and mappings and return them back at the end of the method. To do this we need all of them in one collection
             List<IEnumerable<AssetInfo>> translatedGeometries = new List<IEnumerable<AssetInfo>>();
-            var batchedAssetInfos = GetBatchedAssetInfos(exchangeData);
+            var batchedAssetInfos = GetAssetInfoBatches(exchangeData);
 
             if (translateModelStep != null)
             {
@@ -262,7 +242,7 @@ namespace Autodesk.DataExchange
                 }
             }
 
-            Metrics.StopTracking("GetAllAssetInfosWithTranslatedGeometryPath");
+            Insights.Metrics.StopTracking("GetAllAssetInfosWithTranslatedGeometryPath");
 
             // Since we are now translating in batches, we need to concatenate all the results - this includes the monolith.
             // Then flatten it.
@@ -465,9 +445,9 @@ namespace Autodesk.DataExchange
                                                      string collectionId, 
                                                      string exchangeId, 
                                                      string filters, 
-                                                     string cursor, 
-                                                     int? limit,
-                                                     CancellationToken cancellationToken)
+                                                     string cursor = null, 
+                                                     int? limit = null,
+                                                     CancellationToken cancellationToken = default)
         {
             string rootAssetId = string.Empty;
             var exchSyncURLResponse = await GetAPI().GetAssetSyncUrlsAsync(collectionId, exchangeId, filters, cursor, limit).ConfigureAwait(false);
@@ -515,9 +495,9 @@ namespace Autodesk.DataExchange
             string collectionId, 
             string exchangeId, 
             string filters, 
-            string cursor,
-            int? limit,
-            CancellationToken cancellationToken)
+            string cursor = null,
+            int? limit = null,
+            CancellationToken cancellationToken = default)
         {
             var exchSyncURLResponse = await GetAPI().GetRelationshipSyncUrlsAsync(collectionId, exchangeId, filters, cursor, limit).ConfigureAwait(false);
             Insights.Metrics.IncrementCounter("NumberofConcurrentRelSyncBranches", exchSyncURLResponse.Results.Count);
@@ -566,9 +546,9 @@ namespace Autodesk.DataExchange
                 //try to get exchange from cache first
                 try
                 {
-                    Metrics.StartTracking("GetExchangeFromCache");
+                    Insights.Metrics.StartTracking("GetExchangeFromCache");
                     exchangeData = this.Persistence.Get<ExchangeData>(exchangeIdentifier.ExchangeId, true);
-                    Metrics.StopTracking("GetExchangeFromCache");
+                    Insights.Metrics.StopTracking("GetExchangeFromCache");
                     
                     if (exchangeData != null)
                     {
@@ -634,10 +614,10 @@ namespace Autodesk.DataExchange
         private async Task<ExchangeData> UpdateCachedExchangeToLatest(DataExchangeIdentifier exchangeIdentifier, QueryFilter filters, ExchangeData exchangeData, CancellationToken cancellationToken)
         {
             // make api call to get latest exchange version
-            Metrics.StartTracking("GetExchangeRevisions");
+            Insights.Metrics.StartTracking("GetExchangeRevisions");
             var response = await GetExchangeRevisionsAsync(exchangeIdentifier);
             var revisions = response.Value;
-            Metrics.StopTracking("GetExchangeRevisions");
+            Insights.Metrics.StopTracking("GetExchangeRevisions");
             string currentServerVersion = revisions.FirstOrDefault().Id;
             
             // if the revisions are the same = use current data, since there won't be any changes
@@ -657,11 +637,11 @@ namespace Autodesk.DataExchange
             }
             
             // If the revisions are different = retrieve objects that have changed since the last version we have
-            Metrics.StartTracking("GetExchangeUpdate");
+            Insights.Metrics.StartTracking("GetExchangeUpdate");
 
             await RetrieveLatestExchangeDataAsync(exchangeData, cancellationToken, toRevision, exchangeData.RootAsset.Revision, ExecutionOrder.Sequential);
 
-            Metrics.StopTracking("GetExchangeUpdate");
+            Insights.Metrics.StopTracking("GetExchangeUpdate");
             return exchangeData;
         }
     }

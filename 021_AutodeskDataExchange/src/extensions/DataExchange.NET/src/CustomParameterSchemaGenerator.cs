@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.DataExchange.Converters.Utils;
 using Autodesk.DataExchange.DataModels;
 using Autodesk.DataExchange.Interface;
@@ -204,7 +203,7 @@ namespace Autodesk.DataExchange
         {
             var primitiveUnitComponent = new PrimitiveUnitComponent(lengthDimension);
             var unitSystem = ForgeUnitsCLR.UnitSystem.US;
-            if (specElement.StorageUnit.UnitSystem == Autodesk.DataExchange.UnitsAndMeasurementCommon.UnitSystem.Metric)
+            if (specElement.StorageUnit.UnitSystem == SchemaObjects.Units.UnitSystem.Metric)
             {
                 unitSystem = ForgeUnitsCLR.UnitSystem.Metric;
             }
@@ -229,7 +228,7 @@ namespace Autodesk.DataExchange
             foreach (var unit in specElement.ApplicableUnits)
             {
                 var unitSystem = ForgeUnitsCLR.UnitSystem.US;
-                if (unit.UnitSystem == Autodesk.DataExchange.UnitsAndMeasurementCommon.UnitSystem.Metric)
+                if (unit.UnitSystem == SchemaObjects.Units.UnitSystem.Metric)
                 {
                     unitSystem = ForgeUnitsCLR.UnitSystem.Metric;
                 }

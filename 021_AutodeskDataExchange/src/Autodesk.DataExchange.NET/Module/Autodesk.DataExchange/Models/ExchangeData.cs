@@ -5,8 +5,6 @@ using System.Linq;
 using Autodesk.DataExchange.Converters;
 using Autodesk.DataExchange.SchemaObjects.Assets;
 using Autodesk.DataExchange.SchemaObjects.Relationships;
-using Autodesk.DataExchange.SchemaObjects.Styles;
-using Autodesk.DataExchange.Util;
 using Autodesk.DataExchange.Utilities;
 using Autodesk.DataExchange.Interface;
 using Autodesk.DataExchange.Core.Models;
@@ -133,7 +131,7 @@ namespace Autodesk.DataExchange.Models
             serviceProvider = Client.ServiceProviderTemp;
         }
 
-        internal ExchangeData(IServiceProvider serviceProvider, List<BaseAsset> assetList)
+        internal ExchangeData(IServiceProvider serviceProvider, List<BaseAsset> assetList = null)
         {
             this.serviceProvider = serviceProvider;
             if (assetList == null)

@@ -2,21 +2,15 @@ using Autodesk.DataExchange.Converters.Utils;
 using Autodesk.DataExchange.Core;
 using Autodesk.DataExchange.Core.Enums;
 using Autodesk.DataExchange.Core.Interface;
-using Autodesk.DataExchange.Diagnostics;
-using Autodesk.DataExchange.Diagnostics.Interfaces;
 using Autodesk.DataExchange.Exceptions;
 using Autodesk.DataExchange.Exceptions.CustomExceptions;
 using Autodesk.DataExchange.Extensions;
 using Autodesk.DataExchange.Geometry;
-using Autodesk.DataExchange.Geometry.GeometryHelpers;
-using Autodesk.DataExchange.HostingProvider.AppInfo;
-using Autodesk.DataExchange.HostingProvider.AppInfo.Interfaces;
 using Autodesk.DataExchange.Insights;
 using Autodesk.DataExchange.Insights.SessionManager;
 using Autodesk.DataExchange.Interface;
 using Autodesk.DataExchange.Models;
 using Autodesk.DataExchange.Models.Components;
-using Autodesk.DataExchange.Models.Math;
 using Autodesk.DataExchange.OpenAPI;
 using Autodesk.DataExchange.ProgressManager.Enums;
 using Autodesk.DataExchange.ProgressManager.Interfaces;
@@ -27,7 +21,6 @@ using Autodesk.DataExchange.SchemaObjects.Relationships;
 using Autodesk.DataExchange.SchemaObjects.Units;
 using Autodesk.DataExchange.Schemas.Models;
 using Autodesk.DataExchange.Utilities;
-using Autodesk.DataExchange.Utilities.Telemetry;
 using Autodesk.GeometryPrimitives.Data;
 using Autodesk.GeometryPrimitives.IO;
 using Autodesk.GeometryPrimitives.IO.JSON;
@@ -42,7 +35,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
-using System.Runtime.Loader;
 using System.Threading;
 using System.Threading.Tasks;
 using BinaryReference = Autodesk.DataExchange.SchemaObjects.Components.BinaryReference;
@@ -59,6 +51,7 @@ namespace Autodesk.DataExchange.DataModels
     using Geometry = Autodesk.GeometryPrimitives.Data.Geometry;
     using Metrics = Autodesk.DataExchange.Insights.Metrics;
     using Point3d = Autodesk.GeometryPrimitives.Data.Point3d;
+    using ObjectFactory = Autodesk.GeometryPrimitives.IO.JSON.ObjectFactory;
 
     /// <summary>
     /// Data model for Element
@@ -357,7 +350,7 @@ namespace Autodesk.DataExchange.DataModels
                 var parameter = await parameterSchemaClass.CreateParameterAsync(parameterDefinition).ConfigureAwait(false);
 
                 // Create parameter object if needed and add it to the parameter list
-                typeDesignAsset.Parameters ??= new List<Parameter>();
+                typeDesignAsset.Parameters ??= new List<SchemaObjects.Components.Parameter>();
                 AddParameter(typeDesignAsset?.Parameters, parameter);
                 if ((typeDesignAsset.Status == Status.Created) || (typeDesignAsset.Status == Status.Modified))
                 {
@@ -375,7 +368,7 @@ namespace Autodesk.DataExchange.DataModels
                 throw;
             }
         }
-        private void AddParameter(List<Parameter> parametersInAsset, Parameter parameter)
+        private void AddParameter(List<SchemaObjects.Components.Parameter> parametersInAsset, SchemaObjects.Components.Parameter parameter)
         {
             if (parametersInAsset == null || parameter == null)
             {
@@ -446,7 +439,7 @@ namespace Autodesk.DataExchange.DataModels
                 var parameter = await parameterSchemaClass.CreateParameterAsync(parameterDefinition).ConfigureAwait(false);                
 
                 // Create parameter object in root asset if needed and add it to the parameter list
-                rootAsset.Parameters ??= new List<Parameter>();
+                rootAsset.Parameters ??= new List<SchemaObjects.Components.Parameter>();
                 AddParameter(rootAsset?.Parameters, parameter);
                 if ((rootAsset.Status == Status.Created) || (rootAsset.Status == Status.Modified))
                 {
@@ -491,7 +484,7 @@ namespace Autodesk.DataExchange.DataModels
 
             var updatedValue = value;
 
-            Parameter param = rootAsset.Parameters?
+            SchemaObjects.Components.Parameter param = rootAsset.Parameters?
                 .Find(parameter => parameter.SchemaId == schemaId);
 
             if (param != null && parameterUtilites.IsValidParameterValue(param.Type, updatedValue))
@@ -525,7 +518,7 @@ namespace Autodesk.DataExchange.DataModels
                 throw new NotFoundException("RootAsset not present");
             }
 
-            Parameter param = rootAsset.Parameters?
+            SchemaObjects.Components.Parameter param = rootAsset.Parameters?
                     .Find(parameter => parameter.SchemaId == schemaId);
 
             if (param != null)
@@ -888,7 +881,7 @@ namespace Autodesk.DataExchange.DataModels
             
             var updatedValue = value;
 
-            Parameter param = typeDesignAsset.Parameters?
+            SchemaObjects.Components.Parameter param = typeDesignAsset.Parameters?
                 .Find(parameter => parameter.SchemaId == schemaId);
 
             if (param != null && parameterUtilites.IsValidParameterValue(param.Type, updatedValue))
@@ -925,7 +918,7 @@ namespace Autodesk.DataExchange.DataModels
                 throw new NotFoundException("Unable to find type:" + type);
             }
             
-            Parameter param = typeDesignAsset.Parameters?
+            SchemaObjects.Components.Parameter param = typeDesignAsset.Parameters?
                     .Find(parameter => parameter.SchemaId == schemaId);
 
             if (param != null)
@@ -1721,7 +1714,7 @@ namespace Autodesk.DataExchange.DataModels
                     if (geometry?.GeometryAsset?.Parameters != null 
                         && geometry.GeometryAsset.Parameters.Any())
                     {
-                        (geomAsset as GeometryAsset).Parameters = new List<Parameter>(geometry.GeometryAsset.Parameters);                       
+                        (geomAsset as GeometryAsset).Parameters = new List<SchemaObjects.Components.Parameter>(geometry.GeometryAsset.Parameters);                       
                     }
 
                     exchangeData.Add(geomAsset);
@@ -2325,7 +2318,7 @@ namespace Autodesk.DataExchange.DataModels
                     if (geometry?.GeometryAsset?.Parameters != null
                         && geometry.GeometryAsset.Parameters.Any())
                     {
-                        (geomAsset as GeometryAsset).Parameters = new List<Parameter>(geometry.GeometryAsset.Parameters);
+                        (geomAsset as GeometryAsset).Parameters = new List<SchemaObjects.Components.Parameter>(geometry.GeometryAsset.Parameters);
                     }
 
                     if (!exchangeData.Contains(geomAsset))
@@ -2617,6 +2610,7 @@ namespace Autodesk.DataExchange.DataModels
                         case GeometryType.Cylinder:
                         case GeometryType.Sphere:
                         case GeometryType.Torus:
+                        case GeometryType.Primitive:
                             {
                                 var primitiveGeometry = CreatePrimitiveGeometryForGeomAssetWithRenderStyle(geometryAsset, geometryAssetRenderStyle);
                                 if (primitiveGeometry != null)
