@@ -125,7 +125,7 @@ namespace DataExchange.CloudStandIn
             var found = collections.Values.FirstOrDefault(col => clauses.All(f =>
                 f.Key.StartsWith("attribute.") ? Compare(f, (string)CollectionJson(col)["attributes"]["data"].FirstOrDefault(a => (string)a["name"] == f.Key.Substring(10))?["value"])
                 : throw new HttpError(400, "BAD_INPUT", "Unsupported filter " + f.Key)));
-            return found == null ? throw new HttpError(404, "NOT_FOUND", "No collection matches " + c.Q("filters")) : CollectionJson(found);
+            return found == null ? throw new HttpError(404, "COLLECTION_NOT_FOUND", "No collection matches " + c.Q("filters")) : CollectionJson(found);
         }
 
         private object CreateCollection(Call c)

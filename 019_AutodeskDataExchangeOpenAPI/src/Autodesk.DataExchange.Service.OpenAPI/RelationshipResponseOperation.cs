@@ -11,7 +11,7 @@ namespace Autodesk.DataExchange.OpenAPI
         MODIFY = 1,
 
         [System.Runtime.Serialization.EnumMember(Value = @"REMOVE")]
-        Remove = 2,
+        REMOVE = 2,
 
     }
 

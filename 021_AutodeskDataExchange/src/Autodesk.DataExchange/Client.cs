@@ -24,7 +24,6 @@ namespace Autodesk.DataExchange
     using Autodesk.DataExchange.SchemaObjects.Assets;
     using Autodesk.DataExchange.Utilities;
     using Autodesk.GeometryUtilities.ConversionAPI;
-    using Autodesk.GeometryUtilities.MeshAPI.Extensions;
     using Autodesk.GeometryUtilities.SDK;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
@@ -138,7 +137,7 @@ namespace Autodesk.DataExchange
             catch (Exception e)
             {
                 Logging.logger?.Error(e);
-                if (e is ApiException apiException)
+                if (e is OpenAPI.ApiException apiException)
                 {
                     throw this.CustomAPIException(apiException);
                 }

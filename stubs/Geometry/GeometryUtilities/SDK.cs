@@ -66,6 +66,9 @@ namespace Autodesk.GeometryUtilities.SDK
     public class BodyInfo
     {
         public BodyType Type { get; set; }
+        public SubEntitySyles SubEntStyles { get; set; }
+        public MapField<ulong, ulong> PolygonStyleIndex { get; set; }
+        public IdSetSet PolygonStySetSet { get; set; }
     }
 
     /// <summary>One geometry to translate: a file (Path) or an in-memory Mesh (Geometry); the result is OutputPath.</summary>
@@ -245,7 +248,13 @@ namespace Autodesk.GeometryUtilities.SDK
                 }
 
                 bool isMesh = MeshExtensions.Contains(extension.ToLowerInvariant());
-                assetInfo.BodyInfoList = new List<BodyInfo> { new BodyInfo { Type = isMesh ? BodyType.Mesh : BodyType.Solid } };
+                assetInfo.BodyInfoList = new List<BodyInfo> { new BodyInfo
+                {
+                    Type = isMesh ? BodyType.Mesh : BodyType.Solid,
+                    SubEntStyles = assetInfo.SubEntStyles,
+                    PolygonStyleIndex = assetInfo.PolygonStyleIndex,
+                    PolygonStySetSet = assetInfo.PolygonStySetSet,
+                } };
                 Log($"asset {assetInfo.Id}: {extension} -> {assetInfo.OutputPath}");
                 translated.Add(assetInfo);
             }

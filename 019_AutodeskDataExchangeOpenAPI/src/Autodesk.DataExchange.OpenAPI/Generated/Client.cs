@@ -346,11 +346,11 @@ namespace Autodesk.DataExchange.OpenAPI
     public enum AssetResponseOperation
     {
         [System.Runtime.Serialization.EnumMember(Value = @"INSERT")]
-        Created = 0,
+        INSERT = 0,
         [System.Runtime.Serialization.EnumMember(Value = @"MODIFY")]
-        Modified = 1,
+        MODIFY = 1,
         [System.Runtime.Serialization.EnumMember(Value = @"REMOVE")]
-        Deleted = 2,
+        REMOVE = 2,
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
@@ -379,7 +379,7 @@ namespace Autodesk.DataExchange.OpenAPI
     public enum CreateExchangeRequestType
     {
         [System.Runtime.Serialization.EnumMember(Value = @"autodesk.data:exchange.space-1.0.0")]
-        Exchange = 0,
+        Autodesk_fdxSpace_exchangecontainer1_0_0 = 0,
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]

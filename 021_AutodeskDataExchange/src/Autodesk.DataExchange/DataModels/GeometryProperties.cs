@@ -6,6 +6,7 @@ using Autodesk.DataExchange.Core.Enums;
 using Autodesk.DataExchange.DataModels.GeometryDataTypes;
 using Autodesk.GeometryPrimitives.Data.DX;
 using Autodesk.GeometryUtilities.MeshAPI;
+using Mesh = Autodesk.GeometryUtilities.MeshAPI.Mesh;
 
 namespace Autodesk.DataExchange.DataModels
 {

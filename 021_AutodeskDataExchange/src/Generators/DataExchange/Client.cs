@@ -28,20 +28,17 @@ using Autodesk.DataExchange.OpenAPI;
 using Autodesk.DataExchange.Resiliency;
 using Autodesk.DataExchange.SchemaObjects.Assets;
 using Autodesk.GeometryUtilities;
-using Autodesk.GeometryUtilities.DTO.Elements;
 using Autodesk.GeometryUtilities.MeshAPI;
 using Autodesk.GeometryUtilities.SDK;
 using Google.Protobuf;
 using Newtonsoft.Json;
 using Autodesk.DataExchange.Resources;
 using Autodesk.DataExchange.Schemas;
-using Autodesk.GeometryUtilities.ConversionAPI.GLTF;
 #if INTERNAL_BUILD
 using Autodesk.DataExchange.PostProcessor;
 #else
 using Autodesk.DataExchange.Extensions.Loader;
 #endif
-using Autodesk.DesignTranslator.NET;
 using Autodesk.DataExchange.Core;
 using StyleInfo = Autodesk.GeometryUtilities.SDK.StyleInfo;
 #if INTERNAL_BUILD

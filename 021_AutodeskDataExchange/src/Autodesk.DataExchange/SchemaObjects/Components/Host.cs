@@ -1,5 +1,4 @@
 using Autodesk.DataExchange.SchemaObjects.Base;
-using Autodesk.GeometryPrimitives.IO.Components;
 
 namespace Autodesk.DataExchange.SchemaObjects.Components
 {

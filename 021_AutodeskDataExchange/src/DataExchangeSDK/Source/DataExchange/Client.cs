@@ -280,7 +280,7 @@ namespace Autodesk.DataExchange
             {
                 SessionManager.GetInstance().SetCurrentSessionAsFailed(ex);
                 Logging.logger?.Error(ex);
-                if (ex is ApiException apiEx)
+                if (ex is OpenAPI.ApiException apiEx)
                 {
                     throw CustomAPIException(apiEx);
                 }

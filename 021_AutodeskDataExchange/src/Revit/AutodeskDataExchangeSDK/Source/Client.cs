@@ -644,7 +644,7 @@ namespace Autodesk.DataExchange
             }
             catch (Exceptions.ApiException ex)
             {
-                if (ex.ApiErrorCode == ApiErrorCodes.NOT_FOUND_ERROR)
+                if (ex.ApiErrorCode == ApiErrorCodes.CollectionNotFound)
                 {
                     Logging.logger?.Warning("Collection not found, will create collection: " + ex.Message, "GetOrCreateCollection");
                     try
