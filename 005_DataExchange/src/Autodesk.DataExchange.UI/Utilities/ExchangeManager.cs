@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Text;
 using Autodesk.DataExchange.Core;
 using Autodesk.DataExchange.Core.Interface;
-using Autodesk.DataExchange.Core.Interfaces;
 using Autodesk.DataExchange.Core.Models;
 using Autodesk.DataExchange.Exceptions;
 using Autodesk.DataExchange.Exceptions.CustomExceptions;
@@ -60,7 +59,7 @@ namespace Autodesk.DataExchange.UI.Utilities
                     exchangeWriter = registry.GetRequiredService<IExchangeWriter>();
                     break;
 
-                case HandlerMode.Load:
+                case HandlerMode.GetLatest:
                 case HandlerMode.Unload:
                     exchangeReader = registry.GetRequiredService<IExchangeReader>();
                     break;

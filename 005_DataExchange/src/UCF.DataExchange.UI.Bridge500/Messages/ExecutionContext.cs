@@ -13,6 +13,11 @@ namespace Autodesk.DataExchange.UI.Messages
         /// <summary>
         /// Delegated to a consumer.
         /// </summary>
-        Background
+        Background,
+
+        /// <summary>
+        /// Handled on the host's main thread (the thread of its API), through the IMainThreadInvoker.
+        /// </summary>
+        ApiContext = Main
     }
 }

@@ -18,6 +18,11 @@ namespace Autodesk.DataExchange.Core.Models
         /// <summary>
         /// Application mode for both create and read.
         /// </summary>
-        ReadWrite = 3
+        ReadWrite = 3,
+
+        /// <summary>
+        /// Application mode for a connector that both reads and writes exchanges (connector UI "hybrid").
+        /// </summary>
+        Hybrid = 4
     }
 }

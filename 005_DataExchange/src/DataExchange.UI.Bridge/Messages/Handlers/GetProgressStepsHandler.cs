@@ -35,7 +35,7 @@ namespace Autodesk.DataExchange.UI.Messages.Handlers
         {
             var request = bundle.Message as GetProgressStepsRequest ?? throw new Exception($"Invalid message type: {bundle.Message.MessageType}");
 
-            var descriptionAttribute = request.Operation.GetEnumFromDescription<Operation>();
+            var descriptionAttribute = EnumExtensions.GetEnumFromDescription<Operation>(request.Operation);
             if (descriptionAttribute == null)
             {
                 throw new Exception($"Invalid operation description: {request.Operation}");

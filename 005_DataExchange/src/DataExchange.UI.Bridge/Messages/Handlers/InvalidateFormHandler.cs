@@ -30,7 +30,7 @@ namespace Autodesk.DataExchange.UI.Messages.Handlers
                 throw new ArgumentException($"Form with ID '{request.FormId}' not found");
             }
 
-            await form.GetInputFieldsAsync(retryOnFailure: true);
+            await form.GetInputFieldsAsync(invalidation: true);
 
             // Create and return response with the updated form
             return new MessageBundle(new InvalidateFormResponse(message, form));

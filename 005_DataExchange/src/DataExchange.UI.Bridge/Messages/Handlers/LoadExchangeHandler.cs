@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Autodesk.DataExchange.BaseModels;
 using Autodesk.DataExchange.Core;
 using Autodesk.DataExchange.Core.Interface;
+using Autodesk.DataExchange.Core.Models;
 using Autodesk.DataExchange.Exceptions;
 using Autodesk.DataExchange.Exceptions.CustomExceptions;
 using Autodesk.DataExchange.Insights.SessionManager;

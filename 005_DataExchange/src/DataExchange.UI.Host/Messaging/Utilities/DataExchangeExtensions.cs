@@ -3,6 +3,8 @@ using Autodesk.DataExchange.Core.Models;
 
 namespace Autodesk.DataExchange.UI.Utilities;
 
+using Core = global::Autodesk.DataExchange.Core;
+
 internal static class DataExchangeExtensions
 {
     internal static Core.Models.DataExchange FromExchangeItem(this Core.Models.DataExchange exchange, ExchangeItem exchangeItem)

@@ -4,6 +4,8 @@ using Autodesk.DataExchange.Insights.SessionManager;
 
 namespace Autodesk.DataExchange.UI.Utilities;
 
+using Core = global::Autodesk.DataExchange.Core;
+
 /// <summary>
 /// Extensions for ExchangeInfo
 /// </summary>
@@ -13,7 +15,7 @@ internal static class ExchangeInfoExtensions
     /// Converts ExchangeItem to ExchangeInfo
     /// </summary>
     /// <returns>ExchangeInfo</returns>
-    internal static ExchangeInfo FromExchangeItem(ExchangeItem exchangeItem)
+    internal static ExchangeInfo FromExchangeItem(this ExchangeItem exchangeItem)
     {
         return new ExchangeInfo
         {
@@ -47,7 +49,7 @@ internal static class ExchangeInfoExtensions
     /// Converts DataExchangeIdentifier to ExchangeInfo.
     /// </summary>
     /// <returns>ExchangeInfo</returns>
-    internal static ExchangeInfo FromExchangeIdentifier(DataExchangeIdentifier identifier)
+    internal static ExchangeInfo FromExchangeIdentifier(this DataExchangeIdentifier identifier)
     {
         return new ExchangeInfo
         {

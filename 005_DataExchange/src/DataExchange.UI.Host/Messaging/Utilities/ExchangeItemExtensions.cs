@@ -2,6 +2,8 @@ using Autodesk.DataExchange.Core;
 
 namespace Autodesk.DataExchange.UI.Utilities;
 
+using Core = global::Autodesk.DataExchange.Core;
+
 /// <summary>
 /// Extensions for ExchangeItem
 /// </summary>

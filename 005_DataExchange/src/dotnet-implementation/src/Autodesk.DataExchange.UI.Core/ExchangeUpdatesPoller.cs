@@ -12,6 +12,8 @@ using Timer = System.Timers.Timer;
 
 namespace Autodesk.DataExchange.UI.Core
 {
+    using Core = global::Autodesk.DataExchange.Core;
+
     /// <summary>
     /// Handles exchange updates polling.
     /// </summary>

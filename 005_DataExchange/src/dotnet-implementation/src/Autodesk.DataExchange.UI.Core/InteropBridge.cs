@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using Autodesk.DataExchange.UI.Core.Enums;
-using Autodesk.DataExchange.UI.Core.Extension;
 using Autodesk.DataExchange.UI.Core.Interfaces;
 using Autodesk.DataExchange.UI.Messages.Handlers;
 using Autodesk.DataExchange.Core.Models;

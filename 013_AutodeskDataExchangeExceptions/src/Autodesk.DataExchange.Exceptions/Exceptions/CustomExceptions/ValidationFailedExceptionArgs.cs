@@ -7,6 +7,9 @@ namespace Autodesk.DataExchange.Exceptions.CustomExceptions
     { 
         Create, 
         Update, 
-        LoadLatest 
+        LoadLatest,
+        DxApiValidation,
+        ExchangeLoadSkipped,
+        LoadExchange
     }
 }

@@ -7,6 +7,7 @@ using Autodesk.DataExchange.UI.Messages;
 using Autodesk.DataExchange.UI.Messages.Interfaces;
 using Autodesk.DataExchange.UI.Messages.Responses;
 using Autodesk.DataExchange.UI.Utilities;
+using ExecutionContext = Autodesk.DataExchange.UI.Messages.ExecutionContext;
 
 namespace Autodesk.DataExchange.UI.Core
 {

@@ -1,6 +1,5 @@
 using Autodesk.DataExchange.UI.CustomForm.Enums;
 using Autodesk.DataExchange.UI.CustomForm.Interfaces;
-using Autodesk.DataExchange.UI.CustomForm.Extensions;
 
 namespace Autodesk.DataExchange.UI.CustomForm.Descriptors
 {
@@ -17,7 +16,7 @@ namespace Autodesk.DataExchange.UI.CustomForm.Descriptors
         #endregion Properties
 
         #region Constructor
-        public TextFieldDescriptor(string id) : base(id, InputType.TextField)
+        public TextFieldDescriptor(string id) : base(id, Enums.InputType.TextField)
         {
         }
         #endregion Constructor

@@ -1,6 +1,5 @@
 using Autodesk.DataExchange.UI.CustomForm.Enums;
 using Autodesk.DataExchange.UI.CustomForm.Interfaces;
-using Autodesk.DataExchange.UI.CustomForm.Extensions;
 
 namespace Autodesk.DataExchange.UI.CustomForm.Descriptors
 {
@@ -18,7 +17,7 @@ namespace Autodesk.DataExchange.UI.CustomForm.Descriptors
         /// <summary>
         /// Initializes a new instance of the TypographyDescriptor class.
         /// </summary>
-        public TypographyDescriptor(string id) : base(id, InputType.Typography)
+        public TypographyDescriptor(string id) : base(id, Enums.InputType.Typography)
         {
         }
         #endregion Constructor

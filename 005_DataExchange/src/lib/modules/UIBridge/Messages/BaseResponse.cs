@@ -7,6 +7,8 @@ namespace Autodesk.DataExchange.UI.Messages
     /// </summary>
     internal abstract class BaseResponse : BaseMessage
     {
+        protected BaseResponse() { }
+
         protected BaseResponse(IMessage originalRequest)
         {
             MessageId = originalRequest.MessageId;

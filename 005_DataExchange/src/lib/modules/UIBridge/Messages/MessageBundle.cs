@@ -7,7 +7,7 @@ namespace Autodesk.DataExchange.UI.Messages
     /// </summary>
     internal class MessageBundle
     {
-        internal MessageBundle(IMessage message, byte[] binaryPayload)
+        internal MessageBundle(IMessage message, byte[] binaryPayload = null)
         {
             Message = message;
             BinaryPayload = binaryPayload;

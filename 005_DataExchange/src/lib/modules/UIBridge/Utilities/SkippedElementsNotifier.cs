@@ -4,6 +4,8 @@ using Autodesk.DataExchange.UI.Core.Interfaces;
 
 namespace Autodesk.DataExchange.UI.Utilities
 {
+    using Resources = Autodesk.DataExchange.Resources.Properties.Resources;
+
     internal class SkippedElementsNotifier
     {
         public static void ShowNotification(string filePath, IInteropBridge? interopBridge)

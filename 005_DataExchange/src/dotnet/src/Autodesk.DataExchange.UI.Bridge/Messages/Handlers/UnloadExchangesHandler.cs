@@ -4,7 +4,6 @@ using Autodesk.DataExchange.Core.Models;
 using Autodesk.DataExchange.Resources.Properties;
 using Autodesk.DataExchange.UI.Core.Enums;
 using Autodesk.DataExchange.UI.Core.Interfaces;
-using Autodesk.DataExchange.UI.Core.Messages;
 using Autodesk.DataExchange.UI.Messages.Interfaces;
 using Autodesk.DataExchange.UI.Messages.Requests;
 using Autodesk.DataExchange.UI.Messages.Responses;

@@ -7,7 +7,6 @@ using Autodesk.DataExchange.Insights.SessionManager;
 using Autodesk.DataExchange.Resources.Properties;
 using Autodesk.DataExchange.UI.Core.Enums;
 using Autodesk.DataExchange.UI.Core.Interfaces;
-using Autodesk.DataExchange.UI.Core.Messages;
 using Autodesk.DataExchange.UI.Messages.Interfaces;
 using Autodesk.DataExchange.UI.Messages.Requests;
 using Autodesk.DataExchange.UI.Messages.Responses;

@@ -1,6 +1,5 @@
 using Autodesk.DataExchange.UI.CustomForm.Interfaces;
 using Autodesk.DataExchange.UI.Core.Interfaces;
-using Autodesk.DataExchange.UI.Core.Messages;
 using Autodesk.DataExchange.UI.Messages.Interfaces;
 using Autodesk.DataExchange.UI.Messages.Requests;
 using Autodesk.DataExchange.UI.Messages.Responses;

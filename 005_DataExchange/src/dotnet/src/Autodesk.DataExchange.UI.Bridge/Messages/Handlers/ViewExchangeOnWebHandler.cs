@@ -2,10 +2,10 @@ using Autodesk.DataExchange.Core;
 using Autodesk.DataExchange.Core.Interface;
 using Autodesk.DataExchange.Core.Models;
 using Autodesk.DataExchange.UI.Core.Interfaces;
-using Autodesk.DataExchange.UI.Core.Messages;
 using Autodesk.DataExchange.UI.Messages.Interfaces;
 using Autodesk.DataExchange.UI.Messages.Requests;
 using Autodesk.DataExchange.UI.Messages.Responses;
+using Autodesk.DataExchange.UI.Utilities;
 
 namespace Autodesk.DataExchange.UI.Messages.Handlers
 {

@@ -7,6 +7,7 @@ namespace Autodesk.DataExchange.UI.Messages.Requests;
 /// </summary>
 internal class CheckConnectorUpdatesRequest : BaseRequest
 {
+    internal const string CheckConnectorUpdatesRequestStr = nameof(CheckConnectorUpdatesRequest);
     // Need this constructor here so our custom JSonSerializer can work properly
     public CheckConnectorUpdatesRequest() : base() { }
 }

@@ -76,6 +76,7 @@ internal class CreateExchangeParams
 /// </summary>
 internal class CreateExchangeRequest : BaseRequest
 {
+    internal const string CreateExchangeRequestStr = nameof(CreateExchangeRequest);
     /// <summary>
     /// The creation parameters.
     /// </summary>

@@ -10,6 +10,7 @@ namespace Autodesk.DataExchange.UI.Messages.Requests;
 /// </summary>
 internal class DeleteExchangesRequest : BaseRequest
 {
+    internal const string DeleteExchangesRequestStr = nameof(DeleteExchangesRequest);
     /// <summary>
     /// The exchanges to delete.
     /// </summary>

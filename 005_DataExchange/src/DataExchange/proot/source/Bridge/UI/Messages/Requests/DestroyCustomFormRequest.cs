@@ -7,6 +7,7 @@ namespace Autodesk.DataExchange.UI.Messages.Requests
     /// </summary>
     internal class DestroyCustomFormRequest : BaseRequest
     {
+        internal const string DestroyCustomFormRequestStr = nameof(DestroyCustomFormRequest);
         public string FormId { get; set; } = string.Empty;
     }
 }

@@ -8,6 +8,7 @@ namespace Autodesk.DataExchange.UI.Messages.Requests;
 /// </summary>
 internal class GetAccessTokenRequest : BaseRequest
 {
+    internal const string GetAccessTokenRequestStr = nameof(GetAccessTokenRequest);
     // Need this constructor here so our custom JSonSerializer can work properly
     public GetAccessTokenRequest() : base() { }
 }

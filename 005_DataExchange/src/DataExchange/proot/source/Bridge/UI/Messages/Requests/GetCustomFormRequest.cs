@@ -7,6 +7,7 @@ namespace Autodesk.DataExchange.UI.Messages.Requests
     /// </summary>
     internal class GetCustomFormRequest : BaseRequest
     {
+        internal const string GetCustomFormRequestStr = nameof(GetCustomFormRequest);
         public string FormId { get; set; } = string.Empty;
     }
 }

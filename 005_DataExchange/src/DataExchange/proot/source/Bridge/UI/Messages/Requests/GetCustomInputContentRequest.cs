@@ -7,6 +7,7 @@ namespace Autodesk.DataExchange.UI.Messages.Requests
     /// </summary>
     internal class GetCustomInputContentRequest : BaseRequest
     {
+        internal const string GetCustomInputContentRequestStr = nameof(GetCustomInputContentRequest);
         public string FormId { get; set; } = string.Empty;
         public string InputId { get; set; } = string.Empty;
     }

@@ -9,6 +9,7 @@ namespace Autodesk.DataExchange.UI.Messages.Requests
     /// </summary>
     internal class GetExchangeCategoriesRequest : BaseRequest
     {
+        internal const string GetExchangeCategoriesRequestStr = nameof(GetExchangeCategoriesRequest);
         /// <summary>
         /// this is the exchange identifier which is used to resolve the exchange info.
         /// </summary>

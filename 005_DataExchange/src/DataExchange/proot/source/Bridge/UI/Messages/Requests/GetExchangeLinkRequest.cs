@@ -8,6 +8,7 @@ namespace Autodesk.DataExchange.UI.Messages.Requests
     /// </summary>
     internal class GetExchangeLinkRequest : BaseRequest
     {
+        internal const string GetExchangeLinkRequestStr = nameof(GetExchangeLinkRequest);
         public Autodesk.DataExchange.Core.Models.DataExchange Params { get; set; }
     }
 }

@@ -7,6 +7,7 @@ namespace Autodesk.DataExchange.UI.Messages.Requests
     /// </summary>
     internal class GetExchangeThumbnailUrlRequest : BaseRequest
     {
+        internal static string GetMessageType() => nameof(GetExchangeThumbnailUrlRequest);
         /// <summary>
         /// The requested exchange id 
         /// </summary>

@@ -9,6 +9,7 @@ namespace Autodesk.DataExchange.UI.Messages.Requests
     /// </summary>
     internal class GetExchangesRequest : BaseRequest
     {
+        internal const string GetExchangesRequestStr = nameof(GetExchangesRequest);
         /// <summary>
         /// this is the identifier which is used to resolve the exchange info.
         /// </summary>

@@ -9,6 +9,7 @@ namespace Autodesk.DataExchange.UI.Messages.Requests;
 /// </summary>
 internal class GetLatestExchangeRequest : BaseRequest
 {
+    internal static string GetMessageType() => nameof(GetLatestExchangeRequest);
     /// <summary>
     /// The parameter containing the DataExchange to get the latest version for.
     /// </summary>

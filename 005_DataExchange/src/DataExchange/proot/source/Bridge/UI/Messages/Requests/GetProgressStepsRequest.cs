@@ -7,6 +7,7 @@ namespace Autodesk.DataExchange.UI.Messages.Requests;
 /// </summary>
 internal class GetProgressStepsRequest : BaseRequest
 {
+    internal static string GetMessageType() => nameof(GetProgressStepsRequest);
     /// <summary>
     /// Name of the DataExchangeLibrary operation to query for progress step events.
     /// </summary>

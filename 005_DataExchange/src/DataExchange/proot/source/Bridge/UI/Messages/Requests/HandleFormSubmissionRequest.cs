@@ -7,6 +7,7 @@ namespace Autodesk.DataExchange.UI.Messages.Requests
     /// </summary>
     internal class HandleFormSubmissionRequest : BaseRequest
     {
+        internal static string GetMessageType() => nameof(HandleFormSubmissionRequest);
         public string FormId { get; set; } = string.Empty;
         public bool Commit { get; set; }
     }

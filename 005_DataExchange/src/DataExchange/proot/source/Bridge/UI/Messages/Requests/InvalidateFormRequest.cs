@@ -8,5 +8,6 @@ namespace Autodesk.DataExchange.UI.Messages.Requests;
 /// </summary>
 internal class InvalidateFormRequest : BaseRequest
 {
+    internal static string GetMessageType() => nameof(InvalidateFormRequest);
     public string FormId { get; set; } = string.Empty;
 }

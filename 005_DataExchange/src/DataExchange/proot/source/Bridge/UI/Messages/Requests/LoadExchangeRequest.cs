@@ -9,6 +9,7 @@ namespace Autodesk.DataExchange.UI.Messages.Requests;
 /// </summary>
 internal class LoadExchangeRequest : BaseRequest
 {
+    internal static string GetMessageType() => nameof(LoadExchangeRequest);
     /// <summary>
     /// The exchange identifier.
     /// </summary>

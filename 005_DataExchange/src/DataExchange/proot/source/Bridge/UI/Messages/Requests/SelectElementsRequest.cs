@@ -8,6 +8,7 @@ namespace Autodesk.DataExchange.UI.Messages.Requests
     /// </summary>
     internal class SelectElementsRequest : BaseRequest
     {
+        internal static string GetMessageType() => nameof(SelectElementsRequest);
         public IEnumerable<string> ExchangeIds { get; set; }
     }
 }

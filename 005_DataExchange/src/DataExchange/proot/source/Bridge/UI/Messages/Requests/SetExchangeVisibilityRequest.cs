@@ -8,6 +8,7 @@ namespace Autodesk.DataExchange.UI.Messages.Requests;
 /// </summary>
 internal class SetExchangeVisibilityRequest : BaseRequest
 {
+    internal static string GetMessageType() => nameof(SetExchangeVisibilityRequest);
     public IEnumerable<string> ExchangeIds { get; set; }
     public bool Visible { get; set; }
 }

@@ -9,6 +9,7 @@ namespace Autodesk.DataExchange.UI.Messages.Requests
     /// </summary>
     internal class SetUiWindowHandleRequest : BaseRequest
     {
+        internal static string GetMessageType() => nameof(SetUiWindowHandleRequest);
         public IntPtr UiWindowHandle { get; set; } = IntPtr.Zero;
     }
 }

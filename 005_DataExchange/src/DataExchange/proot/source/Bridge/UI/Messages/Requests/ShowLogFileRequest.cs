@@ -7,6 +7,7 @@ namespace Autodesk.DataExchange.UI.Messages.Requests;
 /// </summary>
 internal class ShowLogFileRequest : BaseRequest
 {
+    internal static string GetMessageType() => nameof(ShowLogFileRequest);
     // Need this constructor here so our custom JSonSerializer can work properly
     public ShowLogFileRequest() : base() { }
 }

@@ -6,7 +6,7 @@ namespace Autodesk.DataExchange.UI.Messages.Responses
     /// <summary>
     /// Response detailing what Exception may have occurred while processing the original request.
     /// </summary>
-    internal class ExceptionThrownResponse : BaseMessage
+    internal class ExceptionThrownResponse : BaseResponse
     {
         /// <summary>
         /// Gets the exception message.
@@ -29,7 +29,7 @@ namespace Autodesk.DataExchange.UI.Messages.Responses
         /// </summary>
         /// <param name="message">the exception message</param>
         /// <param name="request">the original message request</param>
-        internal ExceptionThrownResponse(string message, IMessage request)
+        internal ExceptionThrownResponse(string message, IMessage request = null)
         {
             this.Message = message;
             this.MessageId = request?.MessageId ?? Guid.NewGuid().ToString();
