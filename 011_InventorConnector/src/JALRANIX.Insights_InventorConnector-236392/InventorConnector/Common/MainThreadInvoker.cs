@@ -34,7 +34,9 @@ namespace InventorConnector.Common
             }
             else
             {
-                Task<Task<T>> taskOnMainThread = dispatcher.InvokeAsync<Task<T>>(async () =>
+                // Mono's Dispatcher has no generic InvokeAsync<T> (and throws in BeginInvoke(Delegate, object[])): BeginInvoke(priority, delegate) completes the task.
+                var mainThreadResult = new TaskCompletionSource<Task<T>>();
+                Func<Task<T>> onMainThread = async () =>
                 {
                     try
                     {
@@ -45,7 +47,9 @@ namespace InventorConnector.Common
                         Trace.WriteLine("Error in MainThreadInvoker: " + ex.Message);
                         return default(T);
                     }
-                }).Task;
+                };
+                dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => mainThreadResult.SetResult(onMainThread())));
+                Task<Task<T>> taskOnMainThread = mainThreadResult.Task;
                 return await await taskOnMainThread;
             }
         }
