@@ -9,6 +9,7 @@ using Xunit;
 
 namespace DataExchange.Tests.Sdk
 {
+    [Collection("SessionManager")] // the SessionManager singleton; the bridge tests' handlers start sessions too
     public class LogTests
     {
         private readonly string parent = Path.Combine(Path.GetTempPath(), "dx-log-" + Guid.NewGuid().ToString("N"));

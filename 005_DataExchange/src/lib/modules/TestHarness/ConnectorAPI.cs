@@ -33,6 +33,11 @@ namespace Autodesk.DataExchange.UI.TestHarness
 
         private readonly IInteropBridge bridge;
 
+        /// <summary>
+        /// Creates the API over an initialized bridge: its requests go in-process through the bridge's transport server.
+        /// </summary>
+        public ConnectorAPI(IInteropBridge bridge) : this(bridge, null) { }
+
         internal ConnectorAPI(IInteropBridge bridge, IWrapperConnectorAPI? wrapperConnectorAPI = null)
         {
             this.bridge = bridge;
