@@ -31,6 +31,8 @@ using Inventor;
 using Application = Inventor.Application;
 using ApplicationMode = Autodesk.DataExchange.Core.Models.ApplicationMode;
 using Document = Inventor.Document;
+using ExchangeReader = InventorConnector.CADFramework.Models.ExchangeReader;
+using View = Inventor.View;
 using Environment = System.Environment;
 using File = System.IO.File;
 using Path = System.IO.Path;
@@ -880,13 +882,13 @@ namespace InventorConnector
             string applicationName = GetApplicationName();
 
             
-            ApplicationMode modeCurrent = ApplicationMode.Connector;
+            ApplicationMode modeCurrent = ApplicationMode.ReadWrite;
 
-            if (modeCurrent == ApplicationMode.Studio)
+            if (modeCurrent == ApplicationMode.ReadOnly)
             {
                 baseExchangeModel = new ConnectorInventorModel(InventorApp, client, LoginData);
             }
-            else if (modeCurrent == ApplicationMode.Inventor)
+            else if (modeCurrent == ApplicationMode.WriteOnly)
             {
                 baseExchangeModel = new ConnectorInventorModel(InventorApp, client, LoginData);
             }

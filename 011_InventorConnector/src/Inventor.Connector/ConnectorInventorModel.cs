@@ -8,23 +8,15 @@ using Autodesk.DataExchange.Core.Events;
 using Autodesk.DataExchange.Core.Interface;
 using Autodesk.DataExchange.Core.Models;
 using Autodesk.DataExchange.DataModels;
-using Autodesk.DataExchange.GeometryModels;
 using Autodesk.DataExchange.Insights;
 using Autodesk.DataExchange.Models;
 using Autodesk.DataExchange.Models.Components;
-using Autodesk.DataExchange.Models.Results;
 using Autodesk.DataExchange.Resiliency;
-using Autodesk.DataExchange.SchemaObjects.Annotations;
 using Autodesk.DataExchange.SchemaObjects.Assets;
-using Autodesk.DataExchange.SchemaObjects.Containment;
-using Autodesk.DataExchange.SchemaObjects.Properties;
-using Autodesk.DataExchange.SchemaObjects.PropertyDefinitions;
-using Autodesk.DataExchange.SchemaObjects.PropertyValues;
 using Autodesk.DataExchange.SchemaObjects.Relationships;
-using Autodesk.DataExchange.SchemaObjects.RenderStyles;
 using Autodesk.DataExchange.SchemaObjects.Units;
-using Autodesk.GeometryUtilities.PrimitivesAPI;
-using Autodesk.GeometryUtilities.PrimitivesAPI.DX;
+using Autodesk.GeometryPrimitives.Data;
+using Autodesk.GeometryPrimitives.Data.DX;
 using Inventor;
 using InventorConnector.ConnectorReadWriteModel;
 using InventorConnector.CADFramework.Models;
@@ -1196,7 +1188,7 @@ namespace InventorConnector
                 ElementGeometry newTransientBrepGeometry;
                 foreach (SketchLine oSketchLine in sketchContent.Lines)
                 {
-                    Autodesk.GeometryUtilities.PrimitivesAPI.Line Line = WritePrimitives.WritePrimitives.CreateLine(oSketchLine);
+                    Autodesk.GeometryPrimitives.Data.Line Line = WritePrimitives.WritePrimitives.CreateLine(oSketchLine);
                     GeomContainerLine2d.Curves.Add(Line);
                 }
 
@@ -1231,12 +1223,12 @@ namespace InventorConnector
             }
             foreach (SketchEllipse oSketchEllipse in list_SketchEllipses)
             {
-                Autodesk.GeometryUtilities.PrimitivesAPI.Ellipse selectedEllipse = WritePrimitives.WritePrimitives.CreateEllipse(oSketchEllipse);
+                Autodesk.GeometryPrimitives.Data.Ellipse selectedEllipse = WritePrimitives.WritePrimitives.CreateEllipse(oSketchEllipse);
                 oGeometryContainer.Curves.Add(selectedEllipse);
             }
             foreach (SketchArc oSketchArc in list_SketchArc)
             {
-                Autodesk.GeometryUtilities.PrimitivesAPI.Curve selectedArc = WritePrimitives.WritePrimitives.CreateCurve(oSketchArc);
+                Autodesk.GeometryPrimitives.Data.Curve selectedArc = WritePrimitives.WritePrimitives.CreateCurve(oSketchArc);
                 oGeometryContainer.Curves.Add(selectedArc);
             }
             return oGeometryContainer;

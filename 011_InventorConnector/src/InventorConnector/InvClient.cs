@@ -6,13 +6,11 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Forms;
 using Autodesk.DataExchange.Core;
-using Autodesk.DataExchange.Core.DataExchangeConfig;
 using Autodesk.DataExchange.Core.Enums;
 using Autodesk.DataExchange.Core.Interface;
 using Autodesk.DataExchange.Core.Models;
 using Autodesk.DataExchange.DataModels;
 using Autodesk.DataExchange.Insights;
-using InventorConnector.CADFramework.Domain;
 using InventorConnector.CADFramework.Models;
 using InventorConnector.Enum;
 using InventorConnector.Helper;
@@ -21,11 +19,7 @@ using InventorConnector.Views;
 using Inventor;
 using Autodesk.DataExchange;
 using static InventorConnector.ConnectorInventorModel;
-using static InventorConnector.Helper.ApplicationStringConstant;
 using System.Windows.Threading;
-using InventorConnector.Model;
-using Autodesk.DataExchange.Core.Models.Forma;
-using InventorConnector.Model.Forma;
 
 namespace InventorConnector
 {

@@ -39,7 +39,7 @@ namespace InventorConnector
         {
             try
             {
-                if (adpEvent?.ExchangeProcessStatus == ExchangeProcessStatus.Aborted)
+                if (adpEvent?.ExchangeProcessStatus == ExchangeProcessStatus.AbortedByConnector)
                 {
                     StandardAddInServer.Logger.Information($"{adpEvent.ExchangeProcessType} is aborted by connector.", nameof(SendEvent));
                     return false;
@@ -87,7 +87,7 @@ namespace InventorConnector
 
                 var attrs = new Dictionary<string, string>
                 {
-                    ["DXSDK.ProcessStatus"] = ExchangeProcessStatus.Failed.ToString(),
+                    ["DXSDK.ProcessStatus"] = ExchangeProcessStatus.Failure.ToString(),
                     ["DXSDK.StartupFailureType"] = failureType.ToString(),
                     ["DXSDK.ConnectorName"] = "Inventor Connector"
                 };

@@ -4,9 +4,7 @@ using System.Net.Sockets;
 using System.Threading.Tasks;
 using AddinNETFramework;
 using Autodesk.DataExchange.Authentication;
-using Autodesk.DataExchange.Core.Environment;
 using Autodesk.DataExchange.Core.Interface;
-using Autodesk.DataExchange.Core.Logging;
 using Autodesk.DataExchange.Core.Models;
 
 namespace InventorConnector.InvUserDetail

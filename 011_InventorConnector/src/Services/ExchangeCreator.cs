@@ -1,7 +1,4 @@
 using Autodesk.DataExchange.Core.Interface;
-using Autodesk.DataExchange.UI.Interface.Event.Args;
-using Autodesk.DataExchange.UI.Interface.Services;
-using Autodesk.Flex.Contracts.Extension.IvExtensibilityRequestClasses.RequestClass;
 using Inventor;
 using Microsoft.Win32;
 using InventorConnector.CADFramework.Interfaces;

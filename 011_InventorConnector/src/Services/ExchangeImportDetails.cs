@@ -1,4 +1,3 @@
-using Autodesk.Flex.Contracts.Extension.IvExtensibilityRequestClasses.RequestClass;
 using InventorConnector.Enum;
 
 namespace InventorConnector.CADFramework.Models

@@ -1,7 +1,5 @@
-using Autodesk.DataExchange.Core.Helpers;
 using Newtonsoft.Json;
 using Inventor;
-using IvComponent = Autodesk.DataExchange.Core.Models.Component;
 using ComponentOccurrence = Inventor.ComponentOccurrence;
 using InventorConnector.CADFramework.Interfaces;
 using Attribute = Inventor.Attribute;

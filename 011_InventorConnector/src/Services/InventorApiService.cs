@@ -1,4 +1,4 @@
-using Autodesk.GeometryUtilities.PrimitivesAPI;
+using Autodesk.GeometryPrimitives.Data;
 using Inventor;
 using File = System.IO.File;
 using Path = System.IO.Path;

@@ -1,4 +1,4 @@
-using Autodesk.GeometryUtilities.PrimitivesAPI;
+using Autodesk.GeometryPrimitives.Data;
 using Inventor;
 
 namespace InventorConnector.CADFramework.Models

@@ -5,11 +5,9 @@ using Autodesk.DataExchange.Core;
 using Autodesk.DataExchange.Core.Enums;
 using Autodesk.DataExchange.Core.Interface;
 using Autodesk.DataExchange.Core.Models;
-using Autodesk.DataExchange.Core.Service;
 using Autodesk.DataExchange.Interface;
 using Autodesk.DataExchange.UI;
 using Autodesk.DataExchange.UI.Core;
-using Autodesk.DataExchange.UI.Core.Constants;
 using Autodesk.DataExchange.UI.Core.Enums;
 using Autodesk.DataExchange.UI.Core.Interfaces;
 using Autodesk.DataExchange.UI.CustomForm.Enums;
@@ -29,7 +27,6 @@ using IoPath = System.IO.Path;
 using AdskAssemblyDoc = Inventor.AssemblyDocument;
 using AdskDocument = Inventor.Document;
 using EventArgs = System.EventArgs;
-using IAppAction = InventorConnector.CommandHandling.IAppAction;
 
 namespace InventorConnector.UI
 {
@@ -72,7 +69,7 @@ namespace InventorConnector.UI
             if (applicationInteropBridge != null)
             {
                 // Intimate eTransmit UI about closing Inventor
-                applicationInteropBridge.SetWindowState(WindowState.Closing);
+                applicationInteropBridge.SetWindowState(WindowState.Close);
 
                 // Clear applicationInteropBridge reference.
                 applicationInteropBridge = null;
@@ -138,7 +135,7 @@ namespace InventorConnector.UI
                 // To collect data of user
                 var invUserDetails = new InvUserDetails(new AuthOptions());
 
-                applicationInteropBridge?.SetWindowState(WindowState.Closing);
+                applicationInteropBridge?.SetWindowState(WindowState.Close);
             }
 
             // Initialize bridge and launch connector UI.
@@ -167,7 +164,7 @@ namespace InventorConnector.UI
                 var message = $"This exchange contains {count} elements and may take a few minutes to create. " +
     "Please keep Inventor open during the process. Consider using subsets of data for quicker exchange creation.";
 
-                SendNotification(message, Autodesk.DataExchange.Core.Enums.NotificationType.warning, ELEMENT_COUNT_THRESHOLD);
+                SendNotification(message, Autodesk.DataExchange.Core.Enums.NotificationType.Warning, ELEMENT_COUNT_THRESHOLD);
             }
             catch (Exception ex)
             {
@@ -305,13 +302,13 @@ namespace InventorConnector.UI
 
             switch (notificationType)
             {
-                case NotificationType.exchangeDocument:
+                case NotificationType.Error:
                     severity = Severity.Error;
                     break;
-                case NotificationType.warning:
+                case NotificationType.Warning:
                     severity = Severity.Warning;
                     break;
-                case NotificationType.warningNoRef:
+                case NotificationType.Information:
                     severity = Severity.Info;
                     break;
             }
@@ -354,7 +351,7 @@ namespace InventorConnector.UI
                 }
 
                 await applicationInteropBridge.LaunchConnectorUiAsync();
-                applicationInteropBridge.SetWindowState(WindowState.Normal);
+                applicationInteropBridge.SetWindowState(WindowState.Show);
             }
             catch (System.Exception e)
             {

@@ -11,5 +11,6 @@ internal enum ExchangeProcessType
     DeleteExchange,
     UpdateExchange,
     CreateUpdateExchange,
-    CancelExchange
+    CancelExchange,
+    StartupFailure
 }

@@ -5,7 +5,7 @@ using System.Drawing.Imaging;
 using System.Linq;
 using System.Runtime.InteropServices;
 using InventorConnector.Enum;
-using InventorConnector.Helper.Utilities;
+using static InventorConnector.Helper.Utilities;
 
 namespace InventorConnector.CustomForm
 {

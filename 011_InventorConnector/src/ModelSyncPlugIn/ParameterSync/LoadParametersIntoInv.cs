@@ -13,7 +13,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using static InventorConnector.ParameterSync.ParameterWindowViewModel;
 
 namespace InventorConnector.ParameterSync
 {

@@ -1,5 +1,4 @@
 using Inventor;
-using InventorConnector.CADFramework.Helpers;
 using InventorConnector.CADFramework.Interfaces;
 using System;
 

@@ -1,4 +1,4 @@
-using Autodesk.GeometryUtilities.PrimitivesAPI;
+using Autodesk.GeometryPrimitives.Data;
 using InventorConnector.FDXApiService.Models;
 using Inventor;
 using System;
@@ -34,10 +34,10 @@ namespace InventorConnector.ReadPrimitives
         {
             try
             {
-                if (curve is Autodesk.GeometryUtilities.PrimitivesAPI.Line line && sketch != null)
+                if (curve is Autodesk.GeometryPrimitives.Data.Line line && sketch != null)
                 {
                     Point3d min = new Point3d();
-                    Autodesk.GeometryUtilities.PrimitivesAPI.ParamRange intervalRange = line.Range;
+                    Autodesk.GeometryPrimitives.Data.ParamRange intervalRange = line.Range;
 
                     double maxVal = intervalRange.High;
                     double minVal = intervalRange.Low;
@@ -158,9 +158,9 @@ namespace InventorConnector.ReadPrimitives
         {
             try
             {
-                if (!(curve is Autodesk.GeometryUtilities.PrimitivesAPI.Circle circle) || sketch == null)
+                if (!(curve is Autodesk.GeometryPrimitives.Data.Circle circle) || sketch == null)
                     return;
-                Autodesk.GeometryUtilities.PrimitivesAPI.ParamRange range = circle.Range;
+                Autodesk.GeometryPrimitives.Data.ParamRange range = circle.Range;
                 Point3d centerPoint = circle.Center;
 
                 if (range != null && centerPoint != null && circle.Radius != null)
@@ -333,12 +333,12 @@ namespace InventorConnector.ReadPrimitives
             {
                 if (curve == null || sketch == null)
                     return;
-                if (!(curve is Autodesk.GeometryUtilities.PrimitivesAPI.Circle circle))
+                if (!(curve is Autodesk.GeometryPrimitives.Data.Circle circle))
                     return;
                 Point3d centerPoint = circle.Center;
                 Vector3d radius = circle.Radius;
                 Vector3d normal = circle.Normal;
-                Autodesk.GeometryUtilities.PrimitivesAPI.ParamRange range = circle.Range;
+                Autodesk.GeometryPrimitives.Data.ParamRange range = circle.Range;
                 
                 if (range != null && centerPoint != null && radius != null && normal != null)
                 {
@@ -388,7 +388,7 @@ namespace InventorConnector.ReadPrimitives
                     nameof(CreateArc));
             }
         }
-        public void DrawArc(PlanarSketch sketch, Autodesk.GeometryUtilities.PrimitivesAPI.ParamRange range,double normalDirection,
+        public void DrawArc(PlanarSketch sketch, Autodesk.GeometryPrimitives.Data.ParamRange range,double normalDirection,
             double radius,double xLocation,double yLocation, double unitValue)
         {
             try

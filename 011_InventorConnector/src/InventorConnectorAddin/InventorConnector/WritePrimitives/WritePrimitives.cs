@@ -2,11 +2,11 @@ using System;
 using Autodesk.DataExchange;
 using Autodesk.DataExchange.DataModels;
 using Autodesk.DataExchange.SchemaObjects;
-using Autodesk.GeometryUtilities.PrimitivesAPI;
-using Autodesk.GeometryUtilities.PrimitivesAPI.DX;
+using Autodesk.GeometryPrimitives.Data;
+using Autodesk.GeometryPrimitives.Data.DX;
 using Inventor;
-using Circle = Autodesk.GeometryUtilities.PrimitivesAPI.Circle;
-using Ellipse = Autodesk.GeometryUtilities.PrimitivesAPI.Ellipse;
+using Circle = Autodesk.GeometryPrimitives.Data.Circle;
+using Ellipse = Autodesk.GeometryPrimitives.Data.Ellipse;
 using RenderStyle = Autodesk.DataExchange.DataModels.RenderStyle;
 
 namespace InventorConnector.WritePrimitives
@@ -150,7 +150,7 @@ namespace InventorConnector.WritePrimitives
         /// </summary>
         /// <param name="sLine"></param>
         /// <returns></returns>
-        public static Autodesk.GeometryUtilities.PrimitivesAPI.Line CreateLine(Inventor.SketchLine sLine)
+        public static Autodesk.GeometryPrimitives.Data.Line CreateLine(Inventor.SketchLine sLine)
         {
             if (sLine == null)
                 return null;
@@ -164,7 +164,7 @@ namespace InventorConnector.WritePrimitives
                 Point3d sPoint = new Point3d(startPoint.X, startPoint.Y, startPoint.Z);
 
                 ParamRange paramRange = new ParamRange(ParamRange.RangeType.Open, 0.0, CalculateDistanceBetweenTwoPoints(endPoint, startPoint));
-                Autodesk.GeometryUtilities.PrimitivesAPI.Line myLine = new Autodesk.GeometryUtilities.PrimitivesAPI.Line(sPoint, vector3D);
+                Autodesk.GeometryPrimitives.Data.Line myLine = new Autodesk.GeometryPrimitives.Data.Line(sPoint, vector3D);
                 myLine.Range = paramRange;
                 return myLine;
             }
@@ -185,7 +185,7 @@ namespace InventorConnector.WritePrimitives
         {
             if (sketchPoint != null)
             {
-                var point = new Autodesk.GeometryUtilities.PrimitivesAPI.DX.DesignPoint(new Autodesk.GeometryUtilities.PrimitivesAPI.Point3d(sketchPoint.Geometry3d.X, sketchPoint.Geometry3d.Y, sketchPoint.Geometry3d.Z));
+                var point = new Autodesk.GeometryPrimitives.Data.DX.DesignPoint(new Autodesk.GeometryPrimitives.Data.Point3d(sketchPoint.Geometry3d.X, sketchPoint.Geometry3d.Y, sketchPoint.Geometry3d.Z));
                 return ElementDataModel.CreatePrimitiveGeometry(point, commonRenderStyle, null);
             }
 

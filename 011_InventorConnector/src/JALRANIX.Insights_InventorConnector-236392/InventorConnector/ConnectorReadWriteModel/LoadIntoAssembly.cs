@@ -4,7 +4,7 @@ using Autodesk.DataExchange.Exceptions;
 using Autodesk.DataExchange.Insights;
 using Autodesk.DataExchange.Models;
 using Inventor;
-using StandardAddInServer;
+using static InventorConnector.StandardAddInServer;
 using System;
 using System.Linq;
 using System.Threading.Tasks;

@@ -1,20 +1,20 @@
 using Autodesk.DataExchange.DataModels;
-using Autodesk.GeometryUtilities.PrimitivesAPI.DX;
+using Autodesk.GeometryPrimitives.Data.DX;
 using Inventor;
-using StandardAddInServer;
+using static InventorConnector.StandardAddInServer;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using static InventorConnector.CADFramework.Models.InvSketchApi;
 using static InventorConnector.ReadPrimitives.ReadPrimitives;
-using Curve = Autodesk.GeometryUtilities.PrimitivesAPI.Curve;
+using Curve = Autodesk.GeometryPrimitives.Data.Curve;
 using FDXPrimitives = InventorConnector.FDXApiService.Models.FDXPrimitives;
-using Line = Autodesk.GeometryUtilities.PrimitivesAPI.Line;
-using Point3d = Autodesk.GeometryUtilities.PrimitivesAPI.Point3d;
-using Polyline = Autodesk.GeometryUtilities.PrimitivesAPI.Polyline;
+using Line = Autodesk.GeometryPrimitives.Data.Line;
+using Point3d = Autodesk.GeometryPrimitives.Data.Point3d;
+using Polyline = Autodesk.GeometryPrimitives.Data.Polyline;
 using ReadPrimitives = InventorConnector.ReadPrimitives.ReadPrimitives;
-using Circle = Autodesk.GeometryUtilities.PrimitivesAPI.Circle;
-using Ellipse = Autodesk.GeometryUtilities.PrimitivesAPI.Ellipse;
+using Circle = Autodesk.GeometryPrimitives.Data.Circle;
+using Ellipse = Autodesk.GeometryPrimitives.Data.Ellipse;
 
 
 namespace InventorConnector.ConnectorReadWriteModel
@@ -216,7 +216,7 @@ namespace InventorConnector.ConnectorReadWriteModel
 
         public void CreateCurves(PlanarSketch sketch, List<Curve> geometryList, double unitValue)
         {
-            ReadPrimitives createSketch = new ReadPrimitives();
+            ReadPrimitives.ReadPrimitives createSketch = new ReadPrimitives.ReadPrimitives();
             foreach (var geometry in geometryList)
             {
                 switch (geometry)

@@ -4,8 +4,8 @@ using System.Linq;
 using Autodesk.DataExchange;
 using Autodesk.DataExchange.DataModels;
 using Autodesk.DataExchange.Interface;
-using Autodesk.GeometryUtilities.PrimitivesAPI;
-using Autodesk.GeometryUtilities.PrimitivesAPI.DX;
+using Autodesk.GeometryPrimitives.Data;
+using Autodesk.GeometryPrimitives.Data.DX;
 using InventorConnector.Helpers;
 
 namespace InventorConnector.FDXApiService.Models

@@ -1,15 +1,12 @@
 #region Imports
 
 using Autodesk.DataExchange;
-using Autodesk.DataExchange.Abstractions;
 using Autodesk.DataExchange.Core;
-using Autodesk.DataExchange.Core.DataExchangeUtils;
 using Autodesk.DataExchange.Core.Enums;
 using Autodesk.DataExchange.Core.Events;
 using Autodesk.DataExchange.Core.Interface;
 using Autodesk.DataExchange.Core.Models;
 using Autodesk.DataExchange.DataModels;
-using Autodesk.DataExchange.Enums;
 using Autodesk.DataExchange.Exceptions;
 using Autodesk.DataExchange.Extensions;
 using Autodesk.DataExchange.Insights;
@@ -17,11 +14,7 @@ using Autodesk.DataExchange.Insights.SessionManager;
 using Autodesk.DataExchange.Models;
 using Autodesk.DataExchange.ProgressManager.Interfaces;
 using Autodesk.DataExchange.SchemaObjects.Assets;
-using Autodesk.DataExchange.SchemaObjects.Types;
-using Autodesk.DataExchange.SchemaObjects.Types.Primitives;
 using Autodesk.DataExchange.UI.Core;
-using Autodesk.GeometryUtilities;
-using Autodesk.Inventor;
 using InventorConnector.CADFramework.Models;
 using Inventor;
 using System;
