@@ -45,6 +45,7 @@ using System.Windows.Forms;
 using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
 using MessageBoxButtons = System.Windows.Forms.MessageBoxButtons;
 using MessageBoxDefaultButton = System.Windows.Forms.MessageBoxDefaultButton;
+using ExchangeReader = InventorConnector.CADFramework.Models.ExchangeReader;
 using System.Runtime.CompilerServices;
 
 #endregion
@@ -1100,12 +1101,12 @@ namespace InventorConnector
                 List<ElementGeometry> newBRepGeometry = new List<ElementGeometry>();
                 Element newElement;
                 newElement = CurrentElementDataModel.AddElement(new ElementProperties(
-                    XID: ElementName,
-                    RootName: RootElementName,
+                    elementId: ElementName,
+                    name: RootElementName,
                     type: "_Generic",
-                    instanceName: "_Generic",
-                    documentName: "_Generic",
-                    placement: null,
+                    family: "_Generic",
+                    category: "_Generic",
+                    transformation: null,
                     lengthUnit: UnitFactory.Centimeter,
                     displayLengthUnit: UnitFactory.Centimeter));
                 newBRepGeometry = CreatePrimitiveElement(newBRepGeometry, sketchContent);
@@ -1144,12 +1145,12 @@ namespace InventorConnector
                 List<ElementGeometry> newBRepGeometry = new List<ElementGeometry>();
                 Element newElement;
                 newElement = currentElementDataModel.AddElement(new ElementProperties(
-                    XID: ElementName,
-                    RootName: RootElementName,
+                    elementId: ElementName,
+                    name: RootElementName,
                     type: "_Generic",
-                    instanceName: "_Generic",
-                    documentName: "_Generic",
-                    placement: null,
+                    family: "_Generic",
+                    category: "_Generic",
+                    transformation: null,
                     lengthUnit: UnitFactory.Centimeter,
                     displayLengthUnit: UnitFactory.Centimeter));
                 newBRepGeometry = CreatePrimitiveElement(newBRepGeometry, sketchContent);
@@ -1194,12 +1195,12 @@ namespace InventorConnector
 
                 if (GeomContainerLine2d.Curves.Count > 0 && sketchContent.Lines.Any())
                 {
-                    newTransientBrepGeometry = ElementDataModel.CreatePrimitiveGeometry(GeomContainerLine2d, newStyle);
+                    newTransientBrepGeometry = ElementDataModel.CreatePrimitiveGeometry(new GeometryProperties(GeomContainerLine2d, newStyle));
                     newBRepGeometryLocal.Add(newTransientBrepGeometry);
                 }
 
                 if (GeomContainerArc2d.Curves.Count > 0)
-                    newBRepGeometryLocal.Add(ElementDataModel.CreatePrimitiveGeometry(GeomContainerArc2d, newStyle));
+                    newBRepGeometryLocal.Add(ElementDataModel.CreatePrimitiveGeometry(new GeometryProperties(GeomContainerArc2d, newStyle)));
                 foreach (SketchPoint oSketchPoint in sketchContent.Points)
                 {
                     newTransientBrepGeometry = WritePrimitives.WritePrimitives.CreatePoint(oSketchPoint, newStyle);
@@ -1710,7 +1711,7 @@ namespace InventorConnector
 
                 Metrics.StartTracking(start + MethodBase.GetCurrentMethod()?.ToString() + ":ExportParameter", null);
                 var instanceAssets = exchangeData.RootAsset.GetChildrenByType<InstanceAsset>().ToList();
-                CurrentElementDataModel = ElementDataModel.Create(Client, exchangeData, "TopLevelAssembly");
+                CurrentElementDataModel = ElementDataModel.Create(Client, exchangeData);
                 List<Element> exchangeDataObjectElement = CurrentElementDataModel.Elements.ToList();
 
                 ConcurrentBag<ComponentOccurrence> allOccurrences = new ConcurrentBag<ComponentOccurrence>();

@@ -65,7 +65,7 @@ namespace InventorConnector
                     document.Save2(true, Type.Missing);                    
                 }
 
-                else if (sDKOptions.Storage.Get<AutoSave>("AutoSaveDocuments" + loggedInUserIdCurrent?.ToString(), isEncrypted: true)?.IsAutoSave == true)
+                else if (sDKOptions.Storage.Get<AutoSave>("AutoSaveDocuments" + loggedInUserIdCurrent?.ToString())?.IsAutoSave == true)
                 {
                     StandardAddInServer.ConnectorInvModel.SaveDocument(document);
                 }
@@ -167,6 +167,26 @@ namespace InventorConnector
         }
 
         #region PlaceExchange.
+
+        /// <summary>
+        /// Lets the user place the loaded exchange with the mouse: the exchange follows the mouse in the view
+        /// until the interaction ends, which restores the visual style and selection priority.
+        /// </summary>
+        internal static void CreateMouseInteraction()
+        {
+            DisplayMode = ConnectorInventorModel.InventorApp.ActiveView.DisplayMode;
+            selectionPriority = ConnectorInventorModel.InventorApp.ActiveDocument.SelectionPriority;
+            ChangeVisualStyle(DisplayModeEnum.kConstantShading);
+
+            InteractionEvent = ConnectorInventorModel.InventorApp.CommandManager.CreateInteractionEvents();
+            InteractionEvent.OnTerminate += InteractionEvent_OnTerminate;
+            InteractionGraphics = InteractionEvent.InteractionGraphics;
+            InteractionEvent.SetCursor(CursorTypeEnum.kCursorTypeStandardPointPick, null, CursorHotSpotEnum.kCursorHotSpotCenterPick);
+
+            MouseEvents = InteractionEvent.MouseEvents;
+            MouseEvents.OnMouseMove += MouseEvents_OnMouseMove;
+            InteractionEvent.Start();
+        }
 
         internal static void CreateRelocateInteraction()
         {

@@ -17,7 +17,7 @@ namespace InventorConnector.Enum
         PlaceExchangeOriginAtXYZ,
 
         [Description("Place exchange origin at a picked point")]
-        [Tooltip("After loading, the exchange follows the mouse until a point is picked in the view.")]
+        [Tooltip("After loading, the exchange follows the mouse in the view.")]
         PlaceExchangePickPoint,
 
         [Description("Relocate exchange")]

@@ -108,15 +108,15 @@ namespace InventorConnector.CADFramework.Models
                 Process ps = new Process();
                 ps.StartInfo.FileName = dllPath;
 
-                ps.StartInfo.ArgumentList.Add(arguments[0]);       // Exchange URN
-                ps.StartInfo.ArgumentList.Add(atfxzFilePath);      // Inventor File Path or ATFXZ File Path
-                ps.StartInfo.ArgumentList.Add(arguments[1]);       // Domain
-                ps.StartInfo.ArgumentList.Add(arguments[2]);       // Hub ID
-                ps.StartInfo.ArgumentList.Add(arguments[3]);       // Model or All View(s)
-                ps.StartInfo.ArgumentList.Add(arguments[4]);       // Active View(s)
-                ps.StartInfo.ArgumentList.Add(arguments[5]);       // Template Data
-                ps.StartInfo.ArgumentList.Add(arguments[6]);       // Suggested Destination File Name
-                ps.StartInfo.ArgumentList.Add(arguments[7]);       // Schema Namespace
+                ps.StartInfo.Arguments += " " + QuoteArgument(arguments[0]);       // Exchange URN
+                ps.StartInfo.Arguments += " " + QuoteArgument(atfxzFilePath);      // Inventor File Path or ATFXZ File Path
+                ps.StartInfo.Arguments += " " + QuoteArgument(arguments[1]);       // Domain
+                ps.StartInfo.Arguments += " " + QuoteArgument(arguments[2]);       // Hub ID
+                ps.StartInfo.Arguments += " " + QuoteArgument(arguments[3]);       // Model or All View(s)
+                ps.StartInfo.Arguments += " " + QuoteArgument(arguments[4]);       // Active View(s)
+                ps.StartInfo.Arguments += " " + QuoteArgument(arguments[5]);       // Template Data
+                ps.StartInfo.Arguments += " " + QuoteArgument(arguments[6]);       // Suggested Destination File Name
+                ps.StartInfo.Arguments += " " + QuoteArgument(arguments[7]);       // Schema Namespace
 
                 ps.StartInfo.WindowStyle = ProcessWindowStyle.Hidden; //don't show the dos box of console
 
@@ -128,6 +128,42 @@ namespace InventorConnector.CADFramework.Models
             {
                 throw;
             }
+        }
+
+        /// <summary>
+        /// Quotes a value so that it is passed to the converter as a single command line argument.
+        /// </summary>
+        /// <param name="value">The argument value.</param>
+        /// <returns>The quoted argument.</returns>
+        private static string QuoteArgument(string value)
+        {
+            if (value == null)
+            {
+                return "\"\"";
+            }
+            System.Text.StringBuilder builder = new System.Text.StringBuilder("\"");
+            int backslashes = 0;
+            foreach (char c in value)
+            {
+                if (c == '\\')
+                {
+                    backslashes++;
+                    continue;
+                }
+                if (c == '"')
+                {
+                    builder.Append('\\', backslashes * 2 + 1);
+                }
+                else
+                {
+                    builder.Append('\\', backslashes);
+                }
+                builder.Append(c);
+                backslashes = 0;
+            }
+            builder.Append('\\', backslashes * 2);
+            builder.Append('"');
+            return builder.ToString();
         }
 
         public static List<string> QueryMissingComponentsFromLog(string atfxzFilePath)

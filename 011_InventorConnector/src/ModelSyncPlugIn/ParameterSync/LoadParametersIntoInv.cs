@@ -13,6 +13,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using Parameter = Autodesk.DataExchange.SchemaObjects.Components.Parameter;
+using ParameterSet = Autodesk.DataExchange.DataModels.ParameterSet;
 
 namespace InventorConnector.ParameterSync
 {

@@ -254,7 +254,7 @@ namespace InventorConnector.ConnectorReadWriteModel
         /// <returns><see cref="BaseAsset"/> List of parsed Assets</returns>
         private async Task<List<BaseAsset>> ParseAssets(List<AssetResponse> assetResponseList, string region, CancellationToken cancellationToken)
         {
-            var assetList = await StandardAddInServer.ClientObj.GetService<AssetConverter>().ParseList(assetResponseList.AsEnumerable(), cancellationToken, region).ConfigureAwait(false);
+            var assetList = await StandardAddInServer.ClientObj.GetService<AssetConverter>().ParseList(assetResponseList.AsEnumerable(), cancellationToken).ConfigureAwait(false);
             cancellationToken.ThrowIfCancellationRequested();
             assetList.OfType<InstanceAsset>().ToList().ForEach(instanceAsset =>
             {
@@ -533,7 +533,7 @@ namespace InventorConnector.ConnectorReadWriteModel
         {
             switch (asset.Status)
             {
-                case Status.Inserted:
+                case Status.Created:
                     try
                     {
                         exchangeData.Add(asset);
@@ -550,7 +550,7 @@ namespace InventorConnector.ConnectorReadWriteModel
 
                     break;
                 
-                case Status.Updated:
+                case Status.Modified:
                     if (!exchangeData.Update(asset, true))
                     {
                         exchangeData.Add(asset);
@@ -558,7 +558,7 @@ namespace InventorConnector.ConnectorReadWriteModel
                     }
                     break;
 
-                case Status.Removed:
+                case Status.Deleted:
                     exchangeData.Remove(asset, true);
                     break;
                 default:

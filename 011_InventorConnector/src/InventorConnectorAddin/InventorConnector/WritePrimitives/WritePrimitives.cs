@@ -186,7 +186,7 @@ namespace InventorConnector.WritePrimitives
             if (sketchPoint != null)
             {
                 var point = new Autodesk.GeometryPrimitives.Data.DX.DesignPoint(new Autodesk.GeometryPrimitives.Data.Point3d(sketchPoint.Geometry3d.X, sketchPoint.Geometry3d.Y, sketchPoint.Geometry3d.Z));
-                return ElementDataModel.CreatePrimitiveGeometry(point, commonRenderStyle, null);
+                return ElementDataModel.CreatePrimitiveGeometry(new GeometryProperties(point, commonRenderStyle, null));
             }
 
             return null;

@@ -1,6 +1,7 @@
 using Autodesk.DataExchange.Core;
 using Autodesk.DataExchange.Core.Models;
 using Autodesk.DataExchange.Exceptions;
+using Autodesk.DataExchange.Exceptions.CustomExceptions;
 using Autodesk.DataExchange.Insights;
 using Autodesk.DataExchange.Models;
 using Inventor;

@@ -485,7 +485,7 @@ namespace InventorConnector.ParameterSync
                     if (existingParameter is not null)
                     {
                         // Update existing parameter
-                        elementDataModel.UpdateParameter(existingParameter.SchemaId, customParameter.Value);
+                        elementDataModel.UpdateParameter(existingParameter.SchemaId, customParameter._value);
                     }
                     else
                     {

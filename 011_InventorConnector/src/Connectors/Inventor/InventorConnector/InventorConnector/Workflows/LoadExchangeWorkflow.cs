@@ -8,6 +8,7 @@ using Autodesk.DataExchange.Core.Interface;
 using Autodesk.DataExchange.Core.Models;
 using Autodesk.DataExchange.DataModels;
 using Autodesk.DataExchange.Exceptions;
+using Autodesk.DataExchange.Exceptions.CustomExceptions;
 using Autodesk.DataExchange.Extensions;
 using Autodesk.DataExchange.Insights;
 using Autodesk.DataExchange.Insights.SessionManager;
