@@ -30,10 +30,6 @@ namespace Autodesk.GeometryPrimitives.Data
 
     public class Vector3d
     {
-        public Vector3d()
-        {
-        }
-
         public Vector3d(double x, double y, double z)
         {
             X = x;
@@ -83,10 +79,6 @@ namespace Autodesk.GeometryPrimitives.Data
     /// <summary>A line through <see cref="Position"/> along <see cref="Direction"/>, bounded by <see cref="Range"/>.</summary>
     public class Line : Curve
     {
-        public Line()
-        {
-        }
-
         public Line(Point3d position, Vector3d direction)
         {
             Position = position;
