@@ -8,23 +8,15 @@ using Autodesk.DataExchange.Core.Events;
 using Autodesk.DataExchange.Core.Interface;
 using Autodesk.DataExchange.Core.Models;
 using Autodesk.DataExchange.DataModels;
-using Autodesk.DataExchange.GeometryModels;
 using Autodesk.DataExchange.Insights;
 using Autodesk.DataExchange.Models;
 using Autodesk.DataExchange.Models.Components;
-using Autodesk.DataExchange.Models.Results;
 using Autodesk.DataExchange.Resiliency;
-using Autodesk.DataExchange.SchemaObjects.Annotations;
 using Autodesk.DataExchange.SchemaObjects.Assets;
-using Autodesk.DataExchange.SchemaObjects.Containment;
-using Autodesk.DataExchange.SchemaObjects.Properties;
-using Autodesk.DataExchange.SchemaObjects.PropertyDefinitions;
-using Autodesk.DataExchange.SchemaObjects.PropertyValues;
 using Autodesk.DataExchange.SchemaObjects.Relationships;
-using Autodesk.DataExchange.SchemaObjects.RenderStyles;
 using Autodesk.DataExchange.SchemaObjects.Units;
-using Autodesk.GeometryUtilities.PrimitivesAPI;
-using Autodesk.GeometryUtilities.PrimitivesAPI.DX;
+using Autodesk.GeometryPrimitives.Data;
+using Autodesk.GeometryPrimitives.Data.DX;
 using Inventor;
 using InventorConnector.ConnectorReadWriteModel;
 using InventorConnector.CADFramework.Models;
@@ -53,6 +45,7 @@ using System.Windows.Forms;
 using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
 using MessageBoxButtons = System.Windows.Forms.MessageBoxButtons;
 using MessageBoxDefaultButton = System.Windows.Forms.MessageBoxDefaultButton;
+using ExchangeReader = InventorConnector.CADFramework.Models.ExchangeReader;
 using System.Runtime.CompilerServices;
 
 #endregion
@@ -1108,12 +1101,12 @@ namespace InventorConnector
                 List<ElementGeometry> newBRepGeometry = new List<ElementGeometry>();
                 Element newElement;
                 newElement = CurrentElementDataModel.AddElement(new ElementProperties(
-                    XID: ElementName,
-                    RootName: RootElementName,
+                    elementId: ElementName,
+                    name: RootElementName,
                     type: "_Generic",
-                    instanceName: "_Generic",
-                    documentName: "_Generic",
-                    placement: null,
+                    family: "_Generic",
+                    category: "_Generic",
+                    transformation: null,
                     lengthUnit: UnitFactory.Centimeter,
                     displayLengthUnit: UnitFactory.Centimeter));
                 newBRepGeometry = CreatePrimitiveElement(newBRepGeometry, sketchContent);
@@ -1152,12 +1145,12 @@ namespace InventorConnector
                 List<ElementGeometry> newBRepGeometry = new List<ElementGeometry>();
                 Element newElement;
                 newElement = currentElementDataModel.AddElement(new ElementProperties(
-                    XID: ElementName,
-                    RootName: RootElementName,
+                    elementId: ElementName,
+                    name: RootElementName,
                     type: "_Generic",
-                    instanceName: "_Generic",
-                    documentName: "_Generic",
-                    placement: null,
+                    family: "_Generic",
+                    category: "_Generic",
+                    transformation: null,
                     lengthUnit: UnitFactory.Centimeter,
                     displayLengthUnit: UnitFactory.Centimeter));
                 newBRepGeometry = CreatePrimitiveElement(newBRepGeometry, sketchContent);
@@ -1196,18 +1189,18 @@ namespace InventorConnector
                 ElementGeometry newTransientBrepGeometry;
                 foreach (SketchLine oSketchLine in sketchContent.Lines)
                 {
-                    Autodesk.GeometryUtilities.PrimitivesAPI.Line Line = WritePrimitives.WritePrimitives.CreateLine(oSketchLine);
+                    Autodesk.GeometryPrimitives.Data.Line Line = WritePrimitives.WritePrimitives.CreateLine(oSketchLine);
                     GeomContainerLine2d.Curves.Add(Line);
                 }
 
                 if (GeomContainerLine2d.Curves.Count > 0 && sketchContent.Lines.Any())
                 {
-                    newTransientBrepGeometry = ElementDataModel.CreatePrimitiveGeometry(GeomContainerLine2d, newStyle);
+                    newTransientBrepGeometry = ElementDataModel.CreatePrimitiveGeometry(new GeometryProperties(GeomContainerLine2d, newStyle));
                     newBRepGeometryLocal.Add(newTransientBrepGeometry);
                 }
 
                 if (GeomContainerArc2d.Curves.Count > 0)
-                    newBRepGeometryLocal.Add(ElementDataModel.CreatePrimitiveGeometry(GeomContainerArc2d, newStyle));
+                    newBRepGeometryLocal.Add(ElementDataModel.CreatePrimitiveGeometry(new GeometryProperties(GeomContainerArc2d, newStyle)));
                 foreach (SketchPoint oSketchPoint in sketchContent.Points)
                 {
                     newTransientBrepGeometry = WritePrimitives.WritePrimitives.CreatePoint(oSketchPoint, newStyle);
@@ -1231,12 +1224,12 @@ namespace InventorConnector
             }
             foreach (SketchEllipse oSketchEllipse in list_SketchEllipses)
             {
-                Autodesk.GeometryUtilities.PrimitivesAPI.Ellipse selectedEllipse = WritePrimitives.WritePrimitives.CreateEllipse(oSketchEllipse);
+                Autodesk.GeometryPrimitives.Data.Ellipse selectedEllipse = WritePrimitives.WritePrimitives.CreateEllipse(oSketchEllipse);
                 oGeometryContainer.Curves.Add(selectedEllipse);
             }
             foreach (SketchArc oSketchArc in list_SketchArc)
             {
-                Autodesk.GeometryUtilities.PrimitivesAPI.Curve selectedArc = WritePrimitives.WritePrimitives.CreateCurve(oSketchArc);
+                Autodesk.GeometryPrimitives.Data.Curve selectedArc = WritePrimitives.WritePrimitives.CreateCurve(oSketchArc);
                 oGeometryContainer.Curves.Add(selectedArc);
             }
             return oGeometryContainer;
@@ -1718,7 +1711,7 @@ namespace InventorConnector
 
                 Metrics.StartTracking(start + MethodBase.GetCurrentMethod()?.ToString() + ":ExportParameter", null);
                 var instanceAssets = exchangeData.RootAsset.GetChildrenByType<InstanceAsset>().ToList();
-                CurrentElementDataModel = ElementDataModel.Create(Client, exchangeData, "TopLevelAssembly");
+                CurrentElementDataModel = ElementDataModel.Create(Client, exchangeData);
                 List<Element> exchangeDataObjectElement = CurrentElementDataModel.Elements.ToList();
 
                 ConcurrentBag<ComponentOccurrence> allOccurrences = new ConcurrentBag<ComponentOccurrence>();

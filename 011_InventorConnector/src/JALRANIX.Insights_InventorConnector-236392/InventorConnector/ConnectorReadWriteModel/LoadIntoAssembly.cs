@@ -1,10 +1,11 @@
 using Autodesk.DataExchange.Core;
 using Autodesk.DataExchange.Core.Models;
 using Autodesk.DataExchange.Exceptions;
+using Autodesk.DataExchange.Exceptions.CustomExceptions;
 using Autodesk.DataExchange.Insights;
 using Autodesk.DataExchange.Models;
 using Inventor;
-using StandardAddInServer;
+using static InventorConnector.StandardAddInServer;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
