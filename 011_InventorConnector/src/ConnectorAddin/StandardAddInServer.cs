@@ -788,6 +788,129 @@ namespace InventorConnector
         #endregion
 
         #region ApplicationAddInServer Members
+        private const string ButtonInternalName = "Autodesk:DataExchange:ConnectorCmd";
+        private const string PanelInternalName = "id_Panel_DataExchangeConnector";
+        private const string RibbonTabInternalName = "id_TabManage";
+
+        /// <summary>
+        /// Called by Inventor when the add-in is loaded: keeps the application, hooks assembly resolving,
+        /// prepares the log folder, subscribes the application and user-input events and puts the
+        /// "Data Exchange" button on the assembly and part ribbons.
+        /// </summary>
+        /// <param name="addInSiteObject">The site object through which the add-in reaches Inventor.</param>
+        /// <param name="firstTime">Whether the add-in is loaded for the first time.</param>
+        public void Activate(ApplicationAddInSite addInSiteObject, bool firstTime)
+        {
+            try
+            {
+                m_inventorApplication = InventorApp = addInSiteObject.Application;
+                AppDomain.CurrentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;
+                SetBaseLogPath();
+                exchangeReader = new ExchangeReader();
+
+                applicationEvents = m_inventorApplication.ApplicationEvents;
+                applicationEvents.OnActivateDocument += UiApplication_OnActivateDocument;
+                applicationEvents.OnSaveDocument += UiApplication_OnSaveDocument;
+                applicationEvents.OnCloseDocument += UiApplication_OnCloseDocument;
+                applicationEvents.OnDocumentChange += UiApplication_OnDocumentChange;
+
+                _userInputEvents = m_inventorApplication.CommandManager.UserInputEvents;
+                _userInputEvents.OnActivateCommand += UserInputEvents_OnActivateCommand;
+                _userInputEvents.OnSelect += UserInputEvents_OnSelect;
+
+                ControlDefinitions controlDefinitions = m_inventorApplication.CommandManager.ControlDefinitions;
+                buttonDefinition = GetExistingButtonDefinition(controlDefinitions, ButtonInternalName)
+                    ?? controlDefinitions.AddButtonDefinition("Data Exchange", ButtonInternalName, CommandTypesEnum.kNonShapeEditCmdType, AddInGuid,
+                        "Create, update and load Data Exchanges", "Data Exchange Connector");
+                if (!onExecuteHandlerAttached)
+                {
+                    buttonDefinition.OnExecute += ButtonDefinition_OnExecute;
+                    onExecuteHandlerAttached = true;
+                }
+                if (!onHelpHandlerAttached)
+                {
+                    buttonDefinition.OnHelp += ButtonDefinition_OnHelp;
+                    onHelpHandlerAttached = true;
+                }
+
+                ribbonPanel = GetOrAddRibbonPanel(m_inventorApplication.UserInterfaceManager.Ribbons["Assembly"].RibbonTabs[RibbonTabInternalName], PanelInternalName);
+                AddButtonIfMissing(ribbonPanel, buttonDefinition);
+                ribbonPanel_p = GetOrAddRibbonPanel(m_inventorApplication.UserInterfaceManager.Ribbons["Part"].RibbonTabs[RibbonTabInternalName], PanelInternalName);
+                AddButtonIfMissing(ribbonPanel_p, buttonDefinition);
+            }
+            catch (Exception ex)
+            {
+                Logger?.Error(ex);
+                TryWriteStartupCrashFile("activate", ex);
+                ReportStartupFailureToAdp(ex, "Plugin failed during Activate");
+            }
+        }
+
+        /// <summary>
+        /// Called by Inventor when the add-in is unloaded: undoes what <see cref="Activate"/> did and closes the connector UI.
+        /// </summary>
+        public void Deactivate()
+        {
+            try
+            {
+                ControlDefinition fdxImportDefinition = FindControlDefinition("Autodesk:MFGInterop:FdxImportCmd");
+                if (fdxImportDefinition != null)
+                {
+                    foreach (CommandControl control in InventorApp.UserInterfaceManager.AllReferencedControls(fdxImportDefinition))
+                    {
+                        control.Visible = true;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger?.Error(ex);
+            }
+
+            uiManager?.Destroy();
+            uiManager = null;
+            UiManagerNew = null;
+
+            RemoveRibbonPanel(ref ribbonPanel);
+            RemoveRibbonPanel(ref ribbonPanel_p);
+            if (buttonDefinition != null)
+            {
+                if (onExecuteHandlerAttached)
+                {
+                    buttonDefinition.OnExecute -= ButtonDefinition_OnExecute;
+                    onExecuteHandlerAttached = false;
+                }
+                if (onHelpHandlerAttached)
+                {
+                    buttonDefinition.OnHelp -= ButtonDefinition_OnHelp;
+                    onHelpHandlerAttached = false;
+                }
+                buttonDefinition = null;
+            }
+
+            if (applicationEvents != null)
+            {
+                applicationEvents.OnActivateDocument -= UiApplication_OnActivateDocument;
+                applicationEvents.OnSaveDocument -= UiApplication_OnSaveDocument;
+                applicationEvents.OnCloseDocument -= UiApplication_OnCloseDocument;
+                applicationEvents.OnDocumentChange -= UiApplication_OnDocumentChange;
+                applicationEvents = null;
+            }
+            if (_userInputEvents != null)
+            {
+                _userInputEvents.OnActivateCommand -= UserInputEvents_OnActivateCommand;
+                _userInputEvents.OnSelect -= UserInputEvents_OnSelect;
+                _userInputEvents = null;
+            }
+
+            AppDomain.CurrentDomain.AssemblyResolve -= CurrentDomain_AssemblyResolve;
+            InventorApp = null;
+            m_inventorApplication = null;
+
+            System.GC.Collect();
+            System.GC.WaitForPendingFinalizers();
+        }
+
         public void ExecuteCommand(int CommandID)
         {
         }
