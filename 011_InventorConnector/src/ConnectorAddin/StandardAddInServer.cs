@@ -977,7 +977,7 @@ namespace InventorConnector
                     Storage = client.SDKOptions.Storage;
                     Logger?.Information("Build Configuration: Release", nameof(ShowConnectorUI));
                     sdkOptions = GetSDKOptions(config, client);
-                    ConnectorInvModel = new ConnectorInventorModel(InventorApp, client, LoginData);
+                    ConnectorInvModel = (ConnectorInventorModel)baseExchangeModel;
                     ClientObj = client;
                 }
                 else

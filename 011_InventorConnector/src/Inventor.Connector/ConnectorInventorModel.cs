@@ -56,7 +56,7 @@ namespace InventorConnector
     {
 #region "Fields and Properties"
 
-        public static readonly ImmutableList<string> ParameterNameList = ImmutableList<string>.Empty;
+        public static ImmutableList<string> ParameterNameList = ImmutableList<string>.Empty;
 
         internal static readonly List<string> SchemaIds = new List<string>();
 

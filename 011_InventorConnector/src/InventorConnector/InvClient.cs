@@ -65,7 +65,7 @@ namespace InventorConnector
                     document.Save2(true, Type.Missing);                    
                 }
 
-                else if (sDKOptions.Storage.Get<AutoSave>("AutoSaveDocuments" + loggedInUserIdCurrent?.ToString())?.IsAutoSave == true)
+                else if (sDKOptions.Storage.Get<AutoSave>("AutoSaveDocuments" + loggedInUserIdCurrent?.User)?.IsAutoSave == true)
                 {
                     StandardAddInServer.ConnectorInvModel.SaveDocument(document);
                 }
@@ -79,7 +79,7 @@ namespace InventorConnector
                     StandardAddInServer.ConnectorInvModel.SaveDocument(document);
 
                     var autoSave = new AutoSave() { IsAutoSave = true };
-                    sDKOptions.Storage.Add("AutoSaveDocuments" + loggedInUserIdCurrent?.ToString(), autoSave);
+                    sDKOptions.Storage.Add("AutoSaveDocuments" + loggedInUserIdCurrent?.User, autoSave);
                     sDKOptions.Storage.Save();
                 }
 
@@ -393,7 +393,7 @@ namespace InventorConnector
             try
             {
                 var inputDialog = new SaveInvDocDialog();
-                var viewModel = new SaveInvDocDialogViewModel(loggedInUserIdCurrent.ToString(), inputDialog.Close);
+                var viewModel = new SaveInvDocDialogViewModel(loggedInUserIdCurrent.User, inputDialog.Close);
                 inputDialog.DataContext = viewModel;
                 viewModel.Storage = sDKOptions.Storage;
                 var dialogResult = inputDialog.ShowDialog();

@@ -1,0 +1,159 @@
+// Stands in for the Inventor host's part of a session with the Data Exchange connector: starts the cloud stand-in,
+// points the SDK (DXSDKAPIBaseURL) and the add-in's settings (InventorConnector.dll.config) at it, loads the add-in
+// into the Inventor stand-in (Activate), opens a document from a description file, presses the ribbon button, then
+// sends the connector UI's requests through the bridge's in-process IConnectorAPI as the web UI would, printing each
+// result. The work runs on the main thread's Dispatcher loop, where the add-in's main-thread calls are sent.
+//
+//   mono InventorHost.exe [document description file]      (default: Documents/Plate.ipt)
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Threading;
+using System.Xml.Linq;
+using Autodesk.DataExchange.Core.Interface;
+using Autodesk.DataExchange.UI.Core.Interfaces;
+using Autodesk.DataExchange.UI.TestHarness;
+using DataExchange.CloudStandIn;
+using Inventor;
+using Inventor.StandIn;
+using InventorConnector;
+
+namespace InventorHost
+{
+    public static class Program
+    {
+        private const string AddInClientId = "{3A1D4827-B6D7-4D22-A784-D2F512C93E4A}";
+
+        public static int Main(string[] args)
+        {
+            string baseDir = AppDomain.CurrentDomain.BaseDirectory;
+            string documentPath = Path.GetFullPath(args.Length > 0 ? args[0] : Path.Combine(baseDir, "Documents", "Plate.ipt"));
+            string dataPath = Path.Combine(baseDir, "AppData");
+            if (Directory.Exists(dataPath))
+            {
+                Directory.Delete(dataPath, true);
+            }
+
+            using (var cloud = new CloudServer())
+            {
+                cloud.SeedDefault();
+                string baseUrl = cloud.Start();
+                Environment.SetEnvironmentVariable("DXSDKAPIBaseURL", baseUrl);
+                WriteAddInSettings(Path.Combine(baseDir, "InventorConnector.dll.config"), baseUrl + "/exchange/", dataPath);
+                Console.WriteLine($"cloud stand-in: {baseUrl}");
+
+                int exitCode = 1;
+                Dispatcher dispatcher = Dispatcher.CurrentDispatcher;
+                SynchronizationContext.SetSynchronizationContext(new DispatcherContext(dispatcher));
+                var frame = new DispatcherFrame();
+                dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(async () =>
+                {
+                    try
+                    {
+                        await RunAsync(documentPath, cloud);
+                        exitCode = 0;
+                    }
+                    catch (Exception e)
+                    {
+                        Console.WriteLine($"FAILED: {e}");
+                    }
+                    finally
+                    {
+                        frame.Continue = false;
+                    }
+                }));
+                Dispatcher.PushFrame(frame);
+                return exitCode;
+            }
+        }
+
+        private static async Task RunAsync(string documentPath, CloudServer cloud)
+        {
+            var inventor = new InventorApplication();
+            inventor.LoadAddIn(new StandardAddInServer(), AddInClientId);
+            foreach (string ribbon in new[] { "Assembly", "Part" })
+            {
+                foreach (RibbonPanelObject panel in inventor.UserInterfaceManager.Ribbons[ribbon].RibbonTabs["id_TabManage"].RibbonPanels)
+                {
+                    string buttons = string.Join(", ", panel.CommandControls.Cast<CommandControl>().Select(control => control.ControlDefinition.DisplayName));
+                    Console.WriteLine($"Activate: {ribbon} ribbon, panel '{panel.DisplayName}': {buttons}");
+                }
+            }
+
+            Document document = inventor.OpenDocument(documentPath);
+            Console.WriteLine($"opened {document.DisplayName}");
+
+            inventor.PressButton("Data Exchange");
+            IInteropBridge bridge = await WaitForBridgeAsync();
+            Console.WriteLine($"connector open: signed in as {AddinNETFramework.A360LoginManager.GetInstance().GetUserName()}, bridge initialized");
+            IConnectorAPI api = new ConnectorAPI(bridge);
+
+            var exchanges = (await api.GetExchangesAsync()).ToList();
+            Console.WriteLine($"GetExchanges: {exchanges.Count} exchange(s) in {document.DisplayName}");
+            foreach (var exchange in exchanges)
+            {
+                Console.WriteLine($"  {exchange.Name} ({exchange.ExchangeID})");
+            }
+
+            inventor.UnloadAddIns();
+            Console.WriteLine("Deactivate: add-in unloaded");
+        }
+
+        /// <summary>The bridge the add-in made when the button was pressed, once its in-process side is initialized.</summary>
+        private static async Task<IInteropBridge> WaitForBridgeAsync()
+        {
+            for (int waited = 0; waited < 30000; waited += 50)
+            {
+                IInteropBridge bridge = StandardAddInServer.UiManagerNew?.InteropBridge;
+                if (bridge != null && bridge.Initialized)
+                {
+                    return bridge;
+                }
+                await Task.Delay(50);
+            }
+            throw new TimeoutException("The connector did not start its bridge.");
+        }
+
+        /// <summary>The add-in's settings beside it, with its Data Exchange API URLs on the cloud stand-in and its data folder here.</summary>
+        private static void WriteAddInSettings(string path, string exchangeApiUrl, string dataPath)
+        {
+            XDocument settings = XDocument.Load(path);
+            foreach (XElement setting in settings.Root.Element("appSettings").Elements("add"))
+            {
+                string key = (string)setting.Attribute("key");
+                if (key == "prod" || key == "stg")
+                {
+                    setting.SetAttributeValue("value", exchangeApiUrl);
+                }
+                else if (key == "ApplicationDataPath")
+                {
+                    setting.SetAttributeValue("value", dataPath);
+                }
+            }
+            settings.Save(path);
+        }
+
+        /// <summary>Continues awaited work on the Dispatcher loop (Mono has no DispatcherSynchronizationContext).</summary>
+        private sealed class DispatcherContext : SynchronizationContext
+        {
+            private readonly Dispatcher dispatcher;
+
+            public DispatcherContext(Dispatcher dispatcher)
+            {
+                this.dispatcher = dispatcher;
+            }
+
+            public override void Post(SendOrPostCallback callback, object state)
+            {
+                dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => callback(state)));
+            }
+
+            public override void Send(SendOrPostCallback callback, object state)
+            {
+                dispatcher.Invoke(DispatcherPriority.Normal, new Action(() => callback(state)));
+            }
+        }
+    }
+}
