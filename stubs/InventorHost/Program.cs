@@ -36,6 +36,16 @@ namespace InventorHost
                 Directory.Delete(dataPath, true);
             }
 
+            // the add-in saves the document (its exchanges are recorded in it): work on a copy of its folder
+            string sourceFolder = Path.GetDirectoryName(documentPath), workFolder = Path.Combine(dataPath, "Documents");
+            foreach (string file in Directory.GetFiles(sourceFolder, "*", SearchOption.AllDirectories))
+            {
+                string copy = Path.Combine(workFolder, file.Substring(sourceFolder.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            documentPath = Path.Combine(workFolder, Path.GetFileName(documentPath));
+
             using (var cloud = new CloudServer())
             {
                 cloud.SeedDefault();
@@ -73,14 +83,7 @@ namespace InventorHost
         {
             var inventor = new InventorApplication();
             inventor.LoadAddIn(new StandardAddInServer(), AddInClientId);
-            foreach (string ribbon in new[] { "Assembly", "Part" })
-            {
-                foreach (RibbonPanelObject panel in inventor.UserInterfaceManager.Ribbons[ribbon].RibbonTabs["id_TabManage"].RibbonPanels)
-                {
-                    string buttons = string.Join(", ", panel.CommandControls.Cast<CommandControl>().Select(control => control.ControlDefinition.DisplayName));
-                    Console.WriteLine($"Activate: {ribbon} ribbon, panel '{panel.DisplayName}': {buttons}");
-                }
-            }
+            PrintRibbons(inventor, "Activate");
 
             Document document = inventor.OpenDocument(documentPath);
             Console.WriteLine($"opened {document.DisplayName}");
@@ -90,15 +93,36 @@ namespace InventorHost
             Console.WriteLine($"connector open: signed in as {AddinNETFramework.A360LoginManager.GetInstance().GetUserName()}, bridge initialized");
             IConnectorAPI api = new ConnectorAPI(bridge);
 
+            await PrintExchangesAsync(api, document);
+            var project = cloud.AddProject("Stand-in Hub", "Stand-in Project", "Project Files/Exchanges");
+            var created = await api.CreateExchangeAsync("Plate exchange", project.FolderIds["Project Files/Exchanges"], project.ProjectId, project.HubId);
+            Console.WriteLine($"CreateExchange: {created.Name} ({created.ExchangeID})");
+            await PrintExchangesAsync(api, document);
+
+            inventor.UnloadAddIns();
+            PrintRibbons(inventor, "Deactivate");
+        }
+
+        private static void PrintRibbons(InventorApplication inventor, string step)
+        {
+            foreach (string ribbon in new[] { "Assembly", "Part" })
+            {
+                foreach (RibbonPanelObject panel in inventor.UserInterfaceManager.Ribbons[ribbon].RibbonTabs["id_TabManage"].RibbonPanels)
+                {
+                    string buttons = string.Join(", ", panel.CommandControls.Cast<CommandControl>().Select(control => control.ControlDefinition.DisplayName));
+                    Console.WriteLine($"{step}: {ribbon} ribbon, Manage tab, panel '{panel.DisplayName}': {buttons}");
+                }
+            }
+        }
+
+        private static async Task PrintExchangesAsync(IConnectorAPI api, Document document)
+        {
             var exchanges = (await api.GetExchangesAsync()).ToList();
             Console.WriteLine($"GetExchanges: {exchanges.Count} exchange(s) in {document.DisplayName}");
             foreach (var exchange in exchanges)
             {
-                Console.WriteLine($"  {exchange.Name} ({exchange.ExchangeID})");
+                Console.WriteLine($"  {exchange.Name} ({exchange.ExchangeID}) in folder {exchange.FolderURN}, version {exchange.FileVersion}");
             }
-
-            inventor.UnloadAddIns();
-            Console.WriteLine("Deactivate: add-in unloaded");
         }
 
         /// <summary>The bridge the add-in made when the button was pressed, once its in-process side is initialized.</summary>
