@@ -51,7 +51,7 @@ namespace InventorHost
                 cloud.SeedDefault();
                 string baseUrl = cloud.Start();
                 Environment.SetEnvironmentVariable("DXSDKAPIBaseURL", baseUrl);
-                WriteAddInSettings(Path.Combine(baseDir, "InventorConnector.dll.config"), baseUrl + "/exchange/", dataPath);
+                WriteAddInSettings(baseUrl + "/exchange/", dataPath);
                 Console.WriteLine($"cloud stand-in: {baseUrl}");
 
                 int exitCode = 1;
@@ -126,7 +126,7 @@ namespace InventorHost
         }
 
         /// <summary>The bridge the add-in made when the button was pressed, once its in-process side is initialized.</summary>
-        private static async Task<IInteropBridge> WaitForBridgeAsync()
+        public static async Task<IInteropBridge> WaitForBridgeAsync()
         {
             for (int waited = 0; waited < 30000; waited += 50)
             {
@@ -140,9 +140,10 @@ namespace InventorHost
             throw new TimeoutException("The connector did not start its bridge.");
         }
 
-        /// <summary>The add-in's settings beside it, with its Data Exchange API URLs on the cloud stand-in and its data folder here.</summary>
-        private static void WriteAddInSettings(string path, string exchangeApiUrl, string dataPath)
+        /// <summary>Rewrites the add-in's settings (beside it) with its Data Exchange API URLs and its data folder.</summary>
+        public static void WriteAddInSettings(string exchangeApiUrl, string dataPath)
         {
+            string path = typeof(StandardAddInServer).Assembly.Location + ".config";
             XDocument settings = XDocument.Load(path);
             foreach (XElement setting in settings.Root.Element("appSettings").Elements("add"))
             {
@@ -158,26 +159,26 @@ namespace InventorHost
             }
             settings.Save(path);
         }
+    }
 
-        /// <summary>Continues awaited work on the Dispatcher loop (Mono has no DispatcherSynchronizationContext).</summary>
-        private sealed class DispatcherContext : SynchronizationContext
+    /// <summary>Continues awaited work on the Dispatcher loop (Mono has no DispatcherSynchronizationContext).</summary>
+    public sealed class DispatcherContext : SynchronizationContext
+    {
+        private readonly Dispatcher dispatcher;
+
+        public DispatcherContext(Dispatcher dispatcher)
         {
-            private readonly Dispatcher dispatcher;
+            this.dispatcher = dispatcher;
+        }
 
-            public DispatcherContext(Dispatcher dispatcher)
-            {
-                this.dispatcher = dispatcher;
-            }
+        public override void Post(SendOrPostCallback callback, object state)
+        {
+            dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => callback(state)));
+        }
 
-            public override void Post(SendOrPostCallback callback, object state)
-            {
-                dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => callback(state)));
-            }
-
-            public override void Send(SendOrPostCallback callback, object state)
-            {
-                dispatcher.Invoke(DispatcherPriority.Normal, new Action(() => callback(state)));
-            }
+        public override void Send(SendOrPostCallback callback, object state)
+        {
+            dispatcher.Invoke(DispatcherPriority.Normal, new Action(() => callback(state)));
         }
     }
 }
