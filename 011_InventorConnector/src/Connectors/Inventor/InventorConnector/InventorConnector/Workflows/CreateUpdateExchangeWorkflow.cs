@@ -71,16 +71,17 @@ namespace InventorConnector.Workflows
                 Metrics.EnableMetrics(true);
                 StandardAddInServer.Logger.Debug("Initiate Create/Update Exchange", nameof(ExecuteAsync));
 
+                // an exchange without a revision yet is being created: it has no data model
+                var exchangeIdentifier = ConnectorInventorModel.FDXApiService.CreateExchangeIdentifier(exchangeItem);
+                CurrentElementDataModel = await _model.GetExchangeDataAsync(exchangeIdentifier);
+                cancellationToken.ThrowIfCancellationRequested();
+
                 string viewName = _model.SetView(Document, exchangeItem, out _);
-                if (viewName == null && ConnectorInventorModel.SelectedFilterBy == CreateExchangeForm.FilterBy.Views)
+                if (viewName == null && CurrentElementDataModel == null && ConnectorInventorModel.SelectedFilterBy == CreateExchangeForm.FilterBy.Views)
                 {
                     viewName = originalView?.Name;
                 }
                 string modelState = _model.SetModelState(Document, exchangeItem, out _);
-                cancellationToken.ThrowIfCancellationRequested();
-
-                var exchangeIdentifier = ConnectorInventorModel.FDXApiService.CreateExchangeIdentifier(exchangeItem);
-                CurrentElementDataModel = await _model.GetExchangeDataAsync(exchangeIdentifier);
                 cancellationToken.ThrowIfCancellationRequested();
 
                 await _model.ProcessExchangeDataAsync(exchangeItem, CurrentElementDataModel, cancellationToken);
