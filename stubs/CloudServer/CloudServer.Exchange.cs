@@ -182,6 +182,11 @@ namespace DataExchange.CloudStandIn
                 file["versionId"] = ex.Item.Tip.Id;
                 ex.Attributes.Add(Attrs(("exchangeFileUrn", ex.Item.Id))[0]);
             }
+            if (!ex.Components.Properties().Any(p => p.Name.StartsWith("autodesk.data:exchange.source.")))
+            {
+                // the exchange's own schema namespace, where the custom parameter schemas of its fulfillments go
+                ex.Components["autodesk.data:exchange.source.default-1.0.0"] = new JObject { ["source"] = new JObject { ["String"] = new JObject { ["id"] = Guid.NewGuid().ToString("N") } } };
+            }
             ex.Revisions.Add(new Revision { Id = NewId(), UserId = c.UserId, Time = ex.Created });
             exchanges[ex.Id] = ex;
             return ExchangeJson(ex);

@@ -407,11 +407,20 @@ namespace DataExchange.CloudStandIn
             }
         }
 
-        /// <summary>The program's default seed: one user, one client, one hub with one ACC project, a top folder with one subfolder.</summary>
+        /// <summary>
+        /// The program's default seed: one user, one client, one hub with one ACC project, a top folder with one subfolder;
+        /// the schema service knows the specs of custom parameters (text, yes/no, integer, number) and their group.
+        /// </summary>
         public void SeedDefault() => LoadSeed(@"{
             'user': { 'id': 'standin-user', 'name': 'Stand-in User', 'email': 'standin.user@example.com' },
             'clients': [ { 'id': 'standin-client', 'secret': 'standin-secret' }, { 'id': 'standin-pkce-client' } ],
-            'projects': [ { 'hub': 'Stand-in Hub', 'region': 'US', 'project': 'Stand-in Project', 'type': 'ACC', 'folders': [ 'Project Files/Exchanges' ] } ] }");
+            'projects': [ { 'hub': 'Stand-in Hub', 'region': 'US', 'project': 'Stand-in Project', 'type': 'ACC', 'folders': [ 'Project Files/Exchanges' ] } ],
+            'schemas': [
+                { 'typeid': 'autodesk.spec:spec.string-2.0.0', 'constants': [ { 'id': 'name', 'typeid': 'String', 'value': 'Text' } ] },
+                { 'typeid': 'autodesk.spec:spec.bool-1.0.0', 'constants': [ { 'id': 'name', 'typeid': 'String', 'value': 'Yes/No' } ] },
+                { 'typeid': 'autodesk.spec:spec.int64-2.0.0', 'constants': [ { 'id': 'name', 'typeid': 'String', 'value': 'Integer' } ] },
+                { 'typeid': 'autodesk.spec.aec:number-2.0.0', 'constants': [ { 'id': 'name', 'typeid': 'String', 'value': 'Number' } ] },
+                { 'typeid': 'autodesk.parameter.group:data-1.0.0', 'constants': [ { 'id': 'name', 'typeid': 'String', 'value': 'Data' } ] } ] }");
 
         /// <summary>One line per hub, project and folder, for people running the program by hand.</summary>
         public string Describe()

@@ -41,6 +41,21 @@ namespace Autodesk.GeometryPrimitives.Data
     public abstract class Curve : Geometry
     {
     }
+
+    /// <summary>The parameter interval a bounded curve spans.</summary>
+    public class ParamRange
+    {
+        public double Low { get; set; }
+        public double High { get; set; }
+    }
+
+    /// <summary>A line through Position along Direction, bounded by Range (points Position + t * Direction).</summary>
+    public class Line : Curve
+    {
+        public Point3d Position { get; set; }
+        public Vector3d Direction { get; set; }
+        public ParamRange Range { get; set; }
+    }
 }
 
 namespace Autodesk.GeometryPrimitives.Data.DX

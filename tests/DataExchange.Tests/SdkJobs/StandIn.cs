@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Autodesk.DataExchange;
+using Autodesk.DataExchange.Core.Interface;
+using Autodesk.DataExchange.Core.Models;
+using DataExchange.CloudStandIn;
+using Newtonsoft.Json.Linq;
+
+namespace System.Runtime.CompilerServices
+{
+    [AttributeUsage(AttributeTargets.Method, Inherited = false)]
+    internal sealed class ModuleInitializerAttribute : Attribute
+    {
+    }
+}
+
+namespace DataExchange.Tests.SdkJobs
+{
+    /// <summary>
+    /// One cloud stand-in for the whole test assembly, started before any SDK type reads its service URLs
+    /// (Core.Models.Constants takes DXSDKAPIBaseURL once, in its static constructor).
+    /// </summary>
+    internal static class StandIn
+    {
+        internal static readonly CloudServer Server = new CloudServer();
+        internal static CloudServer.SeededProject Project;
+        internal static string Folder;
+        private static string token;
+
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Start()
+        {
+            Server.SeedDefault();
+            Project = Server.AddProject("Stand-in Hub", "Stand-in Project", "Project Files/Exchanges");
+            Folder = Project.FolderIds["Project Files/Exchanges"];
+            Environment.SetEnvironmentVariable("DXSDKAPIBaseURL", Server.Start());
+            // the SDK's workspace, logs and cache go under the application-data folder
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "dx-sdkjobs-" + Guid.NewGuid().ToString("N")));
+        }
+
+        /// <summary>A token of the stand-in's user, signed in the way a host application would (authorize, then code for token).</summary>
+        internal static string Token => token ?? (token = SignIn().GetAwaiter().GetResult());
+
+        private static async Task<string> SignIn()
+        {
+            using (var http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }))
+            {
+                const string redirect = "http://127.0.0.1/host-callback";
+                var authorize = await http.GetAsync($"{Server.BaseUrl}/authentication/v2/authorize?response_type=code&client_id=standin-client&redirect_uri={Uri.EscapeDataString(redirect)}");
+                string code = authorize.Headers.Location.Query.Split('&')[0].Split('=')[1];
+                var form = new FormUrlEncodedContent(new Dictionary<string, string>
+                {
+                    ["grant_type"] = "authorization_code", ["code"] = code, ["redirect_uri"] = redirect,
+                    ["client_id"] = "standin-client", ["client_secret"] = "standin-secret",
+                });
+                var answer = await http.PostAsync($"{Server.BaseUrl}/authentication/v2/token", form);
+                return (string)JObject.Parse(await answer.Content.ReadAsStringAsync())["access_token"];
+            }
+        }
+
+        /// <summary>The host's sign-in as the SDK sees it.</summary>
+        internal sealed class HostAuth : IAuth
+        {
+            public Task<string> GetAuthTokenAsync() => Task.FromResult(Token);
+
+            public string GetAuthToken(bool isForceRefresh = false) => Token;
+
+            public Task<UserAccount> GetUserAccountAsync() => Task.FromResult(new UserAccount());
+        }
+
+        /// <summary>An SDK client set up as a connector does it, signed in through the host.</summary>
+        internal static Client NewClient() => new Client(new SDKOptionsDefaultSetup
+        {
+            AuthProvider = new HostAuth(),
+            ConnectorName = "SdkJobTests",
+            ConnectorVersion = "1.0.0",
+            HostApplicationName = "StandInHost",
+            HostApplicationVersion = "2027",
+        });
+    }
+}
