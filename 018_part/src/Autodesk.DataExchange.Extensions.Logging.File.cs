@@ -49,7 +49,7 @@ namespace Autodesk.DataExchange.Extensions.Logging.File
                 logger.Dispose();
             }
             logger = new LoggerConfiguration()
-              .WriteTo.File(LogPath + "\\dexclog_" + DateTime.Now.ToString("yyyyMMdd") + ".txt",
+              .WriteTo.File(Path.Combine(LogPath, "dexclog_" + DateTime.Now.ToString("yyyyMMdd") + ".txt"),
               Serilog.Events.LogEventLevel.Verbose,
               outputTemplate: "{Timestamp:yyyy-MM-dd HH:mm:ss.fff zzz} [{Level:u3}] {Message:lj}{NewLine}{Exception}",
               rollingInterval: RollingInterval.Infinite, retainedFileCountLimit: 31, fileSizeLimitBytes: 1073741824)

@@ -564,6 +564,17 @@ namespace DataExchange.CloudStandIn
             foreach (var schema in Changes(f, "schemas", "insert"))
             {
                 schemas[S(schema, "typeid") ?? throw new HttpError(400, "BAD_INPUT", "A schema without typeid")] = schema;
+                // constant values arrive as text; the schema service keeps them typed by their typeid
+                foreach (var constant in (P(schema, "constants") as JArray ?? new JArray()).OfType<JObject>().Where(k => k["value"]?.Type == JTokenType.String))
+                {
+                    string text = (string)constant["value"];
+                    switch (S(constant, "typeid"))
+                    {
+                        case "Bool": constant["value"] = bool.Parse(text); break;
+                        case "Int64": constant["value"] = long.Parse(text, System.Globalization.CultureInfo.InvariantCulture); break;
+                        case "Float64": constant["value"] = double.Parse(text, System.Globalization.CultureInfo.InvariantCulture); break;
+                    }
+                }
             }
             ex.Root = root;
             ex.ModifiedBy = c.UserId;

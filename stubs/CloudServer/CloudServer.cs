@@ -132,6 +132,8 @@ namespace DataExchange.CloudStandIn
                 {
                     res.RedirectLocation = reply.Location;
                 }
+                // like the service, leave out fields that have no value (the SDK's response models refuse explicit nulls)
+                (reply.Json as JContainer)?.Descendants().OfType<JProperty>().Where(p => p.Value is JValue v && v.Value == null).ToList().ForEach(p => p.Remove());
                 byte[] bytes = reply.Bytes ?? (reply.Json == null ? new byte[0] : Encoding.UTF8.GetBytes(reply.Json.ToString(Formatting.None)));
                 res.ContentType = reply.ContentType ?? "application/json; charset=utf-8";
                 res.ContentLength64 = bytes.Length;
@@ -409,9 +411,11 @@ namespace DataExchange.CloudStandIn
 
         /// <summary>
         /// The program's default seed: one user, one client, one hub with one ACC project, a top folder with one subfolder;
-        /// the schema service knows the specs of custom parameters (text, yes/no, integer, number) and their group.
+        /// the schema service knows the specs of custom parameters (text, yes/no, integer, number), their group and the units.
         /// </summary>
-        public void SeedDefault() => LoadSeed(@"{
+        public void SeedDefault()
+        {
+            LoadSeed(@"{
             'user': { 'id': 'standin-user', 'name': 'Stand-in User', 'email': 'standin.user@example.com' },
             'clients': [ { 'id': 'standin-client', 'secret': 'standin-secret' }, { 'id': 'standin-pkce-client' } ],
             'projects': [ { 'hub': 'Stand-in Hub', 'region': 'US', 'project': 'Stand-in Project', 'type': 'ACC', 'folders': [ 'Project Files/Exchanges' ] } ],
@@ -421,6 +425,21 @@ namespace DataExchange.CloudStandIn
                 { 'typeid': 'autodesk.spec:spec.int64-2.0.0', 'constants': [ { 'id': 'name', 'typeid': 'String', 'value': 'Integer' } ] },
                 { 'typeid': 'autodesk.spec.aec:number-2.0.0', 'constants': [ { 'id': 'name', 'typeid': 'String', 'value': 'Number' } ] },
                 { 'typeid': 'autodesk.parameter.group:data-1.0.0', 'constants': [ { 'id': 'name', 'typeid': 'String', 'value': 'Data' } ] } ] }");
+            foreach (var unit in new[]
+            {
+                "feet-1.0.1 Feet Imperial", "radians-1.0.0 Radians Metric", "centimeters-1.0.1 Centimeters Metric", "meters-1.0.0 Meters Metric",
+                "millimeters-1.0.1 Millimeters Metric", "decimeters-1.0.1 Decimeters Metric", "inches-1.0.1 Inches Imperial",
+                "microinches-1.0.0 Microinches Imperial", "microns-1.0.0 Microns Metric", "miles-1.0.1 Miles Imperial", "mils-1.0.0 Mils Imperial",
+                "nanometers-1.0.0 Nanometers Metric", "yards-1.0.1 Yards Imperial", "hectometers-1.0.1 Hectometers Metric", "kilometers-1.0.1 Kilometers Metric",
+            }.Select(u => u.Split(' ')))
+            {
+                AddSchema(new JObject
+                {
+                    ["typeid"] = "autodesk.unit.unit:" + unit[0],
+                    ["constants"] = new JArray(new JObject { ["id"] = "name", ["typeid"] = "String", ["value"] = unit[1] }, new JObject { ["id"] = "unitSystem", ["typeid"] = "String", ["value"] = unit[2] }),
+                }.ToString());
+            }
+        }
 
         /// <summary>One line per hub, project and folder, for people running the program by hand.</summary>
         public string Describe()

@@ -33,9 +33,10 @@ namespace Autodesk.GeometryPrimitives.IO
 
         internal Geometry Geometry { get; }
 
-        public string ToJSON(bool indented)
+        /// <summary>The geometry as a JSON object (the SDK takes its text with ToString; it always passes false).</summary>
+        public JObject ToJSON(bool indented)
         {
-            return JsonConvert.SerializeObject(Geometry, indented ? Formatting.Indented : Formatting.None, Settings);
+            return JObject.FromObject(Geometry, JsonSerializer.Create(Settings));
         }
 
         /// <summary>Fills the geometry from its JSON.</summary>

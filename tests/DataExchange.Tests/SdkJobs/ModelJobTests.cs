@@ -48,6 +48,47 @@ namespace DataExchange.Tests.SdkJobs
             var model = BuildModel(client);
 
             Assert.True((await client.SyncExchangeDataAsync(id, model)).Value);
+            var calls = StandIn.RequestsOf(id.ExchangeId).Where(r => r.StartsWith("POST")).Select(r => r.Split(' ')[1]).ToList();
+            int Step(string action) => calls.FindIndex(u => u.EndsWith(action));
+            Assert.True(Step("fulfillments:start") < Step("binaries:upload"));
+            Assert.True(Step("binaries:upload") < Step("binaries:finish"));
+            Assert.True(Step("binaries:finish") < Step(":sync"));
+            Assert.True(Step(":sync") < calls.FindLastIndex(u => u.EndsWith(":finish")));
+        }
+
+        [Fact]
+        public async Task ModelIsReadBackWithItsGeometryAndASecondSyncSendsOnlyTheChange()
+        {
+            var writer = StandIn.NewClient();
+            var id = await ExchangeJobTests.NewExchange(writer, "Read back");
+            var written = BuildModel(writer);
+            await writer.SyncExchangeDataAsync(id, written);
+
+            var reader = StandIn.NewClient("SdkJobTests.Reader");
+            var model = (await reader.GetElementDataModelAsync(id)).Value;
+            var wall = model.Elements.Single(e => e.Name == "Wall 1");
+            Assert.Equal("Walls", wall.Category);
+            Assert.Equal("EI 60", wall.FindInstanceParameter("Fire Rating").Value);
+            Assert.Equal("Door 1", wall.GetChildElements().Single().Name);
+
+            var geometries = (await model.GetElementGeometriesAsync(new[] { wall })).Single().Value.ToList();
+            Assert.Contains("FILE_NAME('wall')", File.ReadAllText(geometries.OfType<FileGeometry>().Single().FilePath));
+            var line = (Line)((GeometryContainer)geometries.OfType<PrimitiveGeometry>().Single().Geometry).Curves.Single();
+            Assert.Equal(4, line.Range.High);
+            int downloads = StandIn.RequestsOf(id.ExchangeId).Count(r => r.Contains("binaries:download"));
+            await model.GetElementGeometriesAsync(new[] { wall });
+            Assert.Equal(downloads, StandIn.RequestsOf(id.ExchangeId).Count(r => r.Contains("binaries:download")));
+
+            int before = StandIn.RequestsOf(id.ExchangeId).Count;
+            var writtenWall = written.Elements.Single(e => e.Name == "Wall 1");
+            writtenWall.UpdateInstanceParameter(writtenWall.FindInstanceParameter("Fire Rating").SchemaId, "EI 90");
+            Assert.True((await writer.SyncExchangeDataAsync(id, written)).Value);
+            Assert.DoesNotContain(StandIn.RequestsOf(id.ExchangeId).Skip(before), r => r.Contains("binaries:upload"));
+
+            string latest = (await reader.RetrieveLatestExchangeDataAsync(model)).Value;
+            Assert.Equal("Wall 1", model.GetModifiedElements(new[] { latest }).Single().Name);
+            Assert.Empty(model.GetCreatedElements(new[] { latest }));
+            Assert.Equal("EI 90", model.Elements.Single(e => e.Name == "Wall 1").FindInstanceParameter("Fire Rating").Value);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -35,11 +36,30 @@ namespace DataExchange.Tests.SdkJobs
         internal static void Start()
         {
             Server.SeedDefault();
+            Server.Log = new RequestLog();
             Project = Server.AddProject("Stand-in Hub", "Stand-in Project", "Project Files/Exchanges");
             Folder = Project.FolderIds["Project Files/Exchanges"];
             Environment.SetEnvironmentVariable("DXSDKAPIBaseURL", Server.Start());
             // the SDK's workspace, logs and cache go under the application-data folder
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "dx-sdkjobs-" + Guid.NewGuid().ToString("N")));
+        }
+
+        private static readonly List<string> requests = new List<string>();
+
+        /// <summary>The requests the stand-in answered ("METHOD path -> status") that name the given id.</summary>
+        internal static List<string> RequestsOf(string id)
+        {
+            lock (requests) return requests.Where(r => r.Contains(id)).ToList();
+        }
+
+        private sealed class RequestLog : TextWriter
+        {
+            public override System.Text.Encoding Encoding => System.Text.Encoding.UTF8;
+
+            public override void WriteLine(string value)
+            {
+                lock (requests) requests.Add(value);
+            }
         }
 
         /// <summary>A token of the stand-in's user, signed in the way a host application would (authorize, then code for token).</summary>
@@ -72,11 +92,11 @@ namespace DataExchange.Tests.SdkJobs
             public Task<UserAccount> GetUserAccountAsync() => Task.FromResult(new UserAccount());
         }
 
-        /// <summary>An SDK client set up as a connector does it, signed in through the host.</summary>
-        internal static Client NewClient() => new Client(new SDKOptionsDefaultSetup
+        /// <summary>An SDK client set up as a connector does it, signed in through the host; each connector name has its own cache.</summary>
+        internal static Client NewClient(string connectorName = "SdkJobTests") => new Client(new SDKOptionsDefaultSetup
         {
             AuthProvider = new HostAuth(),
-            ConnectorName = "SdkJobTests",
+            ConnectorName = connectorName,
             ConnectorVersion = "1.0.0",
             HostApplicationName = "StandInHost",
             HostApplicationVersion = "2027",
