@@ -1,6 +1,7 @@
 // Stands in for the smaller Autodesk services: the schema service ({base}/schema/v3: get and batch-get of property-set
-// schemas), the events service ({base}/fevnt/v1 and {base}/fevent/v1: subscriptions and credentials) and authentication
-// ({base}/authentication/v2: authorize and token, with PKCE or a client secret, issuing unsigned JWT-shaped tokens).
+// schemas), the events service ({base}/fevnt/v1 and {base}/fevent/v1: subscriptions and credentials), authentication
+// ({base}/authentication/v2: authorize and token, with PKCE or a client secret, issuing unsigned JWT-shaped tokens) and
+// the signed-in user's profile ({base}/userprofile/v1/users/@me, from the token's claims).
 using System.Security.Cryptography;
 using System.Text;
 using Newtonsoft.Json.Linq;
@@ -43,6 +44,11 @@ namespace DataExchange.CloudStandIn
                 Map("DELETE", svc + "/v1/subscriptions/{id}", c => { subscriptions.Remove(FindSubscription(c)); return new JObject(); });
                 Map("GET", svc + "/v1/credentials", c => new JObject { ["pubNubSubscriptionKey"] = "sub-c-" + Hash("subscribe:" + c.UserId), ["pubNubCipherKey"] = Hash("cipher:" + c.UserId) });
             }
+            Map("GET", "userprofile/v1/users/@me", c => new JObject
+            {
+                ["userId"] = c.UserId, ["userName"] = c.UserName, ["emailId"] = c.Email,
+                ["firstName"] = c.UserName.Split(' ')[0], ["lastName"] = c.UserName.Substring(c.UserName.Split(' ')[0].Length).Trim(),
+            });
             Map("GET", "authentication/v2/authorize", Authorize, open: true);
             Map("POST", "authentication/v2/token", Token, open: true);
         }

@@ -197,7 +197,7 @@ namespace DataExchange.CloudStandIn
             public Dictionary<string, string> Vars;
             public Dictionary<string, string> Query;
             public System.Collections.Specialized.NameValueCollection Headers;
-            public string UserId, UserName, ClientId;
+            public string UserId, UserName, Email, ClientId;
             private JToken json;
 
             public string Var(string name) => Vars[name];
@@ -305,6 +305,7 @@ namespace DataExchange.CloudStandIn
                 throw new HttpError(401, "TOKEN_EXPIRED", "The access token has expired");
             }
             call.UserName = S(claims, "name") ?? S(claims, "user_name") ?? S(claims, "email") ?? call.UserId;
+            call.Email = S(claims, "email");
             call.ClientId = S(claims, "client_id");
         }
 
