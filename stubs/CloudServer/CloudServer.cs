@@ -72,6 +72,21 @@ namespace DataExchange.CloudStandIn
 
         public void Dispose() => Stop();
 
+        private sealed class Fault
+        {
+            public string Path;
+            public int Status, Count;
+        }
+
+        private readonly List<Fault> faults = new List<Fault>();
+
+        /// <summary>Answers the next <paramref name="count"/> requests whose path contains <paramref name="pathPart"/> with
+        /// <paramref name="status"/> (e.g. 429 or 503, as the service does under load) instead of serving them.</summary>
+        public void FailNext(string pathPart, int status, int count = 1)
+        {
+            lock (gate) faults.Add(new Fault { Path = pathPart, Status = status, Count = count });
+        }
+
         private async Task AcceptLoop()
         {
             var l = listener;
@@ -94,6 +109,12 @@ namespace DataExchange.CloudStandIn
                 req.InputStream.CopyTo(body);
                 var segs = req.Url.AbsolutePath.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).Select(Uri.UnescapeDataString).ToArray();
                 var call = new Call { Method = req.HttpMethod, Body = body.ToArray(), Query = ParseForm(req.Url.Query.TrimStart('?')), Headers = req.Headers };
+                lock (gate)
+                {
+                    var fault = faults.FirstOrDefault(f => req.Url.AbsolutePath.Contains(f.Path));
+                    if (fault != null && --fault.Count == 0) faults.Remove(fault);
+                    if (fault != null) throw new HttpError(fault.Status, ((HttpStatusCode)fault.Status).ToString(), "Failure asked for by FailNext");
+                }
                 var route = routes.FirstOrDefault(r => r.Method == call.Method && Match(r.Pattern, segs, call.Vars = new Dictionary<string, string>()));
                 if (route == null)
                 {
@@ -119,8 +140,8 @@ namespace DataExchange.CloudStandIn
             {
                 reply = new Reply { Status = 500, Json = ErrorJson(500, "INTERNAL_ERROR", e.ToString()) };
             }
-            Write(ctx.Response, reply);
             Log?.WriteLine($"{req.HttpMethod} {req.Url.PathAndQuery} -> {reply.Status}");
+            Write(ctx.Response, reply);
         }
 
         private static void Write(HttpListenerResponse res, Reply reply)

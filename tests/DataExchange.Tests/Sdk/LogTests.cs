@@ -15,10 +15,10 @@ namespace DataExchange.Tests.Sdk
 
         private string LogPath => Path.Combine(parent, "logs");
 
-        // Log writes to LogPath + "\dexclog_yyyyMMdd.txt" (a file beside the folder on Linux, inside it on Windows).
+        // Log writes to LogPath/dexclog_yyyyMMdd.txt.
         private string ReadLogFile()
         {
-            var file = LogPath + "\\dexclog_" + DateTime.Now.ToString("yyyyMMdd") + ".txt";
+            var file = Path.Combine(LogPath, "dexclog_" + DateTime.Now.ToString("yyyyMMdd") + ".txt");
             using (var stream = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             using (var reader = new StreamReader(stream))
             {

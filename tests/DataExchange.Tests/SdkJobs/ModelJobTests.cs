@@ -16,7 +16,7 @@ namespace DataExchange.Tests.SdkJobs
     {
         internal static string WriteStep(string name)
         {
-            string path = Path.Combine(Path.GetTempPath(), name + "-" + Guid.NewGuid().ToString("N") + ".stp");
+            string path = Path.Combine(StandIn.WorkFolder, name + "-" + Guid.NewGuid().ToString("N") + ".stp");
             File.WriteAllText(path, "ISO-10303-21;\nHEADER;\nFILE_NAME('" + name + "');\nENDSEC;\nDATA;\n#1=CARTESIAN_POINT('',(0.,0.,0.));\nENDSEC;\nEND-ISO-10303-21;\n");
             return path;
         }

@@ -11,37 +11,50 @@ using Autodesk.DataExchange.Core.Models;
 using DataExchange.CloudStandIn;
 using Newtonsoft.Json.Linq;
 
-namespace System.Runtime.CompilerServices
-{
-    [AttributeUsage(AttributeTargets.Method, Inherited = false)]
-    internal sealed class ModuleInitializerAttribute : Attribute
-    {
-    }
-}
+[assembly: Xunit.TestFramework("DataExchange.Tests.SdkJobs.StandIn+Framework", "DataExchange.Tests")]
 
 namespace DataExchange.Tests.SdkJobs
 {
     /// <summary>
-    /// One cloud stand-in for the whole test assembly, started before any SDK type reads its service URLs
-    /// (Core.Models.Constants takes DXSDKAPIBaseURL once, in its static constructor).
+    /// One cloud stand-in for the whole test run, started before any test (so before any SDK type reads its service URLs:
+    /// Core.Models.Constants takes DXSDKAPIBaseURL once, in its static constructor).
     /// </summary>
     internal static class StandIn
     {
         internal static readonly CloudServer Server = new CloudServer();
         internal static CloudServer.SeededProject Project;
         internal static string Folder;
+
+        /// <summary>Where the tests' files and the SDK's application data go (beside the test assembly, emptied at each run).</summary>
+        internal static readonly string WorkFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SdkJobsWork");
         private static string token;
 
-        [System.Runtime.CompilerServices.ModuleInitializer]
-        internal static void Start()
+        /// <summary>xunit's test framework, created before any test runs: it starts the stand-in first.</summary>
+        public sealed class Framework : Xunit.Sdk.XunitTestFramework
         {
+            public Framework(Xunit.Abstractions.IMessageSink messageSink) : base(messageSink)
+            {
+                Start();
+            }
+        }
+
+        private static void Start()
+        {
+            if (Server.BaseUrl != null)
+            {
+                return; // discovery and execution may share the process
+            }
             Server.SeedDefault();
             Server.Log = new RequestLog();
             Project = Server.AddProject("Stand-in Hub", "Stand-in Project", "Project Files/Exchanges");
             Folder = Project.FolderIds["Project Files/Exchanges"];
             Environment.SetEnvironmentVariable("DXSDKAPIBaseURL", Server.Start());
             // the SDK's workspace, logs and cache go under the application-data folder
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "dx-sdkjobs-" + Guid.NewGuid().ToString("N")));
+            if (Directory.Exists(WorkFolder))
+            {
+                Directory.Delete(WorkFolder, true);
+            }
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateDirectory(WorkFolder).FullName);
         }
 
         private static readonly List<string> requests = new List<string>();

@@ -1,0 +1,29 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Autodesk.DataExchange.Events;
+using Xunit;
+
+namespace DataExchange.Tests.SdkJobs
+{
+    public class EventJobTests
+    {
+        [Fact]
+        public async Task ConnectorSubscribesToAndUnsubscribesFromExchangeUpdates()
+        {
+            var client = StandIn.NewClient();
+            var id = await ExchangeJobTests.NewExchange(client, "Watched");
+            var events = (EventsController)client.EventsController;
+
+            client.EventsController.SubscribeToExchangeUpdateEvent(id.ExchangeId);
+            for (int i = 0; i < 100 && events.Subscriptions.Count(s => s.Channel == id.ExchangeId) == 0; i++)
+            {
+                await Task.Delay(20);
+            }
+            var subscription = events.Subscriptions.Single(s => s.Channel == id.ExchangeId);
+
+            await client.EventsController.UnsubscribeToExchangeUpdateEvent(id.ExchangeId);
+            Assert.DoesNotContain(events.Subscriptions, s => s.Channel == id.ExchangeId);
+            Assert.Contains(StandIn.RequestsOf(subscription.SubscriptionID), r => r == $"DELETE /fevnt/v1/subscriptions/{subscription.SubscriptionID} -> 200");
+        }
+    }
+}
