@@ -1,6 +1,7 @@
 // Stands in for the Autodesk cloud as the SDK and the add-in see it: one HTTP server on 127.0.0.1 whose base URL
 // replaces https://developer.api.autodesk.com (set DXSDKAPIBaseURL to it). This file holds the listener, the routing,
-// the caller's identity (read from the bearer token), the seeding of the ACC tree and the program's entry point.
+// the caller's identity (read from the bearer token), error answers asked for with FailNext (throttling, outages), the
+// seeding of the ACC tree and the schemas, and the program's entry point.
 using System.Net;
 using System.Net.Sockets;
 using System.Text;

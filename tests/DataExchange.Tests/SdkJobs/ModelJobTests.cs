@@ -48,12 +48,9 @@ namespace DataExchange.Tests.SdkJobs
             var model = BuildModel(client);
 
             Assert.True((await client.SyncExchangeDataAsync(id, model)).Value);
-            var calls = StandIn.RequestsOf(id.ExchangeId).Where(r => r.StartsWith("POST")).Select(r => r.Split(' ')[1]).ToList();
-            int Step(string action) => calls.FindIndex(u => u.EndsWith(action));
-            Assert.True(Step("fulfillments:start") < Step("binaries:upload"));
-            Assert.True(Step("binaries:upload") < Step("binaries:finish"));
-            Assert.True(Step("binaries:finish") < Step(":sync"));
-            Assert.True(Step(":sync") < calls.FindLastIndex(u => u.EndsWith(":finish")));
+            var steps = StandIn.RequestsOf(id.ExchangeId).Where(r => r.StartsWith("POST")).Select(r => r.Split(' ')[1].Split('/').Last())
+                .Select(step => step.StartsWith("fulfillments") || step.StartsWith("binaries") ? step : step.Substring(step.IndexOf(':')));
+            Assert.Equal(new[] { "fulfillments:start", "binaries:upload", "binaries:finish", ":sync", ":finish" }, steps.Distinct());
         }
 
         [Fact]
