@@ -182,6 +182,11 @@ namespace DataExchange.CloudStandIn
                 file["versionId"] = ex.Item.Tip.Id;
                 ex.Attributes.Add(Attrs(("exchangeFileUrn", ex.Item.Id))[0]);
             }
+            if (!ex.Components.Properties().Any(p => p.Name.StartsWith("autodesk.data:exchange.source.")))
+            {
+                // the exchange's own schema namespace, where the custom parameter schemas of its fulfillments go
+                ex.Components["autodesk.data:exchange.source.default-1.0.0"] = new JObject { ["source"] = new JObject { ["String"] = new JObject { ["id"] = Guid.NewGuid().ToString("N") } } };
+            }
             ex.Revisions.Add(new Revision { Id = NewId(), UserId = c.UserId, Time = ex.Created });
             exchanges[ex.Id] = ex;
             return ExchangeJson(ex);
@@ -559,6 +564,17 @@ namespace DataExchange.CloudStandIn
             foreach (var schema in Changes(f, "schemas", "insert"))
             {
                 schemas[S(schema, "typeid") ?? throw new HttpError(400, "BAD_INPUT", "A schema without typeid")] = schema;
+                // constant values arrive as text; the schema service keeps them typed by their typeid
+                foreach (var constant in (P(schema, "constants") as JArray ?? new JArray()).OfType<JObject>().Where(k => k["value"]?.Type == JTokenType.String))
+                {
+                    string text = (string)constant["value"];
+                    switch (S(constant, "typeid"))
+                    {
+                        case "Bool": constant["value"] = bool.Parse(text); break;
+                        case "Int64": constant["value"] = long.Parse(text, System.Globalization.CultureInfo.InvariantCulture); break;
+                        case "Float64": constant["value"] = double.Parse(text, System.Globalization.CultureInfo.InvariantCulture); break;
+                    }
+                }
             }
             ex.Root = root;
             ex.ModifiedBy = c.UserId;

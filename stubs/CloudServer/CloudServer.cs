@@ -1,6 +1,7 @@
 // Stands in for the Autodesk cloud as the SDK and the add-in see it: one HTTP server on 127.0.0.1 whose base URL
 // replaces https://developer.api.autodesk.com (set DXSDKAPIBaseURL to it). This file holds the listener, the routing,
-// the caller's identity (read from the bearer token), the seeding of the ACC tree and the program's entry point.
+// the caller's identity (read from the bearer token), error answers asked for with FailNext (throttling, outages), the
+// seeding of the ACC tree and the schemas, and the program's entry point.
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -72,6 +73,21 @@ namespace DataExchange.CloudStandIn
 
         public void Dispose() => Stop();
 
+        private sealed class Fault
+        {
+            public string Path;
+            public int Status, Count;
+        }
+
+        private readonly List<Fault> faults = new List<Fault>();
+
+        /// <summary>Answers the next <paramref name="count"/> requests whose path contains <paramref name="pathPart"/> with
+        /// <paramref name="status"/> (e.g. 429 or 503, as the service does under load) instead of serving them.</summary>
+        public void FailNext(string pathPart, int status, int count = 1)
+        {
+            lock (gate) faults.Add(new Fault { Path = pathPart, Status = status, Count = count });
+        }
+
         private async Task AcceptLoop()
         {
             var l = listener;
@@ -94,6 +110,12 @@ namespace DataExchange.CloudStandIn
                 req.InputStream.CopyTo(body);
                 var segs = req.Url.AbsolutePath.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).Select(Uri.UnescapeDataString).ToArray();
                 var call = new Call { Method = req.HttpMethod, Body = body.ToArray(), Query = ParseForm(req.Url.Query.TrimStart('?')), Headers = req.Headers };
+                lock (gate)
+                {
+                    var fault = faults.FirstOrDefault(f => req.Url.AbsolutePath.Contains(f.Path));
+                    if (fault != null && --fault.Count == 0) faults.Remove(fault);
+                    if (fault != null) throw new HttpError(fault.Status, ((HttpStatusCode)fault.Status).ToString(), "Failure asked for by FailNext");
+                }
                 var route = routes.FirstOrDefault(r => r.Method == call.Method && Match(r.Pattern, segs, call.Vars = new Dictionary<string, string>()));
                 if (route == null)
                 {
@@ -119,8 +141,8 @@ namespace DataExchange.CloudStandIn
             {
                 reply = new Reply { Status = 500, Json = ErrorJson(500, "INTERNAL_ERROR", e.ToString()) };
             }
-            Write(ctx.Response, reply);
             Log?.WriteLine($"{req.HttpMethod} {req.Url.PathAndQuery} -> {reply.Status}");
+            Write(ctx.Response, reply);
         }
 
         private static void Write(HttpListenerResponse res, Reply reply)
@@ -132,6 +154,8 @@ namespace DataExchange.CloudStandIn
                 {
                     res.RedirectLocation = reply.Location;
                 }
+                // like the service, leave out fields that have no value (the SDK's response models refuse explicit nulls)
+                (reply.Json as JContainer)?.Descendants().OfType<JProperty>().Where(p => p.Value is JValue v && v.Value == null).ToList().ForEach(p => p.Remove());
                 byte[] bytes = reply.Bytes ?? (reply.Json == null ? new byte[0] : Encoding.UTF8.GetBytes(reply.Json.ToString(Formatting.None)));
                 res.ContentType = reply.ContentType ?? "application/json; charset=utf-8";
                 res.ContentLength64 = bytes.Length;
@@ -195,7 +219,7 @@ namespace DataExchange.CloudStandIn
             public Dictionary<string, string> Vars;
             public Dictionary<string, string> Query;
             public System.Collections.Specialized.NameValueCollection Headers;
-            public string UserId, UserName, ClientId;
+            public string UserId, UserName, Email, ClientId;
             private JToken json;
 
             public string Var(string name) => Vars[name];
@@ -303,6 +327,7 @@ namespace DataExchange.CloudStandIn
                 throw new HttpError(401, "TOKEN_EXPIRED", "The access token has expired");
             }
             call.UserName = S(claims, "name") ?? S(claims, "user_name") ?? S(claims, "email") ?? call.UserId;
+            call.Email = S(claims, "email");
             call.ClientId = S(claims, "client_id");
         }
 
@@ -407,11 +432,37 @@ namespace DataExchange.CloudStandIn
             }
         }
 
-        /// <summary>The program's default seed: one user, one client, one hub with one ACC project, a top folder with one subfolder.</summary>
-        public void SeedDefault() => LoadSeed(@"{
+        /// <summary>
+        /// The program's default seed: one user, one client, one hub with one ACC project, a top folder with one subfolder;
+        /// the schema service knows the specs of custom parameters (text, yes/no, integer, number), their group and the units.
+        /// </summary>
+        public void SeedDefault()
+        {
+            LoadSeed(@"{
             'user': { 'id': 'standin-user', 'name': 'Stand-in User', 'email': 'standin.user@example.com' },
             'clients': [ { 'id': 'standin-client', 'secret': 'standin-secret' }, { 'id': 'standin-pkce-client' } ],
-            'projects': [ { 'hub': 'Stand-in Hub', 'region': 'US', 'project': 'Stand-in Project', 'type': 'ACC', 'folders': [ 'Project Files/Exchanges' ] } ] }");
+            'projects': [ { 'hub': 'Stand-in Hub', 'region': 'US', 'project': 'Stand-in Project', 'type': 'ACC', 'folders': [ 'Project Files/Exchanges' ] } ],
+            'schemas': [
+                { 'typeid': 'autodesk.spec:spec.string-2.0.0', 'constants': [ { 'id': 'name', 'typeid': 'String', 'value': 'Text' } ] },
+                { 'typeid': 'autodesk.spec:spec.bool-1.0.0', 'constants': [ { 'id': 'name', 'typeid': 'String', 'value': 'Yes/No' } ] },
+                { 'typeid': 'autodesk.spec:spec.int64-2.0.0', 'constants': [ { 'id': 'name', 'typeid': 'String', 'value': 'Integer' } ] },
+                { 'typeid': 'autodesk.spec.aec:number-2.0.0', 'constants': [ { 'id': 'name', 'typeid': 'String', 'value': 'Number' } ] },
+                { 'typeid': 'autodesk.parameter.group:data-1.0.0', 'constants': [ { 'id': 'name', 'typeid': 'String', 'value': 'Data' } ] } ] }");
+            foreach (var unit in new[]
+            {
+                "feet-1.0.1 Feet Imperial", "radians-1.0.0 Radians Metric", "centimeters-1.0.1 Centimeters Metric", "meters-1.0.0 Meters Metric",
+                "millimeters-1.0.1 Millimeters Metric", "decimeters-1.0.1 Decimeters Metric", "inches-1.0.1 Inches Imperial",
+                "microinches-1.0.0 Microinches Imperial", "microns-1.0.0 Microns Metric", "miles-1.0.1 Miles Imperial", "mils-1.0.0 Mils Imperial",
+                "nanometers-1.0.0 Nanometers Metric", "yards-1.0.1 Yards Imperial", "hectometers-1.0.1 Hectometers Metric", "kilometers-1.0.1 Kilometers Metric",
+            }.Select(u => u.Split(' ')))
+            {
+                AddSchema(new JObject
+                {
+                    ["typeid"] = "autodesk.unit.unit:" + unit[0],
+                    ["constants"] = new JArray(new JObject { ["id"] = "name", ["typeid"] = "String", ["value"] = unit[1] }, new JObject { ["id"] = "unitSystem", ["typeid"] = "String", ["value"] = unit[2] }),
+                }.ToString());
+            }
+        }
 
         /// <summary>One line per hub, project and folder, for people running the program by hand.</summary>
         public string Describe()
