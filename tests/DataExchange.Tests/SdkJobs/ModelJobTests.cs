@@ -33,7 +33,7 @@ namespace DataExchange.Tests.SdkJobs
                 ElementDataModel.CreateFileGeometry(new GeometryProperties(WriteStep("wall"), style)),
                 ElementDataModel.CreatePrimitiveGeometry(new GeometryProperties(new GeometryContainer
                 {
-                    Curves = { new Line { Position = new Point3d(0, 0, 0), Direction = new Vector3d(1, 0, 0), Range = new ParamRange { Low = 0, High = 4 } } },
+                    Curves = { new Line(new Point3d(0, 0, 0), new Vector3d(1, 0, 0)) { Range = new ParamRange { Low = 0, High = 4 } } },
                 }, style)),
             });
             model.AddElement(new ElementProperties("door-1", "Door 1", "Doors", "Single", "900x2100"), wall);
