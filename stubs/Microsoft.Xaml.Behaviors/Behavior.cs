@@ -5,7 +5,7 @@ using System.Windows;
 
 namespace Microsoft.Xaml.Behaviors
 {
-    public abstract class Behavior<T> : DependencyObject where T : DependencyObject
+    public abstract class Behavior<T> : DependencyObject, IAttachedObject where T : DependencyObject
     {
         protected T AssociatedObject { get; private set; }
 

@@ -1,12 +1,14 @@
 // Stand-in for Microsoft.Xaml.Behaviors.TriggerBase and DefaultTriggerAttribute (Microsoft.Xaml.Behaviors.Wpf): the base of
-// triggers, and the attribute naming the trigger type used by default for a target type.
+// triggers (a Freezable, so that bindings in the triggers of an element reach its DataContext), and the attribute naming
+// the trigger type used by default for a target type.
 using System;
 using System.Windows;
 
 namespace Microsoft.Xaml.Behaviors
 {
-    public abstract class TriggerBase : DependencyObject
+    public abstract class TriggerBase : Freezable, IAttachedObject
     {
+        public abstract void Attach(DependencyObject dependencyObject);
     }
 
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property, AllowMultiple = true)]

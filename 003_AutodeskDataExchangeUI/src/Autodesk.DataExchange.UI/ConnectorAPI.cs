@@ -81,7 +81,7 @@ namespace Autodesk.DataExchange.UI
         /// </summary>
         /// <param name="sender">The event sender.</param>
         /// <param name="e">The event arguments.</param>
-        private void WrapperConnectorUIAPI_ExchangesLoaded(object sender, Core.Events.ExchangesLoadedEventArgs e)
+        private void WrapperConnectorUIAPI_ExchangesLoaded(object sender, ExchangesLoadedEventArgs e)
         {
             this.ExchangesLoaded?.Invoke(this,e);
         }

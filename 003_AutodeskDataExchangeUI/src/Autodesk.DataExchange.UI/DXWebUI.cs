@@ -67,7 +67,7 @@ namespace Autodesk.DataExchange.UI
                 }
 
                 var defaulWebUIWindowLocation = GetWebUIWindowPosition();
-                Parameters webUIParameters = new Parameters()
+                ViewModels.Models.Parameters webUIParameters = new ViewModels.Models.Parameters()
                 {
                     ProcessId = processId,
                     ConnectionName = "DataExchangeWebUIPipe" + Guid.NewGuid().ToString("N"),

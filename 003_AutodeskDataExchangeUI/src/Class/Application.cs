@@ -4,12 +4,11 @@ using Autodesk.DataExchange.Core.Interface;
 using Autodesk.DataExchange.Core.Models;
 using Autodesk.DataExchange.UI.Interfaces;
 using Autodesk.DataExchange.UI.ViewModels;
-using Autodesk.DataExchange.UI.ViewModels.Delegates;
+using static Autodesk.DataExchange.UI.ViewModels.Delegates;
 using Autodesk.DataExchange.UI.ViewModels.Interface;
 using Microsoft.Extensions.DependencyInjection;
 using WpfApplication;
 using System;
-using Autodesk.DataExchange.UI.Core;
 using System.Windows;
 
 namespace Autodesk.DataExchange.UI
@@ -100,14 +99,14 @@ namespace Autodesk.DataExchange.UI
             ApplicationRegistry.Init();
 
             //Set Application Mode with respect to exchange functionality
-            ApplicationRegistry.Utilities.ApplicationMode = ApplicationMode.Both;
+            ApplicationRegistry.Utilities.ApplicationMode = ApplicationMode.ReadWrite;
             if (writer != null && reader == null)
             {
-                ApplicationRegistry.Utilities.ApplicationMode = ApplicationMode.ExchangeCreator;
+                ApplicationRegistry.Utilities.ApplicationMode = ApplicationMode.WriteOnly;
             }
             else if (writer == null && reader != null)
             {
-                ApplicationRegistry.Utilities.ApplicationMode = ApplicationMode.ExchangeViewerWithBasicDetails;
+                ApplicationRegistry.Utilities.ApplicationMode = ApplicationMode.ReadOnly;
             }
 
             Logger = ApplicationRegistry.container.GetRequiredService<ILogger>();

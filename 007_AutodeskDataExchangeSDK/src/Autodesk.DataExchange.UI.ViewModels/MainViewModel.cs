@@ -1,7 +1,7 @@
 using Autodesk.DataExchange.ADPAnalytics;
 using Autodesk.DataExchange.BaseModels;
 using Autodesk.DataExchange.Core;
-using Autodesk.DataExchange.UI.ViewModels.Delegates;
+using static Autodesk.DataExchange.UI.ViewModels.Delegates;
 using Autodesk.DataExchange.Core.Enums;
 using Autodesk.DataExchange.Core.Interface;
 using Autodesk.DataExchange.Core.Models;
@@ -9,10 +9,8 @@ using Autodesk.DataExchange.Exceptions;
 using Autodesk.DataExchange.Exceptions.CustomExceptions;
 using Autodesk.DataExchange.Resiliency;
 using Autodesk.DataExchange.Resources.Properties;
-using Autodesk.DataExchange.Schema.Interface;
 using Autodesk.DataExchange.UI.Core;
 using Autodesk.DataExchange.UI.ViewModels.Commands;
-using Autodesk.DataExchange.UI.ViewModels.Extension;
 using Autodesk.DataExchange.UI.ViewModels.Interface;
 using Newtonsoft.Json;
 using Microsoft.Extensions.DependencyInjection;
@@ -214,7 +212,7 @@ namespace Autodesk.DataExchange.UI.ViewModels
             }
         }
 
-        public bool IsZeroDocPresent
+        public override bool IsZeroDocPresent
         {
             get
             {
@@ -222,7 +220,7 @@ namespace Autodesk.DataExchange.UI.ViewModels
             }
         }
 
-        public bool IsCreateExchangeLinkVisible => IsZeroDocPresent && ApplicationRegistry.Utilities.ApplicationMode != ApplicationMode.Read;
+        public override bool IsCreateExchangeLinkVisible => IsZeroDocPresent && ApplicationRegistry.Utilities.ApplicationMode != ApplicationMode.ReadOnly;
 
         public bool IsOtherControlLoaded
         {
@@ -357,7 +355,7 @@ namespace Autodesk.DataExchange.UI.ViewModels
         {
             this.CreateExchangeViewModel = createExchangeViewModel;
 
-            if (this.ApplicationRegistry.Utilities.ApplicationMode != ApplicationMode.Create)
+            if (this.ApplicationRegistry.Utilities.ApplicationMode != ApplicationMode.WriteOnly)
             {
                 this.ReadOnlyBrowserViewModel = this.ApplicationRegistry.container.GetRequiredService<IReadOnlyBrowserViewModel>();
             }
@@ -365,7 +363,7 @@ namespace Autodesk.DataExchange.UI.ViewModels
             IsSelectFolderControlLoaded = false;
             exchange = this.ApplicationRegistry.container.GetRequiredService<IExchange>();
             LoggedinUserID = this.ApplicationRegistry.UserDetails.GetCurrentUserID();
-            if (this.ApplicationRegistry.Utilities.ApplicationMode != ApplicationMode.Read)
+            if (this.ApplicationRegistry.Utilities.ApplicationMode != ApplicationMode.ReadOnly)
             {
                 exchangeWriter = this.ApplicationRegistry.container.GetRequiredService<IExchangeWriter>();
             }
@@ -627,7 +625,7 @@ namespace Autodesk.DataExchange.UI.ViewModels
             string sessionId = null;
             try
             {
-                sessionId = sessionManager.StartSession(OperationType.LoadLatest, GetInfoFromExchangeItem(item));
+                sessionId = sessionManager.StartSession(OperationType.LoadLatestExchange, GetInfoFromExchangeItem(item));
                 if (IsExchangeDeletedAsync(item.FileURN, item.FolderURN, item.ProjectURN).Result)
                 {
                     PopupExchangeDeleted();
@@ -1430,7 +1428,7 @@ namespace Autodesk.DataExchange.UI.ViewModels
             {
                 var cancellationToken = (ExchangeReader as BaseExchangeModel)?.GetCancellationToken() ?? CancellationToken.None;
 
-                sessionId = sessionManager.StartSession(OperationType.LoadReadSelect, new[]
+                sessionId = sessionManager.StartSession(OperationType.LoadExchange, new[]
                         {
                         new ExchangeInfo(){ExchangeId = dataExchangeIdentifier.ExchangeId, CollectionId = dataExchangeIdentifier.CollectionId}
                     });

@@ -9,6 +9,8 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace Autodesk.DataExchange.UI.ViewModels
 {
+    using Core = global::Autodesk.DataExchange.Core;
+
     /// <summary>
     /// This interface provides the logger view model support to DX UI views
     /// </summary>

@@ -3,6 +3,7 @@ using Autodesk.DataExchange.UI.Helpers;
 using Autodesk.DataExchange.UI.Interfaces;
 using Autodesk.DataExchange.UI.ViewModels.Helpers;
 using Autodesk.DataExchange.UI.ViewModels.Interface;
+using Autodesk.DataExchange.UI.WebUI;
 using System;
 using System.ComponentModel;
 using System.Windows;
@@ -18,7 +19,7 @@ namespace Autodesk.DataExchange.UI
 
         public ILogger Logger { get; set; }
 
-        public Utilities Utilities { get; set; }
+        public ViewModels.Utilities Utilities { get; set; }
 
         public MainWindow(IParentViewModel viewModel)
         {
@@ -37,7 +38,7 @@ namespace Autodesk.DataExchange.UI
             {
                 IMainViewModel mainViewModel = parentViewModel.ViewModel as IMainViewModel;
                 mainViewModel.RevitFileName = Utilities.RevitFileName;
-                mainViewModel.GetExchangesAsync();
+                mainViewModel.GetExchangesAsync(null);
             }
         }
 

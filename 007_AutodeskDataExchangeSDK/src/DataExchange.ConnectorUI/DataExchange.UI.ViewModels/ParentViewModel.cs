@@ -2,8 +2,6 @@ using Autodesk.DataExchange.BaseModels;
 using Autodesk.DataExchange.Core.Interface;
 using Autodesk.DataExchange.Core.Models;
 using Autodesk.DataExchange.Exceptions;
-using Autodesk.DataExchange.Metrics.Models;
-using Autodesk.DataExchange.UI.Bridge;
 using Autodesk.DataExchange.UI.ViewModels.Commands;
 using Autodesk.DataExchange.UI.ViewModels.Helpers;
 using Autodesk.DataExchange.UI.ViewModels.Interface;
@@ -433,7 +431,7 @@ namespace Autodesk.DataExchange.UI.ViewModels
         /// </summary>
         public void ShowExchangeView(object obj)
         {
-            IProjectCategory projectCategory = this.mainViewModel.CreateExchangeViewModel.FolderSelectionViewModel.SelectedProject;
+            IProjectInfo projectCategory = this.mainViewModel.CreateExchangeViewModel.FolderSelectionViewModel.SelectedProject;
             this.mainViewModel.CreateExchangeView = GetCreateExchangeView(this.mainViewModel.CreateExchangeViewModel);
             this.mainViewModel.CreateExchangeViewModel.InitializeDependecies(mainViewModel?.LoggedinUserID);
             this.mainViewModel.IsCreatExchangeControlLoaded = true;

@@ -1,8 +1,6 @@
 using Autodesk.DataExchange.BaseModels;
 using Autodesk.DataExchange.Core.Interface;
 using Autodesk.DataExchange.Core.Models;
-using Autodesk.DataExchange.Metrics.Models;
-using Autodesk.DataExchange.UI.Models;
 using Autodesk.DataExchange.UI.ViewModels.Helpers;
 using Autodesk.DataExchange.UI.ViewModels.Interface;
 using Autodesk.DataExchange.UI.ViewModels.Models;

@@ -15,6 +15,8 @@ using Autodesk.DataExchange.Core.Enums;
 
 namespace Autodesk.DataExchange.UI.ViewModels
 {
+    using Core = global::Autodesk.DataExchange.Core;
+
     internal abstract class MainViewBaseViewModel : BaseViewModel, Interface.IMainViewBaseViewModel
     {
         #region Private Fields
@@ -42,6 +44,8 @@ namespace Autodesk.DataExchange.UI.ViewModels
         #region Abstract Props
         public abstract bool IsExchangeLoading { get; set; }
         public abstract bool IsSelectFolderControlLoaded { get; set; }
+        public abstract bool IsZeroDocPresent { get; }
+        public abstract bool IsCreateExchangeLinkVisible { get; }
         #endregion
 
         #region Abstract methods
@@ -511,7 +515,7 @@ namespace Autodesk.DataExchange.UI.ViewModels
             this.logger = ApplicationRegistry.container.GetRequiredService<ILogger>();
             this.hostingProvider = ApplicationRegistry.container.GetRequiredService<IHostingProvider>();
 
-            if (this.ApplicationRegistry.Utilities.ApplicationMode != ApplicationMode.ExchangeApp)
+            if (this.ApplicationRegistry.Utilities.ApplicationMode != ApplicationMode.WriteOnly)
             {
                 ExchangeReader = ApplicationRegistry.container.GetRequiredService<IExchangeReader>();
             }

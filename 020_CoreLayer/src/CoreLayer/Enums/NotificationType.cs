@@ -38,5 +38,9 @@ namespace Autodesk.DataExchange.Core.Enums
         // Warning uses the MB_ICONWARNING value of 0x80.
         //
         Warning = 0x00000080,
+
+        // Names the older WPF connector UI (007) uses for its information and success notices.
+        Info = Information,
+        SuccessNotification = Information,
     }
 }

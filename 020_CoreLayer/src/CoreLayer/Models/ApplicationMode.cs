@@ -23,6 +23,11 @@ namespace Autodesk.DataExchange.Core.Models
         /// <summary>
         /// Application mode for a connector that both reads and writes exchanges (connector UI "hybrid").
         /// </summary>
-        Hybrid = 4
+        Hybrid = 4,
+
+        /// <summary>
+        /// Application mode not set yet (the older WPF connector UI's initial value).
+        /// </summary>
+        Unknown = 0
     }
 }

@@ -1,9 +1,6 @@
 using Autodesk.DataExchange.BaseModels;
 using Autodesk.DataExchange.Core.Interface;
 using Autodesk.DataExchange.Core.Models;
-using Autodesk.DataExchange.Metrics.Models;
-using Autodesk.DataExchange.UI.Bridge;
-using Autodesk.DataExchange.UI.Bridge.CEF;
 using Autodesk.DataExchange.UI.ViewModels.Interfaces;
 using Autodesk.DataExchange.UI.ViewModels.Models;
 using Autodesk.DataExchange.UI.ViewModels.Properties;

@@ -12,6 +12,8 @@ using System.Windows.Input;
 
 namespace Autodesk.DataExchange.UI.ViewModels
 {
+    using Core = global::Autodesk.DataExchange.Core;
+
     internal class CreateExchangeViewModel : BaseViewModel, ICreateExchangeViewModel, IBaseViewModel
     {
         private ILogger logger = null;

@@ -10,6 +10,7 @@ namespace Autodesk.DataExchange.Exceptions.CustomExceptions
         LoadLatest,
         DxApiValidation,
         ExchangeLoadSkipped,
-        LoadExchange
+        LoadExchange,
+        CustomValidation = LoadExchange // the older WPF UI's name for the host's load validation (007)
     }
 }

@@ -1,5 +1,5 @@
 using Autodesk.DataExchange.Core.Enums;
-using Autodesk.DataExchange.UI.ViewModels.Delegates;
+using static Autodesk.DataExchange.UI.ViewModels.Delegates;
 using System;
 using System.Windows;
 
