@@ -381,7 +381,7 @@ namespace Autodesk.DataExchange.UI.ViewModels
                 string sessionId = null;
                 try
                 {
-                    sessionId = sessionManager.StartSession(OperationType.Create);
+                    sessionId = sessionManager.StartSession(OperationType.CreateExchange);
                     ExchangeInput exchangeInput = new ExchangeInput()
                     {
                         ExchangeTitle = title,
@@ -1554,7 +1554,7 @@ namespace Autodesk.DataExchange.UI.ViewModels
 
             try
             {
-                sessionId = sessionManager.StartSession(OperationType.Create);
+                sessionId = sessionManager.StartSession(OperationType.CreateExchange);
                 CreateExchangeViewModel.ExchangeName = name;
                 CreateExchangeViewModel.SelectedFolder = folderInfo;
                 CreateExchangeViewModel.SelectedFolderPath = folderInfo.FolderName;
@@ -1596,7 +1596,7 @@ namespace Autodesk.DataExchange.UI.ViewModels
                         }
                         
                     };
-                    sessionId = sessionManager.StartSession(OperationType.Create, exchangeInfo);
+                    sessionId = sessionManager.StartSession(OperationType.CreateExchange, exchangeInfo);
                     StringBuilder message = new StringBuilder();
                     foreach (string msg in validationFailures)
                     {
