@@ -169,14 +169,7 @@ namespace Autodesk.DataExchange.Insights.SessionManager
         CreateUpdateExchange,
 
         [EnumMember(Value = "CancelExchange")]
-        CancelExchange,
-
-        // Names the connector UI bridge (005) uses for the same operations.
-        Create = CreateExchange,
-        Update = UpdateExchange,
-        Delete = DeleteExchange,
-        LOAD = LoadExchange,
-        GET_LATEST = LoadLatestExchange
+        CancelExchange
     }
 
     /// <summary>

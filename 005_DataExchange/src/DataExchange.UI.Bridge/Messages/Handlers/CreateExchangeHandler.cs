@@ -76,7 +76,7 @@ namespace Autodesk.DataExchange.UI.Messages.Handlers
             string sessionId = null;
             try
             {
-                sessionId = sessionManager.StartSession(OperationType.Create, null);
+                sessionId = sessionManager.StartSession(OperationType.CreateExchange, null);
                 sessionManager.SetCurrentSessionExchangeInfos(new List<ExchangeInfo>
                 {
                     new()

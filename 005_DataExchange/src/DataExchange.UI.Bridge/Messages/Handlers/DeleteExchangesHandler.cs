@@ -53,7 +53,7 @@ namespace Autodesk.DataExchange.UI.Messages.Handlers
                     Registry = ApplicationRegistry,
                     Mode = HandlerMode.Delete
                 };
-                sessionId = sessionManager.StartSession(OperationType.Delete, parameters.Select(x => x.FromDataExchange()).ToList());
+                sessionId = sessionManager.StartSession(OperationType.DeleteExchange, parameters.Select(x => x.FromDataExchange()).ToList());
                 var exchangeManager = new ExchangeManager(options);
                 await exchangeManager.DeleteAsync(exchangesToDelete);
                 var message1 = Resources.Properties.Resources.DeletedSelectedExchanges;

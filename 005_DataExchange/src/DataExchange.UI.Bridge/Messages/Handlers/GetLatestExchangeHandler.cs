@@ -66,7 +66,7 @@ namespace Autodesk.DataExchange.UI.Messages.Handlers
             string sessionId = null;
             try
             {
-                sessionId = sessionManager.StartSession(OperationType.GET_LATEST, new[] { exchangeInfo! });
+                sessionId = sessionManager.StartSession(OperationType.LoadLatestExchange, new[] { exchangeInfo! });
                 if (!dex.IsUpdateAvailable)
                 {
                     var isUpdateAvailable = await exchangeManager.IsExchangeUpdateAvailable(dex);

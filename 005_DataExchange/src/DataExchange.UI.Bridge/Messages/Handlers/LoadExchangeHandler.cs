@@ -91,7 +91,7 @@ namespace Autodesk.DataExchange.UI.Messages.Handlers
 
             try
             {
-                sessionId = sessionManager.StartSession(OperationType.LOAD, new[] { exchangeInfo });
+                sessionId = sessionManager.StartSession(OperationType.LoadExchange, new[] { exchangeInfo });
                
                 var dex = await reader.GetExchangeAsync(new DataExchangeIdentifier
                 {

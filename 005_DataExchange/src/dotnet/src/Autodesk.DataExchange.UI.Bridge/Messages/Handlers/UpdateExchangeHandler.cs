@@ -44,7 +44,7 @@ namespace Autodesk.DataExchange.UI.Messages.Handlers
             string sessionId = null;
             try
             {
-                sessionId = this.sessionManager.StartSession(OperationType.Update, new[] { exchangeInfo });
+                sessionId = this.sessionManager.StartSession(OperationType.UpdateExchange, new[] { exchangeInfo });
                 await exchangeManager.UpdateAsync(exchangeItem);
                 var updatedNamedExchange =
                     string.Format(Resources.Properties.Resources.UpdatedNamedExchange, exchangeTitle);
