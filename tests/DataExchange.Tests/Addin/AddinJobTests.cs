@@ -61,7 +61,7 @@ namespace DataExchange.Tests.Addin
         public const string SketchOnlyPart = @"{ 'type': 'part', 'units': 'mm',
             'sketches': [ { 'name': 'Sketch1', 'plane': 3, 'lines': [[0, 0, 4, 0], [4, 0, 4, 2]], 'circles': [[2, 1, 0.5]] } ] }";
 
-        public static readonly string Folder = Path.Combine(Path.GetTempPath(), "dx-addin-" + Guid.NewGuid().ToString("N"));
+        public static readonly string Folder = Path.Combine(StandIn.WorkFolder, "Addin");
 
         static AddinSetup()
         {
