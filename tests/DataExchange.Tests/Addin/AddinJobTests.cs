@@ -56,7 +56,7 @@ namespace DataExchange.Tests.Addin
     /// <summary>Documents as description files in a folder of their own, and the add-in's settings on the cloud stand-in (test helper).</summary>
     public static class AddinSetup
     {
-        public const string ClientId = "{3A1D4827-B6D7-4D22-A784-D2F512C93E4A}";
+        public static readonly string ClientId = "{3A1D4827-B6D7-4D22-A784-D2F512C93E4A}";
 
         public const string SketchOnlyPart = @"{ 'type': 'part', 'units': 'mm',
             'sketches': [ { 'name': 'Sketch1', 'plane': 3, 'lines': [[0, 0, 4, 0], [4, 0, 4, 2]], 'circles': [[2, 1, 0.5]] } ] }";
