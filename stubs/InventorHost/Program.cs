@@ -6,19 +6,28 @@
 //
 //   mono InventorHost.exe [document description file]      (default: Documents/Plate.ipt)
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Threading;
 using System.Xml.Linq;
+using Autodesk.DataExchange;
+using Autodesk.DataExchange.Core;
 using Autodesk.DataExchange.Core.Interface;
+using Autodesk.DataExchange.Core.Models;
+using Autodesk.DataExchange.DataModels;
 using Autodesk.DataExchange.UI.Core.Interfaces;
+using Autodesk.DataExchange.UI.CustomForm.Descriptors;
+using Autodesk.DataExchange.UI.CustomForm.Enums;
+using Autodesk.DataExchange.UI.CustomForm.Interfaces;
 using Autodesk.DataExchange.UI.TestHarness;
 using DataExchange.CloudStandIn;
 using Inventor;
 using Inventor.StandIn;
 using InventorConnector;
+using InventorConnector.CADFramework.Models;
 
 namespace InventorHost
 {
@@ -81,26 +90,98 @@ namespace InventorHost
 
         private static async Task RunAsync(string documentPath, CloudServer cloud)
         {
+            string documents = Path.GetDirectoryName(documentPath);
             var inventor = new InventorApplication();
             inventor.LoadAddIn(new StandardAddInServer(), AddInClientId);
             PrintRibbons(inventor, "Activate");
 
-            Document document = inventor.OpenDocument(documentPath);
-            Console.WriteLine($"opened {document.DisplayName}");
-
-            inventor.PressButton("Data Exchange");
-            IInteropBridge bridge = await WaitForBridgeAsync();
+            Document plate = inventor.OpenDocument(documentPath);
+            Console.WriteLine($"opened {plate.DisplayName}");
+            Connector ui = await Connector.OpenAsync(inventor);
             Console.WriteLine($"connector open: signed in as {AddinNETFramework.A360LoginManager.GetInstance().GetUserName()}, bridge initialized");
-            IConnectorAPI api = new ConnectorAPI(bridge);
-
-            await PrintExchangesAsync(api, document);
+            IConnectorAPI api = ui.Api;
             var project = cloud.AddProject("Stand-in Hub", "Stand-in Project", "Project Files/Exchanges");
-            var created = await api.CreateExchangeAsync("Plate exchange", project.FolderIds["Project Files/Exchanges"], project.ProjectId, project.HubId);
-            Console.WriteLine($"CreateExchange: {created.Name} ({created.ExchangeID})");
-            await PrintExchangesAsync(api, document);
+            string folder = project.FolderIds["Project Files/Exchanges"];
+            Client reader = NewReader();
+
+            Console.WriteLine("-- 4. create an exchange from a sketch-only part, with the advanced create options");
+            await PrintExchangesAsync(api, plate);
+            var inputs = await ui.Forms.SetAsync(CustomFormId.AdvancedCreateOptions, ("filter-selector", "filter-by-view"), ("view-selector", "Machining"), ("model-orientation", "Z-Up"));
+            PrintForm(inputs);
+            var sketch = await api.CreateExchangeAsync("Plate sketch", folder, project.ProjectId, project.HubId);
+            Console.WriteLine($"CreateExchange: {sketch.Name} ({sketch.ExchangeID})");
+            await PrintExchangeAsync(reader, sketch);
+            PrintRecord(plate, sketch);
+            await PrintExchangesAsync(api, plate);
+
+            Console.WriteLine("-- 5. create an exchange from a part with a body, its parameters and iProperties");
+            Document bracket = inventor.OpenDocument(Path.Combine(documents, "Bracket.ipt"));
+            Console.WriteLine($"opened {bracket.DisplayName}");
+            api = (ui = await Connector.OpenAsync(inventor)).Api;
+            await PrintExchangesAsync(api, bracket);
+            var body = await api.CreateExchangeAsync("Bracket", folder, project.ProjectId, project.HubId);
+            Console.WriteLine($"CreateExchange: {body.Name} ({body.ExchangeID})");
+            await PrintExchangeAsync(reader, body);
 
             inventor.UnloadAddIns();
             PrintRibbons(inventor, "Deactivate");
+        }
+
+        /// <summary>A second SDK client, signed in as the same user, that reads exchanges back from the cloud.</summary>
+        private static Client NewReader() => new Client(new SDKOptionsDefaultSetup
+        {
+            AuthProvider = new SignedInUser(),
+            ConnectorName = "InventorHost.Reader",
+            ConnectorVersion = "1.0.0",
+            HostApplicationName = "InventorHost",
+            HostApplicationVersion = "2027",
+        });
+
+        /// <summary>The exchange's elements as the cloud has them: geometry counts and parameters.</summary>
+        private static async Task PrintExchangeAsync(Client reader, ExchangeItem item)
+        {
+            var id = new DataExchangeIdentifier { ExchangeId = item.ExchangeID, CollectionId = item.ContainerID, HubId = item.HubId };
+            ElementDataModel model = (await reader.GetElementDataModelAsync(id)).Value;
+            var elements = model.Elements.ToList();
+            var geometries = await model.GetElementGeometriesAsync(elements);
+            foreach (Element element in elements)
+            {
+                var kinds = geometries[element].GroupBy(Describe).Select(g => g.Count() + " " + g.Key);
+                var parameters = element.InstanceParameters.Select(p => $"{p.Name}={p.Value}");
+                Console.WriteLine($"  element {element.Name}: geometry {string.Join(", ", kinds)}; parameters {string.Join(", ", parameters)}");
+            }
+        }
+
+        private static string Describe(ElementGeometry geometry)
+        {
+            switch (geometry)
+            {
+                case PrimitiveGeometry primitive when primitive.Geometry is Autodesk.GeometryPrimitives.Data.DX.GeometryContainer container:
+                    return "curve set(s) of " + string.Join("/", container.Curves.GroupBy(c => c.GetType().Name).Select(g => g.Count() + " " + g.Key));
+                case PrimitiveGeometry primitive:
+                    return primitive.Geometry?.GetType().Name;
+                case FileGeometry file:
+                    return Path.GetExtension(file.FilePath) + " file(s)";
+                default:
+                    return geometry.GetType().Name;
+            }
+        }
+
+        private static void PrintForm(IEnumerable<IInputDescriptor> inputs)
+        {
+            foreach (IInputDescriptor input in inputs)
+            {
+                string value = input is SelectorDescriptor selector ? string.Join(", ", selector.Selected) : (input as TextFieldDescriptor)?.Value;
+                Console.WriteLine($"  form input {input.Id}: {value}");
+            }
+        }
+
+        /// <summary>The exchange as the document records it (its attribute set).</summary>
+        private static void PrintRecord(Document document, ExchangeItem item)
+        {
+            var record = new ExchangeReader().ReadAssemblyExchange(document).FirstOrDefault(e => e.ExchangeID == item.ExchangeID);
+            Console.WriteLine(record == null ? $"  {document.DisplayName} records no exchange {item.ExchangeID}"
+                : $"  {document.DisplayName} records it: view {record.ViewID}, model state {record.ModelState}, orientation {record.ModelOrientation}");
         }
 
         private static void PrintRibbons(InventorApplication inventor, string step)
@@ -159,6 +240,41 @@ namespace InventorHost
             }
             settings.Save(path);
         }
+    }
+
+    /// <summary>The connector as the web UI reaches it: the bridge's IConnectorAPI and the custom forms.</summary>
+    public sealed class Connector
+    {
+        private Connector(IInteropBridge bridge)
+        {
+            Bridge = bridge;
+            Api = new ConnectorAPI(bridge);
+            Forms = new ConnectorForms(bridge);
+        }
+
+        public IInteropBridge Bridge { get; }
+        public IConnectorAPI Api { get; }
+        public ConnectorForms Forms { get; }
+
+        /// <summary>
+        /// Presses the Data Exchange button for the active document. No UI process is connected (the bridge serves
+        /// in-process), so each press starts the connector afresh on the active document, as after closing its window.
+        /// </summary>
+        public static async Task<Connector> OpenAsync(InventorApplication inventor)
+        {
+            inventor.PressButton("Data Exchange");
+            return new Connector(await Program.WaitForBridgeAsync());
+        }
+    }
+
+    /// <summary>Inventor's signed-in user as an SDK client sees it.</summary>
+    public sealed class SignedInUser : IAuth
+    {
+        public Task<string> GetAuthTokenAsync() => Task.FromResult(GetAuthToken());
+
+        public string GetAuthToken(bool isForceRefresh = false) => AddinNETFramework.A360LoginManager.GetInstance().GetOAuth2AccessToken();
+
+        public Task<UserAccount> GetUserAccountAsync() => Task.FromResult(new UserAccount());
     }
 
     /// <summary>Continues awaited work on the Dispatcher loop (Mono has no DispatcherSynchronizationContext).</summary>

@@ -85,7 +85,6 @@ namespace Autodesk.DataExchange.Core.Enums
         Cylinder,
         Sphere,
         Torus,
-        Point3dList,
         SurfaceRep,
         HLRCurveRep,
         Unknown,
@@ -97,6 +96,7 @@ namespace Autodesk.DataExchange.Core.Enums
         TritonMesh = Mesh,
         Curveset = CurveSet,
         Point = DesignPoint,
+        Point3dList = DesignPoint,
         Primitive = GeometryContainer,
         Custom = CustomGeometry,
         Other = CustomGeometry

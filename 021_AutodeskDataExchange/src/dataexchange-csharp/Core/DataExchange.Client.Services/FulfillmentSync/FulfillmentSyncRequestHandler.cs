@@ -91,6 +91,7 @@ namespace Autodesk.DataExchange.ClientServices
                         case false when currentType == GeometryType.Custom:
                         case false when currentType == GeometryType.Unknown:
                         case false when currentType == GeometryType.Primitive:
+                        case false when currentType == GeometryType.DesignPoint:
                             listOfAssets.Add(asset);
                             break;
                     }

@@ -2611,6 +2611,7 @@ namespace Autodesk.DataExchange.DataModels
                         case GeometryType.Sphere:
                         case GeometryType.Torus:
                         case GeometryType.Primitive:
+                        case GeometryType.DesignPoint:
                             {
                                 var primitiveGeometry = CreatePrimitiveGeometryForGeomAssetWithRenderStyle(geometryAsset, geometryAssetRenderStyle);
                                 if (primitiveGeometry != null)
