@@ -142,6 +142,7 @@ namespace InventorHost
         {
             var id = new DataExchangeIdentifier { ExchangeId = item.ExchangeID, CollectionId = item.ContainerID, HubId = item.HubId };
             ElementDataModel model = (await reader.GetElementDataModelAsync(id)).Value;
+            Console.WriteLine($"  exchange parameters: {string.Join(", ", model.Parameters.Select(p => $"{p.Name}={p.Value}"))}");
             var elements = model.Elements.ToList();
             var geometries = await model.GetElementGeometriesAsync(elements);
             foreach (Element element in elements)
