@@ -123,8 +123,89 @@ namespace InventorHost
             Console.WriteLine($"CreateExchange: {body.Name} ({body.ExchangeID})");
             await PrintExchangeAsync(reader, body);
 
+            Console.WriteLine("-- 6. update the exchange after a change to the document");
+            bracket.PropertySets["Design Tracking Properties"]["Description"].Value = "Angle bracket, reinforced";
+            ImportedComponents imported = ((PartDocument)bracket).ComponentDefinition.ReferenceComponents.ImportedComponents;
+            imported.Add(imported.CreateDefinition(Path.Combine(documents, "Gusset.stp")));
+            Console.WriteLine($"changed {bracket.DisplayName}: Description, Gusset.stp imported as a body; dirty {bracket.Dirty}");
+            var updated = await api.UpdateExchangeAsync("Bracket");
+            Console.WriteLine($"UpdateExchange: {updated.Name}, version {updated.FileVersion}; {bracket.DisplayName} dirty {bracket.Dirty}");
+            await PrintExchangeAsync(reader, updated);
+
+            Console.WriteLine("-- 7. load the exchange into an assembly (placement at X, Y, Z) and into a part");
+            var bracketId = new DataExchangeIdentifier { ExchangeId = body.ExchangeID, CollectionId = body.ContainerID, HubId = body.HubId };
+            Document frame = inventor.OpenDocument(Path.Combine(documents, "Frame.iam"));
+            Console.WriteLine($"opened {frame.DisplayName}");
+            ui = await Connector.OpenAsync(inventor);
+            await PrintExchangesAsync(ui.Api, frame);
+            PrintForm(await ui.Forms.SetAsync(CustomFormId.AdvancedLoadOptions, ("placement-options-selector", "PlaceExchangeOriginAtXYZ"), ("x-input", "100"), ("y-input", "0"), ("z-input", "50")));
+            var loaded = await ui.Api.LoadExchangeAsync(bracketId);
+            Console.WriteLine($"LoadExchange: {loaded?.Name}");
+            PrintOccurrences(frame);
+            await PrintExchangesAsync(ui.Api, frame);
+            Document basePart = inventor.OpenDocument(Path.Combine(documents, "Base.ipt"));
+            Console.WriteLine($"opened {basePart.DisplayName}");
+            ui = await Connector.OpenAsync(inventor);
+            loaded = await ui.Api.LoadExchangeAsync(bracketId);
+            Console.WriteLine($"LoadExchange: {loaded?.Name}");
+            PrintBodies(basePart);
+
+            Console.WriteLine("-- 7. get latest: the part changes and its exchange is updated, the assembly gets the latest version");
+            inventor.ActivateDocument(bracket);
+            ui = await Connector.OpenAsync(inventor);
+            await PrintExchangesAsync(ui.Api, bracket);
+            bracket.PropertySets["Design Tracking Properties"]["Description"].Value = "Angle bracket, galvanized";
+            updated = await ui.Api.UpdateExchangeAsync("Bracket");
+            Console.WriteLine($"UpdateExchange: {updated.Name}");
+            inventor.ActivateDocument(frame);
+            ui = await Connector.OpenAsync(inventor);
+            await PrintExchangesAsync(ui.Api, frame);
+            await ui.Api.LoadLatestExchangeAsync("Bracket");
+            Console.WriteLine("LoadLatestExchange: Bracket");
+            PrintOccurrences(frame);
+
+            Console.WriteLine("-- 8. unload the exchange from the assembly and the part, delete the sketch exchange");
+            await ui.Api.UnloadExchangeAsync("Bracket");
+            Console.WriteLine("UnloadExchange: Bracket");
+            PrintOccurrences(frame);
+            PrintRecord(frame, body);
+            await PrintExchangesAsync(ui.Api, frame);
+            inventor.ActivateDocument(basePart);
+            ui = await Connector.OpenAsync(inventor);
+            await ui.Api.UnloadExchangeAsync("Bracket");
+            Console.WriteLine("UnloadExchange: Bracket");
+            PrintBodies(basePart);
+            await PrintExchangesAsync(ui.Api, basePart);
+            inventor.ActivateDocument(plate);
+            ui = await Connector.OpenAsync(inventor);
+            await ui.Api.DeleteExchangeAsync("Plate sketch");
+            Console.WriteLine("DeleteExchange: Plate sketch");
+            PrintRecord(plate, sketch);
+            await PrintExchangesAsync(ui.Api, plate);
+            var gone = await reader.GetExchangeDetailsAsync(new DataExchangeIdentifier { ExchangeId = sketch.ExchangeID, CollectionId = sketch.ContainerID, HubId = sketch.HubId });
+            Console.WriteLine($"  the cloud {(gone.IsSuccess ? "still has it" : "has it no more: " + gone.Errors.FirstOrDefault()?.Message)}");
+
             inventor.UnloadAddIns();
             PrintRibbons(inventor, "Deactivate");
+        }
+
+        private static void PrintBodies(Document document)
+        {
+            foreach (ImportedComponent component in ((PartDocument)document).ComponentDefinition.ReferenceComponents.ImportedComponents)
+            {
+                Console.WriteLine($"  imported component {component.Name}");
+            }
+        }
+
+        private static void PrintOccurrences(Document document)
+        {
+            foreach (ComponentOccurrence occurrence in ((AssemblyDocument)document).ComponentDefinition.Occurrences)
+            {
+                double[] cells = new double[16];
+                occurrence.Transformation.GetMatrixData(ref cells);
+                string link = occurrence.ImportedComponent is ImportedDataExchangeComponent exchange ? $", exchange {exchange.VersionData}" : "";
+                Console.WriteLine($"  occurrence {occurrence.Name} at ({cells[3]}, {cells[7]}, {cells[11]}) cm{link}");
+            }
         }
 
         /// <summary>A second SDK client, signed in as the same user, that reads exchanges back from the cloud.</summary>
@@ -162,7 +243,8 @@ namespace InventorHost
                 case PrimitiveGeometry primitive:
                     return primitive.Geometry?.GetType().Name;
                 case FileGeometry file:
-                    return Path.GetExtension(file.FilePath) + " file(s)";
+                    string description = File.ReadLines(file.FilePath).FirstOrDefault(line => line.StartsWith("FILE_DESCRIPTION"));
+                    return Path.GetExtension(file.FilePath) + " file " + description?.Split('\'')[1];
                 default:
                     return geometry.GetType().Name;
             }
