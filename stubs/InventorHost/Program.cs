@@ -122,8 +122,17 @@ namespace InventorHost
             var body = await api.CreateExchangeAsync("Bracket", folder, project.ProjectId, project.HubId);
             Console.WriteLine($"CreateExchange: {body.Name} ({body.ExchangeID})");
             await PrintExchangeAsync(reader, body);
+            Document frame = inventor.OpenDocument(Path.Combine(documents, "Frame.iam"));
+            Console.WriteLine($"opened {frame.DisplayName}");
+            ui = await Connector.OpenAsync(inventor);
+            await PrintExchangesAsync(ui.Api, frame);
+            var assembly = await ui.Api.CreateExchangeAsync("Frame", folder, project.ProjectId, project.HubId);
+            Console.WriteLine($"CreateExchange: {assembly.Name} ({assembly.ExchangeID})");
+            await PrintExchangeAsync(reader, assembly);
 
             Console.WriteLine("-- 6. update the exchange after a change to the document");
+            inventor.ActivateDocument(bracket);
+            api = (ui = await Connector.OpenAsync(inventor)).Api;
             bracket.PropertySets["Design Tracking Properties"]["Description"].Value = "Angle bracket, reinforced";
             ImportedComponents imported = ((PartDocument)bracket).ComponentDefinition.ReferenceComponents.ImportedComponents;
             imported.Add(imported.CreateDefinition(Path.Combine(documents, "Gusset.stp")));
@@ -134,8 +143,7 @@ namespace InventorHost
 
             Console.WriteLine("-- 7. load the exchange into an assembly (placement at X, Y, Z) and into a part");
             var bracketId = new DataExchangeIdentifier { ExchangeId = body.ExchangeID, CollectionId = body.ContainerID, HubId = body.HubId };
-            Document frame = inventor.OpenDocument(Path.Combine(documents, "Frame.iam"));
-            Console.WriteLine($"opened {frame.DisplayName}");
+            inventor.ActivateDocument(frame);
             ui = await Connector.OpenAsync(inventor);
             await PrintExchangesAsync(ui.Api, frame);
             PrintForm(await ui.Forms.SetAsync(CustomFormId.AdvancedLoadOptions, ("placement-options-selector", "PlaceExchangeOriginAtXYZ"), ("x-input", "100"), ("y-input", "0"), ("z-input", "50")));

@@ -279,7 +279,7 @@ namespace Autodesk.DataExchange.UI.TestHarness
         {
             var filter = new ExchangeSearchFilter { ExchangeName = name };
             var result = await exchange!.GetExchangesAsync(filter);
-            return result?.FirstOrDefault();
+            return result?.FirstOrDefault(e => e.ExchangeTitle == name);
         }
 
         private async Task<IEnumerable<Core.Models.DataExchange>> GetDataExchangesAsync()
