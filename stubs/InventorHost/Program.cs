@@ -1,10 +1,14 @@
 // Stands in for the Inventor host's part of a session with the Data Exchange connector: starts the cloud stand-in,
 // points the SDK (DXSDKAPIBaseURL) and the add-in's settings (InventorConnector.dll.config) at it, loads the add-in
-// into the Inventor stand-in (Activate), opens a document from a description file, presses the ribbon button, then
-// sends the connector UI's requests through the bridge's in-process IConnectorAPI as the web UI would, printing each
-// result. The work runs on the main thread's Dispatcher loop, where the add-in's main-thread calls are sent.
+// into the Inventor stand-in (Activate), then runs the connector's jobs as a user would: opens documents from description
+// files, presses the ribbon button for each and sends the connector UI's requests (the custom forms' choices too) through
+// the bridge's in-process IConnectorAPI as the web UI would, printing each result, read back from the cloud by a second
+// SDK client and from the documents: 4. create from a sketch-only part with the advanced create options, 5. create from
+// a part and an assembly with bodies (ATFX translator and InvConvertor stand-ins), 6. update after a change, 7. load
+// into an assembly (placed at X, Y, Z) and into a part, get latest after an update, 8. unload and delete. The work runs
+// on the main thread's Dispatcher loop, where the add-in's main-thread calls are sent.
 //
-//   mono InventorHost.exe [document description file]      (default: Documents/Plate.ipt)
+//   mono InventorHost.exe [documents folder]      (default: Documents: Plate.ipt, Bracket.ipt, Frame.iam, Base.ipt, Gusset.stp)
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,22 +42,21 @@ namespace InventorHost
         public static int Main(string[] args)
         {
             string baseDir = AppDomain.CurrentDomain.BaseDirectory;
-            string documentPath = Path.GetFullPath(args.Length > 0 ? args[0] : Path.Combine(baseDir, "Documents", "Plate.ipt"));
+            string sourceFolder = Path.GetFullPath(args.Length > 0 ? args[0] : Path.Combine(baseDir, "Documents"));
             string dataPath = Path.Combine(baseDir, "AppData");
             if (Directory.Exists(dataPath))
             {
                 Directory.Delete(dataPath, true);
             }
 
-            // the add-in saves the document (its exchanges are recorded in it): work on a copy of its folder
-            string sourceFolder = Path.GetDirectoryName(documentPath), workFolder = Path.Combine(dataPath, "Documents");
+            // the add-in saves the documents (their exchanges are recorded in them): work on a copy of the folder
+            string workFolder = Path.Combine(dataPath, "Documents");
             foreach (string file in Directory.GetFiles(sourceFolder, "*", SearchOption.AllDirectories))
             {
                 string copy = Path.Combine(workFolder, file.Substring(sourceFolder.Length + 1));
                 Directory.CreateDirectory(Path.GetDirectoryName(copy));
                 File.Copy(file, copy);
             }
-            documentPath = Path.Combine(workFolder, Path.GetFileName(documentPath));
 
             using (var cloud = new CloudServer())
             {
@@ -71,7 +74,7 @@ namespace InventorHost
                 {
                     try
                     {
-                        await RunAsync(documentPath, cloud);
+                        await RunAsync(workFolder, cloud);
                         exitCode = 0;
                     }
                     catch (Exception e)
@@ -88,38 +91,36 @@ namespace InventorHost
             }
         }
 
-        private static async Task RunAsync(string documentPath, CloudServer cloud)
+        private static async Task RunAsync(string documents, CloudServer cloud)
         {
-            string documents = Path.GetDirectoryName(documentPath);
             var inventor = new InventorApplication();
             inventor.LoadAddIn(new StandardAddInServer(), AddInClientId);
             PrintRibbons(inventor, "Activate");
 
-            Document plate = inventor.OpenDocument(documentPath);
+            Document plate = inventor.OpenDocument(Path.Combine(documents, "Plate.ipt"));
             Console.WriteLine($"opened {plate.DisplayName}");
             Connector ui = await Connector.OpenAsync(inventor);
             Console.WriteLine($"connector open: signed in as {AddinNETFramework.A360LoginManager.GetInstance().GetUserName()}, bridge initialized");
-            IConnectorAPI api = ui.Api;
             var project = cloud.AddProject("Stand-in Hub", "Stand-in Project", "Project Files/Exchanges");
             string folder = project.FolderIds["Project Files/Exchanges"];
             Client reader = NewReader();
 
             Console.WriteLine("-- 4. create an exchange from a sketch-only part, with the advanced create options");
-            await PrintExchangesAsync(api, plate);
+            await PrintExchangesAsync(ui.Api, plate);
             var inputs = await ui.Forms.SetAsync(CustomFormId.AdvancedCreateOptions, ("filter-selector", "filter-by-view"), ("view-selector", "Machining"), ("model-orientation", "Z-Up"));
             PrintForm(inputs);
-            var sketch = await api.CreateExchangeAsync("Plate sketch", folder, project.ProjectId, project.HubId);
+            var sketch = await ui.Api.CreateExchangeAsync("Plate sketch", folder, project.ProjectId, project.HubId);
             Console.WriteLine($"CreateExchange: {sketch.Name} ({sketch.ExchangeID})");
             await PrintExchangeAsync(reader, sketch);
             PrintRecord(plate, sketch);
-            await PrintExchangesAsync(api, plate);
+            await PrintExchangesAsync(ui.Api, plate);
 
             Console.WriteLine("-- 5. create an exchange from a part with a body, its parameters and iProperties");
             Document bracket = inventor.OpenDocument(Path.Combine(documents, "Bracket.ipt"));
             Console.WriteLine($"opened {bracket.DisplayName}");
-            api = (ui = await Connector.OpenAsync(inventor)).Api;
-            await PrintExchangesAsync(api, bracket);
-            var body = await api.CreateExchangeAsync("Bracket", folder, project.ProjectId, project.HubId);
+            ui = await Connector.OpenAsync(inventor);
+            await PrintExchangesAsync(ui.Api, bracket);
+            var body = await ui.Api.CreateExchangeAsync("Bracket", folder, project.ProjectId, project.HubId);
             Console.WriteLine($"CreateExchange: {body.Name} ({body.ExchangeID})");
             await PrintExchangeAsync(reader, body);
             Document frame = inventor.OpenDocument(Path.Combine(documents, "Frame.iam"));
@@ -132,17 +133,17 @@ namespace InventorHost
 
             Console.WriteLine("-- 6. update the exchange after a change to the document");
             inventor.ActivateDocument(bracket);
-            api = (ui = await Connector.OpenAsync(inventor)).Api;
+            ui = await Connector.OpenAsync(inventor);
             bracket.PropertySets["Design Tracking Properties"]["Description"].Value = "Angle bracket, reinforced";
             ImportedComponents imported = ((PartDocument)bracket).ComponentDefinition.ReferenceComponents.ImportedComponents;
             imported.Add(imported.CreateDefinition(Path.Combine(documents, "Gusset.stp")));
             Console.WriteLine($"changed {bracket.DisplayName}: Description, Gusset.stp imported as a body; dirty {bracket.Dirty}");
-            var updated = await api.UpdateExchangeAsync("Bracket");
-            Console.WriteLine($"UpdateExchange: {updated.Name}, version {updated.FileVersion}; {bracket.DisplayName} dirty {bracket.Dirty}");
+            var updated = await ui.Api.UpdateExchangeAsync("Bracket");
+            Console.WriteLine($"UpdateExchange: {updated.Name}; {bracket.DisplayName} dirty {bracket.Dirty}");
             await PrintExchangeAsync(reader, updated);
 
             Console.WriteLine("-- 7. load the exchange into an assembly (placement at X, Y, Z) and into a part");
-            var bracketId = new DataExchangeIdentifier { ExchangeId = body.ExchangeID, CollectionId = body.ContainerID, HubId = body.HubId };
+            var bracketId = IdOf(body);
             inventor.ActivateDocument(frame);
             ui = await Connector.OpenAsync(inventor);
             await PrintExchangesAsync(ui.Api, frame);
@@ -190,7 +191,7 @@ namespace InventorHost
             Console.WriteLine("DeleteExchange: Plate sketch");
             PrintRecord(plate, sketch);
             await PrintExchangesAsync(ui.Api, plate);
-            var gone = await reader.GetExchangeDetailsAsync(new DataExchangeIdentifier { ExchangeId = sketch.ExchangeID, CollectionId = sketch.ContainerID, HubId = sketch.HubId });
+            var gone = await reader.GetExchangeDetailsAsync(IdOf(sketch));
             Console.WriteLine($"  the cloud {(gone.IsSuccess ? "still has it" : "has it no more: " + gone.Errors.FirstOrDefault()?.Message)}");
 
             inventor.UnloadAddIns();
@@ -229,9 +230,9 @@ namespace InventorHost
         /// <summary>The exchange's elements as the cloud has them: geometry counts and parameters.</summary>
         private static async Task PrintExchangeAsync(Client reader, ExchangeItem item)
         {
-            var id = new DataExchangeIdentifier { ExchangeId = item.ExchangeID, CollectionId = item.ContainerID, HubId = item.HubId };
-            ElementDataModel model = (await reader.GetElementDataModelAsync(id)).Value;
-            Console.WriteLine($"  exchange parameters: {string.Join(", ", model.Parameters.Select(p => $"{p.Name}={p.Value}"))}");
+            ElementDataModel model = (await reader.GetElementDataModelAsync(IdOf(item))).Value;
+            int revisions = (await reader.GetExchangeRevisionsAsync(IdOf(item))).Value.Count();
+            Console.WriteLine($"  read back at revision {revisions}; exchange parameters: {string.Join(", ", model.Parameters.Select(p => $"{p.Name}={p.Value}"))}");
             var elements = model.Elements.ToList();
             var geometries = await model.GetElementGeometriesAsync(elements);
             foreach (Element element in elements)
@@ -242,12 +243,15 @@ namespace InventorHost
             }
         }
 
+        private static DataExchangeIdentifier IdOf(ExchangeItem item) =>
+            new DataExchangeIdentifier { ExchangeId = item.ExchangeID, CollectionId = item.ContainerID, HubId = item.HubId };
+
         private static string Describe(ElementGeometry geometry)
         {
             switch (geometry)
             {
                 case PrimitiveGeometry primitive when primitive.Geometry is Autodesk.GeometryPrimitives.Data.DX.GeometryContainer container:
-                    return "curve set(s) of " + string.Join("/", container.Curves.GroupBy(c => c.GetType().Name).Select(g => g.Count() + " " + g.Key));
+                    return "curve set(s) of " + string.Join("/", container.Curves.GroupBy(c => c is Autodesk.GeometryPrimitives.Data.Circle circle && circle.Range != null ? "Arc" : c.GetType().Name).Select(g => g.Count() + " " + g.Key));
                 case PrimitiveGeometry primitive:
                     return primitive.Geometry?.GetType().Name;
                 case FileGeometry file:
