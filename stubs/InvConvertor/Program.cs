@@ -21,7 +21,9 @@
 //
 //   InvConvertor.exe <fulfillment id> <atfxz file> <access token> <exchanges URL> <initial|update> <transform (16 numbers)>
 //                    <template> <orientation> <proxy URL>
-// Exit code 0 when the document was written and the log saved; 1 otherwise (no log then).
+// The transform already holds the orientation (Y-up or Z-up) the add-in worked out; the display unit is the document's
+// own, so the template and orientation names are not read again. Exit code 0 when the document was written and the log
+// saved; 1 otherwise (no log then: a log of an earlier run is deleted first).
 using System.Globalization;
 using System.Net;
 using System.Net.Http;
@@ -62,6 +64,8 @@ namespace InvConvertor
 
         private static async Task Run(string fulfillmentId, string atfxz, string token, string exchangesUrl, string workflow, string transform, string proxy)
         {
+            string log = atfxz.Substring(0, atfxz.Length - ".atfxz".Length) + (workflow == "update" ? ".fdxUpdateConsumer.log" : ".fdxConsumer.log");
+            File.Delete(log);
             JObject export = JObject.Parse(File.ReadAllText(atfxz));
             if ((string)export["format"] != "atfx-standin")
             {
@@ -125,7 +129,6 @@ namespace InvConvertor
             await writer.UploadAsync();
             await Call("Post Sync", HttpMethod.Post, writer.Fulfillment + ":sync", writer.SyncBody(rootId));
 
-            string log = atfxz.Substring(0, atfxz.Length - ".atfxz".Length) + (workflow == "update" ? ".fdxUpdateConsumer.log" : ".fdxConsumer.log");
             File.WriteAllText(log, new JObject { ["tasks"] = new JArray(new JObject { ["name"] = workflow, ["messages"] = Messages }) }.ToString(Formatting.Indented));
             Console.WriteLine($"{log}: {writer.Summary}");
         }
