@@ -50,15 +50,6 @@ namespace DataExchange.Tests.Bridge
         }
     }
 
-    /// <summary>Signed-in user with an unsigned JWT-shaped token (test helper).</summary>
-    public class TestAuth : IAuth
-    {
-        public const string Token = "e30.eyJjbGllbnRfaWQiOiJ0ZXN0LWNsaWVudCIsInN1YiI6InVzZXIifQ.c2ln";
-        public Task<string> GetAuthTokenAsync() => Task.FromResult(Token);
-        public string GetAuthToken(bool isForceRefresh = false) => Token;
-        public Task<UserAccount> GetUserAccountAsync() => Task.FromResult(new UserAccount());
-    }
-
     /// <summary>Runs main-thread work where it is asked for (test helper).</summary>
     public class InlineInvoker : IMainThreadInvoker
     {

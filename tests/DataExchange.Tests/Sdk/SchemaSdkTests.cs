@@ -26,19 +26,6 @@ namespace DataExchange.Tests.Sdk
 
         private readonly List<HttpRequestMessage> requests = new List<HttpRequestMessage>();
 
-        private sealed class TokenAuth : IAuth
-        {
-            private readonly string token;
-
-            public TokenAuth(string token) => this.token = token;
-
-            public Task<string> GetAuthTokenAsync() => Task.FromResult(token);
-
-            public string GetAuthToken(bool isForceRefresh = false) => token;
-
-            public Task<UserAccount> GetUserAccountAsync() => Task.FromResult(new UserAccount());
-        }
-
         private sealed class SchemaService : HttpMessageHandler
         {
             private readonly Func<HttpRequestMessage, string> answer;
@@ -60,7 +47,7 @@ namespace DataExchange.Tests.Sdk
         private SDK NewSdk(Func<HttpRequestMessage, string> answer, string token = "token")
         {
             var client = new HttpClientWrapper(new HttpClient(new SchemaService(requests, answer)));
-            return new SDK(new TokenAuth(token), new Storage(storageFolder), null, client);
+            return new SDK(new TestAuth(token), new Storage(storageFolder), null, client);
         }
 
         [Fact]

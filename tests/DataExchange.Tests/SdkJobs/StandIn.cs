@@ -95,20 +95,10 @@ namespace DataExchange.Tests.SdkJobs
             }
         }
 
-        /// <summary>The host's sign-in as the SDK sees it.</summary>
-        internal sealed class HostAuth : IAuth
-        {
-            public Task<string> GetAuthTokenAsync() => Task.FromResult(Token);
-
-            public string GetAuthToken(bool isForceRefresh = false) => Token;
-
-            public Task<UserAccount> GetUserAccountAsync() => Task.FromResult(new UserAccount());
-        }
-
         /// <summary>An SDK client set up as a connector does it, signed in through the host; each connector name has its own cache.</summary>
         internal static Client NewClient(string connectorName = "SdkJobTests") => new Client(new SDKOptionsDefaultSetup
         {
-            AuthProvider = new HostAuth(),
+            AuthProvider = new TestAuth(Token), // the host's sign-in as the SDK sees it
             ConnectorName = connectorName,
             ConnectorVersion = "1.0.0",
             HostApplicationName = "StandInHost",

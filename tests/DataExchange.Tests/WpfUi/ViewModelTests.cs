@@ -15,18 +15,12 @@ using DataExchangeModel = Autodesk.DataExchange.Core.Models.DataExchange;
 
 namespace DataExchange.Tests.WpfUi
 {
-    /// <summary>A signed-in user with an id, for the user preferences (test helper).</summary>
-    public class SignedInUser : IAuth
-    {
-        public const string UserId = "user-1";
-        public Task<string> GetAuthTokenAsync() => Task.FromResult(TestAuth.Token);
-        public string GetAuthToken(bool isForceRefresh = false) => TestAuth.Token;
-        public Task<UserAccount> GetUserAccountAsync() => Task.FromResult(new UserAccount { UserId = UserId, FirstName = "Ada", LastName = "Lovelace" });
-    }
-
     /// <summary>The older UI's view models registered as 003's Application registers them, without its window (test helper).</summary>
     internal class WpfUiHost
     {
+        /// <summary>Id of the signed-in user, for the user preferences.</summary>
+        public const string UserId = "user-1";
+
         public TestExchange Exchange { get; }
         public IStorage Storage { get; }
         public ApplicationRegistry Registry { get; } = new ApplicationRegistry();
@@ -40,7 +34,7 @@ namespace DataExchange.Tests.WpfUi
                 ConnectorVersion = "1.0.0",
                 HostApplicationName = "TestHost",
                 HostApplicationVersion = "1.0",
-                AuthProvider = new SignedInUser()
+                AuthProvider = new TestAuth(user: new UserAccount { UserId = UserId, FirstName = "Ada", LastName = "Lovelace" })
             });
             Exchange = new TestExchange(client);
             Storage = client.SDKOptions.Storage;
@@ -166,8 +160,8 @@ namespace DataExchange.Tests.WpfUi
         {
             var host = new WpfUiHost();
             var project = new ProjectInfo { ProjectId = "b.proj-1", ProjectName = "Tower", HubId = "b.hub-1" };
-            host.Storage.Add("HubsProjects" + SignedInUser.UserId, new List<ProjectInfo> { project });
-            host.Storage.Add(project.ProjectId + "." + SignedInUser.UserId, new List<FolderInfo>
+            host.Storage.Add("HubsProjects" + WpfUiHost.UserId, new List<ProjectInfo> { project });
+            host.Storage.Add(project.ProjectId + "." + WpfUiHost.UserId, new List<FolderInfo>
             {
                 new FolderInfo { FolderId = "f-plans", FolderName = "Plans", ProjectId = project.ProjectId, HubId = project.HubId },
                 new FolderInfo { FolderId = "f-archive", FolderName = "Archive", ProjectId = project.ProjectId, HubId = project.HubId, IsReadOnly = true }
@@ -192,7 +186,7 @@ namespace DataExchange.Tests.WpfUi
             var create = host.Get<ICreateExchangeViewModel>();
             Assert.Equal("f-plans", create.SelectedFolder.FolderId);
             Assert.Equal("/Plans", create.SelectedFolderPath);
-            var remembered = create.InitializeSelectedFolderFromUserPref(project.ProjectId, SignedInUser.UserId);
+            var remembered = create.InitializeSelectedFolderFromUserPref(project.ProjectId, WpfUiHost.UserId);
             Assert.Equal("f-plans", remembered.FolderId);
             Assert.Equal("/Plans", remembered.FolderName);
             Assert.Equal("b.hub-1", remembered.HubId);
