@@ -1,7 +1,8 @@
 // Stands in for the smaller Autodesk services: the schema service ({base}/schema/v3: get and batch-get of property-set
 // schemas), the events service ({base}/fevnt/v1 and {base}/fevent/v1: subscriptions and credentials), authentication
 // ({base}/authentication/v2: authorize and token, with PKCE or a client secret, issuing unsigned JWT-shaped tokens) and
-// the signed-in user's profile ({base}/userprofile/v1/users/@me, from the token's claims).
+// the signed-in user's profile ({base}/userprofile/v1/users/@me, from the token's claims) and the list of the
+// connectors' latest versions ({base}/connector_versions.json, as published with PublishConnectorVersion).
 using System.Security.Cryptography;
 using System.Text;
 using Newtonsoft.Json.Linq;
@@ -15,6 +16,7 @@ namespace DataExchange.CloudStandIn
         private readonly Dictionary<string, string> clients = new Dictionary<string, string>(); // client id -> secret (null: public)
         private readonly Dictionary<string, Grant> codes = new Dictionary<string, Grant>();
         private readonly Dictionary<string, Grant> refreshTokens = new Dictionary<string, Grant>();
+        private readonly JArray connectorVersions = new JArray();
         private SignedInUser user;
 
         /// <summary>Lifetime of the access tokens the token endpoint issues.</summary>
@@ -49,8 +51,19 @@ namespace DataExchange.CloudStandIn
                 ["userId"] = c.UserId, ["userName"] = c.UserName, ["emailId"] = c.Email,
                 ["firstName"] = c.UserName.Split(' ')[0], ["lastName"] = c.UserName.Substring(c.UserName.Split(' ')[0].Length).Trim(),
             });
+            Map("GET", "connector_versions.json", c => connectorVersions.DeepClone(), open: true);
             Map("GET", "authentication/v2/authorize", Authorize, open: true);
             Map("POST", "authentication/v2/token", Token, open: true);
+        }
+
+        /// <summary>Publishes the latest version of a connector (by its name) in connector_versions.json, in place of the one published before.</summary>
+        public void PublishConnectorVersion(string name, string version, string downloadUrl)
+        {
+            lock (gate)
+            {
+                connectorVersions.Where(published => (string)published["name"] == name).ToList().ForEach(published => published.Remove());
+                connectorVersions.Add(new JObject { ["name"] = name, ["version"] = version, ["download_url"] = downloadUrl });
+            }
         }
 
         private static string Hash(string text)

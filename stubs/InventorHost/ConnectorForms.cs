@@ -1,6 +1,7 @@
 // Part of the host example (stands in for the connector UI's custom forms): the web UI opens a custom form (advanced create or
 // load options) with GetCustomFormRequest and sends each value the user picks with ValidateInputRequest; the form keeps the
-// values until the create or load request commits it. These are sent here in-process through the bridge's transport server.
+// values until the create or load request commits it. These, and the web UI's other requests (SendAsync), are sent here
+// in-process through the bridge's transport server.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -51,7 +52,8 @@ namespace InventorHost
             return (await SendAsync<GetCustomFormResponse>(new GetCustomFormRequest { FormId = formId })).Form;
         }
 
-        private async Task<T> SendAsync<T>(BaseRequest request) where T : BaseResponse
+        /// <summary>Sends a request of the web UI and waits for its answer; an error answer is thrown with its message.</summary>
+        internal async Task<T> SendAsync<T>(BaseRequest request) where T : BaseResponse
         {
             request.MessageId = Guid.NewGuid().ToString();
             request.MessageType = request.GetType().Name;

@@ -5,8 +5,12 @@
 // the bridge's in-process IConnectorAPI as the web UI would, printing each result, read back from the cloud by a second
 // SDK client and from the documents: 4. create from a sketch-only part with the advanced create options, 5. create from
 // a part and an assembly with bodies (ATFX translator and InvConvertor stand-ins), 6. update after a change, 7. load
-// into an assembly (placed at X, Y, Z) and into a part, get latest after an update, 8. unload and delete. The work runs
-// on the main thread's Dispatcher loop, where the add-in's main-thread calls are sent.
+// into an assembly (placed at X, Y, Z) and into a part, get latest after an update, then, on the loaded exchanges,
+// 9. select and hide/show, 10. the UI's service requests (link, thumbnail, categories, default name, token, progress
+// steps, window handle; a load cancelled while it runs), 11. parameter sync into iProperties, kept in the document by a
+// save and restored after closing and reopening it, 12. check for connector updates (the cloud stand-in publishes a newer
+// version), show log file and help (Mono cannot open a file or URL: what comes back is printed), and last 8. unload and
+// delete. The work runs on the main thread's Dispatcher loop, where the add-in's main-thread calls are sent.
 //
 //   mono InventorHost.exe [documents folder]      (default: Documents: Plate.ipt, Bracket.ipt, Frame.iam, Base.ipt, Gusset.stp)
 using System;
@@ -26,6 +30,8 @@ using Autodesk.DataExchange.UI.Core.Interfaces;
 using Autodesk.DataExchange.UI.CustomForm.Descriptors;
 using Autodesk.DataExchange.UI.CustomForm.Enums;
 using Autodesk.DataExchange.UI.CustomForm.Interfaces;
+using Autodesk.DataExchange.UI.Messages.Requests;
+using Autodesk.DataExchange.UI.Messages.Responses;
 using Autodesk.DataExchange.UI.TestHarness;
 using DataExchange.CloudStandIn;
 using Inventor;
@@ -173,6 +179,55 @@ namespace InventorHost
             Console.WriteLine("LoadLatestExchange: Bracket");
             PrintOccurrences(frame);
 
+            Console.WriteLine("-- 9. select the loaded exchange's elements, hide and show it, in the assembly and in the part");
+            await SelectAndHideAsync(ui, frame, "Bracket");
+            inventor.ActivateDocument(basePart);
+            ui = await Connector.OpenAsync(inventor);
+            await SelectAndHideAsync(ui, basePart, "Bracket");
+
+            Console.WriteLine("-- 10. the connector UI's service requests: cancel a load into the part; link, thumbnail, categories, name, token, progress steps, window handle");
+            await CancelAsync(ui, cloud, IdOf(assembly), basePart);
+            inventor.ActivateDocument(frame);
+            ui = await Connector.OpenAsync(inventor);
+            await ServiceRequestsAsync(ui, "Frame");
+
+            Console.WriteLine("-- 11. parameter sync into iProperties: the loaded exchange selected, iProperties started; save, close, reopen");
+            SyncParameters(inventor, frame);
+            frame.Save();
+            PrintParameterRecords(frame);
+            string framePath = frame.FullFileName;
+            inventor.CloseDocument(frame);
+            Console.WriteLine($"closed Frame.iam: its parameter cache {(ConnectorInventorModel.PropertyCacheManager.FindDocumentCacheByDisplayName("Frame.iam") == null ? "is dropped" : "is kept")}");
+            frame = inventor.OpenDocument(framePath);
+            Property description = ((Document)ExchangeOccurrence(frame).ReferencedDocumentDescriptor.ReferencedDocument).PropertySets["Design Tracking Properties"]["Description"];
+            description.Value = "changed by hand";
+            Console.WriteLine($"reopened {frame.DisplayName}; the component's Description changed by hand");
+            SyncParameters(inventor, frame);
+            Console.WriteLine($"  parameters restored from the attribute set for: {string.Join(", ", ConnectorInventorModel.PropertyCacheManager.RestoredCache.ToDictionary().Keys)}");
+            inventor.ActivateDocument(basePart);
+            SyncParameters(inventor, basePart);
+
+            Console.WriteLine("-- 12. check for connector updates, show the log file, help");
+            inventor.ActivateDocument(frame);
+            ui = await Connector.OpenAsync(inventor);
+            var updates = await ui.SendAsync<CheckConnectorUpdatesResponse>(new CheckConnectorUpdatesRequest());
+            Console.WriteLine($"CheckConnectorUpdates: current {updates.CurrentVersion}, latest {updates.LatestVersion.Version}, update available {updates.IsUpdateAvailable}");
+            var newer = new Version(updates.CurrentVersion.Split('-')[0]);
+            cloud.PublishConnectorVersion(StandardAddInServer.ClientObj.SDKOptions.ConnectorName, $"{newer.Major + 1}.0.0", cloud.BaseUrl + "/downloads/inventor-connector.msi");
+            updates = await ui.SendAsync<CheckConnectorUpdatesResponse>(new CheckConnectorUpdatesRequest());
+            Console.WriteLine($"CheckConnectorUpdates after a newer version is published: current {updates.CurrentVersion}, latest {updates.LatestVersion.Version} at {updates.LatestVersion.DownloadUrl}, update available {updates.IsUpdateAvailable}");
+            await PrintAnswerAsync("ShowLogFile", () => ui.SendAsync<SimpleBooleanResponse>(new ShowLogFileRequest()), r => r.Success.ToString());
+            try
+            {
+                var button = inventor.UserInterfaceManager.Ribbons["Assembly"].RibbonTabs["id_TabManage"].RibbonPanels.Cast<RibbonPanelObject>()
+                    .SelectMany(panel => panel.CommandControls.Cast<CommandControl>()).Select(control => control.ControlDefinition).OfType<ButtonDefinitionObject>().First(b => b.DisplayName == "Data Exchange");
+                Console.WriteLine($"Help: {button.RaiseHelp()}");
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine($"Help: the help page could not be opened ({e.GetType().Name}: {e.Message})");
+            }
+
             Console.WriteLine("-- 8. unload the exchange from the assembly and the part, delete the sketch exchange");
             await ui.Api.UnloadExchangeAsync("Bracket");
             Console.WriteLine("UnloadExchange: Bracket");
@@ -198,6 +253,139 @@ namespace InventorHost
             PrintRibbons(inventor, "Deactivate");
         }
 
+        /// <summary>Job 9: selects the exchange's elements (and an exchange the document does not hold), hides and shows it.</summary>
+        private static async Task SelectAndHideAsync(Connector ui, Document document, string name)
+        {
+            await ui.Api.SelectElementsAsync(new List<string> { name });
+            Console.WriteLine($"SelectElements {name}: {document.DisplayName} selects {Selection(document)}");
+            await ui.Api.SelectElementsAsync(new List<string> { "Not in this document" });
+            Console.WriteLine($"SelectElements of an exchange it does not hold: {document.DisplayName} selects {Selection(document)}");
+            var exchange = await ui.Api.GetExchangeItemAsync(name);
+            foreach (bool visible in new[] { false, true })
+            {
+                var answer = await ui.SendAsync<SimpleBooleanResponse>(new SetExchangeVisibilityRequest { ExchangeIds = new[] { exchange.ExchangeID }, Visible = visible });
+                var listed = (await ui.SendAsync<GetExchangesResponse>(new GetExchangesRequest { Filter = new ExchangeSearchFilter() })).Exchanges.First(e => e.ExchangeID == exchange.ExchangeID);
+                Console.WriteLine($"SetExchangeVisibility {visible}: {answer.Success}; the exchange is listed visible {listed.IsExchangeVisible}");
+                if (document is AssemblyDocument)
+                {
+                    PrintOccurrences(document);
+                }
+                else
+                {
+                    PrintBodies(document);
+                }
+            }
+        }
+
+        private static string Selection(Document document)
+        {
+            var names = document.SelectSet.Cast<object>().Select(entity => entity switch
+            {
+                ComponentOccurrence occurrence => "occurrence " + occurrence.Name,
+                ImportedComponent component => "imported component " + component.Name,
+                Sketch sketch => "sketch " + sketch.Name,
+                _ => entity.GetType().Name,
+            }).ToList();
+            return names.Count == 0 ? "nothing" : string.Join(", ", names);
+        }
+
+        /// <summary>Job 10: what the connector UI asks the connector for besides the exchange jobs.</summary>
+        private static async Task ServiceRequestsAsync(Connector ui, string name)
+        {
+            var exchange = (await ui.SendAsync<GetExchangesResponse>(new GetExchangesRequest { Filter = new ExchangeSearchFilter() })).Exchanges.First(e => e.ExchangeTitle == name);
+            var identifier = new DataExchangeIdentifier { ExchangeId = exchange.ExchangeID, CollectionId = exchange.CollectionID, HubId = exchange.HubId };
+            await PrintAnswerAsync("GetExchangeLink", () => ui.SendAsync<GetExchangeLinkResponse>(new GetExchangeLinkRequest { Params = exchange }), r => r.Url);
+            await PrintAnswerAsync("GetExchangeThumbnailUrl", () => ui.SendAsync<GetExchangeThumbnailUrlResponse>(new GetExchangeThumbnailUrlRequest { ProjectId = exchange.ProjectURN, ExchangeId = exchange.FileURN }), r => r.ThumbnailUrl);
+            await PrintAnswerAsync("GetExchangeCategories", () => ui.SendAsync<GetExchangeCategoriesResponse>(new GetExchangeCategoriesRequest { Identifier = identifier }), r => r.Categories.Any() ? string.Join(", ", r.Categories) : "none");
+            await PrintAnswerAsync("GetExchangeCategories without an identifier", () => ui.SendAsync<GetExchangeCategoriesResponse>(new GetExchangeCategoriesRequest()), r => string.Join(", ", r.Categories));
+            await PrintAnswerAsync("GetExchangeName", () => ui.SendAsync<GetExchangeNameResponse>(new GetExchangeNameRequest()), r => r.ExchangeName);
+            await PrintAnswerAsync("GetAccessToken", () => ui.SendAsync<GetAccessTokenResponse>(new GetAccessTokenRequest()), r => r.AccessToken.Length > 24 ? r.AccessToken.Substring(0, 24) + "..." : r.AccessToken);
+            foreach (string operation in new[] { "Create", "Update", "Load" })
+            {
+                await PrintAnswerAsync("GetProgressSteps " + operation, () => ui.SendAsync<GetProgressStepsResponse>(new GetProgressStepsRequest { Operation = operation }), r => string.Join(" / ", r.Steps.Select(step => step.Title)));
+            }
+            await PrintAnswerAsync("SetUiWindowHandle 0x1F00", () => ui.SendAsync<SimpleBooleanResponse>(new SetUiWindowHandleRequest { UiWindowHandle = new IntPtr(0x1F00) }), r => r.Success.ToString());
+        }
+
+        /// <summary>Job 10: cancels a load once it asks the cloud for the exchange; the session report says how it ended.</summary>
+        private static async Task CancelAsync(Connector ui, CloudServer cloud, DataExchangeIdentifier exchange, Document document)
+        {
+            var requests = new StringWriter();
+            cloud.Log = TextWriter.Synchronized(requests);
+            Task<ExchangeItem> load = ui.Api.LoadExchangeAsync(exchange);
+            while (!requests.ToString().Contains(exchange.ExchangeId))
+            {
+                await Task.Delay(5);
+            }
+            cloud.Log = null;
+            await PrintAnswerAsync("CancelOperation", () => ui.SendAsync<SimpleBooleanResponse>(new CancelOperationRequest()), r => r.Success.ToString());
+            await PrintAnswerAsync("LoadExchange (cancelled)", () => load, r => r?.Name);
+            string report = Directory.GetFiles(StandardAddInServer.ClientObj.SDKOptions.ConnectorRootPath, "*.json", SearchOption.AllDirectories)
+                .Where(file => Path.GetFileName(Path.GetDirectoryName(file)) == "Session-Reports").OrderBy(File.GetLastWriteTimeUtc).Last();
+            var session = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(report));
+            Console.WriteLine($"  session report: {session["OperationType"]} {session["Status"]}");
+            PrintBodies(document);
+        }
+
+        private static async Task PrintAnswerAsync<T>(string request, Func<Task<T>> send, Func<T, string> describe)
+        {
+            try
+            {
+                Console.WriteLine($"{request}: {describe(await send())}");
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine($"{request}: refused: {e.Message}");
+            }
+        }
+
+        private static ComponentOccurrence ExchangeOccurrence(Document assembly) =>
+            ((AssemblyDocument)assembly).ComponentDefinition.Occurrences.Cast<ComponentOccurrence>().First(o => o.ImportedComponent is ImportedDataExchangeComponent);
+
+        /// <summary>Job 11: the user selects the exchange's occurrence (assembly) or imported body (part) and starts the iProperties command.</summary>
+        private static void SyncParameters(InventorApplication inventor, Document document)
+        {
+            object selected;
+            string command;
+            PropertySets properties;
+            if (document is AssemblyDocument)
+            {
+                var occurrence = ExchangeOccurrence(document);
+                (selected, command, properties) = (occurrence, "AssemblyPropertiesCmd", ((Document)occurrence.ReferencedDocumentDescriptor.ReferencedDocument).PropertySets);
+            }
+            else
+            {
+                selected = ((PartDocument)document).ComponentDefinition.ReferenceComponents.ImportedComponents.Cast<ImportedComponent>().First();
+                (command, properties) = ("PartiPropertiesCmd", document.PropertySets);
+            }
+            Console.WriteLine($"  {document.DisplayName}: iProperties before: {IProperties(properties)}");
+            document.SelectSet.Clear();
+            inventor.InputEvents.Select(document, selected);
+            inventor.CommandManager.ControlDefinitions[command].Execute();
+            Console.WriteLine($"{command} on {document.DisplayName}: iProperties of the selected component: {IProperties(properties)}");
+        }
+
+        private static string IProperties(PropertySets sets)
+        {
+            var values = from PropertySet set in sets from Property property in set
+                         where property.Value != null && property.Value.ToString() != "" select $"{property.Name}={property.Value}";
+            return string.Join(", ", values);
+        }
+
+        private static void PrintParameterRecords(Document document)
+        {
+            foreach (AttributeSet set in document.AttributeSets)
+            {
+                if (set.Name.StartsWith("DXSDKParam_"))
+                {
+                    foreach (Inventor.Attribute attribute in set)
+                    {
+                        Console.WriteLine($"  {document.DisplayName} saved attribute set {set.Name}: {attribute.Name} = {attribute.Value}");
+                    }
+                }
+            }
+        }
+
         private static void PrintBodies(Document document)
         {
             foreach (ImportedComponent component in ((PartDocument)document).ComponentDefinition.ReferenceComponents.ImportedComponents)
@@ -213,7 +401,7 @@ namespace InventorHost
                 double[] cells = new double[16];
                 occurrence.Transformation.GetMatrixData(ref cells);
                 string link = occurrence.ImportedComponent is ImportedDataExchangeComponent exchange ? $", exchange {exchange.VersionData}" : "";
-                Console.WriteLine($"  occurrence {occurrence.Name} at ({cells[3]}, {cells[7]}, {cells[11]}) cm{link}");
+                Console.WriteLine($"  occurrence {occurrence.Name} at ({cells[3]}, {cells[7]}, {cells[11]}) cm{link}{(occurrence.Visible ? "" : ", hidden")}");
             }
         }
 
@@ -350,6 +538,9 @@ namespace InventorHost
         public IInteropBridge Bridge { get; }
         public IConnectorAPI Api { get; }
         public ConnectorForms Forms { get; }
+
+        /// <summary>Sends any other request of the web UI (ConnectorForms.SendAsync).</summary>
+        internal Task<T> SendAsync<T>(Autodesk.DataExchange.UI.Messages.BaseRequest request) where T : Autodesk.DataExchange.UI.Messages.BaseResponse => Forms.SendAsync<T>(request);
 
         /// <summary>
         /// Presses the Data Exchange button for the active document. No UI process is connected (the bridge serves

@@ -324,7 +324,7 @@ namespace InventorConnector
                     DocumentPropertyCacheManager pmgr = ConnectorInventorModel.PropertyCacheManager;
                     if (!pmgr.HasAnyPersistentCaches()) return;
 
-                    foreach (string docName in pmgr.GetPersistentCacheDocumentNames())
+                    foreach (string docName in pmgr.GetPersistentCacheDocumentNames().Where(name => name == ((Document)DocumentObject).DisplayName))
                     {
                         string urn = pmgr.GetFirstFileUrn(docName);
                         string guidSetName;

@@ -1,5 +1,6 @@
 // Stands in for Autodesk Inventor's component definitions (part of the Inventor stand-in): occurrences placing
-// other documents (1-based, named "<document>:<n>"), imported STEP and Data Exchange components, model states,
+// other documents (1-based, named "<document>:<n>"), imported STEP and Data Exchange components (named after the
+// exchange, which Inventor reads from the Data Exchange API by the component's URN), model states,
 // design views, work planes, features, bodies and user parameters, all kept in memory.
 using System;
 using System.Collections.Generic;
@@ -328,7 +329,7 @@ namespace Inventor.StandIn
                     Items.Add(placed);
                     return placed;
                 case ImportedDataExchangeComponentDefinitionObject exchange:
-                    string name = exchange.ExchangeFileUrn ?? exchange.Urn.Split(new[] { "==" }, StringSplitOptions.None).Last();
+                    string name = ExchangeName(exchange.Urn) ?? exchange.ExchangeFileUrn ?? exchange.Urn.Split(new[] { "==" }, StringSplitOptions.None).Last();
                     InventorDocument document = app.DocumentList.Create(DocumentTypeEnum.kPartDocumentObject, name);
                     var link = new ImportedDataExchangeComponentObject(exchange, document.Definition);
                     ComponentOccurrenceObject occurrence = definition.OccurrenceList.Place(document, null, new MatrixObject());
@@ -337,6 +338,33 @@ namespace Inventor.StandIn
                     return link;
                 default:
                     throw ComError.InvalidArgument("Unknown imported component definition.");
+            }
+        }
+
+        /// <summary>
+        /// The name of the exchange, which names the component Inventor imports: the URN is the Data Exchange API's query
+        /// for the exchange, asked with the token of Inventor's sign-in (add-ins reach it as AddinNETFramework's
+        /// A360LoginManager, found by name: that stand-in names this assembly's types). Null when it cannot be read.
+        /// </summary>
+        private static string ExchangeName(string urn)
+        {
+            try
+            {
+                Type signIn = Type.GetType("AddinNETFramework.A360LoginManager, AddinNETFramework", true);
+                object instance = signIn.GetMethod("GetInstance").Invoke(null, null);
+                using (var web = new System.Net.WebClient())
+                {
+                    web.Headers[System.Net.HttpRequestHeader.Authorization] = "Bearer " + signIn.GetMethod("GetOAuth2AccessToken").Invoke(instance, null);
+                    var exchange = Newtonsoft.Json.Linq.JObject.Parse(web.DownloadString(urn))["results"]?.FirstOrDefault();
+                    return exchange?["components"]?["data"]?["insert"]?.Children<Newtonsoft.Json.Linq.JProperty>()
+                        .Where(component => component.Name.StartsWith("autodesk.data:exchange.host."))
+                        .Select(component => (string)component.Value.SelectToken("host['autodesk.data:exchange.file-1.0.0'].file.String.name"))
+                        .FirstOrDefault();
+                }
+            }
+            catch (Exception)
+            {
+                return null;
             }
         }
 

@@ -25,9 +25,9 @@ using Xunit;
 
 namespace DataExchange.Tests.Addin
 {
-    /// <summary>Jobs 4-8 through the add-in: each test opens its documents and presses the button for each, as the host example does.</summary>
+    /// <summary>Jobs 4-12 through the add-in: each test opens its documents and presses the button for each, as the host example does.</summary>
     [Collection("SessionManager")]
-    public class ExchangeWorkflowTests : IClassFixture<ConnectorFixture>
+    public partial class ExchangeWorkflowTests : IClassFixture<ConnectorFixture>
     {
         private const string BodyPart = @"{ 'type': 'part', 'units': 'mm', 'features': ['Extrusion1'], 'bodies': ['Solid1'],
             'properties': { 'Design Tracking Properties': { 'Description': 'Bracket' } }, 'parameters': { 'Thickness': '5 mm' } }";

@@ -108,6 +108,7 @@ namespace Autodesk.DataExchange.Core.Models
             ConnectorVersionsUrl = isNonProdEnvironment
                 ? "https://dx-staging.autodesk.com/connector_versions.json"
                 : "https://dx.autodesk.com/connector_versions.json";
+            ConnectorVersionsUrl = Environment.GetEnvironmentVariable("DXSDKAPIBaseURL") == null ? ConnectorVersionsUrl : developerAPIBaseURL + "/connector_versions.json";
             L3UpdateEvent = (isNonProdEnvironment ? "autodesk.data.stg" : "autodesk.data") + ":"
                 + "events.exchange.modified-1.0.0";
         }
