@@ -26,6 +26,7 @@ using Autodesk.DataExchange.Core;
 using Autodesk.DataExchange.Core.Interface;
 using Autodesk.DataExchange.Core.Models;
 using Autodesk.DataExchange.DataModels;
+using Autodesk.DataExchange.UI.Core;
 using Autodesk.DataExchange.UI.Core.Interfaces;
 using Autodesk.DataExchange.UI.CustomForm.Descriptors;
 using Autodesk.DataExchange.UI.CustomForm.Enums;
@@ -304,7 +305,9 @@ namespace InventorHost
             {
                 await PrintAnswerAsync("GetProgressSteps " + operation, () => ui.SendAsync<GetProgressStepsResponse>(new GetProgressStepsRequest { Operation = operation }), r => string.Join(" / ", r.Steps.Select(step => step.Title)));
             }
-            await PrintAnswerAsync("SetUiWindowHandle 0x1F00", () => ui.SendAsync<SimpleBooleanResponse>(new SetUiWindowHandleRequest { UiWindowHandle = new IntPtr(0x1F00) }), r => r.Success.ToString());
+            IProcessManager processManager = ((InteropBridge)ui.Bridge).GetApplicationRegistry().GetRequiredService<IProcessManager>();
+            await PrintAnswerAsync("SetUiWindowHandle 0x1F00", () => ui.SendAsync<SimpleBooleanResponse>(new SetUiWindowHandleRequest { UiWindowHandle = new IntPtr(0x1F00) }),
+                r => $"{r.Success}; the UI process's window handle is now 0x{(long)processManager.UiWindowHandle:X}");
         }
 
         /// <summary>Job 10: cancels a load once it asks the cloud for the exchange; the session report says how it ended.</summary>

@@ -59,6 +59,8 @@ namespace DataExchange.Tests.Addin
             var (item, assembly, loader, occurrence) = await LoadIntoAssemblyAsync("Hidden9");
             ComponentOccurrence own = ((AssemblyDocument)assembly).ComponentDefinition.Occurrences.Cast<ComponentOccurrence>().Single(o => o.Name == "Own:1");
             bool Recorded() => new ExchangeReader().ReadAssemblyExchange(assembly).Single(e => e.ExchangeID == item.ExchangeID).IsExchangeVisible;
+            await loader.SendAsync<SimpleBooleanResponse>(new SetExchangeVisibilityRequest { ExchangeIds = new[] { "not-loaded-here" }, Visible = false });
+            Assert.True(occurrence.Visible && own.Visible);
 
             await loader.SendAsync<SimpleBooleanResponse>(new SetExchangeVisibilityRequest { ExchangeIds = new[] { item.ExchangeID }, Visible = false });
             Assert.Equal((false, true, false), (occurrence.Visible, own.Visible, Recorded()));
