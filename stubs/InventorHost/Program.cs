@@ -342,8 +342,9 @@ namespace InventorHost
             }
         }
 
-        private static ComponentOccurrence ExchangeOccurrence(Document assembly) =>
-            ((AssemblyDocument)assembly).ComponentDefinition.Occurrences.Cast<ComponentOccurrence>().First(o => o.ImportedComponent is ImportedDataExchangeComponent);
+        /// <summary>The one occurrence that places a loaded exchange in the assembly.</summary>
+        internal static ComponentOccurrence ExchangeOccurrence(Document assembly) =>
+            ((AssemblyDocument)assembly).ComponentDefinition.Occurrences.Cast<ComponentOccurrence>().Single(o => o.ImportedComponent is ImportedDataExchangeComponent);
 
         /// <summary>Job 11: the user selects the exchange's occurrence (assembly) or imported body (part) and starts the iProperties command.</summary>
         private static void SyncParameters(InventorApplication inventor, Document document)

@@ -32,11 +32,8 @@ namespace DataExchange.Tests.Addin
             var (assembly, loader) = await OpenAsync(name + ".iam", "{ 'type': 'assembly', 'occurrences': [ { 'name': 'Own:1', 'document': { 'type': 'part', 'name': 'Own.ipt' } } ] }");
             await loader.Forms.SetAsync(CustomFormId.AdvancedLoadOptions, ("placement-options-selector", "PlaceExchangeOriginAtXYZ"), ("x-input", "0"), ("y-input", "0"), ("z-input", "0"));
             await loader.Api.LoadExchangeAsync(IdOf(item));
-            return (item, assembly, loader, Loaded(assembly));
+            return (item, assembly, loader, Program.ExchangeOccurrence(assembly));
         }
-
-        private static ComponentOccurrence Loaded(Document assembly) =>
-            ((AssemblyDocument)assembly).ComponentDefinition.Occurrences.Cast<ComponentOccurrence>().Single(o => o.ImportedComponent is ImportedDataExchangeComponent);
 
         private static string IProperty(PropertySets sets, string name) =>
             (from PropertySet set in sets from Property property in set where property.Name == name select property.Value?.ToString()).FirstOrDefault();
@@ -136,7 +133,7 @@ namespace DataExchange.Tests.Addin
             Assert.Null(ConnectorInventorModel.PropertyCacheManager.FindDocumentCacheByDisplayName("Synced11.iam"));
 
             assembly = fixture.App.OpenDocument(saved);
-            occurrence = Loaded(assembly);
+            occurrence = Program.ExchangeOccurrence(assembly);
             component = ((Document)occurrence.ReferencedDocumentDescriptor.ReferencedDocument).PropertySets;
             component["Design Tracking Properties"]["Description"].Value = "changed by hand";
             fixture.App.InputEvents.Select(assembly, occurrence);
