@@ -274,6 +274,8 @@ namespace InventorHost
                 else
                 {
                     PrintBodies(document);
+                    var sketches = ((PartDocument)document).ComponentDefinition.Sketches.Cast<Sketch>().Where(s => s.Name.Contains(exchange.ExchangeID)).Select(s => s.Name + (s.Visible ? "" : ", hidden")).ToList();
+                    Console.WriteLine($"  the exchange's sketches, which a part hides (not its imported body): {(sketches.Count == 0 ? "none" : string.Join("; ", sketches))}");
                 }
             }
         }
