@@ -36,8 +36,8 @@ namespace AddinNETFramework
         {
             public static bool SignedIn { get; set; } = true;
             public static string UserName { get; set; } = Environment.UserName;
-            public static string Email { get; set; } = Environment.UserName + "@localhost";
-            public static string UserId { get; set; } = IdOf(Environment.UserName);
+            public static string Email { get; } = Environment.UserName + "@localhost";
+            public static string UserId { get; } = IdOf(Environment.UserName);
         }
 
         public static A360LoginManager GetInstance()
@@ -117,8 +117,8 @@ namespace AddinNETFramework
             }
         }
 
-        /// <summary>Host: tells every registered add-in that the sign-in status changed.</summary>
-        public void Notify(AuthStatusChangeReason reason)
+        /// <summary>Tells every registered add-in that the sign-in status changed.</summary>
+        private void Notify(AuthStatusChangeReason reason)
         {
             ILoginEventsListener[] current;
             lock (locker)

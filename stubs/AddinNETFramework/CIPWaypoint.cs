@@ -14,12 +14,11 @@ namespace AddinNETFramework
     {
         public CIPState(string prefix, Dictionary<string, string> attributes)
         {
-            Prefix = prefix ?? string.Empty;
+            string namePrefix = prefix ?? string.Empty;
             Attributes = (attributes ?? new Dictionary<string, string>())
-                .ToDictionary(pair => pair.Key.StartsWith(Prefix, StringComparison.Ordinal) ? pair.Key : Prefix + pair.Key, pair => pair.Value);
+                .ToDictionary(pair => pair.Key.StartsWith(namePrefix, StringComparison.Ordinal) ? pair.Key : namePrefix + pair.Key, pair => pair.Value);
         }
 
-        public string Prefix { get; }
         public IReadOnlyDictionary<string, string> Attributes { get; }
     }
 
@@ -27,8 +26,8 @@ namespace AddinNETFramework
     {
         private static readonly object Locker = new object();
 
-        /// <summary>Where waypoints go: %TEMP%/AddinNETFramework/cip.log unless a host sets another file.</summary>
-        public static string LogFile { get; set; } = Path.Combine(Path.GetTempPath(), "AddinNETFramework", "cip.log");
+        /// <summary>Where waypoints go: %TEMP%/AddinNETFramework/cip.log.</summary>
+        public static string LogFile { get; } = Path.Combine(Path.GetTempPath(), "AddinNETFramework", "cip.log");
 
         public CIPState State { get; set; }
         public string Waypoint { get; set; }

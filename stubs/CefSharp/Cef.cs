@@ -22,8 +22,6 @@ namespace CefSharp
 
     public abstract class CefSettingsBase
     {
-        private readonly List<CefCustomScheme> schemes = new List<CefCustomScheme>();
-
         public LogSeverity LogSeverity { get; set; }
         public string CachePath { get; set; }
         public string Locale { get; set; }
@@ -32,7 +30,6 @@ namespace CefSharp
 
         public void RegisterScheme(CefCustomScheme scheme)
         {
-            schemes.Add(scheme);
         }
     }
 

@@ -1,5 +1,6 @@
 // Stand-in for the CefSharp event arguments the browser control reads (title, address, console, status, frame load,
-// loading state, load error) and the enums they carry: TransitionType and CefErrorCode (CefSharp).
+// loading state, load error) and the enums they carry: TransitionType and CefErrorCode (CefSharp). Only the title and
+// address ones are ever built (by 016's WPF browser); the stand-in raises none of the others.
 using System;
 
 namespace CefSharp
@@ -30,14 +31,6 @@ namespace CefSharp
 
     public class ConsoleMessageEventArgs : EventArgs
     {
-        public ConsoleMessageEventArgs(LogSeverity level, string message, string source, int line)
-        {
-            Level = level;
-            Message = message;
-            Source = source;
-            Line = line;
-        }
-
         public LogSeverity Level { get; }
         public string Message { get; }
         public string Source { get; }
@@ -46,23 +39,11 @@ namespace CefSharp
 
     public class StatusMessageEventArgs : EventArgs
     {
-        public StatusMessageEventArgs(string value)
-        {
-            Value = value;
-        }
-
         public string Value { get; }
     }
 
     public class FrameLoadStartEventArgs : EventArgs
     {
-        public FrameLoadStartEventArgs(IFrame frame, TransitionType transitionType)
-        {
-            Frame = frame;
-            Url = frame.Url;
-            TransitionType = transitionType;
-        }
-
         public IFrame Frame { get; }
         public string Url { get; }
         public TransitionType TransitionType { get; }
@@ -70,13 +51,6 @@ namespace CefSharp
 
     public class FrameLoadEndEventArgs : EventArgs
     {
-        public FrameLoadEndEventArgs(IFrame frame, int httpStatusCode)
-        {
-            Frame = frame;
-            Url = frame.Url;
-            HttpStatusCode = httpStatusCode;
-        }
-
         public IFrame Frame { get; }
         public string Url { get; }
         public int HttpStatusCode { get; }
@@ -84,14 +58,6 @@ namespace CefSharp
 
     public class LoadingStateChangedEventArgs : EventArgs
     {
-        public LoadingStateChangedEventArgs(bool canGoForward, bool canGoBack, bool canReload, bool isLoading)
-        {
-            CanGoForward = canGoForward;
-            CanGoBack = canGoBack;
-            CanReload = canReload;
-            IsLoading = isLoading;
-        }
-
         public bool CanGoForward { get; }
         public bool CanGoBack { get; }
         public bool CanReload { get; }
@@ -100,14 +66,6 @@ namespace CefSharp
 
     public class LoadErrorEventArgs : EventArgs
     {
-        public LoadErrorEventArgs(IFrame frame, CefErrorCode errorCode, string errorText, string failedUrl)
-        {
-            Frame = frame;
-            ErrorCode = errorCode;
-            ErrorText = errorText;
-            FailedUrl = failedUrl;
-        }
-
         public IFrame Frame { get; }
         public CefErrorCode ErrorCode { get; }
         public string ErrorText { get; }

@@ -52,12 +52,6 @@ namespace CefSharp
 
     public class JavascriptBindingEventArgs : EventArgs
     {
-        public JavascriptBindingEventArgs(IJavascriptObjectRepository objectRepository, string name)
-        {
-            ObjectRepository = objectRepository;
-            ObjectName = name;
-        }
-
         public IJavascriptObjectRepository ObjectRepository { get; }
         public string ObjectName { get; }
     }

@@ -44,7 +44,7 @@ namespace Inventor.StandIn
             {
                 ["format"] = "atfx-standin",
                 ["source"] = document.FullFileName,
-                ["options"] = new JObject(options.Entries.Select(entry => new JProperty(entry.Key, entry.Value == null ? JValue.CreateNull() : JToken.FromObject(entry.Value)))),
+                ["options"] = new JObject(options.Entries.Select(entry => new JProperty(entry.Key, DocumentFile.Token(entry.Value)))),
                 ["document"] = DocumentFile.Write(document, baseDir, filter)
             };
             File.WriteAllText(target, export.ToString(Formatting.Indented));

@@ -181,7 +181,7 @@ namespace Inventor.StandIn
             {
                 foreach (ComponentOccurrenceObject occurrence in definition.OccurrenceList.Items.Where(o => o.Visible && !o.Suppressed && o.Referenced != null))
                 {
-                    Collect(occurrence.Referenced.Definition, new MatrixObject { Cells = occurrence.Matrix.Cells }, lines, depth + 1);
+                    Collect(occurrence.Referenced.Definition, occurrence.Matrix, lines, depth + 1);
                 }
             }
             if (lines.Count == before && definition is PartComponentDefinitionObject part && part.BodyList.Count > 0)

@@ -98,7 +98,7 @@ namespace Inventor.StandIn
         /// <summary>Places the document (or STEP file, imported as a part) at <paramref name="FullDocumentName"/>.</summary>
         public ComponentOccurrence Add(string FullDocumentName, Matrix Position)
         {
-            InventorDocument document = Definition.Owner.App.DocumentList.Open(FullDocumentName);
+            InventorDocument document = Definition.Owner.App.Documents.Open(FullDocumentName);
             return Place(document, FullDocumentName, Position);
         }
 
@@ -165,7 +165,6 @@ namespace Inventor.StandIn
         internal string ReferencePath { get; }
         internal string RawName;
         internal MatrixObject Matrix = new MatrixObject();
-        internal bool IsSuppressed;
         internal ImportedDataExchangeComponentObject DataExchange;
 
         public string _DisplayName => RawName;
@@ -177,7 +176,7 @@ namespace Inventor.StandIn
         public bool IsAssociativelyImported => DataExchange != null;
         public PropertySets OccurrencePropertySets { get; }
         public DocumentDescriptor ReferencedDocumentDescriptor => new DocumentDescriptorObject(Referenced);
-        public bool Suppressed => IsSuppressed;
+        public bool Suppressed { get; internal set; }
 
         public string Name
         {
@@ -330,7 +329,7 @@ namespace Inventor.StandIn
                     return placed;
                 case ImportedDataExchangeComponentDefinitionObject exchange:
                     string name = ExchangeName(exchange.Urn) ?? exchange.ExchangeFileUrn ?? exchange.Urn.Split(new[] { "==" }, StringSplitOptions.None).Last();
-                    InventorDocument document = app.DocumentList.Create(DocumentTypeEnum.kPartDocumentObject, name);
+                    InventorDocument document = app.Documents.Create(DocumentTypeEnum.kPartDocumentObject, name);
                     var link = new ImportedDataExchangeComponentObject(exchange, document.Definition);
                     ComponentOccurrenceObject occurrence = definition.OccurrenceList.Place(document, null, new MatrixObject());
                     occurrence.DataExchange = link;
@@ -389,12 +388,11 @@ namespace Inventor.StandIn
         }
 
         internal string FileName { get; }
-        internal bool IncludesAll { get; private set; }
         public bool ReferenceModel { get; set; }
 
+        /// <summary>The stand-in imports every entity of the file anyway.</summary>
         public void IncludeAll()
         {
-            IncludesAll = true;
         }
     }
 
@@ -424,8 +422,6 @@ namespace Inventor.StandIn
 
     public class ImportedDataExchangeComponentObject : ImportedDataExchangeComponent
     {
-        private int version = 1;
-
         internal ImportedDataExchangeComponentObject(ImportedDataExchangeComponentDefinitionObject definition, ComponentDefinitionObject target)
         {
             Definition = definition;
@@ -438,17 +434,13 @@ namespace Inventor.StandIn
         public string Urn => ((ImportedDataExchangeComponentDefinitionObject)Definition).Urn;
 
         /// <summary>The imported version of the exchange: "v1" on import, one more for each Update.</summary>
-        public object VersionData => "v" + version;
+        public object VersionData => "v" + Version;
 
-        internal int Version
-        {
-            get => version;
-            set => version = value;
-        }
+        internal int Version { get; set; } = 1;
 
         public void Update()
         {
-            version++;
+            Version++;
             Target.Owner.Touch();
         }
     }
@@ -546,15 +538,14 @@ namespace Inventor.StandIn
 
     public class PartFeatureObject : PartFeature
     {
-        internal PartFeatureObject(string name, bool suppressed = false)
+        internal PartFeatureObject(string name)
         {
             Name = name;
-            Suppressed = suppressed;
         }
 
         internal string Name { get; }
         public bool IsOwnedByFeature => false;
-        public bool Suppressed { get; }
+        public bool Suppressed => false;
     }
 
     /// <summary>The solid bodies of a part, by name.</summary>

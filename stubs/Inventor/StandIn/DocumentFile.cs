@@ -78,11 +78,8 @@ namespace Inventor.StandIn
             }
             foreach (JProperty set in Objects(json["properties"]))
             {
-                PropertySetObject target = document.PropertySetList.Get(set.Name) ?? throw ComError.InvalidArgument($"Unknown property set '{set.Name}'.");
-                foreach (JProperty property in Objects(set.Value))
-                {
-                    target.Set(property.Name, ValueOf(property.Value));
-                }
+                PropertySetObject target = document.PropertySetList.TryFind(set.Name) ?? throw ComError.InvalidArgument($"Unknown property set '{set.Name}'.");
+                ReadProperties(target, set.Value);
             }
             foreach (JProperty parameter in Objects(json["parameters"]))
             {
@@ -155,13 +152,13 @@ namespace Inventor.StandIn
             InventorDocument document = null;
             if (json["document"] is JObject inline)
             {
-                document = app.DocumentList.Create(TypeOf(path ?? string.Empty, inline), (string)inline["name"]);
+                document = app.Documents.Create(TypeOf(path ?? string.Empty, inline), (string)inline["name"]);
                 Read(document, inline, baseDir);
                 document.Dirty = false;
             }
             else if (path != null && File.Exists(path))
             {
-                document = app.DocumentList.Open(path);
+                document = app.Documents.Open(path);
             }
             var matrix = new MatrixObject();
             if (json["transform"] is JArray transform && transform.Count == 16)
@@ -170,18 +167,14 @@ namespace Inventor.StandIn
             }
             ComponentOccurrenceObject occurrence = definition.OccurrenceList.Place(document, path, matrix, (string)json["name"]);
             occurrence.Visible = (bool?)json["visible"] ?? true;
-            occurrence.IsSuppressed = (bool?)json["suppressed"] ?? false;
+            occurrence.Suppressed = (bool?)json["suppressed"] ?? false;
             occurrence.Grounded = (bool?)json["grounded"] ?? false;
             occurrence.Transparent = (bool?)json["transparent"] ?? false;
             ReadAttributeSets((AttributeSetsObject)occurrence.AttributeSets, json["attributeSets"]);
             if (json["properties"] is JObject properties)
             {
                 occurrence.OccurrencePropertySetsEnabled = true;
-                var set = (PropertySetObject)occurrence.OccurrencePropertySets[1];
-                foreach (JProperty property in properties.Properties())
-                {
-                    set.Set(property.Name, ValueOf(property.Value));
-                }
+                ReadProperties((PropertySetObject)occurrence.OccurrencePropertySets[1], properties);
             }
             if (json["dataExchange"] is JObject exchange && document != null)
             {
@@ -191,6 +184,14 @@ namespace Inventor.StandIn
                 };
                 occurrence.DataExchange = link;
                 definition.ImportedList.Items.Add(link);
+            }
+        }
+
+        private static void ReadProperties(PropertySetObject set, JToken json)
+        {
+            foreach (JProperty property in Objects(json))
+            {
+                set.Set(property.Name, ValueOf(property.Value));
             }
         }
 
@@ -289,13 +290,19 @@ namespace Inventor.StandIn
 
         private static JObject WriteProperties(PropertySetObject set)
         {
-            return new JObject(set.Items.Select(property => new JProperty(property.Name, property.Value == null ? JValue.CreateNull() : JToken.FromObject(property.Value))));
+            return new JObject(set.Items.Select(property => new JProperty(property.Name, Token(property.Value))));
         }
 
         private static JObject WriteAttributeSets(AttributeSetsObject sets)
         {
             return new JObject(sets.Items.Select(set => new JProperty(set.Name,
-                new JObject(set.Items.Select(attribute => new JProperty(attribute.Name, attribute.Value == null ? JValue.CreateNull() : JToken.FromObject(attribute.Value)))))));
+                new JObject(set.Items.Select(attribute => new JProperty(attribute.Name, Token(attribute.Value)))))));
+        }
+
+        /// <summary>A value as JSON; null as a JSON null.</summary>
+        internal static JToken Token(object value)
+        {
+            return value == null ? JValue.CreateNull() : JToken.FromObject(value);
         }
 
         private static object ValueOf(JToken token)

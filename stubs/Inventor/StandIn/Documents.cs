@@ -11,8 +11,6 @@ namespace Inventor.StandIn
 {
     public abstract class InventorDocument : _Document
     {
-        private bool dirty;
-
         internal InventorDocument(InventorApplication app, string fullFileName, string displayName)
         {
             App = app;
@@ -46,11 +44,7 @@ namespace Inventor.StandIn
         /// <summary>Inventor gives no thumbnail for a document it has not rendered; neither does the stand-in.</summary>
         public IPictureDisp Thumbnail => null;
 
-        public bool Dirty
-        {
-            get => dirty;
-            set => dirty = value;
-        }
+        public bool Dirty { get; set; }
 
         internal PropertySetsObject PropertySetList => (PropertySetsObject)PropertySets;
         internal AttributeSetsObject AttributeSetList => (AttributeSetsObject)AttributeSets;
@@ -58,7 +52,7 @@ namespace Inventor.StandIn
 
         internal void Touch()
         {
-            dirty = true;
+            Dirty = true;
         }
 
         public void Save()
@@ -177,7 +171,7 @@ namespace Inventor.StandIn
             {
                 throw ComError.InvalidArgument($"Cannot create a {type}.");
             }
-            document.PropertySetList.Get("Design Tracking Properties").Items.Add(new PropertyObject(document, "Part Number", Path.GetFileNameWithoutExtension(document.DisplayName)));
+            document.PropertySetList.TryFind("Design Tracking Properties").Items.Add(new PropertyObject(document, "Part Number", Path.GetFileNameWithoutExtension(document.DisplayName)));
             Items.Add(document);
             return document;
         }

@@ -287,20 +287,4 @@ namespace Inventor.StandIn
         public double MinorMajorRatio { get; }
         public UnitVector Normal { get; }
     }
-
-    /// <summary>A model vertex, as a host program hands it to CommandManager.Pick (see CommandManagerObject.QueuePick).</summary>
-    public class VertexObject : Vertex
-    {
-        public VertexObject(double x, double y, double z)
-        {
-            Position = new PointObject(x, y, z);
-        }
-
-        public PointObject Position { get; }
-
-        public void GetPoint(ref double[] Point)
-        {
-            Point = new[] { Position.X, Position.Y, Position.Z };
-        }
-    }
 }

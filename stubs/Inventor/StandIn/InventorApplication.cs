@@ -6,8 +6,7 @@
 //   app.LoadAddIn(new InventorConnector.StandardAddInServer(), "{3A1D4827-B6D7-4D22-A784-D2F512C93E4A}");
 //   app.OpenDocument("models/Bracket.iam");           // raises OnActivateDocument (before, after)
 //   app.PressButton("Data Exchange");                 // a ribbon button by display or internal name
-//   app.Commands.RunQueuedCommands(); app.Commands.QueuePick(new VertexObject(0, 0, 0));
-//   app.InputEvents.Select(document, occurrence);      app.Events.RaiseDocumentChange(document, reason);
+//   app.InputEvents.Select(document, occurrence);     // raises OnSelect
 //   app.CloseDocument(document); app.UnloadAddIns();
 using System;
 using System.Collections.Generic;
@@ -70,11 +69,6 @@ namespace Inventor.StandIn
 
         /// <summary>Host: the user-input events (OnActivateCommand, OnSelect); Select raises OnSelect.</summary>
         public UserInputEventsObject InputEvents => CommandManager.InputEvents;
-
-        /// <summary>Host: the commands (RunQueuedCommands, QueuePick).</summary>
-        public CommandManagerObject Commands => CommandManager;
-
-        internal DocumentsObject DocumentList => Documents;
 
         /// <summary>Host: loads an add-in (Activate with FirstTime true) under <paramref name="clientId"/>.</summary>
         public ApplicationAddInServer LoadAddIn(ApplicationAddInServer server, string clientId)
@@ -219,26 +213,21 @@ namespace Inventor.StandIn
             this.app = app;
         }
 
-        /// <summary>Host: the names of the transactions ended so far, oldest first.</summary>
-        public List<string> Committed { get; } = new List<string>();
-
         public Transaction StartTransaction(_Document Document, string DisplayName)
         {
-            return new TransactionObject(this, (InventorDocument)Document, DisplayName);
+            return new TransactionObject((InventorDocument)Document, DisplayName);
         }
 
         internal class TransactionObject : Transaction
         {
-            private readonly TransactionManagerObject manager;
             private readonly InventorDocument document;
             private readonly string name;
             private readonly Newtonsoft.Json.Linq.JObject snapshot;
             private readonly bool wasDirty;
             private bool open = true;
 
-            internal TransactionObject(TransactionManagerObject manager, InventorDocument document, string name)
+            internal TransactionObject(InventorDocument document, string name)
             {
-                this.manager = manager;
                 this.document = document ?? throw ComError.InvalidArgument("A transaction needs a document.");
                 this.name = name;
                 snapshot = DocumentFile.Write(document, BaseDir(document));
@@ -248,7 +237,6 @@ namespace Inventor.StandIn
             public void End()
             {
                 Close();
-                manager.Committed.Add(name);
             }
 
             public void Abort()

@@ -26,11 +26,6 @@ namespace Inventor.StandIn
         }
 
         public PropertySet this[object Index] => Find(Index);
-
-        internal PropertySetObject Get(string name)
-        {
-            return TryFind(name);
-        }
     }
 
     public class PropertySetObject : ItemList<PropertyObject>, PropertySet

@@ -1,7 +1,7 @@
 // Stands in for Autodesk Inventor's user interface (part of the Inventor stand-in): control definitions and
 // commands (run through UserInputEvents.OnActivateCommand, as Inventor does), buttons, ribbons with tabs,
 // panels and command controls, application and user-input events, and interaction events. A host program
-// presses buttons, selects, picks and raises the events through the public methods marked "Host:".
+// presses buttons, selects and raises the events through the public methods marked "Host:".
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,8 +11,6 @@ namespace Inventor.StandIn
     public class CommandManagerObject : CommandManager
     {
         private readonly InventorApplication app;
-        private readonly List<ControlDefinitionObject> queued = new List<ControlDefinitionObject>();
-        private readonly Queue<object> picks = new Queue<object>();
         private ControlDefinitionObject active;
 
         internal CommandManagerObject(InventorApplication app)
@@ -26,46 +24,20 @@ namespace Inventor.StandIn
         internal ControlDefinitionsObject Definitions => (ControlDefinitionsObject)ControlDefinitions;
         internal UserInputEventsObject InputEvents => (UserInputEventsObject)UserInputEvents;
 
-        /// <summary>The internal name of the command running now, or null.</summary>
-        public string ActiveCommand => active?.InternalName;
-
         public InteractionEvents CreateInteractionEvents()
         {
             return new InteractionEventsObject();
         }
 
-        /// <summary>Gives the next object the host queued with <see cref="QueuePick"/>; null (cancelled) when none.</summary>
+        /// <summary>The user cancels: null (picking in the graphics window is not modelled).</summary>
         public object Pick(SelectionFilterEnum SelectionFilter, string PromptText)
         {
-            return picks.Count > 0 ? picks.Dequeue() : null;
+            return null;
         }
 
         public void StopActiveCommand()
         {
             active = null;
-        }
-
-        /// <summary>Host: what the user picks at the next CommandManager.Pick (e.g. a <see cref="VertexObject"/>).</summary>
-        public void QueuePick(object entity)
-        {
-            picks.Enqueue(entity);
-        }
-
-        /// <summary>Host: runs the commands started asynchronously (Execute2(false)) since the last call; returns how many ran.</summary>
-        public int RunQueuedCommands()
-        {
-            ControlDefinitionObject[] pending = queued.ToArray();
-            queued.Clear();
-            foreach (ControlDefinitionObject definition in pending)
-            {
-                Run(definition);
-            }
-            return pending.Length;
-        }
-
-        internal void Queue(ControlDefinitionObject definition)
-        {
-            queued.Add(definition);
         }
 
         /// <summary>
@@ -109,7 +81,7 @@ namespace Inventor.StandIn
             {
                 throw ComError.InvalidArgument($"The internal name '{InternalName}' is empty or in use.");
             }
-            var button = new ButtonDefinitionObject(commands, DisplayName, InternalName, ClientId as string) { Description = DescriptionText, ToolTip = ToolTipText };
+            var button = new ButtonDefinitionObject(commands, DisplayName, InternalName, ClientId as string);
             Items.Add(button);
             return button;
         }
@@ -134,16 +106,12 @@ namespace Inventor.StandIn
             commands.Run(this);
         }
 
-        /// <summary>Synchronous: runs now. Otherwise the command starts when the host calls RunQueuedCommands.</summary>
+        /// <summary>Synchronous: runs now. Otherwise the command does not start (asynchronous starts are not modelled).</summary>
         public void Execute2(bool Synchronous)
         {
             if (Synchronous)
             {
                 commands.Run(this);
-            }
-            else
-            {
-                commands.Queue(this);
             }
         }
 
@@ -194,8 +162,6 @@ namespace Inventor.StandIn
         }
 
         public string ClientId { get; }
-        public string Description { get; internal set; }
-        public string ToolTip { get; internal set; }
 
         public event ButtonDefinitionSink_OnExecuteEventHandler OnExecute;
         public event ButtonDefinitionSink_OnHelpEventHandler OnHelp;
@@ -391,13 +357,6 @@ namespace Inventor.StandIn
         {
             OnCloseDocument?.Invoke(document, fullFileName, timing, new NameValueMapObject(), out _);
         }
-
-        /// <summary>Host: a change was made to <paramref name="document"/> (before, then after).</summary>
-        public void RaiseDocumentChange(_Document document, CommandTypesEnum reasons)
-        {
-            OnDocumentChange?.Invoke(document, EventTimingEnum.kBefore, reasons, new NameValueMapObject(), out _);
-            OnDocumentChange?.Invoke(document, EventTimingEnum.kAfter, reasons, new NameValueMapObject(), out _);
-        }
     }
 
     public class UserInputEventsObject : UserInputEvents
@@ -435,16 +394,15 @@ namespace Inventor.StandIn
         public MouseEvents MouseEvents { get; } = new MouseEventsObject();
         public SelectEvents SelectEvents { get; } = new SelectEventsObject();
         public bool SelectionActive { get; set; } = true;
-        public CursorTypeEnum Cursor { get; private set; }
 
         /// <summary>True between Start and Stop.</summary>
         public bool Running { get; private set; }
 
         public event InteractionEventsSink_OnTerminateEventHandler OnTerminate;
 
+        /// <summary>The stand-in shows no cursor.</summary>
         public void SetCursor(CursorTypeEnum CursorType, object CursorData = null, object HotSpot = null)
         {
-            Cursor = CursorType;
         }
 
         public void Start()
@@ -475,11 +433,5 @@ namespace Inventor.StandIn
         public bool PointInferenceEnabled { get; set; }
 
         public event MouseEventsSink_OnMouseMoveEventHandler OnMouseMove;
-
-        /// <summary>Host: the mouse moves over model position (x, y, z).</summary>
-        public void RaiseMouseMove(double x, double y, double z)
-        {
-            OnMouseMove?.Invoke(MouseButtonEnum.kLeftMouseButton, ShiftStateEnum.kShiftStateNone, new PointObject(x, y, z), new Point2dObject(0, 0), null);
-        }
     }
 }
