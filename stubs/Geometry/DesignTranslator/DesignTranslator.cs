@@ -5,6 +5,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using GeometryStandIn;
 
 namespace Autodesk.DesignTranslator
 {
@@ -115,15 +116,7 @@ namespace Autodesk.DesignTranslator
 
         private void Log(string message, bool echo)
         {
-            var line = $"{DateTime.Now:O} DesignTranslator {message}";
-            if (!string.IsNullOrEmpty(LogFile))
-            {
-                File.AppendAllText(LogFile, line + Environment.NewLine);
-            }
-            if (echo)
-            {
-                Console.WriteLine(line);
-            }
+            StandInLog.Write(LogFile, echo, "DesignTranslator", message);
         }
     }
 }

@@ -54,12 +54,7 @@ namespace ForgeParametersCLR
     {
         public Measurable(List<Unit> allowedUnits, Unit storageUnit)
         {
-            AllowedUnits = allowedUnits;
-            StorageUnit = storageUnit;
         }
-
-        internal List<Unit> AllowedUnits { get; }
-        internal Unit StorageUnit { get; }
     }
 
     /// <summary>A named classification: a parameter group or a discipline.</summary>
@@ -68,13 +63,9 @@ namespace ForgeParametersCLR
         public Taxon(string typeId, string name, SchemaFormat format)
         {
             TypeId = typeId;
-            Name = name;
-            Format = format;
         }
 
         internal string TypeId { get; }
-        internal string Name { get; }
-        internal SchemaFormat Format { get; }
     }
 
     public class Spec
@@ -82,44 +73,26 @@ namespace ForgeParametersCLR
         public Spec(string typeId, string name, ValueType valueType, Measurable measurable, SchemaFormat format, Taxon discipline, Context context)
         {
             TypeId = typeId;
-            Name = name;
             ValueType = valueType;
-            Measurable = measurable;
-            Format = format;
-            Discipline = discipline;
-            Context = context;
         }
 
         internal string TypeId { get; }
-        internal string Name { get; }
         internal ValueType ValueType { get; }
-        internal Measurable Measurable { get; }
-        internal SchemaFormat Format { get; }
-        internal Taxon Discipline { get; }
-        internal Context Context { get; }
     }
 
-    /// <summary>The allowed values of a parameter.</summary>
+    /// <summary>The allowed values of a parameter: an optional minimum and maximum (none for text).</summary>
     public abstract class Range
     {
-        internal abstract void AddTo(JArray constants, string valueTypeId);
-    }
+        private readonly bool hasMinimum;
+        private readonly JToken minimum;
+        private readonly bool hasMaximum;
+        private readonly JToken maximum;
 
-    public class StringRange : Range
-    {
-        internal override void AddTo(JArray constants, string valueTypeId)
+        internal Range()
         {
         }
-    }
 
-    public class IntRange : Range
-    {
-        private readonly bool hasMinimum;
-        private readonly long minimum;
-        private readonly bool hasMaximum;
-        private readonly long maximum;
-
-        public IntRange(bool hasMinimum, long minimum, bool hasMaximum, long maximum, SchemaFormat format)
+        internal Range(bool hasMinimum, JToken minimum, bool hasMaximum, JToken maximum)
         {
             this.hasMinimum = hasMinimum;
             this.minimum = minimum;
@@ -127,7 +100,7 @@ namespace ForgeParametersCLR
             this.maximum = maximum;
         }
 
-        internal override void AddTo(JArray constants, string valueTypeId)
+        internal void AddTo(JArray constants, string valueTypeId)
         {
             if (hasMinimum) constants.Add(Constant("minimum", valueTypeId, minimum));
             if (hasMaximum) constants.Add(Constant("maximum", valueTypeId, maximum));
@@ -137,25 +110,23 @@ namespace ForgeParametersCLR
             new JObject { ["id"] = id, ["typeid"] = typeId, ["value"] = value };
     }
 
+    public class StringRange : Range
+    {
+    }
+
+    public class IntRange : Range
+    {
+        public IntRange(bool hasMinimum, long minimum, bool hasMaximum, long maximum, SchemaFormat format)
+            : base(hasMinimum, minimum, hasMaximum, maximum)
+        {
+        }
+    }
+
     public class FloatRange : Range
     {
-        private readonly bool hasMinimum;
-        private readonly double minimum;
-        private readonly bool hasMaximum;
-        private readonly double maximum;
-
         public FloatRange(bool hasMinimum, double minimum, bool hasMaximum, double maximum, SchemaFormat format)
+            : base(hasMinimum, minimum, hasMaximum, maximum)
         {
-            this.hasMinimum = hasMinimum;
-            this.minimum = minimum;
-            this.hasMaximum = hasMaximum;
-            this.maximum = maximum;
-        }
-
-        internal override void AddTo(JArray constants, string valueTypeId)
-        {
-            if (hasMinimum) constants.Add(IntRange.Constant("minimum", valueTypeId, minimum));
-            if (hasMaximum) constants.Add(IntRange.Constant("maximum", valueTypeId, maximum));
         }
     }
 
@@ -222,10 +193,10 @@ namespace ForgeParametersCLR
             var valueTypeId = parameter.Spec.ValueType.SchemaTypeId;
             var constants = new JArray
             {
-                IntRange.Constant("name", "String", parameter.Name),
-                IntRange.Constant("description", "String", parameter.Description),
-                IntRange.Constant("sampleText", "String", parameter.SampleText),
-                IntRange.Constant("readOnly", "Bool", parameter.ReadOnly),
+                Range.Constant("name", "String", parameter.Name),
+                Range.Constant("description", "String", parameter.Description),
+                Range.Constant("sampleText", "String", parameter.SampleText),
+                Range.Constant("readOnly", "Bool", parameter.ReadOnly),
                 new JObject { ["id"] = "spec", ["typeid"] = parameter.Spec.TypeId },
             };
             if (parameter.Group != null)

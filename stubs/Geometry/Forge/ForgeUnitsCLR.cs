@@ -20,11 +20,9 @@ namespace ForgeUnitsCLR
         public Dimension(string typeId, SchemaFormat format)
         {
             TypeId = typeId;
-            Format = format;
         }
 
         internal string TypeId { get; }
-        internal SchemaFormat Format { get; }
     }
 
     /// <summary>A unit made of one dimension raised to the first power.</summary>
@@ -32,10 +30,7 @@ namespace ForgeUnitsCLR
     {
         public PrimitiveUnitComponent(Dimension dimension)
         {
-            Dimension = dimension;
         }
-
-        internal Dimension Dimension { get; }
     }
 
     public class Unit
@@ -45,16 +40,7 @@ namespace ForgeUnitsCLR
         public Unit(string typeId, string name, UnitSystem unitSystem, PrimitiveUnitComponent component, SchemaFormat format)
         {
             this.typeId = typeId;
-            Name = name;
-            UnitSystem = unitSystem;
-            Component = component;
-            Format = format;
         }
-
-        internal string Name { get; }
-        internal UnitSystem UnitSystem { get; }
-        internal PrimitiveUnitComponent Component { get; }
-        internal SchemaFormat Format { get; }
 
         public string getTypeId() => typeId;
     }

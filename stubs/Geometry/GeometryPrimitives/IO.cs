@@ -2,6 +2,7 @@
 // in Autodesk's geometry libraries. The JSON here is the geometry's public properties written by Newtonsoft.Json;
 // a curve inside a container carries its class name under "type" so that it can be read back.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Autodesk.GeometryPrimitives.Data;
 using Newtonsoft.Json;
@@ -26,6 +27,9 @@ namespace Autodesk.GeometryPrimitives.IO
             ObjectCreationHandling = ObjectCreationHandling.Replace,
         };
 
+        /// <summary>Writes geometry with <see cref="Settings"/>; only used to serialize, and the settings never change, so it is shared.</summary>
+        private static readonly JsonSerializer Serializer = JsonSerializer.Create(Settings);
+
         internal GeometryIO(Geometry geometry)
         {
             Geometry = geometry ?? throw new ArgumentNullException(nameof(geometry));
@@ -36,7 +40,7 @@ namespace Autodesk.GeometryPrimitives.IO
         /// <summary>The geometry as a JSON object (the SDK takes its text with ToString; it always passes false).</summary>
         public JObject ToJSON(bool indented)
         {
-            return JObject.FromObject(Geometry, JsonSerializer.Create(Settings));
+            return JObject.FromObject(Geometry, Serializer);
         }
 
         /// <summary>Fills the geometry from its JSON.</summary>
@@ -54,6 +58,12 @@ namespace Autodesk.GeometryPrimitives.IO
 
         private sealed class CurveConverter : JsonConverter
         {
+            /// <summary>The concrete curve classes by class name (the name written under "type").</summary>
+            private static readonly Dictionary<string, Type> CurveTypes = typeof(Curve).Assembly.GetTypes()
+                .Where(t => typeof(Curve).IsAssignableFrom(t) && !t.IsAbstract)
+                .GroupBy(t => t.Name)
+                .ToDictionary(g => g.Key, g => g.First());
+
             public override bool CanConvert(Type objectType) => typeof(Curve).IsAssignableFrom(objectType);
 
             public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
@@ -67,9 +77,10 @@ namespace Autodesk.GeometryPrimitives.IO
             {
                 var curve = JObject.Load(reader);
                 var typeName = (string)curve["type"];
-                var type = typeof(Curve).Assembly.GetTypes()
-                    .FirstOrDefault(t => t.Name == typeName && typeof(Curve).IsAssignableFrom(t) && !t.IsAbstract)
-                    ?? throw new JsonSerializationException($"Unknown curve type '{typeName}'.");
+                if (typeName == null || !CurveTypes.TryGetValue(typeName, out var type))
+                {
+                    throw new JsonSerializationException($"Unknown curve type '{typeName}'.");
+                }
                 curve.Remove("type");
                 return curve.ToObject(type);
             }

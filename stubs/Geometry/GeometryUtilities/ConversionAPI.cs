@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
+using GeometryStandIn;
 
 namespace Autodesk.GeometryUtilities.ConversionAPI
 {
@@ -165,15 +166,7 @@ namespace Autodesk.GeometryUtilities.ConversionAPI
             {
                 return;
             }
-            var line = $"{DateTime.Now:O} ConversionAPI {level}: {message}";
-            if (!string.IsNullOrEmpty(Context.Logger.LogFile))
-            {
-                File.AppendAllText(Context.Logger.LogFile, line + Environment.NewLine);
-            }
-            if (Context.Logger.LogTarget == Logger.Target.LoggerTarget_Both)
-            {
-                Console.WriteLine(line);
-            }
+            StandInLog.Write(Context.Logger.LogFile, Context.Logger.LogTarget == Logger.Target.LoggerTarget_Both, "ConversionAPI", $"{level}: {message}");
         }
     }
 }

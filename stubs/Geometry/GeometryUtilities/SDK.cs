@@ -14,6 +14,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using FDX.Proto;
 using Google.Protobuf.Collections;
+using GeometryStandIn;
 using Autodesk.GeometryUtilities.MeshAPI;
 
 namespace Autodesk.GeometryUtilities.SDK
@@ -120,6 +121,8 @@ namespace Autodesk.GeometryUtilities.SDK
         /// <summary>First line of an internal file written by GeometriesToInternal; the source extension follows it.</summary>
         private const string Header = "FDX-INTERNAL-GEOMETRY ";
 
+        private static readonly byte[] HeaderBytes = Encoding.UTF8.GetBytes(Header);
+
         private static readonly string[] MeshExtensions = { ".obj", ".stl", ".fbx", ".gltf", ".glb", ".ttmesh" };
 
         private volatile bool cancelled;
@@ -211,16 +214,8 @@ namespace Autodesk.GeometryUtilities.SDK
         /// <summary>Writes each asset's geometry into the output directory in the internal form and sets OutputPath.</summary>
         public IEnumerable<AssetInfo> GeometriesToInternal(IEnumerable<AssetInfo> assetInfos)
         {
-            cancelled = false;
-            var translated = new List<AssetInfo>();
-            foreach (var assetInfo in assetInfos)
+            return TranslateEach(assetInfos, assetInfo =>
             {
-                if (cancelled)
-                {
-                    Log("translation cancelled");
-                    break;
-                }
-
                 byte[] source;
                 string extension;
                 if (assetInfo.Geometry is Mesh mesh)
@@ -236,7 +231,7 @@ namespace Autodesk.GeometryUtilities.SDK
                 else
                 {
                     Log($"asset {assetInfo.Id}: source '{assetInfo.Path}' not found");
-                    continue;
+                    return false;
                 }
 
                 var header = Encoding.UTF8.GetBytes(Header + extension + "\n");
@@ -256,39 +251,30 @@ namespace Autodesk.GeometryUtilities.SDK
                     PolygonStySetSet = assetInfo.PolygonStySetSet,
                 } };
                 Log($"asset {assetInfo.Id}: {extension} -> {assetInfo.OutputPath}");
-                translated.Add(assetInfo);
-            }
-            return translated;
+                return true;
+            });
         }
 
         /// <summary>Writes each asset's internal file back into the output directory in its original format and sets OutputPath.</summary>
         public IEnumerable<AssetInfo> InternalToGeometries(IEnumerable<AssetInfo> assetInfos)
         {
-            cancelled = false;
-            var translated = new List<AssetInfo>();
-            foreach (var assetInfo in assetInfos)
+            return TranslateEach(assetInfos, assetInfo =>
             {
-                if (cancelled)
-                {
-                    Log("translation cancelled");
-                    break;
-                }
                 if (string.IsNullOrEmpty(assetInfo.Path) || !File.Exists(assetInfo.Path))
                 {
                     Log($"asset {assetInfo.Id}: internal file '{assetInfo.Path}' not found");
-                    continue;
+                    return false;
                 }
 
                 var content = File.ReadAllBytes(assetInfo.Path);
                 var extension = System.IO.Path.GetExtension(assetInfo.Path);
                 int start = 0;
-                var headerBytes = Encoding.UTF8.GetBytes(Header);
-                if (content.Length > headerBytes.Length && content.Take(headerBytes.Length).SequenceEqual(headerBytes))
+                if (content.Length > HeaderBytes.Length && content.Take(HeaderBytes.Length).SequenceEqual(HeaderBytes))
                 {
-                    int end = Array.IndexOf(content, (byte)'\n', headerBytes.Length);
+                    int end = Array.IndexOf(content, (byte)'\n', HeaderBytes.Length);
                     if (end > 0)
                     {
-                        extension = Encoding.UTF8.GetString(content, headerBytes.Length, end - headerBytes.Length);
+                        extension = Encoding.UTF8.GetString(content, HeaderBytes.Length, end - HeaderBytes.Length);
                         start = end + 1;
                     }
                 }
@@ -306,7 +292,29 @@ namespace Autodesk.GeometryUtilities.SDK
                     }
                 }
                 Log($"asset {assetInfo.Id}: internal -> {(assetInfo.Geometry is Mesh ? "mesh" : assetInfo.OutputPath)}");
-                translated.Add(assetInfo);
+                return true;
+            });
+        }
+
+        /// <summary>
+        /// Translates the assets one by one with <paramref name="translate"/> (false: the asset was skipped) until
+        /// <see cref="CancelTranslation"/> is called; returns the translated assets.
+        /// </summary>
+        private List<AssetInfo> TranslateEach(IEnumerable<AssetInfo> assetInfos, Func<AssetInfo, bool> translate)
+        {
+            cancelled = false;
+            var translated = new List<AssetInfo>();
+            foreach (var assetInfo in assetInfos)
+            {
+                if (cancelled)
+                {
+                    Log("translation cancelled");
+                    break;
+                }
+                if (translate(assetInfo))
+                {
+                    translated.Add(assetInfo);
+                }
             }
             return translated;
         }
@@ -329,15 +337,7 @@ namespace Autodesk.GeometryUtilities.SDK
             {
                 return;
             }
-            var line = $"{DateTime.Now:O} GUSDK {message}";
-            if (!string.IsNullOrEmpty(Context.LogFile))
-            {
-                File.AppendAllText(Context.LogFile, line + Environment.NewLine);
-            }
-            if (Context.LogTarget == LogTarget.LoggerTarget_Both)
-            {
-                Console.WriteLine(line);
-            }
+            StandInLog.Write(Context.LogFile, Context.LogTarget == LogTarget.LoggerTarget_Both, "GUSDK", message);
         }
     }
 }
