@@ -246,10 +246,13 @@ namespace DataExchange.CloudStandIn
             var found = new List<Item>();
             void Walk(Folder x)
             {
-                found.AddRange(x.Items.Where(i => !i.Deleted && (c.Q("filter[mimeType]") ?? FdxMime) == FdxMime));
+                found.AddRange(x.Items.Where(i => !i.Deleted));
                 foreach (var sub in x.Folders.Where(s => !s.Deleted)) Walk(sub);
             }
-            Walk(f);
+            if ((c.Q("filter[mimeType]") ?? FdxMime) == FdxMime)
+            {
+                Walk(f);
+            }
             return DmPageOf(c, $"data/v1/projects/{f.Project.Id}/folders/{f.Id}/search", found.Select(i => VersionJson(i, i.Tip)).ToList(), found.Select(i => ItemJson(i, false)).ToList());
         }
 

@@ -44,7 +44,6 @@ namespace DataExchange.CloudStandIn
             public readonly List<Revision> Revisions = new List<Revision>();
             public readonly Dictionary<string, List<Entry>> Assets = new Dictionary<string, List<Entry>>();
             public readonly Dictionary<string, List<Entry>> Relationships = new Dictionary<string, List<Entry>>();
-            public readonly List<JObject> Viewables = new List<JObject>();
         }
 
         private sealed class Fulfillment
@@ -122,9 +121,7 @@ namespace DataExchange.CloudStandIn
         private object FindCollection(Call c)
         {
             var clauses = ParseFilters(c.Q("filters"));
-            var found = collections.Values.FirstOrDefault(col => clauses.All(f =>
-                f.Key.StartsWith("attribute.") ? Compare(f, (string)CollectionJson(col)["attributes"]["data"].FirstOrDefault(a => (string)a["name"] == f.Key.Substring(10))?["value"])
-                : throw new HttpError(400, "BAD_INPUT", "Unsupported filter " + f.Key)));
+            var found = collections.Values.FirstOrDefault(col => Matches(clauses, CollectionJson(col)["attributes"]["data"]));
             return found == null ? throw new HttpError(404, "COLLECTION_NOT_FOUND", "No collection matches " + c.Q("filters")) : CollectionJson(found);
         }
 
@@ -213,11 +210,14 @@ namespace DataExchange.CloudStandIn
         private object ListExchanges(Call c, Collection col)
         {
             var clauses = ParseFilters(c.Q("filters"));
-            var found = exchanges.Values.Where(ex => !ex.Deleted && (col == null || ex.Collection == col)).Where(ex => clauses.All(f =>
-                f.Key.StartsWith("attribute.") ? Compare(f, (string)ex.Attributes.FirstOrDefault(a => (string)a["name"] == f.Key.Substring(10))?["value"])
-                : throw new HttpError(400, "BAD_INPUT", "Unsupported filter " + f.Key))).ToList();
+            var found = exchanges.Values.Where(ex => !ex.Deleted && (col == null || ex.Collection == col)).Where(ex => Matches(clauses, ex.Attributes)).ToList();
             return Paged(found.Select(ExchangeJson).ToList(), c, 50);
         }
+
+        /// <summary>Whether attributes (name/value objects) satisfy all "attribute.name==value" / "!=" clauses.</summary>
+        private static bool Matches(List<KeyValuePair<string, string>> clauses, JToken attributes) => clauses.All(f =>
+            f.Key.StartsWith("attribute.") ? Compare(f, (string)attributes.FirstOrDefault(a => (string)a["name"] == f.Key.TrimEnd('!').Substring(10))?["value"])
+            : throw new HttpError(400, "BAD_INPUT", "Unsupported filter " + f.Key));
 
         private static JObject Paged(IList<JObject> all, Call c, int size)
         {
@@ -750,9 +750,7 @@ namespace DataExchange.CloudStandIn
             {
                 throw NotFound("Binary", asset + " at revision " + rev);
             }
-            var viewable = new JObject { ["fileName"] = S(c.Object, "fileName"), ["assetId"] = asset, ["revisionId"] = rev, ["registeredBy"] = Audit(c.UserId, Now()) };
-            ex.Viewables.Add(viewable);
-            return viewable;
+            return new JObject { ["fileName"] = S(c.Object, "fileName"), ["assetId"] = asset, ["revisionId"] = rev, ["registeredBy"] = Audit(c.UserId, Now()) };
         }
     }
 }

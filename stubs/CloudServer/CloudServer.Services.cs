@@ -20,7 +20,7 @@ namespace DataExchange.CloudStandIn
         private SignedInUser user;
 
         /// <summary>Lifetime of the access tokens the token endpoint issues.</summary>
-        public int TokenLifetimeSeconds { get; set; } = 3600;
+        private const int TokenLifetimeSeconds = 3600;
 
         private sealed class SignedInUser
         {
