@@ -44,7 +44,7 @@ namespace InventorHost
 {
     public static class Program
     {
-        private const string AddInClientId = "{3A1D4827-B6D7-4D22-A784-D2F512C93E4A}";
+        internal const string AddInClientId = "{3A1D4827-B6D7-4D22-A784-D2F512C93E4A}";
 
         public static int Main(string[] args)
         {
@@ -123,20 +123,19 @@ namespace InventorHost
             await PrintExchangesAsync(ui.Api, plate);
 
             Console.WriteLine("-- 5. create an exchange from a part with a body, its parameters and iProperties");
-            Document bracket = inventor.OpenDocument(Path.Combine(documents, "Bracket.ipt"));
-            Console.WriteLine($"opened {bracket.DisplayName}");
-            ui = await Connector.OpenAsync(inventor);
-            await PrintExchangesAsync(ui.Api, bracket);
-            var body = await ui.Api.CreateExchangeAsync("Bracket", folder, project.ProjectId, project.HubId);
-            Console.WriteLine($"CreateExchange: {body.Name} ({body.ExchangeID})");
-            await PrintExchangeAsync(reader, body);
-            Document frame = inventor.OpenDocument(Path.Combine(documents, "Frame.iam"));
-            Console.WriteLine($"opened {frame.DisplayName}");
-            ui = await Connector.OpenAsync(inventor);
-            await PrintExchangesAsync(ui.Api, frame);
-            var assembly = await ui.Api.CreateExchangeAsync("Frame", folder, project.ProjectId, project.HubId);
-            Console.WriteLine($"CreateExchange: {assembly.Name} ({assembly.ExchangeID})");
-            await PrintExchangeAsync(reader, assembly);
+            async Task<(Document, ExchangeItem)> CreateFromAsync(string file, string name)
+            {
+                Document document = inventor.OpenDocument(Path.Combine(documents, file));
+                Console.WriteLine($"opened {document.DisplayName}");
+                ui = await Connector.OpenAsync(inventor);
+                await PrintExchangesAsync(ui.Api, document);
+                var item = await ui.Api.CreateExchangeAsync(name, folder, project.ProjectId, project.HubId);
+                Console.WriteLine($"CreateExchange: {item.Name} ({item.ExchangeID})");
+                await PrintExchangeAsync(reader, item);
+                return (document, item);
+            }
+            var (bracket, body) = await CreateFromAsync("Bracket.ipt", "Bracket");
+            var (frame, assembly) = await CreateFromAsync("Frame.iam", "Frame");
 
             Console.WriteLine("-- 6. update the exchange after a change to the document");
             inventor.ActivateDocument(bracket);
@@ -437,7 +436,7 @@ namespace InventorHost
             }
         }
 
-        private static DataExchangeIdentifier IdOf(ExchangeItem item) =>
+        internal static DataExchangeIdentifier IdOf(ExchangeItem item) =>
             new DataExchangeIdentifier { ExchangeId = item.ExchangeID, CollectionId = item.ContainerID, HubId = item.HubId };
 
         private static string Describe(ElementGeometry geometry)

@@ -56,8 +56,6 @@ namespace DataExchange.Tests.Addin
     /// <summary>Documents as description files in a folder of their own, and the add-in's settings on the cloud stand-in (test helper).</summary>
     public static class AddinSetup
     {
-        public static readonly string ClientId = "{3A1D4827-B6D7-4D22-A784-D2F512C93E4A}";
-
         public const string SketchOnlyPart = @"{ 'type': 'part', 'units': 'mm',
             'sketches': [ { 'name': 'Sketch1', 'plane': 3, 'lines': [[0, 0, 4, 0], [4, 0, 4, 2]], 'circles': [[2, 1, 0.5]] } ] }";
 
@@ -74,6 +72,13 @@ namespace DataExchange.Tests.Addin
             string path = Path.Combine(Folder, name);
             File.WriteAllText(path, json.Replace('\'', '"'));
             return path;
+        }
+
+        /// <summary>Creates an exchange of the active document in a folder of its own, as the web UI asks for it.</summary>
+        public static Task<Autodesk.DataExchange.Core.ExchangeItem> CreateExchangeAsync(IConnectorAPI api, string name, string folder)
+        {
+            var project = StandIn.Server.AddProject("Stand-in Hub", "Stand-in Project", "Project Files/" + folder);
+            return api.CreateExchangeAsync(name, project.FolderIds["Project Files/" + folder], project.ProjectId, project.HubId);
         }
     }
 
@@ -92,22 +97,19 @@ namespace DataExchange.Tests.Addin
             Inventor.RunAsync(async () =>
             {
                 App = new InventorApplication();
-                App.LoadAddIn(AddIn, AddinSetup.ClientId);
+                App.LoadAddIn(AddIn, Program.AddInClientId);
                 Document = App.OpenDocument(AddinSetup.WriteDocument("Plate.ipt", AddinSetup.SketchOnlyPart));
                 A360LoginManager.SignedInUser.SignedIn = false;
-                App.PressButton("Data Exchange");
-                Bridge = await Program.WaitForBridgeAsync();
-                Api = new ConnectorAPI(Bridge);
+                var connector = await Connector.OpenAsync(App);
+                Bridge = connector.Bridge;
+                Api = connector.Api;
                 return true;
             }).GetAwaiter().GetResult();
         }
 
         /// <summary>Creates an exchange of the open document in a folder of its own, as the web UI asks for it.</summary>
-        public Task<Autodesk.DataExchange.Core.ExchangeItem> CreateExchangeAsync(string name, string folder)
-        {
-            var project = StandIn.Server.AddProject("Stand-in Hub", "Stand-in Project", "Project Files/" + folder);
-            return Inventor.RunAsync(() => Api.CreateExchangeAsync(name, project.FolderIds["Project Files/" + folder], project.ProjectId, project.HubId));
-        }
+        public Task<Autodesk.DataExchange.Core.ExchangeItem> CreateExchangeAsync(string name, string folder) =>
+            Inventor.RunAsync(() => AddinSetup.CreateExchangeAsync(Api, name, folder));
 
         public void Dispose()
         {
@@ -128,7 +130,7 @@ namespace DataExchange.Tests.Addin
         public void ActivatePutsTheButtonOnThePartAndAssemblyRibbonsAndHooksTheEventsDeactivateUndoesIt()
         {
             var app = new InventorApplication();
-            app.LoadAddIn(new StandardAddInServer(), AddinSetup.ClientId);
+            app.LoadAddIn(new StandardAddInServer(), Program.AddInClientId);
 
             foreach (string ribbon in new[] { "Part", "Assembly" })
             {

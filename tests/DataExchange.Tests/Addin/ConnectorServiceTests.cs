@@ -31,7 +31,7 @@ namespace DataExchange.Tests.Addin
             var item = await CreateAsync(ui, name);
             var (assembly, loader) = await OpenAsync(name + ".iam", "{ 'type': 'assembly', 'occurrences': [ { 'name': 'Own:1', 'document': { 'type': 'part', 'name': 'Own.ipt' } } ] }");
             await loader.Forms.SetAsync(CustomFormId.AdvancedLoadOptions, ("placement-options-selector", "PlaceExchangeOriginAtXYZ"), ("x-input", "0"), ("y-input", "0"), ("z-input", "0"));
-            await loader.Api.LoadExchangeAsync(IdOf(item));
+            await loader.Api.LoadExchangeAsync(Program.IdOf(item));
             return (item, assembly, loader, Program.ExchangeOccurrence(assembly));
         }
 
@@ -94,7 +94,7 @@ namespace DataExchange.Tests.Addin
             var item = await CreateAsync(ui, "Cancelled10");
             var (target, loader) = await OpenAsync("CancelledTarget10.ipt", BodyPart);
             int asked = StandIn.RequestsOf(item.ExchangeID).Count;
-            Task load = loader.Api.LoadExchangeAsync(IdOf(item));
+            Task load = loader.Api.LoadExchangeAsync(Program.IdOf(item));
             while (StandIn.RequestsOf(item.ExchangeID).Count == asked)
             {
                 await Task.Delay(5); // the load has asked the cloud for the exchange
@@ -114,7 +114,7 @@ namespace DataExchange.Tests.Addin
         {
             var (item, assembly, loader, occurrence) = await LoadIntoAssemblyAsync("Synced11");
             var (part, partLoader) = await OpenAsync("SyncedPart11.ipt", BodyPart.Replace("'Bracket'", "'Plate'"));
-            await partLoader.Api.LoadExchangeAsync(IdOf(item));
+            await partLoader.Api.LoadExchangeAsync(Program.IdOf(item));
             fixture.App.ActivateDocument(assembly);
             PropertySets component = ((Document)occurrence.ReferencedDocumentDescriptor.ReferencedDocument).PropertySets;
 

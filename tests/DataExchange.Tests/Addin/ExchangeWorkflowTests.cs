@@ -51,14 +51,7 @@ namespace DataExchange.Tests.Addin
             return await Connector.OpenAsync(fixture.App);
         }
 
-        private static Task<ExchangeItem> CreateAsync(Connector ui, string name)
-        {
-            var project = StandIn.Server.AddProject("Stand-in Hub", "Stand-in Project", "Project Files/Inventor Workflows");
-            return ui.Api.CreateExchangeAsync(name, project.FolderIds["Project Files/Inventor Workflows"], project.ProjectId, project.HubId);
-        }
-
-        private static DataExchangeIdentifier IdOf(ExchangeItem item) =>
-            new DataExchangeIdentifier { ExchangeId = item.ExchangeID, CollectionId = item.ContainerID, HubId = item.HubId };
+        private static Task<ExchangeItem> CreateAsync(Connector ui, string name) => AddinSetup.CreateExchangeAsync(ui.Api, name, "Inventor Workflows");
 
         /// <summary>A second SDK client, off Inventor's thread (the stand-in's sign-in waits on its own continuations).</summary>
         private static Task<T> ReadAsync<T>(Func<Autodesk.DataExchange.Client, Task<T>> read) => Task.Run(() => read(StandIn.NewClient("AddinTests.Reader")));
@@ -66,7 +59,7 @@ namespace DataExchange.Tests.Addin
         /// <summary>The exchange as a second SDK client reads it from the cloud, with each element's geometry.</summary>
         private static Task<(ElementDataModel, Dictionary<string, List<ElementGeometry>>)> ReadAsync(ExchangeItem item) => ReadAsync(async reader =>
         {
-            ElementDataModel model = (await reader.GetElementDataModelAsync(IdOf(item))).Value;
+            ElementDataModel model = (await reader.GetElementDataModelAsync(Program.IdOf(item))).Value;
             var elements = model.Elements.ToList();
             var geometries = await model.GetElementGeometriesAsync(elements);
             return (model, elements.ToDictionary(e => e.Name, e => geometries[e].ToList()));
@@ -139,7 +132,7 @@ namespace DataExchange.Tests.Addin
             var (target, loader) = await OpenAsync("Target7.iam", "{ 'type': 'assembly', 'units': 'mm' }");
             await loader.Forms.SetAsync(CustomFormId.AdvancedLoadOptions, ("placement-options-selector", "PlaceExchangeOriginAtXYZ"), ("x-input", "100"), ("y-input", "0"), ("z-input", "50"));
 
-            await loader.Api.LoadExchangeAsync(IdOf(item));
+            await loader.Api.LoadExchangeAsync(Program.IdOf(item));
 
             ComponentOccurrence occurrence = ((AssemblyDocument)target).ComponentDefinition.Occurrences.Cast<ComponentOccurrence>().Single();
             double[] cells = new double[16];
@@ -162,7 +155,7 @@ namespace DataExchange.Tests.Addin
             var (source, ui) = await OpenAsync("Source8.ipt", BodyPart);
             var item = await CreateAsync(ui, "Source8");
             var (target, loader) = await OpenAsync("Target8.ipt", BodyPart);
-            await loader.Api.LoadExchangeAsync(IdOf(item));
+            await loader.Api.LoadExchangeAsync(Program.IdOf(item));
             ImportedComponents imported = ((PartDocument)target).ComponentDefinition.ReferenceComponents.ImportedComponents;
             Assert.Equal(item.ExchangeID + ".stp", imported.Cast<ImportedComponent>().Single().Name);
 
@@ -173,7 +166,7 @@ namespace DataExchange.Tests.Addin
             Assert.Empty(imported);
             Assert.Null(Record(target, item));
             Assert.Null(Record(source, item));
-            Assert.False((await ReadAsync(reader => reader.GetExchangeDetailsAsync(IdOf(item)))).IsSuccess);
+            Assert.False((await ReadAsync(reader => reader.GetExchangeDetailsAsync(Program.IdOf(item)))).IsSuccess);
         });
 
         [Fact]

@@ -13,10 +13,18 @@ namespace DataExchange.Tests.Adp
             string flags = Path.GetTempFileName();
             File.WriteAllText(flags, "[mob-us-prod]\npoll-for-exchange-updates = true\n[mob-us-stg]\npoll-for-exchange-updates = true\n");
             Environment.SetEnvironmentVariable("LAUNCHDARKLY_FLAGS_FILE", flags);
-            var controller = new FeatureFlagController("client-1", new Log(Path.Combine(Path.GetTempPath(), "FeatureFlagControllerTests")));
+            try
+            {
+                var controller = new FeatureFlagController("client-1", new Log(Path.Combine(Path.GetTempPath(), "FeatureFlagControllerTests")));
 
-            Assert.True(controller.GetFlagStatus("poll-for-exchange-updates", "US"));
-            Assert.False(controller.GetFlagStatus("enable-dx-to-lmv-extraction-connector", "US"));
+                Assert.True(controller.GetFlagStatus("poll-for-exchange-updates", "US"));
+                Assert.False(controller.GetFlagStatus("enable-dx-to-lmv-extraction-connector", "US"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("LAUNCHDARKLY_FLAGS_FILE", null); // later FeatureFlagManager starts read the default flags
+                File.Delete(flags);
+            }
         }
     }
 }

@@ -15,10 +15,7 @@ namespace DataExchange.Tests.SdkJobs
             var events = (EventsController)client.EventsController;
 
             client.EventsController.SubscribeToExchangeUpdateEvent(id.ExchangeId);
-            for (int i = 0; i < 100 && events.Subscriptions.Count(s => s?.Channel == id.ExchangeId) == 0; i++)
-            {
-                await Task.Delay(20);
-            }
+            await WpfUi.WpfUiHost.WaitUntilAsync(() => events.Subscriptions.Any(s => s?.Channel == id.ExchangeId));
             var subscription = events.Subscriptions.Single(s => s.Channel == id.ExchangeId);
 
             await client.EventsController.UnsubscribeToExchangeUpdateEvent(id.ExchangeId);
