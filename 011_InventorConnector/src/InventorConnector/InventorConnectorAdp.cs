@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using AddinNETFramework;
 using Autodesk.DataExchange.ADPAnalytics;
+using Autodesk.DataExchange.Metrics.Utilities;
 using Inventor;
 using ADPExchangeProcessType = Autodesk.DataExchange.ADPAnalytics.ExchangeProcessType;
 
@@ -122,7 +123,7 @@ namespace InventorConnector
                         if (i == 0 && !string.IsNullOrEmpty(current.StackTrace))
                         {
                             // Filter framework frames first, then cap at 5 actionable frames.
-                            var filtered = FilterApplicationFrames(current.StackTrace, maxFrames: 5);
+                            var filtered = StackTraceFilter.FilterApplicationFrames(current.StackTrace, maxFrames: 5);
                             SetAttributeIfNotEmpty(attrs, $"{prefix}.StackTrace", filtered);
                         }
                     }
@@ -205,50 +206,6 @@ namespace InventorConnector
                 }
             }
             return exceptions;
-        }
-
-        private static readonly string[] FrameworkPrefixes = new[]
-        {
-            "at System.", "at Microsoft.", "at MS.", "at Newtonsoft.", "at Serilog.", "at AngleSharp."
-        };
-
-        private static string FilterApplicationFrames(string stackTrace, int maxFrames)
-        {
-            if (string.IsNullOrEmpty(stackTrace))
-                return string.Empty;
-
-            var lines = stackTrace.Split(new[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
-            var kept = new List<string>();
-
-            foreach (var line in lines)
-            {
-                var trimmed = line.Trim();
-                var isFramework = false;
-                foreach (var prefix in FrameworkPrefixes)
-                {
-                    if (trimmed.StartsWith(prefix, System.StringComparison.OrdinalIgnoreCase))
-                    {
-                        isFramework = true;
-                        break;
-                    }
-                }
-
-                if (!isFramework)
-                {
-                    kept.Add(line);
-                    if (kept.Count >= maxFrames)
-                        break;
-                }
-            }
-
-            // If every frame was framework, fall back to the head of the original trace so we never emit an empty string.
-            if (kept.Count == 0)
-            {
-                var fallback = System.Math.Min(maxFrames, lines.Length);
-                return string.Join(System.Environment.NewLine, lines, 0, fallback);
-            }
-
-            return string.Join(System.Environment.NewLine, kept);
         }
     }
 }

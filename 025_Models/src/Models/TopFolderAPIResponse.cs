@@ -1,17 +1,6 @@
-using Newtonsoft.Json;
-using System.Collections.Generic;
-
 namespace Autodesk.DataExchange.Extensions.HostingProvider.Models
 {
-    class TopFolderAPIResponse
+    class TopFolderAPIResponse : ProjectFolderAPIResponse
     {
-        [JsonProperty("jsonapi")]
-        public Jsonapi Jsonapi { get; set; }
-
-        [JsonProperty("links")]
-        public Links Links { get; set; }
-
-        [JsonProperty("data")]
-        public List<FolderData> Data { get; set; }
     }
 }

@@ -86,7 +86,8 @@ namespace Autodesk.DataExchange.Core.Models
             string developerAPIBaseURL = isNonProdEnvironment
                 ? "https://developer-stg.api.autodesk.com"
                 : "https://developer.api.autodesk.com";
-            developerAPIBaseURL = Environment.GetEnvironmentVariable("DXSDKAPIBaseURL") ?? developerAPIBaseURL;
+            string apiBaseUrlSetting = Environment.GetEnvironmentVariable("DXSDKAPIBaseURL");
+            developerAPIBaseURL = apiBaseUrlSetting ?? developerAPIBaseURL;
 
             // Initialize web host URLs
             WebHostUrls = InitializeWebHostUrls(isNonProdEnvironment);
@@ -108,7 +109,7 @@ namespace Autodesk.DataExchange.Core.Models
             ConnectorVersionsUrl = isNonProdEnvironment
                 ? "https://dx-staging.autodesk.com/connector_versions.json"
                 : "https://dx.autodesk.com/connector_versions.json";
-            ConnectorVersionsUrl = Environment.GetEnvironmentVariable("DXSDKAPIBaseURL") == null ? ConnectorVersionsUrl : developerAPIBaseURL + "/connector_versions.json";
+            ConnectorVersionsUrl = apiBaseUrlSetting == null ? ConnectorVersionsUrl : apiBaseUrlSetting + "/connector_versions.json";
             L3UpdateEvent = (isNonProdEnvironment ? "autodesk.data.stg" : "autodesk.data") + ":"
                 + "events.exchange.modified-1.0.0";
         }
