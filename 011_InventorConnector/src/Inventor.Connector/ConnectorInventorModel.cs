@@ -56,7 +56,7 @@ namespace InventorConnector
     {
 #region "Fields and Properties"
 
-        public static ImmutableList<string> ParameterNameList = ImmutableList<string>.Empty;
+        public static readonly List<string> ParameterNameList = new List<string>();
 
         internal static readonly List<string> SchemaIds = new List<string>();
 

@@ -256,7 +256,7 @@ namespace InventorConnector.ParameterSync
             catch (Exception exception)
             {
                 StandardAddInServer.Logger.Error($"Error in attaching the instance parameters: {exception.Message}", nameof(AttchedInstanceProperties));
-                ConnectorInventorModel.ParameterNameList = ConnectorInventorModel.ParameterNameList.Add(parameterName);
+                ConnectorInventorModel.ParameterNameList.Add(parameterName);
                 throw;
             }
         }

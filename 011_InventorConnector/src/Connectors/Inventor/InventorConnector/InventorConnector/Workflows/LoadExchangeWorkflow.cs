@@ -212,7 +212,7 @@ namespace InventorConnector.Workflows
                     }
                 }
                 Helper.Utilities.ExchangePlacementDetails = null;
-                ConnectorInventorModel.ParameterNameList = ConnectorInventorModel.ParameterNameList.Clear();
+                ConnectorInventorModel.ParameterNameList.Clear();
                 _model.componentOccurrenceNames.Clear();
                 ConnectorInventorModel.UnsupportedObjectsToRead.Clear();
                 ConnectorInventorModel.FailedToReadObjects.Clear();
