@@ -64,7 +64,7 @@ public class HttpClientWrapper : IHttpClientWrapper
         {
             throw new ArgumentNullException(nameof(token));
         }
-        _httpClient.DefaultRequestHeaders.Add("Authorization", $"Bearer {token}");
+        _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
     }
 
     /// <summary>
