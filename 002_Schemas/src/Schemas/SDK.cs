@@ -32,7 +32,7 @@ internal class SDK : ISchemaSDK
     private ILogger logger;
 
     private Dictionary<string, Schema> schemaCache;
-    private Dictionary<string, Schema> schemaCacheFromResource;
+    private volatile Dictionary<string, Schema> schemaCacheFromResource;
 
     private string group = "SchemaCache";
 
@@ -103,6 +103,7 @@ internal class SDK : ISchemaSDK
     private void PreloadSchemasFromResourceManager()
     {
         Metrics.StartTracking("PreloadSchemasFromResourceManager", null);
+        Dictionary<string, Schema> loadedSchemas = new Dictionary<string, Schema>(schemaCacheFromResource);
         foreach (DictionaryEntry resourceEntry in resourceManager.GetResourceSet(CultureInfo.CurrentCulture, true, true))
         {
             string schemaName = resourceEntry.Key.ToString();
@@ -111,16 +112,17 @@ internal class SDK : ISchemaSDK
             if (!string.IsNullOrEmpty(resourceValue))
             {
                 Schema schemaObject = JsonConvert.DeserializeObject<Schema>(resourceValue);
-                if (!schemaCacheFromResource.ContainsKey(schemaName))
+                if (!loadedSchemas.ContainsKey(schemaName))
                 {
-                    schemaCacheFromResource.Add(schemaName, schemaObject);
+                    loadedSchemas.Add(schemaName, schemaObject);
                 }
                 else
                 {
-                    schemaCacheFromResource[schemaName] = schemaObject;
+                    loadedSchemas[schemaName] = schemaObject;
                 }
             }
         }
+        schemaCacheFromResource = loadedSchemas;
         Metrics.StopTracking("PreloadSchemasFromResourceManager", null);
     }
 
