@@ -215,7 +215,14 @@ namespace Autodesk.DataExchange.UI
                 this.pipeServer = new NamedPipeServerStream(connectionName);
                 System.Console.WriteLine("Waiting for client connection...");
                 // Wait for a client to connect
-                this.pipeServer.WaitForConnection();
+                var connectTask = this.pipeServer.WaitForConnectionAsync();
+                var exitTask = Task.Run(() => this.WebUIProcess.WaitForExit());
+                if (await Task.WhenAny(connectTask, exitTask) != connectTask)
+                {
+                    return;
+                }
+
+                await connectTask;
                 System.Console.WriteLine("Connected to client application...");
                 while (true)
                 {
