@@ -3,7 +3,7 @@ using System.ComponentModel;
 
 namespace WpfApplication
 {
-    internal class ExchangeGrid
+    internal class ExchangeGrid : INotifyPropertyChanged
     {
         private readonly DataExchange exchangeIdentifier;
         public ExchangeGrid(string exchangeID, string collectionID)
