@@ -14,17 +14,31 @@ namespace Autodesk.DataExchange.UI.Converters
 
             // Remove the converter to avoid recursion
             serializer.Converters.Remove(this);
+            try
+            {
+                // Create a new instance of DataExchange
+                var dataExchange = jsonObject.ToObject<Autodesk.DataExchange.Core.Models.DataExchange>(serializer);
 
-            // Create a new instance of DataExchange
-            var dataExchange = jsonObject.ToObject<Autodesk.DataExchange.Core.Models.DataExchange>(serializer);
-
-            return dataExchange;
+                return dataExchange;
+            }
+            finally
+            {
+                serializer.Converters.Add(this);
+            }
         }
 
         public override void WriteJson(JsonWriter writer, IDataExchange value, JsonSerializer serializer)
         {
             // Use the default serializer for serialization
-            serializer.Serialize(writer, value);
+            serializer.Converters.Remove(this);
+            try
+            {
+                serializer.Serialize(writer, value);
+            }
+            finally
+            {
+                serializer.Converters.Add(this);
+            }
         }
     }
 }
