@@ -17,6 +17,7 @@ namespace Autodesk.DataExchange.UI.Converters
 
             // Create a new instance of DataExchangeIdentifier
             var dataExchangeIdentier = jsonObject.ToObject<DataExchangeIdentifier>(serializer);
+            serializer.Converters.Add(this);
 
             return dataExchangeIdentier;
         }
@@ -24,7 +25,9 @@ namespace Autodesk.DataExchange.UI.Converters
         public override void WriteJson(JsonWriter writer, IDataExchangeIdentifier value, JsonSerializer serializer)
         {
             // Use the default serializer for serialization
+            serializer.Converters.Remove(this);
             serializer.Serialize(writer, value);
+            serializer.Converters.Add(this);
         }
     }
 }
