@@ -60,7 +60,10 @@ namespace Autodesk.DataExchange.UI.Messages.Handlers
             if (string.Equals(Constants.EventingStatus, "ON", System.StringComparison.InvariantCultureIgnoreCase))
             {
                 var eventsController = ApplicationRegistry.GetService<IEventsController>();
-                await eventsController?.SetSubscribeStatusForCachedExchanges(response.Exchanges.ToList());
+                if (eventsController != null)
+                {
+                    await eventsController.SetSubscribeStatusForCachedExchanges(response.Exchanges.ToList());
+                }
             }
 
             return new MessageBundle(response);
