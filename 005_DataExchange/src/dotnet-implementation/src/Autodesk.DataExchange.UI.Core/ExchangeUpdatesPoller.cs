@@ -142,6 +142,10 @@ namespace Autodesk.DataExchange.UI.Core
                 var updates = await FetchUpdatesAsync();
                 TriggerEventForModifiedExchanges(updates);
             }
+            catch (Exception ex)
+            {
+                logger?.Error("Failed to fetch exchange updates: " + ex.Message, nameof(HandlePollingTimerElapsedAsync));
+            }
             finally
             {
                 executionLock.Release();
