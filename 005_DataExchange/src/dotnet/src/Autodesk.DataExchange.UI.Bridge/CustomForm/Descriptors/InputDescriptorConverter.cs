@@ -18,8 +18,10 @@ namespace Autodesk.DataExchange.UI.CustomForm.Descriptors
             var inputType = jsonObj["inputType"].Value<string>();
 
             // Prevent infinite recursion when calling ToObject.
-            serializer.Converters.Remove(this); 
+            var removed = serializer.Converters.Remove(this); 
 
+            try
+            {
             switch (inputType)
             {
                 case "Alert":
@@ -40,6 +42,14 @@ namespace Autodesk.DataExchange.UI.CustomForm.Descriptors
                     return jsonObj.ToObject<TypographyDescriptor>(serializer);
                 default:
                     throw new JsonException($"Invalid input type: {inputType}");
+            }
+            }
+            finally
+            {
+                if (removed)
+                {
+                    serializer.Converters.Add(this);
+                }
             }
         }
 
