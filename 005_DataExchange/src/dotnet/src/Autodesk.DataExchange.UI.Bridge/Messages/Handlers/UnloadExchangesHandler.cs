@@ -66,7 +66,10 @@ namespace Autodesk.DataExchange.UI.Messages.Handlers
             {
                 foreach (var exchangeId in exchangeIds)
                 {
-                    await this.eventsController?.UnsubscribeToExchangeUpdateEvent(exchangeId, true);
+                    if (this.eventsController != null)
+                    {
+                        await this.eventsController.UnsubscribeToExchangeUpdateEvent(exchangeId, true);
+                    }
                 }
             }
         }
