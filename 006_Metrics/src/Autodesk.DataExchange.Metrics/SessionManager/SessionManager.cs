@@ -350,6 +350,7 @@ namespace Autodesk.DataExchange.Insights.SessionManager
 
                 if (string.IsNullOrEmpty(outputDirectory))
                 {
+                    currentSession = null;
                     return;
                 }
                 ProcessSkippedElements();
