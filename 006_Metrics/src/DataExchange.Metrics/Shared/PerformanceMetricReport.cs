@@ -120,7 +120,7 @@ namespace Autodesk.DataExchange.Insights
             };
 
 
-            var fileStream = File.OpenWrite(fileWithPath);
+            var fileStream = new FileStream(fileWithPath, isAppend ? FileMode.Append : FileMode.Create, FileAccess.Write);
             var serializer = Newtonsoft.Json.JsonSerializer.Create(settings);
             using (Newtonsoft.Json.JsonWriter jsonTextWriter = new Newtonsoft.Json.JsonTextWriter(new StreamWriter(fileStream)))
             {
