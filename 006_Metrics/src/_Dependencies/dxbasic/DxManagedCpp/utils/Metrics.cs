@@ -75,7 +75,7 @@ namespace Autodesk.DataExchange.Insights
                 {
                     CurrentStopwatchObj.StopWatch.Stop();
                     elapsedMilliseconds = CurrentStopwatchObj.StopWatch.ElapsedMilliseconds;
-                    CurrentStopwatchObj.TimeLogs.Add(elapsedMilliseconds);
+                    CurrentStopwatchObj.TimeLogs.Add(elapsedMilliseconds - CurrentStopwatchObj.TimeLogs.Sum());
                 }
                 else
                 {
