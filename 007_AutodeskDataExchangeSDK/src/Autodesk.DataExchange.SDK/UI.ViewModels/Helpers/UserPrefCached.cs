@@ -34,7 +34,7 @@ namespace Autodesk.DataExchange.UI.ViewModels.Helpers
 
         public string GetUserPrefValue(string key, string userid)
         {
-            if (userPref.Count > 0 && userPrefInfo == null)
+            if (userPrefInfo == null || !string.Equals(userPrefInfo.UserId, userid))
             {
                 userPrefInfo = userPref.Where(x => string.Equals(x.UserId, userid)).FirstOrDefault();
             }
@@ -47,7 +47,7 @@ namespace Autodesk.DataExchange.UI.ViewModels.Helpers
 
         public void WriteSettinginUserPref(string key, string value, string userid)
         {
-            if (userPref.Count > 0 && userPrefInfo == null)
+            if (userPrefInfo == null || !string.Equals(userPrefInfo.UserId, userid))
             {
                 userPrefInfo = userPref.Where(x => string.Equals(x.UserId, userid)).FirstOrDefault();
             }
