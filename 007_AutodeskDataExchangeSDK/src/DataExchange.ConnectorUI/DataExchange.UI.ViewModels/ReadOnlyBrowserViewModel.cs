@@ -206,6 +206,10 @@ namespace Autodesk.DataExchange.UI.ViewModels
         public async void GetExchangeDetailsDirectly(DataExchangeIdentifier exchangeIdentifier)
         {
             IExchangeListItemViewModel exchangeListItemViewModel = await GetExchangeListItemViewModelAsync(exchangeIdentifier);
+            if (exchangeListItemViewModel == null)
+            {
+                return;
+            }
             GetLatestExchangeDetails(exchangeListItemViewModel);
         }
 
