@@ -246,8 +246,8 @@ namespace Autodesk.DataExchange.UI.ViewModels
                 if (!this.IsSelected)
                 {
                     ClearSelection();
-                    if (this.IsExchangeFromRead) { writeItemCount = 1; }
-                    else { readItemsCount = 1; }
+                    if (this.IsExchangeFromRead) { writeItemCount = 1; readItemsCount = 0; }
+                    else { readItemsCount = 1; writeItemCount = 0; }
                     selectedCount = 1;
                 }
                 isVisibleUnloadExchnage = (readItemsCount == 0 && writeItemCount >= 0 && this.IsExchangeFromRead);
