@@ -162,8 +162,8 @@ namespace Autodesk.DataExchange.UI.ViewModels
         {
             get
             {
-                string[] splitspace = this.LoggedinUser.Trim().ToUpper().Split(' ');
-                string[] splitdot = this.LoggedinUser.Trim().ToUpper().Split('.');
+                string[] splitspace = this.LoggedinUser.Trim().ToUpper().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] splitdot = this.LoggedinUser.Trim().ToUpper().Split(new[] { '.' }, StringSplitOptions.RemoveEmptyEntries);
 
                 if (splitspace.Length >= 2)
                 {
@@ -174,7 +174,7 @@ namespace Autodesk.DataExchange.UI.ViewModels
                     return splitdot[0].Substring(0, 1) + splitdot[1].Substring(0, 1);
                 }
 
-                return splitspace[0].Substring(0, 1);
+                return splitspace.Length > 0 ? splitspace[0].Substring(0, 1) : string.Empty;
             }
         }
 
