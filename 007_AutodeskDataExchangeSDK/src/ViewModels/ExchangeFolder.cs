@@ -113,6 +113,9 @@ namespace Autodesk.DataExchange.UI.ViewModels
                         catch (System.Exception ex)
                         {
                             logger.Error(ex);
+                            IsExpandInProgress = false;
+                            SubFolders = new List<IExchangeFolder> { new ExchangeFolder(loadingStr, this, false) };
+                            UpdateImageSource();
                         }
                     });
                 }
