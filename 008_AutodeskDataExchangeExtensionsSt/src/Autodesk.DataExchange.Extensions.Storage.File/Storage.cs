@@ -195,7 +195,18 @@ namespace Autodesk.DataExchange.Extensions.Storage.File
         
         public virtual void Remove(string key, string group)
         {
-            Remove(group + key);
+            lock (dictionaryLock)
+            {
+                if (!Collection.ContainsKey(group + key) && !string.IsNullOrEmpty(group))
+                {
+                    string groupPath = Path.Combine(BaseDirectory.FullName, group);
+                    if (System.IO.File.Exists(Path.Combine(groupPath, key + GzExtension)) || System.IO.File.Exists(Path.Combine(groupPath, key + JsonExtension)))
+                    {
+                        GetData<object>(key, group, new DirectoryInfo(groupPath));
+                    }
+                }
+                Remove(group + key);
+            }
         }
         
         internal void RemoveFromCollection(string key)
@@ -216,14 +227,14 @@ namespace Autodesk.DataExchange.Extensions.Storage.File
                 foreach (var kv in Collection)
                 {
                     var v = kv.Value;
-                    if (v.HasChanges)
+                    if (v.IsMarkedForDeletion)
+                    {
+                        Delete(v);
+                    }
+                    else if (v.HasChanges)
                     {
                         Save(v);
                         v.HasChanges = false;
-                    }
-                    else if (v.IsMarkedForDeletion)
-                    {
-                        Delete(v);
                     }
                 }
 
