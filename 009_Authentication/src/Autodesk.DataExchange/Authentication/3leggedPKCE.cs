@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Security.Authentication;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -20,8 +21,8 @@ namespace Autodesk.DataExchange.Authentication
     internal class ThreeLeggedWithPKCE : ForgeAuthentication
     {
         private string callbackUrl;
-        private static string codeVerifier;
-        private static string code_challenge;
+        private string codeVerifier;
+        private string code_challenge;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ThreeLeggedWithPKCE"/> class.
@@ -131,6 +132,8 @@ namespace Autodesk.DataExchange.Authentication
             {
                 //Step 0 - Clear earlier user Information used by
                 userInfo = null;
+                codeVerifier = null;
+                code_challenge = null;
 
                 //Specifies web address that a client browser is directed to after completing authentication.
                 //We listen to this web address to retrieve authentication token.
@@ -222,13 +225,13 @@ namespace Autodesk.DataExchange.Authentication
                 //Step 7 - Perform check on response
                 if (context.Request.QueryString.Get("error") != null)
                 {
-                    return;
+                    throw new AuthenticationException($"Authorization failed: {context.Request.QueryString.Get("error")}");
                 }
 
                 if ((context.Request.QueryString.Get("code") == null) ||
                     (context.Request.QueryString.Get("state") == null))
                 {
-                    return;
+                    throw new AuthenticationException("Authorization failed: the callback did not contain a code and state.");
                 }
 
                 var code = context.Request.QueryString.Get("code");
@@ -236,7 +239,7 @@ namespace Autodesk.DataExchange.Authentication
 
                 if (incomingState != state)
                 {
-                    return;
+                    throw new AuthenticationException("Authorization failed: the callback state did not match the request.");
                 }
 
                 //Step 8 - Perform code exchange to retrieve user information
@@ -323,6 +326,7 @@ namespace Autodesk.DataExchange.Authentication
                 {
                     logger?.Error($"Token exchange failed: {httpEx.Status} — {httpEx.Message}{(httpEx.InnerException != null ? " Inner: " + httpEx.InnerException.GetType().Name + ": " + httpEx.InnerException.Message : "")}", "PerformCodeExchange");
                 }
+                throw;
             }
         }
 
