@@ -63,6 +63,11 @@ namespace Autodesk.DataExchange.Authentication
         private string authState;
 
         /// <summary>
+        /// Failure raised while handling the authorization callback.
+        /// </summary>
+        private Exception? authException;
+
+        /// <summary>
         /// Three Legged Authentication Constructor.
         /// </summary>
         /// <param name="authOptions">Auth options</param>
@@ -178,7 +183,18 @@ namespace Autodesk.DataExchange.Authentication
                 httpListener.Prefixes.Add(callBack);
             }
 
-            httpListener.Start();
+            try
+            {
+                httpListener.Start();
+            }
+            catch (HttpListenerException ex) when (ex.ErrorCode == 5)
+            {
+                httpListener.Close();
+                AddCallBackAddressToMachine(callBack);
+                httpListener = new HttpListener();
+                httpListener.Prefixes.Add(callBack);
+                httpListener.Start();
+            }
         }
 
         /// <summary>
@@ -276,6 +292,7 @@ namespace Autodesk.DataExchange.Authentication
                         rng.GetBytes(stateBytes);
                     }
                     authState = BitConverter.ToString(stateBytes).Replace("-", string.Empty);
+                    authException = null;
 
                     StartHttpListener();
                     httpListener.BeginGetContext(LeggedAsyncWaitForCode, del);
@@ -283,7 +300,7 @@ namespace Autodesk.DataExchange.Authentication
                     var queryparam = "?client_id=" + clientID
                                      + "&response_type=code"
                                      + "&redirect_uri="
-                                     + Uri.EscapeDataString(callBack).ToLower()
+                                     + Uri.EscapeDataString(callBack)
                                      + "&scope="
                                      + Uri.EscapeDataString(scope).ToLower()
                                      + "&state="
@@ -301,6 +318,10 @@ namespace Autodesk.DataExchange.Authentication
 
                     manualResetEvent.WaitOne();
                     cancellationToken.ThrowIfCancellationRequested();
+                    if (authException != null)
+                    {
+                        throw authException;
+                    }
                 }
                 catch (OperationCanceledException ex)
                 {
@@ -382,7 +403,14 @@ namespace Autodesk.DataExchange.Authentication
                 logger?.Error(ex);
                 Console.WriteLine(ex.Message);
                 var executeAPIMgr = (NewBearerDelegate?)ar.AsyncState;
-                executeAPIMgr?.Invoke(null);
+                try
+                {
+                    executeAPIMgr?.Invoke(null);
+                }
+                catch (Exception authEx)
+                {
+                    authException = authEx;
+                }
             }
             finally
             {
