@@ -110,7 +110,7 @@ namespace Autodesk.DataExchange.Resources
             var resourceText = key;
             try
             {
-                resourceText = GetOverridenCultureResourceString(key);
+                resourceText = GetOverridenCultureResourceString(key) ?? key;
                 resourceText = resourceText.Replace(stringToFind, stringToReplace);
             }
             catch (Exception e)
@@ -131,10 +131,10 @@ namespace Autodesk.DataExchange.Resources
             var resourceText = key;
             try
             {
-                resourceText = GetOverridenCultureResourceString(key);
+                resourceText = GetOverridenCultureResourceString(key) ?? key;
                 foreach(var item in formatValues)
                     {
-                        resourceText = resourceText.Replace(item.Key, item.Value.ToString());
+                        resourceText = resourceText.Replace(item.Key, item.Value?.ToString() ?? string.Empty);
                     }
                 return resourceText;
             }
