@@ -129,12 +129,12 @@ namespace InvAddIn.ReadPrimitives
 
                     var minorRadiusAxis = Math.Sqrt(Math.Pow(A2, 2) + Math.Pow(B2, 2) + Math.Pow(C2, 2));
 
-                    if (Convert.ToInt32(ellipse.Normal.X) == 1)
+                    if (Math.Abs(Convert.ToInt32(ellipse.Normal.X)) == 1)
                     {
                         var unitVector = ConnectorInventorModel.InventorApp.TransientGeometry.CreateUnitVector2d(B1 * unitValue, C1 * unitValue);
                         sketch.SketchEllipses.Add(centerPoint, unitVector, minorRadiusRatio * unitValue, minorRadiusAxis * unitValue);
                     }
-                    else if (Convert.ToInt32(ellipse.Normal.Y) == 1)
+                    else if (Math.Abs(Convert.ToInt32(ellipse.Normal.Y)) == 1)
                     {
                         var unitVector = ConnectorInventorModel.InventorApp.TransientGeometry.CreateUnitVector2d(A1 * unitValue, C1 * unitValue);
                         sketch.SketchEllipses.Add(centerPoint, unitVector, minorRadiusRatio * unitValue, minorRadiusAxis * unitValue);
@@ -174,15 +174,15 @@ namespace InvAddIn.ReadPrimitives
 
                 if (sketchNormal.Z == 1 || sketchNormal.Z == -1)
                 {
-                    DrawArc(sketch, arcRange, sketchNormal.Z, arcRadius.Magnitude, arcCenter.X, arcCenter.Y, unitValue);
+                    DrawArc(sketch, arcRange, sketchNormal.Z, arcRadius.Magnitude, arcCenter.X, arcCenter.Y, Math.Atan2(arcRadius.Y, arcRadius.X), unitValue);
                 }
                 else if (sketchNormal.Y == 1 || sketchNormal.Y == -1)
                 {
-                    DrawArc(sketch, arcRange, sketchNormal.Y, arcRadius.Magnitude, arcCenter.X, arcCenter.Z, unitValue);
+                    DrawArc(sketch, arcRange, sketchNormal.Y, arcRadius.Magnitude, arcCenter.X, arcCenter.Z, Math.Atan2(arcRadius.Z, arcRadius.X), unitValue);
                 }
                 else if (sketchNormal.X == 1 || sketchNormal.X == -1)
                 {
-                    DrawArc(sketch, arcRange, sketchNormal.X, arcRadius.Magnitude, arcCenter.Y, arcCenter.Z, unitValue);
+                    DrawArc(sketch, arcRange, sketchNormal.X, arcRadius.Magnitude, arcCenter.Y, arcCenter.Z, Math.Atan2(arcRadius.Z, arcRadius.Y), unitValue);
                 }
                 else
                 {
@@ -197,13 +197,18 @@ namespace InvAddIn.ReadPrimitives
 
         public void DrawArc(PlanarSketch sketch,Autodesk.GeometryPrimitives.Data.ParamRange range, double normalDirection, double radius, double xLocation, double yLocation, double unitValue)
         {
+            DrawArc(sketch, range, normalDirection, radius, xLocation, yLocation, 0.0, unitValue);
+        }
+
+        private void DrawArc(PlanarSketch sketch, Autodesk.GeometryPrimitives.Data.ParamRange range, double normalDirection, double radius, double xLocation, double yLocation, double referenceAngle, double unitValue)
+        {
             try
             {
                 if (range == null || sketch == null)
                     return;
 
-                var startAngle = range.Low * normalDirection;
-                var endAngle = range.High * normalDirection;
+                var startAngle = referenceAngle + range.Low * normalDirection;
+                var endAngle = referenceAngle + range.High * normalDirection;
                 //Creating Geometry Elements
                 var creatingGeometryElements = ConnectorInventorModel.InventorApp.TransientGeometry;
                 //Create Center Point
