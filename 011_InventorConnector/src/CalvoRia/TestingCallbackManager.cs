@@ -166,7 +166,7 @@ namespace Autodesk.CalvoRia
 			{
 
 				CallbackData callbackData = GetCallback(GetUPI1ProductId(callbackDataArr[0]));
-				if (callbackData.callback != null)
+				if (callbackData != null && callbackData.callback != null)
 				{
 					foreach (var callbackValue in callbackDataArr)
 					{
