@@ -78,6 +78,7 @@ namespace InventorConnector
         private static ComponentOccurrence selectedOccurrence;
         private Application m_inventorApplication;
         private static readonly string[] SplitByEquals = { "==" };
+        private static bool _reexecutingPropertiesCommand;
         #endregion
 
 
@@ -332,9 +333,13 @@ namespace InventorConnector
                         guidSetName = "DXSDKParam_" + sanitizedFileUrn;
 
                         var serializedData = pmgr.SerializePersistentCaches();
-                        AttributeSet guidSet = ((Document)DocumentObject).AttributeSets.Add(guidSetName);
-                        guidSet.Add("DXSDKParameters",
-                            ValueTypeEnum.kStringType, serializedData);
+                        AttributeSets docSets = ((Document)DocumentObject).AttributeSets;
+                        AttributeSet guidSet = docSets.get_NameIsUsed(guidSetName) ? docSets.get_Item(guidSetName) : docSets.Add(guidSetName);
+                        if (guidSet.get_NameIsUsed("DXSDKParameters"))
+                            guidSet.get_Item("DXSDKParameters").Value = serializedData;
+                        else
+                            guidSet.Add("DXSDKParameters",
+                                ValueTypeEnum.kStringType, serializedData);
                     }
 
                     pmgr.RemovePersistentCache(((Document)DocumentObject).DisplayName);
@@ -363,6 +368,12 @@ namespace InventorConnector
         {
             if (CommandName != "AssemblyPropertiesCmd" && CommandName != "PartiPropertiesCmd")
             {
+                return;
+            }
+
+            if (_reexecutingPropertiesCommand)
+            {
+                _reexecutingPropertiesCommand = false;
                 return;
             }
 
@@ -426,6 +437,8 @@ namespace InventorConnector
                                         {
                                             if (ConnectorInventorModel.PropertyCacheManager.DocumentCacheCount == 0)
                                             {
+                                                _reexecutingPropertiesCommand = true;
+                                                InventorApp.CommandManager.ControlDefinitions[CommandName].Execute2(false);
                                                 return;
                                             }
                                         }
@@ -437,7 +450,9 @@ namespace InventorConnector
                                         prntParam.AssignParameterToSelectedComponent(activeDoc, selectedComponent1);
                                         ((Document)InventorApp.ActiveDocument).SelectSet.Clear();
                                         ((Document)InventorApp.ActiveDocument).SelectSet.Select(selectedOccurrence);
+                                        _reexecutingPropertiesCommand = true;
                                         InventorApp.CommandManager.ControlDefinitions["AssemblyPropertiesCmd"].Execute2(false);
+                                        return;
                                     }
                                 }
                                 catch (Exception ex)
@@ -486,6 +501,8 @@ namespace InventorConnector
                                             {
                                                 if (ConnectorInventorModel.PropertyCacheManager.DocumentCacheCount == 0)
                                                 {
+                                                    _reexecutingPropertiesCommand = true;
+                                                    InventorApp.CommandManager.ControlDefinitions[CommandName].Execute2(false);
                                                     return;
                                                 }
                                             }
@@ -493,7 +510,9 @@ namespace InventorConnector
                                             LoadParametersIntoInv prntParam = new LoadParametersIntoInv();
 
                                             prntParam.AssignParameterToSelectedImpComponent(activeDocument);
+                                            _reexecutingPropertiesCommand = true;
                                             InventorApp.CommandManager.ControlDefinitions["AssemblyPropertiesCmd"].Execute2(false);
+                                            return;
                                         }
                                     }
                                     catch (Exception ex)

@@ -11,6 +11,7 @@ namespace Inventor.StandIn
     public class CommandManagerObject : CommandManager
     {
         private readonly InventorApplication app;
+        private readonly Queue<ControlDefinitionObject> queued = new Queue<ControlDefinitionObject>();
         private ControlDefinitionObject active;
 
         internal CommandManagerObject(InventorApplication app)
@@ -38,6 +39,22 @@ namespace Inventor.StandIn
         public void StopActiveCommand()
         {
             active = null;
+        }
+
+        /// <summary>A command started asynchronously runs once Inventor is idle, which is before the user starts the next one.</summary>
+        internal void Queue(ControlDefinitionObject definition)
+        {
+            queued.Enqueue(definition);
+        }
+
+        /// <summary>The user starts a command: the commands queued before it run first.</summary>
+        internal void RunAfterQueued(ControlDefinitionObject definition)
+        {
+            while (queued.Count > 0)
+            {
+                Run(queued.Dequeue());
+            }
+            Run(definition);
         }
 
         /// <summary>
@@ -103,15 +120,19 @@ namespace Inventor.StandIn
 
         public void Execute()
         {
-            commands.Run(this);
+            commands.RunAfterQueued(this);
         }
 
-        /// <summary>Synchronous: runs now. Otherwise the command does not start (asynchronous starts are not modelled).</summary>
+        /// <summary>Synchronous: runs now. Otherwise the command is queued (CommandManagerObject.Queue).</summary>
         public void Execute2(bool Synchronous)
         {
             if (Synchronous)
             {
                 commands.Run(this);
+            }
+            else
+            {
+                commands.Queue(this);
             }
         }
 
