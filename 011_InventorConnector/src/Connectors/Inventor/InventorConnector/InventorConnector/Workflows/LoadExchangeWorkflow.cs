@@ -262,7 +262,7 @@ namespace InventorConnector.Workflows
 
                 var geometries = await CurrentElementDataModel.GetElementGeometriesAsync(
                     elements,
-                    cancellationToken).ConfigureAwait(false);
+                    cancellationToken);
                 {
                     foreach (var element in exchangeDataObjectElement)
                     {
@@ -273,7 +273,7 @@ namespace InventorConnector.Workflows
                         }
                         else
                         {
-                            AddAssemblyTemplateAsync(element);
+                            await AddAssemblyTemplateAsync(element);
                             await ProcessChildElementsAsync(element, assemblyDocument, cancellationToken);
                             cancellationToken.ThrowIfCancellationRequested();
                         }
@@ -284,11 +284,12 @@ namespace InventorConnector.Workflows
             catch (GeometryDownloadException gx)
             {
                 StandardAddInServer.Logger?.Error($"Geometry download failed: {gx.Message}", nameof(LoadIFCBasedExchange));
-                return;
+                throw;
             }
             catch (Exception ex)
             {
                 StandardAddInServer.Logger?.Error($"Exchange loading failed: {ex.Message}", nameof(LoadIFCBasedExchange));
+                throw;
             }
         }
 
@@ -363,7 +364,8 @@ namespace InventorConnector.Workflows
                         .ToDictionary(
                             g => g.Key, // Group key
                             g => g.SelectMany(p => p.Value) // Flatten inner dictionaries
-                                  .ToDictionary(p => p.Key, p => p.Value) // Finalize flattened dictionary
+                                  .GroupBy(p => p.Key)
+                                  .ToDictionary(pg => pg.Key, pg => pg.Last().Value) // Finalize flattened dictionary
                         )
                 );
 
@@ -401,7 +403,7 @@ namespace InventorConnector.Workflows
                 }
                 else if (!haveGeometry && element.GetChildElements().Any())
                 {
-                    AddAssemblyTemplateAsync(childElement);
+                    await AddAssemblyTemplateAsync(childElement);
                     AssemblyDocument _doc = _model.assemblyOccurrences.Peek().Definition.Document as AssemblyDocument; ;
                     await ProcessChildElementsAsync(childElement, _doc, cancellationToken);
                     cancellationToken.ThrowIfCancellationRequested();
@@ -413,7 +415,7 @@ namespace InventorConnector.Workflows
         {
             try
             {
-                var getGeometry = await CurrentElementDataModel.GetElementGeometriesAsync(new[] { element }, cancellationToken).ConfigureAwait(false);
+                var getGeometry = await CurrentElementDataModel.GetElementGeometriesAsync(new[] { element }, cancellationToken);
                 cancellationToken.ThrowIfCancellationRequested();
                 IEnumerable<ElementGeometry> getGeo = getGeometry.First().Value;
                 if (getGeo.Count() > 1)
