@@ -28,7 +28,7 @@ namespace InvAddIn.UserData
                 return null;
             }
             var groupAsset = exchangeData.GetAssetsByType<GroupAsset>()
-        .FirstOrDefault(asset => asset.ObjectInfo.Name == name && asset.Description == description);
+        .FirstOrDefault(asset => asset.ObjectInfo.Name == description && asset.Description == name);
 
             if (groupAsset != null)
             {
