@@ -27,6 +27,7 @@ namespace Inventor
 
     public interface AttributeSet : IEnumerable
     {
+        int Count { get; }
         string Name { get; }
         Attribute this[object Index] { get; }
         Attribute Add(string AttributeName, ValueTypeEnum ValueType, object Value);

@@ -85,9 +85,9 @@ namespace InventorConnector.CADFramework.Models
 
             if (isVersionToUpdate || isExchangeVisibilityChanged)
             {
-                foreach (Inventor.Attribute attr in attributeSets[iSetNo])
+                for (int iAttr = attributeSets[iSetNo].Count; iAttr >= 1; iAttr--)
                 {
-                    attr.Delete();
+                    attributeSets[iSetNo][iAttr].Delete();
                 }
 
                 attributeSets[iSetNo].Add(Constants.collectionID, ValueTypeEnum.kStringType, exchange.CollectionID);
