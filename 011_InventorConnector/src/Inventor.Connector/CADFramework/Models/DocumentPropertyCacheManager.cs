@@ -109,7 +109,8 @@ namespace InventorConnector.CADFramework.Models
                 Dictionary<string, Dictionary<string, Dictionary<string, Dictionary<string, string>>>>>(json)
                 .SelectMany(d => d.Value)
                 .SelectMany(fileUrnEntry => fileUrnEntry.Value)
-                .ToDictionary(occ => occ.Key, occ => occ.Value);
+                .GroupBy(occ => occ.Key)
+                .ToDictionary(g => g.Key, g => g.First().Value);
             RestoredCache = ExchangePropertyCache.FromDictionary(dict);
         }
 
