@@ -59,6 +59,11 @@ namespace InventorConnector.CADFramework.UserData
 
         public virtual string SanitizeString(string input)
         {
+            if (input == null)
+            {
+                return null;
+            }
+
             string[] specialCharacters = new[] { @"\", @"'", @"""", "/", "\r", "\n", "\t", "\f", "\b" };
 
             try
