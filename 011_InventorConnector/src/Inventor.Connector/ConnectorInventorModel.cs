@@ -1122,6 +1122,7 @@ namespace InventorConnector
             catch (Exception ex)
             {
                 StandardAddInServer.Logger.Error(string.Format("Error in adding primitive geometry: {0}", ex.Message), nameof(CreateExchangeOfPrimitiveGeometryAsync));
+                throw;
             }
         }
 
@@ -1691,6 +1692,7 @@ namespace InventorConnector
             catch (Exception ex)
             {
                 StandardAddInServer.Logger.Error(ex);
+                throw;
             }
         }
 
@@ -1912,6 +1914,7 @@ namespace InventorConnector
             catch (Exception ex)
             {
                 StandardAddInServer.Logger.Error(ex);
+                throw;
             }
         }
 
