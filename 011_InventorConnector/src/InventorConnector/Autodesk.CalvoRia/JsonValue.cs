@@ -546,7 +546,7 @@ namespace Autodesk.CalvoRia
 			catch (Exception)
 			{
 			}
-			return null;
+			return Enumerable.Empty<object>().GetEnumerator();
 		}
 
 		/// <summary>
