@@ -450,16 +450,19 @@ namespace Autodesk.CalvoRia
         }
         public delegate int InsightCallbackFuntion(sbyte[] insightData, IntPtr pCallerData);
 
+        private static InsightCallbackFuntion s_insightCallback;
+
         public static int RegisterInsightCallback(string session_id, InsightCallbackFuntion callbackFuntion, IntPtr pCallerData)
         {
             JsonValue outResult = new JsonValue();
             JsonValue inMessageData = new JsonValue();
             inMessageData["session_id"] = session_id;
-            string strFP = Marshal.PtrToStringAuto(Marshal.GetFunctionPointerForDelegate<InsightCallbackFuntion>(callbackFuntion));
+            s_insightCallback = callbackFuntion;
+            string strFP = $"0X{Marshal.GetFunctionPointerForDelegate<InsightCallbackFuntion>(callbackFuntion).ToInt64():X8}";
             inMessageData["callbackFuntion"] = strFP;
             if (IntPtr.Zero != pCallerData)
             {
-                string strData = Marshal.PtrToStringAuto(pCallerData);
+                string strData = $"0X{pCallerData.ToInt64():X8}";
                 inMessageData["pCallerData"] = strData;
             }
             return GetInsightLibraryMessageSender().ProcessMessage("RegisterInsightCallback", inMessageData, out outResult);
