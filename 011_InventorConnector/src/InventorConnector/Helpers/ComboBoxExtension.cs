@@ -23,7 +23,7 @@ namespace InventorConnector.Helpers
 
         private static void ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (isSelectionDisable)
+            if (sender is ComboBox && (bool)((ComboBox)sender).GetValue(SelectionDisableProperty))
             {
                 ComboBox comboBox = sender as ComboBox;
                 if (comboBox != null)
