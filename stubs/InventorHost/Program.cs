@@ -554,7 +554,10 @@ namespace InventorHost
         public static async Task<Connector> OpenAsync(InventorApplication inventor)
         {
             inventor.PressButton("Data Exchange");
-            return new Connector(await Program.WaitForBridgeAsync());
+            var connector = new Connector(await Program.WaitForBridgeAsync());
+            // The host shows no WPF dialog: the user has ticked "save automatically" in the add-in's save-document dialog before.
+            StandardAddInServer.ClientObj.SDKOptions.Storage.Add("AutoSaveDocuments" + AddinNETFramework.A360LoginManager.GetInstance().GetUserName(), new AutoSave { IsAutoSave = true });
+            return connector;
         }
     }
 

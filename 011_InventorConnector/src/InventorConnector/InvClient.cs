@@ -92,6 +92,7 @@ namespace InventorConnector
             catch(Exception ex)
             {
                 StandardAddInServer.Logger.Error(ex);
+                return false;
                
             }
 
@@ -324,14 +325,14 @@ namespace InventorConnector
                     if (System.Windows.MessageBox.Show(window, dialogMessage, "Data Exchange", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                     {
                         ConnectorInventorModel.IsDeleteRefresh = true;
-                        await StandardAddInServer.ConnectorInvModel.UnloadExchangesAsyncDeleteElement(invalidExchanges).ConfigureAwait(false);
+                        await StandardAddInServer.ConnectorInvModel.UnloadExchangesAsyncDeleteElement(invalidExchanges);
                         ConnectorInventorModel.IsDeleteRefresh = false;
                         StandardAddInServer.ConnectorInvModel.Document.Save();
                     }
                     else
                     {
                         ConnectorInventorModel.IsDeleteRefresh = true;
-                        await StandardAddInServer.ConnectorInvModel.UnloadExchangesAsync(invalidExchanges).ConfigureAwait(false);
+                        await StandardAddInServer.ConnectorInvModel.UnloadExchangesAsync(invalidExchanges);
                         ConnectorInventorModel.IsDeleteRefresh = false;
                         StandardAddInServer.ConnectorInvModel.Document.Save();
                     }
