@@ -171,8 +171,11 @@ namespace InventorConnector.ReadPrimitives
                     {
                         double radiusVal = (circle.Radius.Magnitude);
 
-                        double centerX = centerPoint.X * unitValue;
-                        double centerY = centerPoint.Y * unitValue;
+                        Vector3d circleNormal = circle.Normal;
+                        bool isXNormal = circleNormal != null && (circleNormal.X == 1 || circleNormal.X == -1);
+                        bool isYNormal = circleNormal != null && (circleNormal.Y == 1 || circleNormal.Y == -1);
+                        double centerX = (isXNormal ? centerPoint.Y : centerPoint.X) * unitValue;
+                        double centerY = ((isXNormal || isYNormal) ? centerPoint.Z : centerPoint.Y) * unitValue;
                         double radius = radiusVal * unitValue;
 
                         if (!IsFinite(centerX) || !IsFinite(centerY) || !IsFinite(radius))
@@ -228,8 +231,10 @@ namespace InventorConnector.ReadPrimitives
 
                 if (centerPoint != null && MajorRadius != null && Normal != null)
                 {
-                    double center_X = centerPoint.X * unitValue;
-                    double center_Y = centerPoint.Y * unitValue;
+                    bool isXNormal = Math.Abs(Normal.X) > Math.Abs(Normal.Y) && Math.Abs(Normal.X) > Math.Abs(Normal.Z);
+                    bool isYNormal = !isXNormal && Math.Abs(Normal.Y) > Math.Abs(Normal.Z);
+                    double center_X = (isXNormal ? centerPoint.Y : centerPoint.X) * unitValue;
+                    double center_Y = ((isXNormal || isYNormal) ? centerPoint.Z : centerPoint.Y) * unitValue;
 
                     if (!IsFinite(center_X) || !IsFinite(center_Y))
                     {
@@ -253,8 +258,8 @@ namespace InventorConnector.ReadPrimitives
 
                     double minorNormscaled = Math.Sqrt(Math.Pow(pnNormscaledMinor_X, 2) + Math.Pow(pnNormscaledMinor_Y, 2) + Math.Pow(pnNormscaledMinor_Z, 2));
 
-                    double majorRadius = pnNormscaledMajorR * unitValue;
-                    double minorRadius = minorNormscaled * unitValue;
+                    double majorRadius = majorNormscaled * unitValue;
+                    double minorRadius = pnNormscaledMajorR * unitValue;
 
                     if (!IsFinite(majorRadius) || !IsFinite(minorRadius))
                     {
@@ -274,20 +279,20 @@ namespace InventorConnector.ReadPrimitives
 
                     double axisDirectionX;
                     double axisDirectionY;
-                    if (Convert.ToInt32(Normal.X) == 1)
+                    if (Math.Abs(Normal.X) > Math.Abs(Normal.Y) && Math.Abs(Normal.X) > Math.Abs(Normal.Z))
                     {
-                        axisDirectionX = pnNormscaledDir_Y * unitValue;
-                        axisDirectionY = pnNormscaledDir_Z * unitValue;
+                        axisDirectionX = MajorRadius.Y * unitValue;
+                        axisDirectionY = MajorRadius.Z * unitValue;
                     }
-                    else if (Convert.ToInt32(Normal.Y) == 1)
+                    else if (Math.Abs(Normal.Y) > Math.Abs(Normal.Z))
                     {
-                        axisDirectionX = pnNormscaledDir_X * unitValue;
-                        axisDirectionY = pnNormscaledDir_Z * unitValue;
+                        axisDirectionX = MajorRadius.X * unitValue;
+                        axisDirectionY = MajorRadius.Z * unitValue;
                     }
                     else
                     {
-                        axisDirectionX = pnNormscaledDir_X * unitValue;
-                        axisDirectionY = pnNormscaledDir_Y * unitValue;
+                        axisDirectionX = MajorRadius.X * unitValue;
+                        axisDirectionY = MajorRadius.Y * unitValue;
                     }
 
                     if (!IsFinite(axisDirectionX) || !IsFinite(axisDirectionY))
@@ -363,15 +368,15 @@ namespace InventorConnector.ReadPrimitives
 
                     if (normal.Z == 1 || normal.Z == -1)
                     {
-                        DrawArc(sketch, range, normal.Z, radiusVal, centerPoint.X, centerPoint.Y, unitValue);
+                        DrawArc(sketch, range, normal.Z, radiusVal, centerPoint.X, centerPoint.Y, unitValue, Math.Atan2(radius.Y, radius.X));
                     }
                     else if (normal.Y == 1 || normal.Y == -1)
                     {
-                        DrawArc(sketch, range, normal.Y, radiusVal, centerPoint.X, centerPoint.Z, unitValue);
+                        DrawArc(sketch, range, normal.Y, radiusVal, centerPoint.X, centerPoint.Z, unitValue, Math.Atan2(radius.Z, radius.X));
                     }
                     else if (normal.X == 1 || normal.X == -1)
                     {
-                        DrawArc(sketch, range, normal.X, radiusVal, centerPoint.Y, centerPoint.Z, unitValue);                        
+                        DrawArc(sketch, range, normal.X, radiusVal, centerPoint.Y, centerPoint.Z, unitValue, Math.Atan2(radius.Z, radius.Y));                        
                     }
                     else
                     {
@@ -389,7 +394,7 @@ namespace InventorConnector.ReadPrimitives
             }
         }
         public void DrawArc(PlanarSketch sketch, Autodesk.GeometryPrimitives.Data.ParamRange range,double normalDirection,
-            double radius,double xLocation,double yLocation, double unitValue)
+            double radius,double xLocation,double yLocation, double unitValue, double referenceAngle = 0.0)
         {
             try
             {
@@ -426,8 +431,8 @@ namespace InventorConnector.ReadPrimitives
                     return;
                 }
 
-                double start_angle_radian_value = range.Low * normalDirection;
-                double end_angle_radian_value = range.High * normalDirection;
+                double start_angle_radian_value = referenceAngle + range.Low * normalDirection;
+                double end_angle_radian_value = referenceAngle + range.High * normalDirection;
 
                 double pnStart_PointX = (xLocation + (radius) * Math.Cos(start_angle_radian_value)) * unitValue;
                 double pnStart_PointY = (yLocation + (radius) * Math.Sin(start_angle_radian_value)) * unitValue;
