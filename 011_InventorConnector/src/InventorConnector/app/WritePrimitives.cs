@@ -58,6 +58,16 @@ namespace InvAddIn.WritePrimitives
                     sketchRadiusPointY = sketchCircle.Geometry3d.Center.Y + sketchCircle.Geometry3d.Radius * Math.Cos(30);
                     sketchRadiusPointZ = sketchCircle.Geometry3d.Center.Z + sketchCircle.Geometry3d.Radius * Math.Sin(30);
                 }
+                else
+                {
+                    System.Windows.Media.Media3D.Vector3D normal = new System.Windows.Media.Media3D.Vector3D(adskCircleNormal.X, adskCircleNormal.Y, adskCircleNormal.Z);
+                    System.Windows.Media.Media3D.Vector3D reference = Math.Abs(normal.Z) < 0.9 ? xyPlane : yzPlane;
+                    System.Windows.Media.Media3D.Vector3D radiusDir = System.Windows.Media.Media3D.Vector3D.CrossProduct(normal, reference);
+                    radiusDir.Normalize();
+                    sketchRadiusPointX = sketchCircle.Geometry3d.Center.X + sketchCircle.Geometry3d.Radius * radiusDir.X;
+                    sketchRadiusPointY = sketchCircle.Geometry3d.Center.Y + sketchCircle.Geometry3d.Radius * radiusDir.Y;
+                    sketchRadiusPointZ = sketchCircle.Geometry3d.Center.Z + sketchCircle.Geometry3d.Radius * radiusDir.Z;
+                }
                 
                 AdskGeomPrim.Point3d pntTemp = new AdskGeomPrim.Point3d(
                                                     sketchRadiusPointX,
