@@ -38,6 +38,7 @@ namespace InvAddIn.CustomForm
 
         public CheckBoxCustomDescriptor(string id, string Checkbox) : base(id, Autodesk.DataExchange.UI.CustomForm.Enums.InputType.Selector)
         {
+            Id = id;
         }
     }
 }
