@@ -67,6 +67,16 @@ namespace InventorConnector.WritePrimitives
                     centerY = sketchCircle.Geometry3d.Center.Y + (sketchCircle.Geometry3d.Radius * Math.Cos(30));
                     centerZ = sketchCircle.Geometry3d.Center.Z + (sketchCircle.Geometry3d.Radius * Math.Sin(30));
                 }
+                else
+                {
+                    System.Windows.Media.Media3D.Vector3D normalVector = new System.Windows.Media.Media3D.Vector3D(normal.X, normal.Y, normal.Z);
+                    System.Windows.Media.Media3D.Vector3D referenceAxis = Math.Abs(normalVector.X) < 0.9 ? new System.Windows.Media.Media3D.Vector3D(1, 0, 0) : new System.Windows.Media.Media3D.Vector3D(0, 1, 0);
+                    System.Windows.Media.Media3D.Vector3D inPlaneDirection = System.Windows.Media.Media3D.Vector3D.CrossProduct(normalVector, referenceAxis);
+                    inPlaneDirection.Normalize();
+                    centerX = sketchCircle.Geometry3d.Center.X + (sketchCircle.Geometry3d.Radius * inPlaneDirection.X);
+                    centerY = sketchCircle.Geometry3d.Center.Y + (sketchCircle.Geometry3d.Radius * inPlaneDirection.Y);
+                    centerZ = sketchCircle.Geometry3d.Center.Z + (sketchCircle.Geometry3d.Radius * inPlaneDirection.Z);
+                }
 
                 Point3d radiusPoint = new Point3d(centerX, centerY, centerZ);
 
