@@ -44,13 +44,27 @@ public class LoadParametersIntoInv
 
                 if (occurrence.SubOccurrences.Count > 0)
                 {
-                    GetOccurrencesRecursive(occurrence.SubOccurrences as ComponentOccurrences, allOccurrences);
+                    GetOccurrencesRecursive(occurrence.SubOccurrences, allOccurrences);
                 }
             }
         }
         catch (Exception ex)
         {
             StandardAddInServer.Logger.Error($"Error in recursive process: {ex.Message}", nameof(GetOccurrencesRecursive));
+        }
+    }
+
+    private void GetOccurrencesRecursive(ComponentOccurrencesEnumerator occurrences,
+        HashSet<ComponentOccurrence> allOccurrences)
+    {
+        foreach (ComponentOccurrence occurrence in occurrences)
+        {
+            allOccurrences.Add(occurrence);
+
+            if (occurrence.SubOccurrences.Count > 0)
+            {
+                GetOccurrencesRecursive(occurrence.SubOccurrences, allOccurrences);
+            }
         }
     }
 
