@@ -42,6 +42,7 @@ namespace InventorConnector.InvUserDetail
 
         public InvUserDetails(Inventor.Application application)
         {
+            this.application = application;
             Update();
         }
         private A360LoginManager LoginManager
@@ -103,7 +104,7 @@ namespace InventorConnector.InvUserDetail
         {
             lock (locker)
             {
-                if (LoginManager.IsLoginValid())
+                if (LoginManager?.IsLoginValid() == true)
                 {
                     user = LoginManager.GetUserName();
                     email = LoginManager.GetUserEmail();
