@@ -62,7 +62,7 @@ namespace InventorConnector.ConnectorReadWriteModel
                 catch (Exception ex)
                 {
                     Logger.Error("Error occurred while importing the exchange. Details - " + ex.ToString(), nameof(GetInventorDataUpdatesAsync));
-                    return false;
+                    throw;
                 }
             }
             catch (Exception ex)
