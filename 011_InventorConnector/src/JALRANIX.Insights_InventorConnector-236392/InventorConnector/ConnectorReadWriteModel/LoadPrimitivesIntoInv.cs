@@ -198,7 +198,7 @@ namespace InventorConnector.ConnectorReadWriteModel
                 PartComponentDefinition partCompDef = partDocument.ComponentDefinition;
 
                 //Add the sketch to the XY plane
-                planarSketch = (PlanarSketch)partCompDef.Sketches.Add(partCompDef.WorkPlanes[1]);
+                planarSketch = (PlanarSketch)partCompDef.Sketches.Add(partCompDef.WorkPlanes[3]);
                 planarSketch.Name = (SketchPrefix + exchangeID).ToString();
             }
             else
