@@ -23,14 +23,14 @@ namespace InventorConnector.CADFramework.Models
                 {
                     if (document.DocumentType == DocumentTypeEnum.kAssemblyDocumentObject)
                     {
-                        AssemblyDocument asmDoc = (application.ActiveDocument as AssemblyDocument);
+                        AssemblyDocument asmDoc = (document as AssemblyDocument);
                         AssemblyComponentDefinition compDef = asmDoc.ComponentDefinition;
                         viewName = compDef.RepresentationsManager.ActiveDesignViewRepresentation.Name;
                         modelStateName = compDef.ModelStates.ActiveModelState.Name;
                     }
                     else if (document.DocumentType == DocumentTypeEnum.kPartDocumentObject)
                     {
-                        PartDocument parDoc = (application.ActiveDocument as PartDocument);
+                        PartDocument parDoc = (document as PartDocument);
                         PartComponentDefinition compDef = parDoc.ComponentDefinition;
                         viewName = compDef.RepresentationsManager.ActiveDesignViewRepresentation.Name;
                         modelStateName = compDef.ModelStates.ActiveModelState.Name;
