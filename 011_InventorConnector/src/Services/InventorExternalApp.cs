@@ -122,7 +122,7 @@ namespace InventorConnector.CADFramework.Models
 
                 ps.Start();
                 ps.WaitForExit();
-                return true;
+                return ps.ExitCode == 0;
             }
             catch
             {
