@@ -381,10 +381,10 @@ namespace Autodesk.CalvoRia
             JsonValue inJsonValue = new();
             JsonValue outJsonValue = new();
             inJsonValue["session_id"] = session_id;
-            string callbackFunctionString = Marshal.PtrToStringAuto(Marshal.GetFunctionPointerForDelegate(callbackFuntion));
+            string callbackFunctionString = string.Format("0X{0:X8}", Marshal.GetFunctionPointerForDelegate(callbackFuntion).ToInt64());
             inJsonValue["callbackFuntion"] = callbackFunctionString;
             if (pCallerData!=IntPtr.Zero) {
-                string callerDataString = Marshal.PtrToStringAuto(pCallerData);
+                string callerDataString = string.Format("0X{0:X8}", pCallerData.ToInt64());
                 inJsonValue["pCallerData"] = callerDataString;
             }
             return GetInsightLibraryMessageSender().ProcessMessage("RegisterInsightCallback", inJsonValue, out outJsonValue);
