@@ -359,10 +359,14 @@ namespace Autodesk.CalvoRia
                     {
                         return (T)Convert.ChangeType(FromObject(obj), typeof(T));
                     }
+                    else if (obj is IConvertible && typeof(IConvertible).IsAssignableFrom(t))
+                    {
+                        return (T)Convert.ChangeType(obj, t);
+                    }
                     else if (t.IsArray || t.GetGenericTypeDefinition() == typeof(List<>))
                     {
-                        // we can cast it to an object array, and then iterate over it
-                        object[] objArray = (object[])obj;
+                        // we can copy it to an object array, and then iterate over it
+                        object[] objArray = new List<object>((IEnumerable<object>)obj).ToArray();
                         Type arrayType = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
                         Array newArray = Array.CreateInstance(arrayType, objArray.Length);
                         // these are JsonValues that we need to create
