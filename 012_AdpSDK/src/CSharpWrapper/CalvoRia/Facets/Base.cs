@@ -101,7 +101,7 @@ namespace Autodesk.CalvoRia.Facets
                     list.Add(value);
                 }
             }
-            else
+            else if (list != null)
             {
                 list.Remove(value);
                 if (list.Count == 0)
