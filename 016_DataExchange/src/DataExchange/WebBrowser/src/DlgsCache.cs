@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using System.IO.Compression;
 using System.Reflection;
 
 namespace Autodesk.DataExchange.WebBrowser.DlgsSupport
@@ -27,6 +28,21 @@ namespace Autodesk.DataExchange.WebBrowser.DlgsSupport
             zipFile = new ConcurrentDictionary<string, byte[]>(CaseInsensitiveEqualityComparer.Instance);
             var directory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             var zipPath = Path.Combine(directory, uri.Host + DLGS_EXT);
+            if (File.Exists(zipPath))
+            {
+                using (var archive = new ZipArchive(File.OpenRead(zipPath), ZipArchiveMode.Read))
+                {
+                    foreach (var entry in archive.Entries)
+                    {
+                        using (var entryStream = entry.Open())
+                        using (var ms = new MemoryStream())
+                        {
+                            entryStream.CopyTo(ms);
+                            zipFile[entry.FullName.Replace('\\', '/')] = ms.ToArray();
+                        }
+                    }
+                }
+            }
 
             // after we fully built it, let's add it
             sZipFiles.AddOrUpdate(dlgZipKey, zipFile, (key, val) => { return zipFile; });
