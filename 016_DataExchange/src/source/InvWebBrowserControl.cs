@@ -915,7 +915,10 @@ namespace Autodesk.DataExchange.WebBrowser
                             IsCorsEnabled = false,
                             SchemeHandlerFactory = new DlgsProtocolSchemeHandlerFactory()
                         });
-                        m_environmentSettings.CefCommandLineArgs.Add("disable-gpu-compositing");
+                        if (!m_environmentSettings.CefCommandLineArgs.ContainsKey("disable-gpu-compositing"))
+                        {
+                            m_environmentSettings.CefCommandLineArgs.Add("disable-gpu-compositing");
+                        }
                         Cef.Initialize(m_environmentSettings);
                     }
                     catch { }
@@ -1048,6 +1051,7 @@ namespace Autodesk.DataExchange.WebBrowser
 
         public void RegisterLoadHandler(ILoadHandlerEvents handler)
         {
+            m_loadHandler = handler;
             if (null != Browser)
             {
                 if (null != handler)
@@ -1060,6 +1064,8 @@ namespace Autodesk.DataExchange.WebBrowser
                 }
             }
         }
+
+        ILoadHandlerEvents m_loadHandler;
 
         public void RegisterAllEventHandlers(IWebBrowserEvents handlers)
         {
@@ -1120,6 +1126,10 @@ namespace Autodesk.DataExchange.WebBrowser
             RegisterTextEventsHandler(m_browserTextHandler);
             RegisterFrameEventsHandler(m_frameEventsHandler);
             RegisterLoadingEventsHandler(m_loadingEventsHandler);
+            if (null != m_loadHandler)
+            {
+                RegisterLoadHandler(m_loadHandler);
+            }
         }
 
         private void UnregisterBrowserEventHandlers()
