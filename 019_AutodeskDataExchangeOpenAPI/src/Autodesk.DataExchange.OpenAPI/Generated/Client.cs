@@ -378,7 +378,7 @@ namespace Autodesk.DataExchange.OpenAPI
     [System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "11.5.1.0 (Newtonsoft.Json v13.0.3.0)")]
     public enum CreateExchangeRequestType
     {
-        [System.Runtime.Serialization.EnumMember(Value = @"autodesk.data:exchange.space-1.0.0")]
+        [System.Runtime.Serialization.EnumMember(Value = @"autodesk.fdx:space.exchangecontainer-1.0.0")]
         Autodesk_fdxSpace_exchangecontainer1_0_0 = 0,
     }
 
