@@ -190,7 +190,7 @@ namespace Autodesk.Parameters
         [Description("autodesk.spec.aec:permeability-1.0.0")]
         Permeability,
 
-        [Description("autodesk.spec.aec:nupipeDimensionmber-1.0.0")]
+        [Description("autodesk.spec.aec:pipeDimension-1.0.0")]
         PipeDimension,
 
         [Description("autodesk.spec.aec:pipeInsulationThickness-1.0.0")]
@@ -205,7 +205,7 @@ namespace Autodesk.Parameters
         [Description("autodesk.spec.aec:power-1.0.0")]
         Power,
 
-        [Description("autodesk.spec.aec:nupowerDensitymber-1.0.0")]
+        [Description("autodesk.spec.aec:powerDensity-1.0.0")]
         PowerDensity,
 
         [Description("autodesk.spec.aec:pressure-1.0.0")]
