@@ -205,7 +205,13 @@ namespace Autodesk.DataExchange.Core.Models
         /// <returns></returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = StringComparer.InvariantCultureIgnoreCase.GetHashCode(this.ExchangeID ?? string.Empty);
+                hash = (hash * 31) + StringComparer.InvariantCultureIgnoreCase.GetHashCode(this.FileVersionId ?? string.Empty);
+                hash = (hash * 31) + StringComparer.InvariantCultureIgnoreCase.GetHashCode(this.ProjectURN ?? string.Empty);
+                return hash;
+            }
         }
 
         /// <summary>
