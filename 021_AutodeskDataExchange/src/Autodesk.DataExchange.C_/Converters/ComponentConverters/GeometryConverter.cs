@@ -323,7 +323,7 @@ namespace Autodesk.DataExchange.Converters.ComponentConverters
                     case "autodesk.design:geometry.brep-1.0.0":
                         return component.Geometry.Type == GeometryType.Brep;
                     case "autodesk.design:geometry.curveset-1.0.0":
-                        return component.Geometry.Type == GeometryType.GeometryContainer;
+                        return component.Geometry.Type == GeometryType.GeometryContainer || component.Geometry.Type == GeometryType.Curveset;
                     case "autodesk.design:geometry.point-1.0.0":
                         return component.Geometry.Type == GeometryType.Point3dList;
                     case "autodesk.design:geometry.tritonmesh-1.0.0":
