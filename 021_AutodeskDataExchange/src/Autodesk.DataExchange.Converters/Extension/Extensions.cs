@@ -58,7 +58,7 @@ namespace Autodesk.DataExchange.Converters.Extension
         public static bool IsNullOrEmpty(this JToken token)
         {
             return (token == null) ||
-                   (!token.HasValues) ||
+                   (token is JContainer && !token.HasValues) ||
                    (token.ToString() == string.Empty) ||
                    (token.Type == JTokenType.Null);
         }
