@@ -50,6 +50,8 @@ namespace Autodesk.DataExchange.Events
         /// <param name="exchangeID"> Exchange ID </param>
         public async void SubscribeToExchangeUpdateEvent(string exchangeID)
         {
+            try
+            {
             DateTime currentTime = DateTime.UtcNow;
             currentTime = currentTime.AddMonths(11);
             string expiryTime = currentTime.ToString("yyyy-MM-ddTHH:mm:ssZ");
@@ -87,7 +89,11 @@ namespace Autodesk.DataExchange.Events
             {
                 logger.Information("Exchange-ID: " + exchangeID + " subscribed to Pubnub", nameof(SubscribeToExchangeUpdateEvent));
             }
-
+            }
+            catch (Exception ex)
+            {
+                logger.Error($"L3 Subscription failed for Exchange-ID: {exchangeID} | {ex.Message}", nameof(SubscribeToExchangeUpdateEvent));
+            }
         }
 
         /// <summary>
@@ -147,15 +153,16 @@ namespace Autodesk.DataExchange.Events
 
                 var subscriptionsMap = new Dictionary<string, Subscription>();
                 //Get all subscriptions made by the user
+                Subscriptions.Clear();
                 await FetchAllSubscriptions();
                 logger.Information("All active subscriptions: " + Subscriptions.Count.ToString(), nameof(SetSubscribeStatusForCachedExchanges));
 
                 foreach (var sub in Subscriptions)
                 {
-                    subscriptionsMap.Add(sub.Channel, sub);
+                    subscriptionsMap[sub.Channel] = sub;
                 }
 
-                if (subscriptionsMap.Count > 0)
+                if (subscriptionsMap.Count > 0 || validCachedExchanges.Count > 0)
                 {
                     foreach (var exchange in validCachedExchanges)
                     {
