@@ -244,7 +244,7 @@ namespace Autodesk.DataExchange.Models
                     }
                 }
             }
-            else
+            else if (existingAsset is not InstanceAsset)
             {
                 if (isCloudUpdate)
                 {
@@ -268,8 +268,9 @@ namespace Autodesk.DataExchange.Models
             P_InstanceAssetIdtoSourceIdMapping = P_InstanceAssetIdtoSourceIdMapping
                 .Concat(assetList
                     .Where(item => item is InstanceAsset && !string.IsNullOrEmpty(item.ObjectInfo?.SourceId))
-                    .ToDictionary(kv => kv.ObjectInfo?.SourceId, kv => kv.Id))
-                .ToDictionary(kv => kv.Key, kv => kv.Value);
+                    .Select(kv => new KeyValuePair<string, string>(kv.ObjectInfo?.SourceId, kv.Id)))
+                .GroupBy(kv => kv.Key)
+                .ToDictionary(g => g.Key, g => g.Last().Value);
         }
 
         public void AddRelationship(BaseAsset from, BaseAsset to, BaseRelationship relationship)
@@ -431,6 +432,7 @@ namespace Autodesk.DataExchange.Models
         public void Clear()
         {
             P_AssetList.Clear();
+            P_InstanceAssetIdtoSourceIdMapping.Clear();
         }
 
         /// <summary>
