@@ -73,6 +73,7 @@ namespace Autodesk.DataExchange
                         var content = new StringContent(JsonConvert.SerializeObject(binaryUploadRequest), Encoding.UTF8, "application/json");
                         string uploadBinaries = $"{this.ExchangeAPIBaseURL}/v1/collections/{exchangeCollectionId}/exchanges/{exchangeID}/binaries:upload";
                         var response = await client.PostAsync(uploadBinaries, content);
+                        response.EnsureSuccessStatusCode();
                         var responseContent = await response.Content.ReadAsStringAsync();
                         binaryUploadResponse = JsonConvert.DeserializeObject<BinaryUploadResponse>(responseContent);
                     }
@@ -442,7 +443,7 @@ namespace Autodesk.DataExchange
                 {
                     System.IO.Directory.Delete(stepFilePathToUse, true);
                 }
-            });
+            }).Dispose();
 
             cancellationToken.ThrowIfCancellationRequested();
             return stepFile;
@@ -485,7 +486,7 @@ namespace Autodesk.DataExchange
                     {
                         Directory.Delete(objFilePathToUse, true);
                     }
-                });
+                }).Dispose();
             }
             catch (Exceptions.CustomExceptions.ValidationException validationException)
             {
