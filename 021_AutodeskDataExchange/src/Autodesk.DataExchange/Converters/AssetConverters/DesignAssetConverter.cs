@@ -154,6 +154,7 @@ namespace Autodesk.DataExchange.Converters.AssetConverters
             originalAsset.DisplayLengthUnit = updateAsset.DisplayLengthUnit;
             originalAsset.LengthUnit = updateAsset.LengthUnit;
             originalAsset.InsertionPoints = updateAsset.InsertionPoints;
+            originalAsset.CoordinateSystemVector = updateAsset.CoordinateSystemVector;
         }
 
         /// <summary>
