@@ -83,7 +83,7 @@ namespace Autodesk.DataExchange.Converters.AssetConverters
                 var jComponentObj = (JObject)jInsertComponents["autodesk.design:components.geometry-1.0.0"];
                
 
-                asset.Geometry = GetService<GeometryConverter>().Create(jComponentObj, asset.BinaryReference).Result;
+                asset.Geometry = await GetService<GeometryConverter>().Create(jComponentObj, asset.BinaryReference);
             }
             // Unit component ------------------------------------------------
             if (jInsertComponents.ContainsKey("autodesk.design:components.unit-1.0.0"))
