@@ -54,10 +54,10 @@ namespace Autodesk.DataExchange.Converters.DynamicConverter
             jObject = (JObject?)component[rootTag] ?? (dontConsiderRootTag ? component : null);
             if (isNested)
                 jObject = component;
-            if (originalDataType != null && jObject.ContainsKey(originalDataType))
+            if (originalDataType != null && jObject != null && jObject.ContainsKey(originalDataType))
                 jObject = (JObject?)jObject[originalDataType]?[propertyName];
             else
-                jObject = (JObject?)jObject[dataType]?[propertyName];
+                jObject = (JObject?)jObject?[dataType]?[propertyName];
             Type type = Type.GetType(className);
             object value;
             if (jObject == null)
