@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Reflection;
 using Autodesk.DataExchange.Converters.Utils;
 using Newtonsoft.Json.Linq;
@@ -31,7 +32,7 @@ namespace Autodesk.DataExchange.Converters.DynamicConverter
 
         public void ToObject(object result, PropertyInfo property, JObject component, string rootTag, bool isNested = false, bool dontConsiderRootTag = false)
         {
-            var dict = GetDictionary((JObject)component[rootTag], property, rootTag, isNested, dontConsiderRootTag);
+            var dict = GetDictionary((isNested || dontConsiderRootTag) ? component : (JObject)component[rootTag], property, rootTag, isNested, dontConsiderRootTag);
             property.SetValue(result, dict);
         }
 
@@ -45,15 +46,21 @@ namespace Autodesk.DataExchange.Converters.DynamicConverter
             }
             var className = DynamicConverterHelper.GetChangeSetDataType(property.PropertyType);
             var innerJObj = new JObject();
-            string rootTagDataType = null;
+            var declaredValueType = property.PropertyType.GetGenericArguments()[1];
+            string rootTagDataType = declaredValueType.Name;
             foreach (DictionaryEntry item in (IDictionary)value)
             {
                 var keyDataType = item.Key.GetType().Name;
+                if (item.Value == null)
+                {
+                    innerJObj.Add(new JProperty(item.Key.ToString(), JValue.CreateNull()));
+                    continue;
+                }
                 var valueDataType = item.Value.GetType();
                 if (DynamicConverterHelper.IsClassObject(valueDataType))
                 {
                     var pcJson = GetService<DynamicConverter>().ToJObject(item.Value, dontAddRootTag: true);
-                    rootTagDataType = valueDataType.Name;
+                    rootTagDataType = declaredValueType.Name;
                     if(pcJson.Count == 0)
                     {
                         pcJson = null;
@@ -62,8 +69,8 @@ namespace Autodesk.DataExchange.Converters.DynamicConverter
                 }
                 else
                 {
-                    rootTagDataType = valueDataType.Name;
-                    var parsedValue = GetService<DynamicDataTypeConverter>().ParseParameterValue(rootTagDataType, item.Value);
+                    rootTagDataType = declaredValueType.Name;
+                    var parsedValue = GetService<DynamicDataTypeConverter>().ParseParameterValue(valueDataType.Name, item.Value);
                     innerJObj.Add(new JProperty(item.Key.ToString(), parsedValue));
                 }
             }
@@ -78,7 +85,14 @@ namespace Autodesk.DataExchange.Converters.DynamicConverter
             finalNavisJsobj.Add(new JProperty(type, k));
 
 
-            jObject.Add(type, k);
+            if (jObject[type] is JObject existing)
+            {
+                existing.Merge(k);
+            }
+            else
+            {
+                jObject.Add(type, k);
+            }
             return finalNavisJsobj;
         }
 
@@ -90,14 +104,14 @@ namespace Autodesk.DataExchange.Converters.DynamicConverter
             var dataType = DynamicConverterHelper.GetChangeSetDataType(property.PropertyType);
             string rootTagType = valueType.Name;
             var type = DynamicConverterHelper.MapType(rootTagType);
-            var jIvalues = component[type]?[(object)className]["insert"][(object)rootTagType];
+            var jIvalues = component?[type]?[(object)className]?["insert"]?[(object)rootTagType];
             if (jIvalues == null)
             {
                 return null;
             }
             foreach (JToken jIValue in jIvalues)
             {
-                var key = ((JProperty)jIValue).Name;
+                var key = TypeDescriptor.GetConverter(property.PropertyType.GetGenericArguments()[0]).ConvertFromString(((JProperty)jIValue).Name);
                 var value = jIValue.First;
                 if (DynamicConverterHelper.IsClassObject(valueType))
                 {
