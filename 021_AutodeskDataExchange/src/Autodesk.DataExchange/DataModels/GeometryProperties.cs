@@ -207,6 +207,8 @@ namespace Autodesk.DataExchange.DataModels
 					return GeometryFormat.Obj;
 				case ".ifc":
 					return GeometryFormat.Ifc;
+				case ".bimdex":
+					return GeometryFormat.Bimdex;
 				default:
 					return GeometryFormat.Invalid;
 			}
