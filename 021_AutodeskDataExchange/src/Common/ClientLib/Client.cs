@@ -468,7 +468,7 @@ namespace Autodesk.DataExchange
                     CreatedTime = exchangeResponse.CreatedBy.Date.DateTime.ToLocalTime(),
                     LastModifiedTime = exchangeResponse.LastModifiedBy.Date.DateTime.ToLocalTime(),
                     Attributes = attributes,
-                    FolderPath = exchangeMetaData?.Data.Attributes.PathInProject,
+                    FolderPath = exchangeMetaData?.Data?.Attributes.PathInProject,
                     CreatedBy = exchangeMetaData?.Data?.Attributes.CreateUserName,
                     LastModifiedBy = exchangeMetaData?.Data?.Attributes.LastModifiedUserName,
                     HubId = host.HubId,
