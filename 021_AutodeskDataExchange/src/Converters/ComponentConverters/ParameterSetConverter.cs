@@ -85,8 +85,8 @@ internal class ParameterSetConverter : Converter
         {
             Type = ((JProperty)jParamProperty.ElementAt(1)).Name,
             SchemaId = schemaId,
-            Name = ((JValue)jParamProperty["String"]["name"]!).Value.ToString()!,
-            Description = ((JValue)jParamProperty["String"]["description"]!).Value.ToString()!,
+            Name = ((JValue)jParamProperty["String"]["name"]!).Value?.ToString()!,
+            Description = ((JValue)jParamProperty["String"]["description"]!).Value?.ToString()!,
             Id = ((JValue)jParamProperty["String"]["id"]!).Value.ToString()!
         };
         if (isNestedParameterSet)
