@@ -41,7 +41,7 @@ namespace Autodesk.DataExchange.Utilities
             {
                 lock (dictionary)
                 {
-                    return dictionary.Values;
+                    return new Dictionary<TKey, TValue>(dictionary, dictionary.Comparer).Values;
                 }
             }
         }
@@ -62,7 +62,7 @@ namespace Autodesk.DataExchange.Utilities
         {
             lock (dictionary)
             {
-                return dictionary.Where(predicate);
+                return dictionary.Where(predicate).ToList();
             }
         }
 
@@ -71,7 +71,7 @@ namespace Autodesk.DataExchange.Utilities
         {
             lock (dictionary)
             {
-                return dictionary.Select(i => i);
+                return dictionary.Select(i => i).ToList();
             }
         }
 
