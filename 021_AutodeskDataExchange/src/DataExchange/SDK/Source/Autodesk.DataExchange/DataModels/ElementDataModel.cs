@@ -2494,7 +2494,7 @@ namespace Autodesk.DataExchange.DataModels
                         case GeometryType.CustomGeometry:
                             if (geometryAsset.BinaryReference == null) // File Geometry
                             {
-                                if (ExchangeData.UnsavedMeshObjectGeometryMapping != null)
+                                if (ExchangeData.UnsavedMeshObjectGeometryMapping != null && ExchangeData.UnsavedMeshObjectGeometryMapping.ContainsKey(geometryAsset.Id))
                                 {
                                     if (!ExchangeData.UnsavedMeshObjectGeometryMapping.ContainsKey(geometryAsset.Id))
                                     {
@@ -2561,7 +2561,7 @@ namespace Autodesk.DataExchange.DataModels
                                                 if (t.Status == TaskStatus.RanToCompletion)
                                                     return t.Result;
                                                 else
-                                                    return string.Empty;
+                                                    return t.GetAwaiter().GetResult();
                                             }));
                                         }
                                     }
