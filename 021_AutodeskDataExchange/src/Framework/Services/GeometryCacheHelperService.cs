@@ -71,7 +71,17 @@ namespace Autodesk.DataExchange.Services
             var filePath = Path.Combine(path, fileName + extension);
             using (var stream = new FileStream(filePath, FileMode.Create, FileAccess.Write, FileShare.None, 81920, true))
             {
-                await stream.WriteAsync(binary, 0, binary.Length, cancellationToken).ConfigureAwait(false);
+                try
+                {
+                    await stream.WriteAsync(binary, 0, binary.Length, cancellationToken).ConfigureAwait(false);
+                    await stream.FlushAsync(cancellationToken).ConfigureAwait(false);
+                }
+                catch
+                {
+                    stream.Dispose();
+                    File.Delete(filePath);
+                    throw;
+                }
             }
 
             return filePath;
