@@ -217,7 +217,7 @@ namespace Autodesk.DataExchange
                     var translatedBatchedGeometry = GeometriesToInternal(geomSDK, assetInfos, cancellationToken);
 
                     translatedGeometries.Add(translatedBatchedGeometry);
-                    translateModelStep.UpdateProgress();
+                    translateModelStep?.UpdateProgress();
                 }
                 catch (Exception)
                 {
@@ -243,7 +243,7 @@ namespace Autodesk.DataExchange
 
             // Since we are now translating in batches, we need to concatenate all the results - this includes the monolith.
             // Then flatten it.
-            translateModelStep.MarkAsComplete();
+            translateModelStep?.MarkAsComplete();
             return translatedGeometries.SelectMany(result => result);
         }
         
@@ -261,15 +261,18 @@ namespace Autodesk.DataExchange
             }
             else if (fulfillmentStatus.Status is "FINISHED" or "FAILED")
             {
-                if (fulfillmentStatus.Errors == null)
+                if (fulfillmentStatus.Errors == null && fulfillmentStatus.Status == "FINISHED")
                 {
                     return;
                 }
                 
                 var sb = new StringBuilder($"An error occurred while saving data for the exchange: " + exchangeIdentifier.ExchangeId + ", fulfillment: " + fulfillmentId);
-                foreach (var fulfillmentError in fulfillmentStatus.Errors)
+                if (fulfillmentStatus.Errors != null)
                 {
-                    sb.AppendLine($"Error: {fulfillmentError.Detail} code: {fulfillmentError.Code}, id: {fulfillmentError.Id}, status: {fulfillmentError.Status}");
+                    foreach (var fulfillmentError in fulfillmentStatus.Errors)
+                    {
+                        sb.AppendLine($"Error: {fulfillmentError.Detail} code: {fulfillmentError.Code}, id: {fulfillmentError.Id}, status: {fulfillmentError.Status}");
+                    }
                 }
                 
                 throw new DataSyncException(sb.ToString());
@@ -625,7 +628,7 @@ namespace Autodesk.DataExchange
                 return exchangeData;
             }
 
-            string toRevision = filters?.Filters?["exchange.snapshot.toRevision"];
+            string toRevision = filters?.Filters != null && filters.Filters.TryGetValue("exchange.snapshot.toRevision", out var filterToRevision) ? filterToRevision : null;
             
             // If cache did not contain exchange Identifier = set it up - Unnecessary since we do it before populating FDX
             if (exchangeData.ExchangeIdentifier == null)
