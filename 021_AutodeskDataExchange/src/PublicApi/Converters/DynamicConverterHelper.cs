@@ -30,7 +30,7 @@ internal static class DynamicConverterHelper
     {
         var type = GetType(propertyType).Name;
 
-        if (propertyType.IsEnum)
+        if (GetType(propertyType).IsEnum)
         {
             type = "Int32";
         }
@@ -52,7 +52,7 @@ internal static class DynamicConverterHelper
     {
         var type = propertyType;
 
-        if (typeof(int).Name == propertyType || (propertyType.Contains("Int32") & isCheckContains))
+        if (typeof(int).Name == propertyType || (propertyType.Contains("Int32") & !propertyType.Contains("UInt32") & isCheckContains))
         {
             type = "Int32";
         }
