@@ -108,8 +108,12 @@ namespace Autodesk.DataExchange
                                      new ValueType(LegacyPrimitiveType.LPT_Bool),
                                      null,
                                      SchemaFormat.General,
-                                     taxonGroup,
+                                     GetDefaultDiscipline(),
                                      Context.Element);
+            if (!parametersEngine.isRegistered(booleanText))
+            {
+                parametersEngine.registerSpec(boolSpec);
+            }
             var parameter = new ForgeParametersCLR.Parameter(parameterDefinition.SchemaId,
                                                    parameterDefinition.Name,
                                                    boolSpec,
