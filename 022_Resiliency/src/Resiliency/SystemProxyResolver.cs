@@ -188,6 +188,7 @@ namespace Autodesk.DataExchange.Resiliency
         }
         PtrToStringAndFree(info.lpszProxy);
         PtrToStringAndFree(info.lpszProxyBypass);
+        return DirectSentinel;
       }
       else
       {
