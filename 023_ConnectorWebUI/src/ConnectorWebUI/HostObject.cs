@@ -128,7 +128,7 @@ namespace Autodesk.DataExchange.UI.WebUI
         {
             if (GetAdvancedLoadSettingHandler != null)
                 return GetAdvancedLoadSettingHandler();
-            bool.TryParse(Convert.ToString(DoAction(ActionType.HasAdvanceLoad, null) as string), out bool isEnabled);
+            bool.TryParse(Convert.ToString(DoAction(ActionType.HasAdvanceLoad, null)), out bool isEnabled);
             return isEnabled;
         }
 
