@@ -159,6 +159,7 @@ namespace Autodesk.DataExchange.UI.WebUI
                                         Console.WriteLine(consoleData.ToString());
                                         App.SendToConnectorSDK(consoleData.ToString());
                                         this.Dispatcher.Invoke(CloseDialog);
+                                        return null;
                                     }
                                 }
                             }
