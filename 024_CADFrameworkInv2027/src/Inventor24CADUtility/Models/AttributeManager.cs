@@ -94,9 +94,9 @@ namespace Inventor24CADUtility.Models
 
             if (changedRevision || changedAttribute)
             {
-                foreach (Attribute atr in atrSets[iSetNo])
+                for (int atrIndex = atrSets[iSetNo].Count; atrIndex >= 1; atrIndex--)
                 {
-                    atr.Delete();
+                    atrSets[iSetNo][atrIndex].Delete();
                 }
                 //Edit the attribute set
                 atrSets[iSetNo].Add(Constants.collectionID, ValueTypeEnum.kStringType, exchange.CollectionID);
