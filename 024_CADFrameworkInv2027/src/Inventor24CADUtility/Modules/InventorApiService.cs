@@ -69,7 +69,7 @@ namespace Inventor24CADUtility.Modules
                     var partdef = (InventorApp.ActiveDocument as PartDocument).ComponentDefinition;
                     for (int index = 1; index <= partdef.Sketches.Count; index++)
                     {
-                        if (partdef.Sketches[index].Name.Substring(7) == exchangeID)
+                        if (partdef.Sketches[index].Name.Length >= 7 && partdef.Sketches[index].Name.Substring(7) == exchangeID)
                         {
                             partdef.Sketches[index].Delete();
                             break;
@@ -81,7 +81,7 @@ namespace Inventor24CADUtility.Modules
                     var partdef = (InventorApp.ActiveDocument as AssemblyDocument).ComponentDefinition;
                     for (int index = 1; index <= partdef.Sketches.Count; index++)
                     {
-                        if (partdef.Sketches[index].Name.Substring(7) == exchangeID)
+                        if (partdef.Sketches[index].Name.Length >= 7 && partdef.Sketches[index].Name.Substring(7) == exchangeID)
                         {
                             partdef.Sketches[index].Delete();
                             break;
