@@ -131,7 +131,7 @@ namespace Inventor24CADUtility.Models
                 process.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
                 process.Start();
                 process.WaitForExit();
-                return true;
+                return process.ExitCode == 0;
             }
             catch
             {
