@@ -15,14 +15,14 @@ namespace Inventor24CADUtility.Models
             {
                 if (document != null && document.DocumentType == DocumentTypeEnum.kAssemblyDocumentObject)
                 {
-                    var oInvComp = (application.ActiveDocument as AssemblyDocument).ComponentDefinition;
+                    var oInvComp = ((AssemblyDocument)document).ComponentDefinition;
 					
                     designViewName = oInvComp.RepresentationsManager.ActiveDesignViewRepresentation.Name;
                     lodName = oInvComp.ModelStates.ActiveModelState.Name;
                 }
                 else if (document != null && document.DocumentType == DocumentTypeEnum.kPartDocumentObject)
                 {
-                    var oInvComp = (application.ActiveDocument as PartDocument).ComponentDefinition;
+                    var oInvComp = ((PartDocument)document).ComponentDefinition;
 					
                     designViewName = oInvComp.RepresentationsManager.ActiveDesignViewRepresentation.Name;
                     lodName = oInvComp.ModelStates.ActiveModelState.Name;
