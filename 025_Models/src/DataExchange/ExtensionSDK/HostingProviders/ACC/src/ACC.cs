@@ -600,7 +600,8 @@ namespace Autodesk.DataExchange.Extensions.HostingProvider
                 HTTPResponse httpResponse = await this.AccAPI.CallAPIAsync(apiRequestRoot, this.getAccessToken(), null, HTTPResponseType.ReadAsString).ConfigureAwait(false);
                 if (httpResponse.StatusCode != 200)
                 {
-                    return null;
+                    folderDetails.Folders = folderlist;
+                    return folderDetails;
                 }
 
                 ProjectFolderAPIResponse children = JsonConvert.DeserializeObject<ProjectFolderAPIResponse>(httpResponse.Response);
@@ -706,6 +707,8 @@ namespace Autodesk.DataExchange.Extensions.HostingProvider
                 if (httpResponse.StatusCode != 200)
                 {
                     folderinfo.IsChildFolderPresent = false;
+                    folderinfo.Next = false;
+                    return;
                 }
 
                 var folders = JsonConvert.DeserializeObject<ProjectFolderAPIResponse>(httpResponse.Response);
