@@ -128,7 +128,7 @@ namespace Autodesk.DataExchange.BaseModels
                     var latestVersion = currentVersion;
                     if (exchangeMetaData is { Data.Attributes.Hidden: false })
                     {
-                        latestVersion = exchangeMetaData?.Included?.Min(n => n?.Attributes?.VersionNumber) ?? currentVersion;
+                        latestVersion = exchangeMetaData?.Included?.Max(n => n?.Attributes?.VersionNumber) ?? currentVersion;
                         var exchangeDetailIdentifier = new DataExchangeIdentifier
                         {
                             CollectionId = dataExchange.CollectionID,
