@@ -88,6 +88,23 @@ namespace DataExchange.Tests.Addin
         });
 
         [Fact]
+        public Task ASketchExchangeLoadedIntoAPartIsDrawnOnItsPlaneWithItsArcStartAndEllipseAxisAsWritten() => OnInventor(async () =>
+        {
+            var (_, ui) = await OpenAsync("Curves13.ipt", @"{ 'type': 'part', 'sketches': [ { 'plane': 3,
+                'arcs': [[1, 1, 1, 1.5, 0.5, 1]], 'ellipses': [[3, 1, 1, 0, 0.6, 0.3]] } ] }");
+            var item = await CreateAsync(ui, "Curves13");
+            var (target, loader) = await OpenAsync("Target13.ipt", "{ 'type': 'part' }");
+            await loader.Api.LoadExchangeAsync(Program.IdOf(item));
+
+            var sketches = ((PartDocument)target).ComponentDefinition.Sketches.Cast<PlanarSketch>().ToList();
+            Arc3d arc = sketches.SelectMany(s => s.SketchArcs.Cast<SketchArc>()).Single().Geometry3d;
+            EllipseFull ellipse = sketches.SelectMany(s => s.SketchEllipses.Cast<SketchEllipse>()).Single().Geometry3d;
+            Assert.Equal((0.0, 0.0, 1.0), (ellipse.Normal.X, ellipse.Normal.Y, ellipse.Normal.Z));
+            Assert.Equal((1.0, 1.5), (Math.Round(arc.StartPoint.X, 6), Math.Round(arc.StartPoint.Y, 6)));
+            Assert.Equal((0.6, 0.0, 0.5), (Math.Round(ellipse.MajorAxisVector.X, 6), Math.Round(ellipse.MajorAxisVector.Y, 6), ellipse.MinorMajorRatio));
+        });
+
+        [Fact]
         public Task AssemblyWithBodiesIsWrittenByTheConverterWithItsParametersAndIProperties() => OnInventor(async () =>
         {
             var (_, ui) = await OpenAsync("Frame5.iam", @"{ 'type': 'assembly', 'parameters': { 'Span': '200 mm' },
