@@ -145,7 +145,7 @@ namespace Autodesk.CalvoRia
             if (jsonArray != null && jsonArray.Length > 0)
             {
                 CallbackData cb = GetCallback(GetUPI1ProductId(jsonArray[0]));
-                if (cb.callback != null)
+                if (cb != null && cb.callback != null)
                 {
                     foreach (JsonValue json in jsonArray)
                     {
