@@ -457,7 +457,7 @@ namespace Autodesk.CalvoRia
             {
             }
 
-            return null;
+            return Enumerable.Empty<object>().GetEnumerator();
         }
 
         public bool ContainsValue(object value)
