@@ -19,7 +19,7 @@ namespace InventorConnector.CustomForm
 
         public CheckBoxCustomDescriptor(string id, string Checkbox) : base(id, Autodesk.DataExchange.UI.CustomForm.Enums.InputType.Selector)
         {
-            
+            Id = id;
         }
     }
 }
