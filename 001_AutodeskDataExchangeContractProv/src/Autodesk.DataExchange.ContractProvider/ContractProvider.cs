@@ -56,7 +56,7 @@ namespace Autodesk.DataExchange.ContractProvider
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (this.viewName, this.viewGuid, this.viewableId, this.id).GetHashCode();
         }
     }
 }
