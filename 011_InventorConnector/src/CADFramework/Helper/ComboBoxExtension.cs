@@ -28,7 +28,7 @@ namespace InventorConnector.Helper
         /// <param name="e"></param>
         private static void ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (isSelectionDisable && sender is ComboBox comboBox)
+            if (sender is ComboBox comboBox && (bool)comboBox.GetValue(SelectionDisableProperty))
                 comboBox.SelectedItem = null;
         }
     }
