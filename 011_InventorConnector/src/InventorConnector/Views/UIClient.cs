@@ -94,6 +94,7 @@ namespace InvAddIn
             catch (Exception ex)
             {
                 StandardAddInServer.Logger.Error(ex);
+                return false;
             }
 
             return true;
@@ -331,14 +332,14 @@ namespace InvAddIn
                     if (result == MessageBoxResult.Yes)
                     {
                         InventorConnector.ConnectorInventorModel.IsDeleteRefresh = true;
-                        await StandardAddInServer.ConnectorInvModel.UnloadExchangesAsyncDeleteElement(invalidExchanges).ConfigureAwait(false);
+                        await StandardAddInServer.ConnectorInvModel.UnloadExchangesAsyncDeleteElement(invalidExchanges);
                         InventorConnector.ConnectorInventorModel.IsDeleteRefresh = false;
                         StandardAddInServer.ConnectorInvModel.Document.Save();
                     }
                     else
                     {
                         InventorConnector.ConnectorInventorModel.IsDeleteRefresh = true;
-                        await StandardAddInServer.ConnectorInvModel.UnloadExchangesAsync(invalidExchanges).ConfigureAwait(false);
+                        await StandardAddInServer.ConnectorInvModel.UnloadExchangesAsync(invalidExchanges);
                         InventorConnector.ConnectorInventorModel.IsDeleteRefresh = false;
                         StandardAddInServer.ConnectorInvModel.Document.Save();                        
                     }
