@@ -73,7 +73,7 @@ namespace InvAddIn.ConnectorReadWriteModel
                 catch (Exception ex)
                 {
                     StandardAddInServer.Logger.Error($"Error occurred while importing the exchange. Details - {ex.ToString()}", nameof(GetInventorDataUpdates));
-                    return false;
+                    throw;
                 }
 
             }
