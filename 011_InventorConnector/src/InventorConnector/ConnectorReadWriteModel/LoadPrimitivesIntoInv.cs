@@ -181,7 +181,7 @@ namespace InvAddIn.ConnectorReadWriteModel
             {
                 PartComponentDefinition partComponentDefinition = partDocument.ComponentDefinition;
 
-                sketch = partComponentDefinition.Sketches.Add(partComponentDefinition.WorkPlanes[1], false);
+                sketch = partComponentDefinition.Sketches.Add(partComponentDefinition.WorkPlanes[3], false);
                 sketch.Name = ("Sketch_" + exchangeID).ToString();
             }
             else if (activeDocument is AssemblyDocument assemblyDocument)
