@@ -422,9 +422,13 @@ namespace Autodesk.CalvoRia
 					{
 						return (T)Convert.ChangeType(FromObject(obj), typeof(T));
 					}
+					if (obj is IConvertible && typeof(IConvertible).IsAssignableFrom(type))
+					{
+						return (T)Convert.ChangeType(obj, type);
+					}
 					if (type.IsArray || type.GetGenericTypeDefinition() == typeof(List<>))
 					{
-						object[] objArray = (object[])obj;
+						object[] objArray = new List<object>((IEnumerable<object>)obj).ToArray();
 						Type subtype = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
 						Array array = Array.CreateInstance(subtype, objArray.Length);
 						if (subtype.Equals(typeof(JsonValue)))
