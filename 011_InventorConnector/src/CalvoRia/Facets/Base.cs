@@ -90,7 +90,7 @@ namespace Autodesk.CalvoRia.Facets
 						listValue.Add(value);
 					}
 				}
-				else
+				else if (listValue != null)
 				{
 					listValue.Remove(value);
 					if (listValue.Count == 0)
