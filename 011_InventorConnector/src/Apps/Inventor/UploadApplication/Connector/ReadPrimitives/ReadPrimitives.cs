@@ -87,7 +87,9 @@ namespace InvAddIn.ReadPrimitives
                     if (Math.Abs(range.High - range.Low) >= 2 * Math.PI)
                     {
                         var radius = circle.Radius.Magnitude;
-                        var point = ConnectorInventorModel.InventorApp.TransientGeometry.CreatePoint2d(center.X * unitValue, center.Y * unitValue);
+                        bool isXNormal = circle.Normal.X == 1 || circle.Normal.X == -1;
+                        bool isYNormal = circle.Normal.Y == 1 || circle.Normal.Y == -1;
+                        var point = ConnectorInventorModel.InventorApp.TransientGeometry.CreatePoint2d((isXNormal ? center.Y : center.X) * unitValue, ((isXNormal || isYNormal) ? center.Z : center.Y) * unitValue);
                         sketch.SketchCircles.AddByCenterRadius(point, radius * unitValue);
                     }
                     else
@@ -112,7 +114,9 @@ namespace InvAddIn.ReadPrimitives
                 {
                     var center = ellipse.Center;
 
-                    var centerPoint = ConnectorInventorModel.InventorApp.TransientGeometry.CreatePoint2d(center.X * unitValue, center.Y * unitValue);
+                    bool isXNormal = Math.Abs(Convert.ToInt32(ellipse.Normal.X)) == 1;
+                    bool isYNormal = Math.Abs(Convert.ToInt32(ellipse.Normal.Y)) == 1;
+                    var centerPoint = ConnectorInventorModel.InventorApp.TransientGeometry.CreatePoint2d((isXNormal ? center.Y : center.X) * unitValue, ((isXNormal || isYNormal) ? center.Z : center.Y) * unitValue);
                     var majorRadius = ellipse.MajorRadius;
                     var normal1 = ellipse.Normal;
 
@@ -131,18 +135,18 @@ namespace InvAddIn.ReadPrimitives
 
                     if (Math.Abs(Convert.ToInt32(ellipse.Normal.X)) == 1)
                     {
-                        var unitVector = ConnectorInventorModel.InventorApp.TransientGeometry.CreateUnitVector2d(B1 * unitValue, C1 * unitValue);
-                        sketch.SketchEllipses.Add(centerPoint, unitVector, minorRadiusRatio * unitValue, minorRadiusAxis * unitValue);
+                        var unitVector = ConnectorInventorModel.InventorApp.TransientGeometry.CreateUnitVector2d(majorRadius.Y * unitValue, majorRadius.Z * unitValue);
+                        sketch.SketchEllipses.Add(centerPoint, unitVector, magnitude * unitValue, minorRadiusRatio * unitValue);
                     }
                     else if (Math.Abs(Convert.ToInt32(ellipse.Normal.Y)) == 1)
                     {
-                        var unitVector = ConnectorInventorModel.InventorApp.TransientGeometry.CreateUnitVector2d(A1 * unitValue, C1 * unitValue);
-                        sketch.SketchEllipses.Add(centerPoint, unitVector, minorRadiusRatio * unitValue, minorRadiusAxis * unitValue);
+                        var unitVector = ConnectorInventorModel.InventorApp.TransientGeometry.CreateUnitVector2d(majorRadius.X * unitValue, majorRadius.Z * unitValue);
+                        sketch.SketchEllipses.Add(centerPoint, unitVector, magnitude * unitValue, minorRadiusRatio * unitValue);
                     }
                     else
                     {
-                        var unitVector = ConnectorInventorModel.InventorApp.TransientGeometry.CreateUnitVector2d(A1 * unitValue, B1 * unitValue);
-                        sketch.SketchEllipses.Add(centerPoint, unitVector, minorRadiusRatio * unitValue, minorRadiusAxis * unitValue);
+                        var unitVector = ConnectorInventorModel.InventorApp.TransientGeometry.CreateUnitVector2d(majorRadius.X * unitValue, majorRadius.Y * unitValue);
+                        sketch.SketchEllipses.Add(centerPoint, unitVector, magnitude * unitValue, minorRadiusRatio * unitValue);
                     }
                 }
             }
