@@ -39,5 +39,26 @@ namespace DataExchange.Tests.Sdk
             Assert.False(Directory.Exists(Path.Combine(folder, "Group")));
             Assert.Null(new Storage(folder).Get<string>("item", "Group"));
         }
+
+        [Fact]
+        public void AGroupedEntryRemovedByANewStorageOrBeforeItsFirstSaveIsGoneFromDisk()
+        {
+            var folder = NewFolder();
+            var storage = new Storage(folder);
+            storage.Add("kept", "value", "Group");
+            storage.Add("item", "value", "Group");
+            storage.Save();
+
+            var second = new Storage(folder);
+            second.Remove("item", "Group");
+            second.Add("unsaved", "value", "Group");
+            second.Remove("unsaved", "Group");
+            second.Save();
+
+            var third = new Storage(folder);
+            Assert.Null(third.Get<string>("item", "Group"));
+            Assert.Null(third.Get<string>("unsaved", "Group"));
+            Assert.Equal("value", third.Get<string>("kept", "Group"));
+        }
     }
 }
