@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Autodesk.DataExchange.Events;
@@ -21,6 +22,21 @@ namespace DataExchange.Tests.SdkJobs
             await client.EventsController.UnsubscribeToExchangeUpdateEvent(id.ExchangeId);
             Assert.DoesNotContain(events.Subscriptions, s => s.Channel == id.ExchangeId);
             Assert.Contains(StandIn.RequestsOf(subscription.SubscriptionID), r => r == $"DELETE /fevnt/v1/subscriptions/{subscription.SubscriptionID} -> 200");
+        }
+
+        [Fact]
+        public async Task CachedExchangesReadBeforeAreSubscribedAtStartAndASecondStartKeepsOneSubscription()
+        {
+            var client = StandIn.NewClient();
+            var id = await ExchangeJobTests.NewExchange(client, "Cached");
+            var events = (EventsController)client.EventsController;
+            var cached = new List<Autodesk.DataExchange.Core.Models.DataExchange> { new Autodesk.DataExchange.Core.Models.DataExchange { ExchangeID = id.ExchangeId, IsExchangeFromRead = true } };
+
+            await events.SetSubscribeStatusForCachedExchanges(cached);
+            await WpfUi.WpfUiHost.WaitUntilAsync(() => events.Subscriptions.Any(s => s?.Channel == id.ExchangeId));
+            await events.SetSubscribeStatusForCachedExchanges(cached);
+
+            Assert.Single(events.Subscriptions, s => s.Channel == id.ExchangeId);
         }
     }
 }
