@@ -41,6 +41,18 @@ namespace DataExchange.Tests.SdkJobs
         }
 
         [Fact]
+        public async Task AnUnsyncedFileGeometryIsReturnedBesideAnotherElementsMesh()
+        {
+            var model = BuildModel(StandIn.NewClient());
+            var door = model.Elements.Single(e => e.Name == "Door 1");
+            model.SetElementGeometry(door, new List<ElementGeometry> { ElementDataModel.CreateMeshGeometry(new GeometryProperties(new Autodesk.GeometryUtilities.MeshAPI.Mesh(), "Door leaf")) });
+
+            var wall = model.Elements.Single(e => e.Name == "Wall 1");
+            var geometries = (await model.GetElementGeometriesAsync(new[] { wall })).Single().Value;
+            Assert.Single(geometries.OfType<FileGeometry>());
+        }
+
+        [Fact]
         public async Task ModelIsSyncedWithItsBinaries()
         {
             var client = StandIn.NewClient();
