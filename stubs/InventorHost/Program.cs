@@ -253,7 +253,7 @@ namespace InventorHost
             PrintRibbons(inventor, "Deactivate");
         }
 
-        /// <summary>Job 9: selects the exchange's elements (and an exchange the document does not hold), hides and shows it.</summary>
+        /// <summary>Selects the exchange's elements (and an exchange the document does not hold), hides and shows it.</summary>
         private static async Task SelectAndHideAsync(Connector ui, Document document, string name)
         {
             await ui.Api.SelectElementsAsync(new List<string> { name });
@@ -291,7 +291,7 @@ namespace InventorHost
             return names.Count == 0 ? "nothing" : string.Join(", ", names);
         }
 
-        /// <summary>Job 10: what the connector UI asks the connector for besides the exchange jobs.</summary>
+        /// <summary>What the connector UI asks the connector for besides the exchange jobs.</summary>
         private static async Task ServiceRequestsAsync(Connector ui, string name)
         {
             var exchange = (await ui.SendAsync<GetExchangesResponse>(new GetExchangesRequest { Filter = new ExchangeSearchFilter() })).Exchanges.First(e => e.ExchangeTitle == name);
@@ -311,7 +311,7 @@ namespace InventorHost
                 r => $"{r.Success}; the UI process's window handle is now 0x{(long)processManager.UiWindowHandle:X}");
         }
 
-        /// <summary>Job 10: cancels a load once it asks the cloud for the exchange; the session report says how it ended.</summary>
+        /// <summary>Cancels a load once it asks the cloud for the exchange; the session report says how it ended.</summary>
         private static async Task CancelAsync(Connector ui, CloudServer cloud, DataExchangeIdentifier exchange, Document document)
         {
             var requests = new StringWriter();
@@ -347,7 +347,7 @@ namespace InventorHost
         internal static ComponentOccurrence ExchangeOccurrence(Document assembly) =>
             ((AssemblyDocument)assembly).ComponentDefinition.Occurrences.Cast<ComponentOccurrence>().Single(o => o.ImportedComponent is ImportedDataExchangeComponent);
 
-        /// <summary>Job 11: the user selects the exchange's occurrence (assembly) or imported body (part) and starts the iProperties command.</summary>
+        /// <summary>The user selects the exchange's occurrence (assembly) or imported body (part) and starts the iProperties command.</summary>
         private static void SyncParameters(InventorApplication inventor, Document document)
         {
             object selected;

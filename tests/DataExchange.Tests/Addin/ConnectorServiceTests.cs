@@ -21,7 +21,7 @@ using Xunit;
 
 namespace DataExchange.Tests.Addin
 {
-    /// <summary>Jobs 9-12 through the add-in: select, hide and show, the UI's service requests, parameter sync into iProperties, update check.</summary>
+    /// <summary>The add-in's services: select, hide and show, the UI's service requests, parameter sync into iProperties, update check.</summary>
     public partial class ExchangeWorkflowTests
     {
         /// <summary>An exchange of a part with a body, loaded into an assembly (at its origin) that places a part of its own.</summary>

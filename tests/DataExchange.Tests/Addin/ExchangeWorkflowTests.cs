@@ -25,7 +25,7 @@ using Xunit;
 
 namespace DataExchange.Tests.Addin
 {
-    /// <summary>Jobs 4-12 through the add-in: each test opens its documents and presses the button for each, as the host example does.</summary>
+    /// <summary>The add-in's exchange workflows: each test opens its documents and presses the button for each, as the host example does.</summary>
     [Collection("SessionManager")]
     public partial class ExchangeWorkflowTests : IClassFixture<ConnectorFixture>
     {
