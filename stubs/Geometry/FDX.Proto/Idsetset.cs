@@ -1,6 +1,6 @@
 // Stands in for the FDX.Proto messages IdSet/IdSetSet of Autodesk's geometry libraries (GUSDK AssetInfo.PolygonStySetSet).
 // Their descriptor (idsetset.proto, package FDX.Proto) is held in
-// 021_AutodeskDataExchange/src/DataExchangeCSharpSDK_v6.6.2/Geometry/Proto/IdsetsetReflection.cs, but the SDK only
+// src/Autodesk.DataExchange/Geometry/Proto/IdsetsetReflection.cs, but the SDK only
 // creates them and reads and fills their lists (PublicApi/Converters/IdSetConverter.cs, Autodesk.DataExchange.d/Client.cs,
 // and the MeshAPI stand-in), so they are plain classes with those members.
 using Google.Protobuf.Collections;

@@ -1,8 +1,8 @@
 // Stands in for the FDX.Proto messages StyleIdSet and SubEntitySyles of Autodesk's geometry libraries
 // (GUSDK AssetInfo.SubEntStyles). Their descriptor (subEntityStyles.proto, package FDX.Proto) is held in
-// 021_AutodeskDataExchange/src/DataExchangeCSharpSDK_v6.6.2/Geometry/Proto/SubEntityStyles.cs, but the SDK only creates
+// src/Autodesk.DataExchange/Geometry/Proto/SubEntityStyles.cs, but the SDK only creates
 // them and fills and reads their collections, so they are plain classes with the members the SDK calls
-// (Autodesk.DataExchange/Client.cs SetSubEntStylesToAssetInfo, Autodesk.DataExchange/Geometry/ProtoUtils.cs).
+// (src/Autodesk.DataExchange/Client.Downloads.cs SetSubEntStylesToAssetInfo, src/Autodesk.DataExchange/Geometry/ProtoUtils.cs).
 using Google.Protobuf.Collections;
 
 namespace FDX.Proto
