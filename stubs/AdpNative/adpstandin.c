@@ -1,5 +1,5 @@
 /* Stand-in for Autodesk's native ADP analytics libraries (AdpSDKCore.dll, AdpSDKUI.dll, InsightCore.dll) that the
- * AdpSDK wrapper (012) loads with LoadLibrary/GetProcAddress. build.sh compiles it once per library, with SUFFIX set to
+ * AdpSDK wrapper loads with LoadLibrary/GetProcAddress. build.sh compiles it once per library, with SUFFIX set to
  * that library's entry-point suffix (and CORE_LIBRARY for AdpSDKCore, which keeps the sessions). Each message gets a
  * JSON reply with "_returnCode" and the fields the wrapper reads;
  * a message marked "_testingCallback" is also handed back in "_callbackData" (the wrapper's testing callbacks);

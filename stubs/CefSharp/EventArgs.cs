@@ -1,6 +1,6 @@
 // Stand-in for the CefSharp event arguments the browser control reads (title, address, console, status, frame load,
 // loading state, load error) and the enums they carry: TransitionType and CefErrorCode (CefSharp). Only the title and
-// address ones are ever built (by 016's WPF browser); the stand-in raises none of the others.
+// address ones are ever built (by the WPF browser control); the stand-in raises none of the others.
 using System;
 
 namespace CefSharp

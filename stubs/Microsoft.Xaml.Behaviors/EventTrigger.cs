@@ -1,5 +1,5 @@
 // Stand-in for Microsoft.Xaml.Behaviors.EventTrigger and InvokeCommandAction (Microsoft.Xaml.Behaviors.Wpf): a trigger that,
-// when its element raises the event named EventName, executes the commands of its actions (003's views use them to run
+// when its element raises the event named EventName, executes the commands of its actions (the older UI's views use them to run
 // their view models' Loaded, Closing and selection/text-changed commands).
 using System;
 using System.Reflection;

@@ -1,5 +1,5 @@
 // Stand-in for Microsoft.Xaml.Behaviors.Interaction and IAttachedObject (Microsoft.Xaml.Behaviors.Wpf): the Behaviors and
-// Triggers collections XAML attaches to an element (003's views); each item is attached to the element when added.
+// Triggers collections XAML attaches to an element (the older UI's views); each item is attached to the element when added.
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Markup;

@@ -15,7 +15,7 @@ using DataExchangeModel = Autodesk.DataExchange.Core.Models.DataExchange;
 
 namespace DataExchange.Tests.WpfUi
 {
-    /// <summary>The older UI's view models registered as 003's Application registers them, without its window (test helper).</summary>
+    /// <summary>The older UI's view models registered as its Application registers them, without its window (test helper).</summary>
     internal class WpfUiHost
     {
         /// <summary>Id of the signed-in user, for the user preferences.</summary>
