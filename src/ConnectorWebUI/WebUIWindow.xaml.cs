@@ -243,9 +243,9 @@ namespace Autodesk.DataExchange.UI.WebUI
             }
         }
 
-        public void SetStartPage(string url, bool appendTimeStamp)
+        public void SetStartPage(string url, bool skipTimeStamp)
         {
-            Browser.Load(appendTimeStamp ? url : AddTimeStamp(url));
+            Browser.Load(skipTimeStamp ? url : AddTimeStamp(url));
         }
 
         public void OnShowDevTools()
@@ -376,7 +376,7 @@ namespace Autodesk.DataExchange.UI.WebUI
                 {
                     EnableMenuItem(windowMenu, SC_CLOSE, MF_GRAYED);
                 }
-                var yourVariable = App.webUIWindow.Dispatcher.Invoke(() => IsHitTestVisible = status);
+                App.webUIWindow.Dispatcher.Invoke(() => IsHitTestVisible = status);
             }
             catch (Exception ex)
             {

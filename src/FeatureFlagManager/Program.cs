@@ -13,12 +13,12 @@ internal class Program
         String environmentName = args[2];
         String clientID = args[3];
 
-        FeatureFlagManager fleaFlagManager = new FeatureFlagManager(regionName, environmentName, clientID);
+        FeatureFlagManager featureFlagManager = new FeatureFlagManager(regionName, environmentName, clientID);
 
         bool flagStatus = false;
         try
         {
-            flagStatus = fleaFlagManager.GetRequestedFlagStatus(flagName);
+            flagStatus = featureFlagManager.GetRequestedFlagStatus(flagName);
         }
         catch(Exception exp)
         {

@@ -2009,10 +2009,10 @@ namespace InventorConnector
                 if ((Document as PartDocument)?.ComponentDefinition is not PartComponentDefinition oPartCompDef)
                     return;
 
-                ReferenceComponents? vsO = oPartCompDef.ReferenceComponents;
+                ReferenceComponents? referenceComponents = oPartCompDef.ReferenceComponents;
 
                 ObjectCollection occurrences = InventorApp.TransientObjects.CreateObjectCollection();
-                FillPartOccurrences(vsO, exchange, ref occurrences, oPartCompDef);
+                FillPartOccurrences(referenceComponents, exchange, ref occurrences, oPartCompDef);
 
                 Document.SelectSet.SelectMultiple(occurrences);
             }
@@ -2238,13 +2238,13 @@ namespace InventorConnector
             }
         }
 
-        public void FillPartOccurrences(ReferenceComponents vsO, ExchangeStoreItem exchange, ref ObjectCollection occurrences, PartComponentDefinition oPartCompDef)
+        public void FillPartOccurrences(ReferenceComponents referenceComponents, ExchangeStoreItem exchange, ref ObjectCollection occurrences, PartComponentDefinition oPartCompDef)
         {
             try
             {
-                if (vsO != null && occurrences != null)
+                if (referenceComponents != null && occurrences != null)
                 {
-                    foreach (ImportedComponent component in vsO.ImportedComponents)
+                    foreach (ImportedComponent component in referenceComponents.ImportedComponents)
                     {
                         string componentName = component.Name.Replace(".stp", string.Empty);
                         if (exchange.ExchangeID.Contains(componentName))
