@@ -21,8 +21,7 @@ namespace Autodesk.CalvoRia
 
         public static JsonValue FromObject(dynamic o)
         {
-            var v = new JsonValue(o);
-            return v;
+            return new JsonValue(o);
         }
 
         public static implicit operator JsonValue(bool v)
@@ -53,7 +52,7 @@ namespace Autodesk.CalvoRia
         public string GetJsonString()
         {
             Object obj = GetNativeObject(mObject, true);
-            return (string)JsonSerializer.Serialize<object>(obj);
+            return JsonSerializer.Serialize<object>(obj);
         }
 
         public override string ToString()
@@ -203,9 +202,7 @@ namespace Autodesk.CalvoRia
                 return false;
             if (!IsDictionary())
                 return false;
-            bool bKeyPresent = ((IDictionary<string, dynamic>) mObject).ContainsKey(key);
-
-            return bKeyPresent;
+            return ((IDictionary<string, dynamic>) mObject).ContainsKey(key);
         }
 
         public object GetKeyValue(string key)
@@ -477,8 +474,7 @@ namespace Autodesk.CalvoRia
         {
             try
             {
-                var index = ((IList<dynamic>) mObject).IndexOf(item);
-                return index;
+                return ((IList<dynamic>) mObject).IndexOf(item);
             }
             catch (Exception)
             {

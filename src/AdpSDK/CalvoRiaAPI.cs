@@ -196,8 +196,7 @@ namespace Autodesk.CalvoRia
         }
         public static int IsDialogShown() {
             JsonValue outJsonValue;
-            int ret = GetLibraryMessageSender().ProcessMessageWithArguments("IsDADialogShown", out outJsonValue);
-            return ret;
+            return GetLibraryMessageSender().ProcessMessageWithArguments("IsDADialogShown", out outJsonValue);
         }
 
         public static int SetDADialogShown(bool bDADialogShown, JsonValue optInMetric) {
@@ -206,28 +205,23 @@ namespace Autodesk.CalvoRia
             if( null != optInMetric) {
                 jsonValue[kAdpOptinPreferences] = optInMetric;
             }
-            int ret = GetLibraryMessageSender().ProcessMessage("SetDADialogShown", jsonValue, out _);
-            return ret;
+            return GetLibraryMessageSender().ProcessMessage("SetDADialogShown", jsonValue, out _);
         }
 
         public static int SyncUserConsent(JsonValue userData) {
-            int ret = GetLibraryMessageSender().ProcessMessage("SyncUserConsent", userData, out _);
-            return ret;
+            return GetLibraryMessageSender().ProcessMessage("SyncUserConsent", userData, out _);
         }
 
         public static int IsDialogStringsAvailable(string inLocale) {
-            int ret = GetLibraryMessageSender().ProcessMessageWithArguments("IsDialogStringsAvailable", out _, new string[] { "locale", inLocale });
-            return ret;
+            return GetLibraryMessageSender().ProcessMessageWithArguments("IsDialogStringsAvailable", out _, new string[] { "locale", inLocale });
         }
 
         public static int GetDADialogStrings(string inLocale, out JsonValue outDialogStrings) {
-            int ret = GetLibraryMessageSender().ProcessMessageWithArguments("GetDADialogStrings", out outDialogStrings, new string[] { "locale", inLocale });
-            return ret;
+            return GetLibraryMessageSender().ProcessMessageWithArguments("GetDADialogStrings", out outDialogStrings, new string[] { "locale", inLocale });
         }
 
         public static int SetInstallerMode() {
-            int ret = GetLibraryMessageSender().ProcessMessageWithArguments("SetInstallerMode", out _);
-            return ret;
+            return GetLibraryMessageSender().ProcessMessageWithArguments("SetInstallerMode", out _);
         }
 
         public static int GetDeviceID(out string outDeviceID) {
@@ -265,24 +259,21 @@ namespace Autodesk.CalvoRia
         }
 
         public static int OnCrash(string session_id, uint crashCount = 0, long uptime = 0, long calUptime = 0, string userGUID = null) {
-            int ret = GetLibraryMessageSender().ProcessMessageWithArguments("OnCrash", out _, new string[] {"session_id", session_id,
+            return GetLibraryMessageSender().ProcessMessageWithArguments("OnCrash", out _, new string[] {"session_id", session_id,
                                                                                                         "_crashCount", $"{crashCount}",
                                                                                                         "_uptime", $"{uptime}",
                                                                                                         "_calUptime", $"{calUptime}",
                                                                                                         "_userGUID", userGUID});
-            return ret;
         }
 
         public static int SetUserInformation(User inUserData) {
-            int ret = GetLibraryMessageSender().ProcessMessage("SetUserInformation", inUserData.Build(), out _);
-            return   ret;
+            return GetLibraryMessageSender().ProcessMessage("SetUserInformation", inUserData.Build(), out _);
         }
 
         public static int SetGroupInformation(string session_id, User inGroupData) {
             JsonValue jsonValue = inGroupData.Build();
             jsonValue["session_id"] = session_id;
-            int ret =   GetLibraryMessageSender().ProcessMessage("SetGroupInformation", jsonValue, out _);
-            return   ret;
+            return GetLibraryMessageSender().ProcessMessage("SetGroupInformation", jsonValue, out _);
         }
 
         public static int DisplayDADialog(string inLocale, bool isActiveNotification = false, IntPtr? mainWindow = null) {
@@ -295,8 +286,7 @@ namespace Autodesk.CalvoRia
         }
 
         public static int DisplayWebDialog(JsonValue data, IntPtr? parentWindowP = null) {
-            JsonValue inJsonValue = new();
-            inJsonValue = data;
+            JsonValue inJsonValue = data;
             if (null != parentWindowP)
                 inJsonValue["parentWindow"] = (Int64)parentWindowP;
             return GetUILibraryMessageSender().ProcessMessage("DisplayWebDialog", inJsonValue, out JsonValue _);
@@ -370,8 +360,7 @@ namespace Autodesk.CalvoRia
 
         public static int QueryInsightService(string session_id, JsonValue input, JsonValue outInsight) {
 
-            var inJsonValue = new JsonValue();
-            inJsonValue = input;
+            var inJsonValue = input;
             inJsonValue["session_id"] = session_id;
             return GetInsightLibraryMessageSender().ProcessMessage("QueryInsightService", inJsonValue, out outInsight);
         }

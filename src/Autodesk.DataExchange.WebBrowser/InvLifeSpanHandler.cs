@@ -33,9 +33,8 @@ namespace Autodesk.DataExchange.WebBrowser
 
             return Dispatcher.Invoke(() =>
             {
-                bool handled = RequestEvents.OnBeforePopup(targetUrl, targetFrameName, userGesture,
+                return RequestEvents.OnBeforePopup(targetUrl, targetFrameName, userGesture,
                     ToWindowOpenDisposition(targetDisposition));
-                return handled;
             });
         }
 

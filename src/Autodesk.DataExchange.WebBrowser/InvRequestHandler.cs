@@ -20,11 +20,11 @@ namespace Autodesk.DataExchange.WebBrowser
             bool waiting = true;
             bool approved = false;
 
-            Dispatcher.Invoke((Action)(() =>
+            Dispatcher.Invoke(() =>
             {
                 approved = RequestEvents.GetAuthCredentials(WebBrowser, originUrl, isProxy, host, port, realm, scheme, new AuthCallback(callback));
                 waiting = false;
-            }));
+            });
 
             SpinWait.SpinUntil(() => { return !waiting; });
             return approved;

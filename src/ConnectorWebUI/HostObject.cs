@@ -184,18 +184,7 @@ namespace Autodesk.DataExchange.UI.WebUI
         {
             if (LaunchHelpHandler != null && LaunchHelpHandler(helpId))
                 return;
-            var retVal = DoAction(ActionType.LaunchHelp, null, new Dictionary<string, object> { { "helpId", helpId } });
-            if (retVal != null)
-            {
-                try
-                {
-                    bool val = (bool)retVal;
-                }
-                catch
-                {
-                }
-                return;
-            }
+            DoAction(ActionType.LaunchHelp, null, new Dictionary<string, object> { { "helpId", helpId } });
         }
 
         public virtual object DoAction(string actionName, object data = null, object callback = null)
@@ -229,8 +218,7 @@ namespace Autodesk.DataExchange.UI.WebUI
         {
             if (DoActionHandler != null)
             {
-                var convertPossibleDynamic = ConvertPossibleDynamic(data);
-                return DoActionHandler(at, actionName, convertPossibleDynamic);
+                return DoActionHandler(at, actionName, ConvertPossibleDynamic(data));
             }
             return null;
         }

@@ -397,8 +397,7 @@ namespace InventorConnector
                 var viewModel = new SaveInvDocDialogViewModel(loggedInUserIdCurrent.User, inputDialog.Close);
                 inputDialog.DataContext = viewModel;
                 viewModel.Storage = sDKOptions.Storage;
-                var dialogResult = inputDialog.ShowDialog();
-                return dialogResult;
+                return inputDialog.ShowDialog();
             }
             catch (Exception ex)
             {

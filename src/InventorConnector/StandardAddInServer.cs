@@ -1174,8 +1174,7 @@ namespace InventorConnector
         {
             var customConfigPath = Assembly.GetExecutingAssembly().Location + ".config";
             ExeConfigurationFileMap configFileMap = new ExeConfigurationFileMap { ExeConfigFilename = customConfigPath };
-            Configuration config = ConfigurationManager.OpenMappedExeConfiguration(configFileMap, ConfigurationUserLevel.None);
-            return config;
+            return ConfigurationManager.OpenMappedExeConfiguration(configFileMap, ConfigurationUserLevel.None);
         }
 
         private static void DeleteDirectory(DirectoryInfo directoryInfo)

@@ -98,8 +98,7 @@ namespace InventorConnector.ConnectorReadWriteModel
         private static IEnumerable<JToken> GetMessages(JObject jObject, Exception exception)
         {
             var tasks = jObject["tasks"] ?? throw exception;
-            var messages = tasks.Children()["messages"] ?? throw exception;
-            return messages;
+            return tasks.Children()["messages"] ?? throw exception;
         }
 
         /// <summary>

@@ -63,7 +63,7 @@ namespace InventorConnector.InvUserDetail
                         return null;
                     }
 
-                    loginManager.Register("autodesk-Inventor-Connector_addin", (A360LoginManager.ILoginEventsListener)this);
+                    loginManager.Register("autodesk-Inventor-Connector_addin", this);
                     if (!loginManager.IsLoginValid())
                     {
                         try

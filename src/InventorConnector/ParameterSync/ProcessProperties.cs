@@ -294,8 +294,7 @@ namespace InventorConnector.ParameterSync
             {
                 if (partDocument != null)
                 {
-                    var parameterList = InventorProcessProperties.PropertyData(partDocument);
-                    return parameterList;
+                    return InventorProcessProperties.PropertyData(partDocument);
                 }
                 return new NameValueCollection();
             }
@@ -317,8 +316,7 @@ namespace InventorConnector.ParameterSync
                     return new NameValueCollection();
                 }
 
-                var parameterList = InventorProcessProperties.PropertyData(assemDocument);
-                return parameterList;
+                return InventorProcessProperties.PropertyData(assemDocument);
             }
 
             catch (Exception ex)
@@ -389,7 +387,7 @@ namespace InventorConnector.ParameterSync
         {
 
             // Create the structure of the parameter and its value as per the value datatype
-            var customParameter = new Parameter(rhparam.ToString(), (dynamic)parameterValue)
+            return new Parameter(rhparam.ToString(), (dynamic)parameterValue)
             {
                 Name = rhparam.ToString(),
                 SampleText = rhparam.ToString(),
@@ -398,8 +396,6 @@ namespace InventorConnector.ParameterSync
                 GroupID = Group.Model.DisplayName(),
                 IsCustomParameter = true
             };
-
-            return customParameter;
         }
         public async Task AddParameterAsync(PartDocument partDocument, ElementDataModel elementDataModel)
         {
