@@ -12,7 +12,7 @@ namespace Autodesk.CalvoRia
             // '_sdk_api_version' is for let ACC know the api version
             if (inMessageData.Count > 0 && (inMessageData.IsList() == false))
             {
-                inMessageData["_sdk_api_version"] = string.Format("{0}.{1}.{2}.{3}", 5, 5, 40, 3);
+                inMessageData["_sdk_api_version"] = string.Format("{0}.{1}.{2}.{3}", CalvoRiaAPI.ADPSDK_MAJOR_VERSION, CalvoRiaAPI.ADPSDK_MINOR_VERSION, CalvoRiaAPI.ADPSDK_PATCH_VERSION, CalvoRiaAPI.ADPSDK_BUILD_VERSION);
             }
 
             return base.ProcessMessage(inMessage, inMessageData, out outResult);
