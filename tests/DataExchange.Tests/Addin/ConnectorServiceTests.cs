@@ -41,9 +41,9 @@ namespace DataExchange.Tests.Addin
         [Fact]
         public Task SelectElementsSelectsTheLoadedExchangesOccurrenceAndNothingForAnExchangeTheDocumentDoesNotHold() => OnInventor(async () =>
         {
-            var (_, assembly, loader, occurrence) = await LoadIntoAssemblyAsync("Selected9");
+            var (_, assembly, loader, occurrence) = await LoadIntoAssemblyAsync("Selected");
 
-            await loader.Api.SelectElementsAsync(new List<string> { "Selected9" });
+            await loader.Api.SelectElementsAsync(new List<string> { "Selected" });
             Assert.Same(occurrence, assembly.SelectSet.Cast<object>().Single());
 
             await loader.Api.SelectElementsAsync(new List<string> { "Not loaded here" });
@@ -53,7 +53,7 @@ namespace DataExchange.Tests.Addin
         [Fact]
         public Task HidingAnExchangeHidesItsOccurrenceAndRecordsItShowingBringsItBack() => OnInventor(async () =>
         {
-            var (item, assembly, loader, occurrence) = await LoadIntoAssemblyAsync("Hidden9");
+            var (item, assembly, loader, occurrence) = await LoadIntoAssemblyAsync("Hidden");
             ComponentOccurrence own = ((AssemblyDocument)assembly).ComponentDefinition.Occurrences.Cast<ComponentOccurrence>().Single(o => o.Name == "Own:1");
             bool Recorded() => new ExchangeReader().ReadAssemblyExchange(assembly).Single(e => e.ExchangeID == item.ExchangeID).IsExchangeVisible;
             await loader.SendAsync<SimpleBooleanResponse>(new SetExchangeVisibilityRequest { ExchangeIds = new[] { "not-loaded-here" }, Visible = false });
@@ -69,8 +69,8 @@ namespace DataExchange.Tests.Addin
         [Fact]
         public Task ServiceRequestsAnswerTheExchangesLinkThumbnailDefaultNameTokenProgressStepsAndTakeTheWindowHandle() => OnInventor(async () =>
         {
-            var (_, ui) = await OpenAsync("Served10.ipt", BodyPart);
-            await CreateAsync(ui, "Served10");
+            var (_, ui) = await OpenAsync("Served.ipt", BodyPart);
+            await CreateAsync(ui, "Served");
             var exchange = (await ui.SendAsync<GetExchangesResponse>(new GetExchangesRequest { Filter = new ExchangeSearchFilter() })).Exchanges.Single();
 
             Assert.EndsWith("entityId=" + exchange.FileURN, (await ui.SendAsync<GetExchangeLinkResponse>(new GetExchangeLinkRequest { Params = exchange })).Url);
@@ -90,9 +90,9 @@ namespace DataExchange.Tests.Addin
         [Fact]
         public Task CancellingALoadEndsItsSessionAsCancelledByTheUserAndLoadsNothing() => OnInventor(async () =>
         {
-            var (_, ui) = await OpenAsync("Cancelled10.ipt", BodyPart);
-            var item = await CreateAsync(ui, "Cancelled10");
-            var (target, loader) = await OpenAsync("CancelledTarget10.ipt", BodyPart);
+            var (_, ui) = await OpenAsync("Cancelled.ipt", BodyPart);
+            var item = await CreateAsync(ui, "Cancelled");
+            var (target, loader) = await OpenAsync("CancelledTarget.ipt", BodyPart);
             int asked = StandIn.RequestsOf(item.ExchangeID).Count;
             Task load = loader.Api.LoadExchangeAsync(Program.IdOf(item));
             while (StandIn.RequestsOf(item.ExchangeID).Count == asked)
@@ -112,8 +112,8 @@ namespace DataExchange.Tests.Addin
         [Fact]
         public Task IPropertiesOfALoadedExchangeComeFromItsParametersAndAfterReopeningFromTheAttributeSetOfTheSave() => OnInventor(async () =>
         {
-            var (item, assembly, loader, occurrence) = await LoadIntoAssemblyAsync("Synced11");
-            var (part, partLoader) = await OpenAsync("SyncedPart11.ipt", BodyPart.Replace("'Bracket'", "'Plate'"));
+            var (item, assembly, loader, occurrence) = await LoadIntoAssemblyAsync("SyncedAssembly");
+            var (part, partLoader) = await OpenAsync("SyncedPart.ipt", BodyPart.Replace("'Bracket'", "'Plate'"));
             await partLoader.Api.LoadExchangeAsync(Program.IdOf(item));
             fixture.App.ActivateDocument(assembly);
             PropertySets component = ((Document)occurrence.ReferencedDocumentDescriptor.ReferencedDocument).PropertySets;
@@ -130,7 +130,7 @@ namespace DataExchange.Tests.Addin
             var records = assembly.AttributeSets.Cast<AttributeSet>().Select(set => set.Name).Where(name => name.StartsWith("DXSDKParam_"));
             Assert.Equal("DXSDKParam_" + item.FileURN.Replace(":", "_").Replace(".", "_"), records.Single());
             fixture.App.CloseDocument(assembly);
-            Assert.Null(ConnectorInventorModel.PropertyCacheManager.FindDocumentCacheByDisplayName("Synced11.iam"));
+            Assert.Null(ConnectorInventorModel.PropertyCacheManager.FindDocumentCacheByDisplayName("SyncedAssembly.iam"));
 
             assembly = fixture.App.OpenDocument(saved);
             occurrence = Program.ExchangeOccurrence(assembly);
@@ -150,7 +150,7 @@ namespace DataExchange.Tests.Addin
         [Fact]
         public Task CheckConnectorUpdatesAnswersOutdatedOnceANewerVersionIsPublishedAndRefusesOneWithoutADownload() => OnInventor(async () =>
         {
-            var (_, ui) = await OpenAsync("Updates12.ipt", BodyPart);
+            var (_, ui) = await OpenAsync("Updates.ipt", BodyPart);
             string connector = StandardAddInServer.ClientObj.SDKOptions.ConnectorName;
             Assert.False((await ui.SendAsync<CheckConnectorUpdatesResponse>(new CheckConnectorUpdatesRequest())).IsUpdateAvailable);
 

@@ -74,14 +74,14 @@ namespace DataExchange.Tests.Addin
         [Fact]
         public Task SketchOnlyPartIsWrittenAsPrimitivesWithTheAdvancedCreateOptions() => OnInventor(async () =>
         {
-            var (document, ui) = await OpenAsync("Sketch4.ipt", @"{ 'type': 'part', 'designViews': ['Default', 'Machining'], 'sketches': [ { 'plane': 3,
+            var (document, ui) = await OpenAsync("SketchOnly.ipt", @"{ 'type': 'part', 'designViews': ['Default', 'Machining'], 'sketches': [ { 'plane': 3,
                 'lines': [[0, 0, 4, 0]], 'circles': [[2, 1, 0.5]], 'arcs': [[1, 1, 1.5, 1, 0.5, 1]], 'ellipses': [[3, 1, 1, 0, 0.6, 0.3]], 'points': [[0.5, 0.5]] } ] }");
             await ui.Forms.SetAsync(CustomFormId.AdvancedCreateOptions, ("filter-selector", "filter-by-view"), ("view-selector", "Machining"), ("model-orientation", "Z-Up"));
 
-            var item = await CreateAsync(ui, "Sketch4");
+            var item = await CreateAsync(ui, "SketchOnly");
 
             Assert.Equal("Machining|Z-Up", Record(document, item));
-            var geometry = (await ReadAsync(item)).Item2["Sketch4"].OfType<PrimitiveGeometry>().Select(p => p.Geometry).ToList();
+            var geometry = (await ReadAsync(item)).Item2["SketchOnly"].OfType<PrimitiveGeometry>().Select(p => p.Geometry).ToList();
             var curves = geometry.OfType<GeometryContainer>().Select(c => string.Join(",", c.Curves.Select(curve => curve is Autodesk.GeometryPrimitives.Data.Circle circle && circle.Range != null ? "Arc" : curve.GetType().Name)));
             Assert.Equal(new[] { "Circle,Ellipse,Arc", "Line" }, curves.OrderBy(c => c));
             Assert.Equal(0.5, geometry.OfType<DesignPoint>().Single().Geometry.Position.X);
@@ -90,10 +90,10 @@ namespace DataExchange.Tests.Addin
         [Fact]
         public Task ASketchExchangeLoadedIntoAPartIsDrawnOnItsPlaneWithItsArcStartAndEllipseAxisAsWritten() => OnInventor(async () =>
         {
-            var (_, ui) = await OpenAsync("Curves13.ipt", @"{ 'type': 'part', 'sketches': [ { 'plane': 3,
+            var (_, ui) = await OpenAsync("Curves.ipt", @"{ 'type': 'part', 'sketches': [ { 'plane': 3,
                 'arcs': [[1, 1, 1, 1.5, 0.5, 1]], 'ellipses': [[3, 1, 1, 0, 0.6, 0.3]] } ] }");
-            var item = await CreateAsync(ui, "Curves13");
-            var (target, loader) = await OpenAsync("Target13.ipt", "{ 'type': 'part' }");
+            var item = await CreateAsync(ui, "Curves");
+            var (target, loader) = await OpenAsync("CurvesTarget.ipt", "{ 'type': 'part' }");
             await loader.Api.LoadExchangeAsync(Program.IdOf(item));
 
             var sketches = ((PartDocument)target).ComponentDefinition.Sketches.Cast<PlanarSketch>().ToList();
@@ -107,12 +107,12 @@ namespace DataExchange.Tests.Addin
         [Fact]
         public Task AssemblyWithBodiesIsWrittenByTheConverterWithItsParametersAndIProperties() => OnInventor(async () =>
         {
-            var (_, ui) = await OpenAsync("Frame5.iam", @"{ 'type': 'assembly', 'parameters': { 'Span': '200 mm' },
+            var (_, ui) = await OpenAsync("BodiesFrame.iam", @"{ 'type': 'assembly', 'parameters': { 'Span': '200 mm' },
                 'properties': { 'Design Tracking Properties': { 'Description': 'Frame' } }, 'occurrences': [
                 { 'name': 'Rail:1', 'properties': { 'Position': 'left' }, 'document': { 'type': 'part', 'name': 'Rail.ipt', 'features': ['Extrusion1'], 'bodies': ['Solid1'] } },
                 { 'name': 'Rail:2', 'document': { 'type': 'part', 'name': 'Rail.ipt', 'features': ['Extrusion1'], 'bodies': ['Solid1'] } } ] }");
 
-            var item = await CreateAsync(ui, "Frame5");
+            var item = await CreateAsync(ui, "BodiesFrame");
 
             var (model, geometries) = await ReadAsync(item);
             Assert.Equal(new[] { "Rail:1", "Rail:2" }, geometries.Keys.OrderBy(k => k));
@@ -125,18 +125,18 @@ namespace DataExchange.Tests.Addin
         [Fact]
         public Task UpdateAfterAChangeWritesTheChangedIPropertyAndTheNewBody() => OnInventor(async () =>
         {
-            var (document, ui) = await OpenAsync("Bracket6.ipt", BodyPart);
-            var item = await CreateAsync(ui, "Bracket6");
+            var (document, ui) = await OpenAsync("ChangedBracket.ipt", BodyPart);
+            var item = await CreateAsync(ui, "ChangedBracket");
             document.PropertySets["Design Tracking Properties"]["Description"].Value = "Bracket, reinforced";
             ImportedComponents imported = ((PartDocument)document).ComponentDefinition.ReferenceComponents.ImportedComponents;
-            string gusset = Path.Combine(AddinSetup.Folder, "Gusset6.stp");
+            string gusset = Path.Combine(AddinSetup.Folder, "ChangedGusset.stp");
             File.WriteAllText(gusset, "ISO-10303-21;\nHEADER;\nFILE_DESCRIPTION(('Gusset'),'2;1');\nENDSEC;\nDATA;\nENDSEC;\nEND-ISO-10303-21;\n");
             imported.Add(imported.CreateDefinition(gusset));
 
-            await ui.Api.UpdateExchangeAsync("Bracket6");
+            await ui.Api.UpdateExchangeAsync("ChangedBracket");
 
             var (model, geometries) = await ReadAsync(item);
-            Assert.Equal(new[] { "Gusset", "Solid1 of Bracket6 (Extrusion1)" }, StepDescriptions(geometries["Bracket6"]).OrderBy(d => d));
+            Assert.Equal(new[] { "Gusset", "Solid1 of ChangedBracket (Extrusion1)" }, StepDescriptions(geometries["ChangedBracket"]).OrderBy(d => d));
             Assert.Equal("Bracket, reinforced", model.Parameters.Single(p => p.Name == "Description").Value);
             Assert.False(document.Dirty);
         });
@@ -144,9 +144,9 @@ namespace DataExchange.Tests.Addin
         [Fact]
         public Task LoadPlacesTheExchangeInAnAssemblyAtTheChosenPointAndGetLatestUpdatesIt() => OnInventor(async () =>
         {
-            var (source, ui) = await OpenAsync("Source7.ipt", BodyPart);
-            var item = await CreateAsync(ui, "Source7");
-            var (target, loader) = await OpenAsync("Target7.iam", "{ 'type': 'assembly', 'units': 'mm' }");
+            var (source, ui) = await OpenAsync("LatestSource.ipt", BodyPart);
+            var item = await CreateAsync(ui, "LatestSource");
+            var (target, loader) = await OpenAsync("LatestTarget.iam", "{ 'type': 'assembly', 'units': 'mm' }");
             await loader.Forms.SetAsync(CustomFormId.AdvancedLoadOptions, ("placement-options-selector", "PlaceExchangeOriginAtXYZ"), ("x-input", "100"), ("y-input", "0"), ("z-input", "50"));
 
             await loader.Api.LoadExchangeAsync(Program.IdOf(item));
@@ -159,9 +159,9 @@ namespace DataExchange.Tests.Addin
 
             ui = await ActivateAsync(source);
             source.PropertySets["Design Tracking Properties"]["Description"].Value = "Bracket, galvanized";
-            await ui.Api.UpdateExchangeAsync("Source7");
+            await ui.Api.UpdateExchangeAsync("LatestSource");
             loader = await ActivateAsync(target);
-            await loader.Api.LoadLatestExchangeAsync("Source7");
+            await loader.Api.LoadLatestExchangeAsync("LatestSource");
 
             Assert.Equal("v2", ((ImportedDataExchangeComponent)occurrence.ImportedComponent).VersionData);
         });
@@ -169,16 +169,16 @@ namespace DataExchange.Tests.Addin
         [Fact]
         public Task UnloadTakesTheExchangeOutOfThePartAndDeleteRemovesItFromTheCloud() => OnInventor(async () =>
         {
-            var (source, ui) = await OpenAsync("Source8.ipt", BodyPart);
-            var item = await CreateAsync(ui, "Source8");
-            var (target, loader) = await OpenAsync("Target8.ipt", BodyPart);
+            var (source, ui) = await OpenAsync("UnloadSource.ipt", BodyPart);
+            var item = await CreateAsync(ui, "UnloadSource");
+            var (target, loader) = await OpenAsync("UnloadTarget.ipt", BodyPart);
             await loader.Api.LoadExchangeAsync(Program.IdOf(item));
             ImportedComponents imported = ((PartDocument)target).ComponentDefinition.ReferenceComponents.ImportedComponents;
             Assert.Equal(item.ExchangeID + ".stp", imported.Cast<ImportedComponent>().Single().Name);
 
-            await loader.Api.UnloadExchangeAsync("Source8");
+            await loader.Api.UnloadExchangeAsync("UnloadSource");
             ui = await ActivateAsync(source);
-            await ui.Api.DeleteExchangeAsync("Source8");
+            await ui.Api.DeleteExchangeAsync("UnloadSource");
 
             Assert.Empty(imported);
             Assert.Null(Record(target, item));
