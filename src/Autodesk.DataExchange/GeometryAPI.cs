@@ -21,7 +21,6 @@ namespace Autodesk.DataExchange
         // Other names the SDK's variants and their callers use for the filters above.
         BRep = Brep,
         Curve = Primitive,
-        Screenplay = Primitive,
     };
 
     /// <summary>

@@ -248,7 +248,7 @@ namespace Autodesk.Parameters
         SectionArea,
 
         [Description("autodesk.spec.aec:sectionDimension-1.0.0")]
-        sSectionDimension,
+        SectionDimension,
 
         [Description("autodesk.spec.aec:sectionModulus-1.0.0")]
         SectionModulus,

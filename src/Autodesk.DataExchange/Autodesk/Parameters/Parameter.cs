@@ -160,7 +160,7 @@ namespace Autodesk.Parameters
         [DescriptionAttribute("autodesk.revit.parameter:allModelDescription-1.0.0")]
         AllModelDescription,
         [DescriptionAttribute("autodesk.revit.parameter:roomPhaseId-1.0.0")]
-        RroomPhaseId,
+        RoomPhaseId,
         [DescriptionAttribute("autodesk.revit.parameter:sweepBaseOffset-1.0.0")]
         SweepBaseOffset,
         [DescriptionAttribute("autodesk.revit.parameter:functionParam-1.0.0")]
@@ -260,7 +260,7 @@ namespace Autodesk.Parameters
         [DescriptionAttribute("autodesk.revit.parameter:roomDesignPowerLoadParam-1.0.0")]
         RoomDesignPowerLoadParam,
         [DescriptionAttribute("autodesk.revit.parameter:wallSweepCutByInsertsParam-1.0.0")]
-        RallSweepCutByInsertsParam,
+        WallSweepCutByInsertsParam,
         [DescriptionAttribute("autodesk.revit.parameter:curtaingridAdjustBorderVert-1.0.0")]
         CurtaingridAdjustBorderVert,
         [DescriptionAttribute("autodesk.revit.parameter:wallAttrWidthParam-1.0.0")]

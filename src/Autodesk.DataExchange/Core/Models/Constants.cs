@@ -21,7 +21,7 @@ namespace Autodesk.DataExchange.Core.Models
         private static readonly Dictionary<(ProjectType, string), string> WebHostUrls;
 
         /// <summary>
-        /// Qaulitics Feedback Sulvey base url
+        /// Qualtrics feedback survey base url
         /// </summary>
         internal const string QualtricsFeedbackBaseURL = "https://autodeskfeedback.az1.qualtrics.com/jfe/form/SV_6msBHF9a6ST21cG";
         internal static readonly string WebUIAddress;

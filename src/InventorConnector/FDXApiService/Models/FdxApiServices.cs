@@ -41,7 +41,7 @@ namespace InventorConnector.FDXApiService.Models
 
                  elementGeometriesAsync = await currentElementDataModel.GetElementGeometriesAsync(allElements, cancellationToken, new GeometryOutputOptions()
                  {
-                     GeometryFilters = GeometryFilters.Screenplay
+                     GeometryFilters = GeometryFilters.Primitive
                  });
 
                 cancellationToken.ThrowIfCancellationRequested();
