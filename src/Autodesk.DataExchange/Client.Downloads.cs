@@ -339,7 +339,7 @@ namespace Autodesk.DataExchange
                             LogLevel = Logger.Level.LoggerLevel_Info
                         },
                         RunInParallel = false,
-                        TranslatorFileTimeoutPeriod = 7200,
+                        TranslatorFileTimeoutPeriod = Core.Models.Constants.TranslatorFileExtendedTimeoutPeriod,
                         Options = {
                             IFC = {
                                 GeometryConversion = IFCOptions.GeometryConversionEnum.BUILD_ASSEMBLY
@@ -537,10 +537,10 @@ namespace Autodesk.DataExchange
                 {
                     var diffuseColor = new Autodesk.GeometryUtilities.SDK.Color
                     {
-                        Alpha = (int)renderStyle.DiffuseColor.Alpha,
-                        Red = (int)renderStyle.DiffuseColor.Red,
-                        Blue = (int)renderStyle.DiffuseColor.Blue,
-                        Green = (int)renderStyle.DiffuseColor.Green,
+                        Alpha = renderStyle.DiffuseColor.Alpha,
+                        Red = renderStyle.DiffuseColor.Red,
+                        Blue = renderStyle.DiffuseColor.Blue,
+                        Green = renderStyle.DiffuseColor.Green,
                     };
 
                     var styleInfo = new StyleInfo

@@ -283,7 +283,7 @@ namespace Autodesk.DataExchange
                                    colorStyle.DiffuseColor.Green.ToString() + "-" +
                                    colorStyle.DiffuseColor.Blue.ToString();
                     
-                        // Github issue # 104, wrongly interprets the GeomUitils api result
+                        // wrongly interprets the GeometryUtilities api result
                         var rgba = new DataModels.RGBA(
                             (ushort)colorStyle.DiffuseColor.Red,
                             (ushort)colorStyle.DiffuseColor.Green,
@@ -383,7 +383,6 @@ namespace Autodesk.DataExchange
                         //add to list of assets to upload as oversized primitives
                         AssetInfo ai = new AssetInfo() { Id = geomAsset.Id };
                         string geometryJson = wrapper.GeometryJson;
-                        // Issue DTXDMP-54607 
                         // need to wrap the json with nodes so that the geometry json is correct formatted
                         geometryJson = GeometryConverter.WrapGeometryContainerJson(geometryJson);
                         // add to geometry to binary packs
@@ -392,7 +391,7 @@ namespace Autodesk.DataExchange
                         
                         if(binaryPack is null)
                         {
-                            binaryPack = new BinaryPack {MaxSizeForBinaryPack = Math.Max(104857600L, (long)jsonData.Length)};
+                            binaryPack = new BinaryPack {MaxSizeForBinaryPack = Math.Max(BinaryPack.MaxSize, jsonData.Length)};
                             binaryPack.data = new byte[binaryPack.MaxSizeForBinaryPack];
                             binaryPacks.Add(binaryPack);
                         }

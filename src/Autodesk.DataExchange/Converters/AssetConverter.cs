@@ -88,7 +88,7 @@ namespace Autodesk.DataExchange.Converters
         {
             BaseAsset assetNode;
 
-            switch ((string)assetInput.Type)
+            switch (assetInput.Type)
             {
                 case "autodesk.design:assets.instance-1.0.0":
                     assetNode = await this.GetService<InstanceAssetConverter>()

@@ -71,7 +71,7 @@ namespace Autodesk.DataExchange.ProgressManager
             Title = title ?? throw new ArgumentNullException(nameof(title));
             CompletionTitle = completionTitle ?? throw new ArgumentNullException(nameof(completionTitle));
             this.listener = listener ?? throw new ArgumentNullException(nameof(listener));
-            currentProgress = 0.0;
+            currentProgress = MinPercentage;
             isCompleted = false;
         }
 
@@ -187,7 +187,7 @@ namespace Autodesk.DataExchange.ProgressManager
         /// </summary>
         public void ResetProgress()
         {
-            currentProgress = 0.0;
+            currentProgress = MinPercentage;
             isCompleted = false;
             completedSubSteps = 0;
         }

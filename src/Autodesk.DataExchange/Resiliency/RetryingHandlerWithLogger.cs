@@ -43,7 +43,7 @@ namespace Autodesk.DataExchange.Resiliency
       {
         string responseBody = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
         httpMessageLog.AppendLine($"Logging response to {guid}-response.json");
-        File.WriteAllText($"{loggingDetails.HttpLogPath}/{timeStamp}-{apiName}-{guid}-response.json", responseBody.ToString());
+        File.WriteAllText($"{loggingDetails.HttpLogPath}/{timeStamp}-{apiName}-{guid}-response.json", responseBody);
       }
 
       if (loggingDetails.Logger != null)

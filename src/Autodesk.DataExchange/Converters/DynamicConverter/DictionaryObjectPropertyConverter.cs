@@ -104,7 +104,7 @@ namespace Autodesk.DataExchange.Converters.DynamicConverter
             var dataType = DynamicConverterHelper.GetChangeSetDataType(property.PropertyType);
             string rootTagType = valueType.Name;
             var type = DynamicConverterHelper.MapType(rootTagType);
-            var jIvalues = component?[type]?[(object)className]?["insert"]?[(object)rootTagType];
+            var jIvalues = component?[type]?[className]?["insert"]?[rootTagType];
             if (jIvalues == null)
             {
                 return null;
