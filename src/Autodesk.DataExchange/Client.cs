@@ -441,8 +441,7 @@ namespace Autodesk.DataExchange
             }
             else
             {
-                var _openApiServices = new OpenAPI.Client(httpClient, () => GetHeadersWithRegion(region)) { BaseUrl = ExchangeAPIBaseURL };
-                return _openApiServices;
+                return new OpenAPI.Client(httpClient, () => GetHeadersWithRegion(region)) { BaseUrl = ExchangeAPIBaseURL };
             }
         }
 

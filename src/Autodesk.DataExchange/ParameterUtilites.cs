@@ -222,8 +222,7 @@ namespace Autodesk.DataExchange
                 return null;
             }
 
-            var param = parametersInAsset.Find(p => p != null && p.Name == parameterName);
-            return param;
+            return parametersInAsset.Find(p => p != null && p.Name == parameterName);
         }
         internal string FormulateUniqueHashedID(Parameter parameter)
         {

@@ -17,9 +17,7 @@ namespace Autodesk.DataExchange.UI.Converters
             try
             {
                 // Create a new instance of DataExchange
-                var dataExchange = jsonObject.ToObject<Autodesk.DataExchange.Core.Models.DataExchange>(serializer);
-
-                return dataExchange;
+                return jsonObject.ToObject<Autodesk.DataExchange.Core.Models.DataExchange>(serializer);
             }
             finally
             {

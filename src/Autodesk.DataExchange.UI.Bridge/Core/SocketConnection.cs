@@ -43,8 +43,7 @@ namespace Autodesk.DataExchange.UI.Core
         {
           HttpListenerWebSocketContext webSocketContext = await context.AcceptWebSocketAsync(
             subProtocol: null);
-          SocketConnection connection = new SocketConnection(webSocketContext.WebSocket);
-          return connection;
+          return new SocketConnection(webSocketContext.WebSocket);
         }
         else
         {

@@ -142,8 +142,7 @@ namespace Autodesk.DataExchange.UI.TestHarness
         {
             await wrapperConnectorUIAPI.LoadExchangeAsync(identifier);
             var list = await GetExchangesAsync();
-            var exchange = list?.FirstOrDefault(n => n.ExchangeID == identifier.ExchangeId);
-            return exchange;
+            return list?.FirstOrDefault(n => n.ExchangeID == identifier.ExchangeId);
         }
 
         /// <summary>

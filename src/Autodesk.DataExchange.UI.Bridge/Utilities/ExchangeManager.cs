@@ -115,9 +115,7 @@ namespace Autodesk.DataExchange.UI.Utilities
 
             try
             {
-                var dataExchange = await CreateInternalAsync(exchangeInput, cancellationToken).ConfigureAwait(false);
-
-                return dataExchange;
+                return await CreateInternalAsync(exchangeInput, cancellationToken).ConfigureAwait(false);
             }
             catch (ViewableGenerationException ex)
             {

@@ -180,8 +180,7 @@ namespace Autodesk.DataExchange.ClientServices
 
         private HashSet<string> GetAllParameterSchemaIDs(IEnumerable<BaseParameter> allParameters)
         {
-            var allParameterSchemaIDs = allParameters.Select(param => param.SchemaId).ToHashSet();
-            return allParameterSchemaIDs;
+            return allParameters.Select(param => param.SchemaId).ToHashSet();
         }
 
         private IEnumerable<BaseParameter> FilterAndCurateUnregisteredCustomParameters(List<BaseParameter> allParameters, string exchangeSchemaNameSpace)

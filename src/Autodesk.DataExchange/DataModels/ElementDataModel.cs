@@ -1609,9 +1609,7 @@ namespace Autodesk.DataExchange.DataModels
                 Logging.logger.Information("Transparency is null for Render style asset (" + renderStyleAsset.Id + ")", nameof(GetRenderStyleFromRenderStyleAsset));
             }
 
-            RenderStyle renderStyle = new RenderStyle(materialname, diffuseColor, transparency);
-
-            return renderStyle;
+            return new RenderStyle(materialname, diffuseColor, transparency);
         }
 
         private RenderStyle GetGeometryAssetRenderStyle(GeometryAsset geometryAsset)

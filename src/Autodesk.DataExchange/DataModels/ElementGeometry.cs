@@ -128,8 +128,7 @@ namespace Autodesk.DataExchange.DataModels
 				GeometryAsset.SetStatus(SchemaObjects.Assets.Status.ModifiedLocal);
 
 
-			var createdParameter = parameterUtilites.GetParameter(parameter);
-			return createdParameter;
+			return parameterUtilites.GetParameter(parameter);
 		}
 
 		/// <inheritdoc />

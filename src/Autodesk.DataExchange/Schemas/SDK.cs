@@ -263,14 +263,13 @@ internal class SDK : ISchemaSDK
         string qualifier = entity.Split(':')[0];
         string name = entity.Split(':')[1].Split('-')[0];
         string semanticVersion = entity.Split(':')[1].Split('-')[1];
-        BatchGetSchemaPayload batchGetSchemaPayload = new()
+        return new()
         {
             Qualifier = qualifier,
             Name = name,
             SemanticVersion = semanticVersion,
             SchemaType = qualifier_value
         };
-        return batchGetSchemaPayload;
     }
 
     /// <summary>
@@ -390,8 +389,7 @@ internal class SDK : ISchemaSDK
         JObject jsonResult = JObject.Parse(jsonSchemaString);
         try
         {
-            Schema schemaObject = JsonConvert.DeserializeObject<Schema>(jsonResult.ToString());
-            return schemaObject;
+            return JsonConvert.DeserializeObject<Schema>(jsonResult.ToString());
         }
         catch (Exception exp)
         {

@@ -10,8 +10,7 @@ namespace Autodesk.DataExchange.Utilities
         internal string GetHash(string input)
         {
             using MD5 md5 = MD5.Create();
-            string hash = string.Concat(md5.ComputeHash(Encoding.ASCII.GetBytes(input)).Select(x => x.ToString("x2")));
-            return hash;
+            return string.Concat(md5.ComputeHash(Encoding.ASCII.GetBytes(input)).Select(x => x.ToString("x2")));
         }
     }
 }

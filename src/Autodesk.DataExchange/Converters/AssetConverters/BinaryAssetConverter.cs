@@ -21,8 +21,7 @@ namespace Autodesk.DataExchange.Converters.AssetConverters
                 throw new ArgumentNullException(nameof(assetResponse));
             }
 
-            var binaryAsset = new BinaryAsset();
-            return binaryAsset;
+            return new BinaryAsset();
         }
 
         public void Update(BinaryAsset originalAsset, BinaryAsset updateAsset)

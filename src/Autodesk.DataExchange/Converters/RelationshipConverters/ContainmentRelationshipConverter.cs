@@ -32,9 +32,7 @@ namespace Autodesk.DataExchange.Converters.RelationshipConverters
                 throw new ArgumentNullException(nameof(relationshipResponse));
             }
 
-            ContainmentRelationship containmentRelationship = new ContainmentRelationship();
-
-            return containmentRelationship;
+            return new ContainmentRelationship();
         }
 
         /// <summary>

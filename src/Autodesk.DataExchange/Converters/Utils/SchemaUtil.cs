@@ -35,8 +35,7 @@ namespace Autodesk.DataExchange.Converters.Utils
 
         protected T GetService<T>()
         {
-            T service = serviceProvider.GetService<T>();
-            return service;
+            return serviceProvider.GetService<T>();
         }
 
         internal void PopulateUnit( string entity, Unit unit, Schema schemaResponse, bool isFromWrite = false)
@@ -138,8 +137,7 @@ namespace Autodesk.DataExchange.Converters.Utils
         {
             try
             {
-                Schema schemaResult = await this.SchemaSDK.GetSchemaAsync(entity).ConfigureAwait(false);
-                return schemaResult;
+                return await this.SchemaSDK.GetSchemaAsync(entity).ConfigureAwait(false);
             }
             catch (Exception ex)
             {
@@ -155,8 +153,7 @@ namespace Autodesk.DataExchange.Converters.Utils
         /// <returns></returns>
         internal async Task<Dictionary<string, Schema>> GetSchemasAsync(HashSet<string> entities)
         {
-            Dictionary<string, Schema> schemasResult = await SchemaSDK.GetSchemasAsync(entities).ConfigureAwait(false);
-            return schemasResult;
+            return await SchemaSDK.GetSchemasAsync(entities).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -168,8 +165,7 @@ namespace Autodesk.DataExchange.Converters.Utils
         internal async Task<Dictionary<string, string>> RegisterCustomParameterSchemasAsync(List<ParameterPayload> parameters, string url)
         {
             string parameterPayloadJSON = JsonConvert.SerializeObject(parameters);
-            Dictionary<string, string> parameterIdToSchemaId = await SchemaSDK.RegisterCustomParameterSchemasAsync(parameterPayloadJSON, url).ConfigureAwait(false);
-            return parameterIdToSchemaId;
+            return await SchemaSDK.RegisterCustomParameterSchemasAsync(parameterPayloadJSON, url).ConfigureAwait(false);
         }
 
         internal async Task PopulateParameterAsync( string entity, BaseParameter param, Schema schemaResponse, bool isFromWrite = false)

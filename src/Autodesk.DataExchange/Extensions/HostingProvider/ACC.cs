@@ -988,8 +988,7 @@ namespace Autodesk.DataExchange.Extensions.HostingProvider
                 {
                     try
                     {
-                        var thumbnailsImage = Image.FromStream(response.Response);
-                        return thumbnailsImage;
+                        return Image.FromStream(response.Response);
                     }
                     catch (Exception)
                     {
@@ -1037,7 +1036,7 @@ namespace Autodesk.DataExchange.Extensions.HostingProvider
                 ProjectData projectData = projectInfo.Data;
                 var HubId = projectData.Relationships.Hub.Data.Id;
                 HubInfo hubInfo = await this.GetHubAsync(HubId);
-                ProjectInfo projectInfoResult = new ProjectInfo
+                return new ProjectInfo
                 {
                     HubId = HubId,
                     HubName = hubInfo.HubName,
@@ -1047,7 +1046,6 @@ namespace Autodesk.DataExchange.Extensions.HostingProvider
                     ProjectType = projectData.Attributes.Extension.Data.ProjectType == "ACC" ? ProjectType.ACC : ProjectType.BIM360,
                     TopFolderLink = projectData.Relationships.TopFolders.Links.Related.Href,
                 };
-                return projectInfoResult;
             }
             catch (Exception e)
             {

@@ -114,8 +114,7 @@ namespace Autodesk.DataExchange.SchemaObjects.Geometry
                     }
                     else
                     {
-                        Geometry geometry = new GeometryContainer();
-                        return geometry;
+                        return new GeometryContainer();
                     }
                 case GeometryType.BREP:
                     if (!string.IsNullOrWhiteSpace(GeometryJson))

@@ -34,8 +34,7 @@ namespace Autodesk.DataExchange.UI.Helper
                 uri = $"/projects/{projectUrn}/folders/{folderUrn}/detail/viewer/items/{fileUrn}";
             }
 
-            var exchangeUrl = webHost + uri;
-            return exchangeUrl;
+            return webHost + uri;
         }
     }
 }
