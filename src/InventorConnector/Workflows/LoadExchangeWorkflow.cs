@@ -411,7 +411,7 @@ namespace InventorConnector.Workflows
             }
             _model.assemblyOccurrences.Pop();
         }
-        private async Task DownloadGeometriesAsync(Element element, bool isChilds, bool hasGeometriesAndChild, CancellationToken cancellationToken)
+        private async Task DownloadGeometriesAsync(Element element, bool hasGeometryAndChildren, bool isChildOfGeometryElement, CancellationToken cancellationToken)
         {
             try
             {
@@ -420,12 +420,12 @@ namespace InventorConnector.Workflows
                 IEnumerable<ElementGeometry> getGeo = getGeometry.First().Value;
                 if (getGeo.Count() > 1)
                 {
-                    InsertElementIntoDocument(element, getGeo.ToList(), isChilds, hasGeometriesAndChild);
+                    InsertElementIntoDocument(element, getGeo.ToList(), hasGeometryAndChildren, isChildOfGeometryElement);
                     cancellationToken.ThrowIfCancellationRequested();
                 }
                 else
                 {
-                    await InsertElementAsPartDocumentAsync(element, getGeo.FirstOrDefault(), isChilds);
+                    await InsertElementAsPartDocumentAsync(element, getGeo.FirstOrDefault(), hasGeometryAndChildren);
                     cancellationToken.ThrowIfCancellationRequested();
                 }
             }
@@ -436,7 +436,7 @@ namespace InventorConnector.Workflows
             }
         }
 
-        internal void InsertElementIntoDocument(Element element, IEnumerable<ElementGeometry> getGeometry, bool isChilds, bool hasGeoAndChild)
+        internal void InsertElementIntoDocument(Element element, IEnumerable<ElementGeometry> getGeometry, bool hasGeometryAndChildren, bool isChildOfGeometryElement)
         {
             int uniqueMemberName = 0;
             string partLocationPath = string.Empty;
@@ -446,7 +446,7 @@ namespace InventorConnector.Workflows
             Inventor.Matrix matrix = InventorApp.TransientGeometry.CreateMatrix();
             double[] cells = new double[16];
             string unitType = centimeter;
-            if (!isChilds)
+            if (!hasGeometryAndChildren)
             {
                 for (int i = 0; i < 16; i++)
                 {
@@ -514,7 +514,7 @@ namespace InventorConnector.Workflows
 
         }
 
-        private async Task InsertElementAsPartDocumentAsync(Element element, ElementGeometry getGeometry, bool hasGeoandChild)
+        private async Task InsertElementAsPartDocumentAsync(Element element, ElementGeometry getGeometry, bool hasGeometryAndChildren)
         {
             var assemblyOccurrences = _model.assemblyOccurrences.Peek();
             var assemblyDocument = assemblyOccurrences.Definition.Document as AssemblyDocument;
@@ -522,7 +522,7 @@ namespace InventorConnector.Workflows
             Inventor.Matrix matrix = InventorApp.TransientGeometry.CreateMatrix();
             string unitType = centimeter;
             double[] cells = new double[16];
-            if (!hasGeoandChild)
+            if (!hasGeometryAndChildren)
             {
                 for (int i = 0; i < 16; i++)
                 {
