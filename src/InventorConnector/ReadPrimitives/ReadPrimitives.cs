@@ -244,19 +244,8 @@ namespace InventorConnector.ReadPrimitives
                         return;
                     }
 
-                    double pnNormscaledDir_X = ((MajorRadius.Y * Normal.Z) - (MajorRadius.Z * Normal.Y));
-                    double pnNormscaledDir_Y = ((MajorRadius.Z * Normal.X) - (MajorRadius.X * Normal.Z));
-                    double pnNormscaledDir_Z = ((MajorRadius.X * Normal.Y) - (MajorRadius.Y * Normal.X));
-
-
                     double majorNormscaled = Math.Sqrt(Math.Pow(MajorRadius.X, 2) + Math.Pow(MajorRadius.Y, 2) + Math.Pow(MajorRadius.Z, 2));
                     double pnNormscaledMajorR = ellipse.RadiusRatio * majorNormscaled;
-
-                    double pnNormscaledMinor_X = ((MajorRadius.Y * Normal.Z) - (MajorRadius.Z * Normal.Y));
-                    double pnNormscaledMinor_Y = ((MajorRadius.Z * Normal.X) - (MajorRadius.X * Normal.Z));
-                    double pnNormscaledMinor_Z = ((MajorRadius.X * Normal.Y) - (MajorRadius.Y * Normal.X));
-
-                    double minorNormscaled = Math.Sqrt(Math.Pow(pnNormscaledMinor_X, 2) + Math.Pow(pnNormscaledMinor_Y, 2) + Math.Pow(pnNormscaledMinor_Z, 2));
 
                     double majorRadius = majorNormscaled * unitValue;
                     double minorRadius = pnNormscaledMajorR * unitValue;
@@ -279,12 +268,12 @@ namespace InventorConnector.ReadPrimitives
 
                     double axisDirectionX;
                     double axisDirectionY;
-                    if (Math.Abs(Normal.X) > Math.Abs(Normal.Y) && Math.Abs(Normal.X) > Math.Abs(Normal.Z))
+                    if (isXNormal)
                     {
                         axisDirectionX = MajorRadius.Y * unitValue;
                         axisDirectionY = MajorRadius.Z * unitValue;
                     }
-                    else if (Math.Abs(Normal.Y) > Math.Abs(Normal.Z))
+                    else if (isYNormal)
                     {
                         axisDirectionX = MajorRadius.X * unitValue;
                         axisDirectionY = MajorRadius.Z * unitValue;

@@ -118,27 +118,16 @@ namespace InvAddIn.ReadPrimitives
                     bool isYNormal = Math.Abs(Convert.ToInt32(ellipse.Normal.Y)) == 1;
                     var centerPoint = ConnectorInventorModel.InventorApp.TransientGeometry.CreatePoint2d((isXNormal ? center.Y : center.X) * unitValue, ((isXNormal || isYNormal) ? center.Z : center.Y) * unitValue);
                     var majorRadius = ellipse.MajorRadius;
-                    var normal1 = ellipse.Normal;
-
-                    var A1 = (majorRadius.Y * normal1.Z) - (majorRadius.Z * normal1.Y);
-                    var B1 = (majorRadius.Z * normal1.X) - (majorRadius.X * normal1.Z);
-                    var C1 = (majorRadius.X * normal1.Y) - (majorRadius.Y * normal1.X);
 
                     var magnitude = Math.Sqrt(Math.Pow(majorRadius.X, 2) + Math.Pow(majorRadius.Y, 2) + Math.Pow(majorRadius.Z, 2));
                     var minorRadiusRatio = ellipse.RadiusRatio * magnitude;
 
-                    var A2 = majorRadius.Y * normal1.Z - majorRadius.Z * normal1.Y;
-                    var B2 = majorRadius.Z * normal1.X - majorRadius.X * normal1.Z;
-                    var C2 = majorRadius.X * normal1.Y - majorRadius.Y * normal1.X;
-
-                    var minorRadiusAxis = Math.Sqrt(Math.Pow(A2, 2) + Math.Pow(B2, 2) + Math.Pow(C2, 2));
-
-                    if (Math.Abs(Convert.ToInt32(ellipse.Normal.X)) == 1)
+                    if (isXNormal)
                     {
                         var unitVector = ConnectorInventorModel.InventorApp.TransientGeometry.CreateUnitVector2d(majorRadius.Y * unitValue, majorRadius.Z * unitValue);
                         sketch.SketchEllipses.Add(centerPoint, unitVector, magnitude * unitValue, minorRadiusRatio * unitValue);
                     }
-                    else if (Math.Abs(Convert.ToInt32(ellipse.Normal.Y)) == 1)
+                    else if (isYNormal)
                     {
                         var unitVector = ConnectorInventorModel.InventorApp.TransientGeometry.CreateUnitVector2d(majorRadius.X * unitValue, majorRadius.Z * unitValue);
                         sketch.SketchEllipses.Add(centerPoint, unitVector, magnitude * unitValue, minorRadiusRatio * unitValue);
