@@ -358,7 +358,7 @@ namespace Autodesk.CalvoRia
             return GetInsightLibraryMessageSender().ProcessMessage("EnableInsight", inJsonValue, out outJsonValue);
         }
 
-        public static int QueryInsightService(string session_id, JsonValue input, JsonValue outInsight) {
+        public static int QueryInsightService(string session_id, JsonValue input, out JsonValue outInsight) {
 
             var inJsonValue = input;
             inJsonValue["session_id"] = session_id;

@@ -441,7 +441,7 @@ namespace Autodesk.CalvoRia
             }
             return GetInsightLibraryMessageSender().ProcessMessage("EnableInsight", inMessageData, out outResult);
         }
-        public static int QueryInsightService(string session_id, JsonValue input, JsonValue outInsight)
+        public static int QueryInsightService(string session_id, JsonValue input, out JsonValue outInsight)
         {
             JsonValue inMessageData = new JsonValue();
             inMessageData = input;
