@@ -36,7 +36,9 @@ namespace Autodesk.DataExchange.UI.Helpers.Behaviors
                     File.Exists(exchangeListItem.ExchangeThumbnail))
                 {
                     System.Drawing.Bitmap bitmap = new(exchangeListItem.ExchangeThumbnail);
-                    System.Windows.Media.Imaging.BitmapSource bitmapSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(bitmap.GetHbitmap(), System.IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                    System.IntPtr hBitmap = bitmap.GetHbitmap();
+                    System.Windows.Media.Imaging.BitmapSource bitmapSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, System.IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                    DeleteObject(hBitmap);
                     // bitmap need to be dispose to avoid any handle or file locking issues.
                     bitmap.Dispose();
                     exchangeListItem.ExchangeThumbnailPreview = bitmapSource;
@@ -44,5 +46,8 @@ namespace Autodesk.DataExchange.UI.Helpers.Behaviors
                 }
             }
         }
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(System.IntPtr hObject);
     }
 }
