@@ -212,7 +212,7 @@ namespace Autodesk.DataExchange.UI
             int safeCounter = 0;
             try
             {
-                this.pipeServer = new NamedPipeServerStream(connectionName);
+                this.pipeServer = new NamedPipeServerStream(connectionName, PipeDirection.InOut, 1, PipeTransmissionMode.Message);
                 System.Console.WriteLine("Waiting for client connection...");
                 // Wait for a client to connect
                 var connectTask = this.pipeServer.WaitForConnectionAsync();
