@@ -17,9 +17,10 @@ namespace InventorConnector.CustomForm
         public bool ReadOnly { get; set; }
         public bool GutterBottom { get; set; }
 
-        public CheckBoxCustomDescriptor(string id, string Checkbox) : base(id, Autodesk.DataExchange.UI.CustomForm.Enums.InputType.Selector)
+        public CheckBoxCustomDescriptor(string id, string Checkbox) : base(id, Autodesk.DataExchange.UI.CustomForm.Enums.InputType.Checkbox)
         {
             Id = id;
+            InputType = Autodesk.DataExchange.UI.CustomForm.Enums.InputType.Checkbox;
         }
     }
 }

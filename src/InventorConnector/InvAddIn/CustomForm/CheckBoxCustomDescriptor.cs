@@ -36,9 +36,10 @@ namespace InvAddIn.CustomForm
         /// <inheritdoc/>
         public bool GutterBottom { get; set; }
 
-        public CheckBoxCustomDescriptor(string id, string Checkbox) : base(id, Autodesk.DataExchange.UI.CustomForm.Enums.InputType.Selector)
+        public CheckBoxCustomDescriptor(string id, string Checkbox) : base(id, Autodesk.DataExchange.UI.CustomForm.Enums.InputType.Checkbox)
         {
             Id = id;
+            InputType = Autodesk.DataExchange.UI.CustomForm.Enums.InputType.Checkbox;
         }
     }
 }
