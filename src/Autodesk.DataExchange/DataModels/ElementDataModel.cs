@@ -965,7 +965,7 @@ namespace Autodesk.DataExchange.DataModels
                     IEnumerable<IParameter> parameterList = GetParametersforTypeAsset(typeDesignAsset);
                     if (parameterList != null)
                     {
-                        result.Add(typeDesignAsset.ObjectInfo?.Name, parameterList);
+                        result.Add(GetFamilyTypeName(typeDesignAsset), parameterList);
                     }
                 }
             }
@@ -990,7 +990,7 @@ namespace Autodesk.DataExchange.DataModels
                     IEnumerable<IParameter> parameterList = GetParametersforTypeAsset(typeDesignAsset);
                     if (parameterList != null)
                     {
-                        result.Add(typeDesignAsset.ObjectInfo?.Name, parameterList);
+                        result.Add(GetFamilyTypeName(typeDesignAsset), parameterList);
                     }
                 }
             }
@@ -1027,6 +1027,12 @@ namespace Autodesk.DataExchange.DataModels
             return exchangeData
                 .GetAssetsByType<DesignAsset>()
                 .FirstOrDefault(asset => asset.ObjectInfo.Name == type && CheckForGroupAssetAsParent(asset));
+        }
+
+        private string GetFamilyTypeName(DesignAsset typeDesignAsset)
+        {
+            var familyGroupAsset = typeDesignAsset.GetParentByType<GroupAsset>().FirstOrDefault()?.GetParentByType<GroupAsset>().FirstOrDefault();
+            return familyGroupAsset?.ObjectInfo?.Name + "_" + typeDesignAsset.ObjectInfo?.Name;
         }
 
         private bool CheckForGroupAssetAsParent(Node asset)

@@ -53,6 +53,16 @@ namespace DataExchange.Tests.SdkJobs
         }
 
         [Fact]
+        public void TypesOfOneNameInTwoFamiliesAreKeptApartInTheTypeParameters()
+        {
+            var model = BuildModel(StandIn.NewClient());
+            model.AddElement(new ElementProperties("window-1", "Window 1", "Windows", "Casement", "900x2100"));
+
+            var keys = model.GetTypeParameters().Keys;
+            Assert.Equal(new[] { "Basic Wall_Generic 200", "Casement_900x2100", "Single_900x2100" }, keys.OrderBy(k => k, StringComparer.Ordinal));
+        }
+
+        [Fact]
         public async Task ModelIsSyncedWithItsBinaries()
         {
             var client = StandIn.NewClient();
